@@ -1,0 +1,1249 @@
+using Algorithm;
+using CodeStage.AntiCheat.Storage;
+using ImageAdapt;
+using InterfaceClass;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveOlItem, IAutoSaveHandler, ILevelSettingsHost
+{
+    private MessageDialog settingsDialog;
+
+    private SettingItem[] settingItems;
+
+    private PopContainerItem[] popItems;
+
+    private Text resultText;
+
+    private bool settingsReady;
+
+    private bool lastCalcResult;
+
+    private LevelSettings level;
+
+    private List<string> resultLines;
+
+    private string levelId;
+
+    private ScreenState screenState;
+
+    private Sprite[] modeSprites;
+
+    private string title;
+
+    private string note;
+
+    private ScrollRect scrollRect;
+
+    private Scrollbar horizontalBar;
+
+    private RectTransform inputContent, heightContent, detailContent;
+
+    private Transform stationRoot;
+
+    private Button sideButton, mainButton;
+
+    private Image mainButtonIcon;
+
+    private List<MenuItem> stationItems;
+
+    public ScreenState ScreenState { get { return screenState; } set { screenState = value; } }
+
+    public string Title { get { return title; } set { title = value; } }
+
+    public string Note { get { return note; } set { note = value; } }
+
+    public bool HasSaveFile
+    {
+        get
+        {
+            if (File.Exists(Application.persistentDataPath + StringDecoder.cdr("") + levelId + StringDecoder.cdr("")))
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+
+    private int StationCount
+    {
+        get
+        {
+            return stationItems.Count;
+        }
+    }
+
+    private StationPanel CurrentPage
+    {
+        get
+        {
+            return MenuItem.CurrentPage;
+        }
+    }
+
+    public void LoadLevelFile(string fileName)
+    {
+        XmlDocument document = new XmlDocument();
+        document.XmlResolver = null;
+        string xmlPath = Application.persistentDataPath + StringDecoder.cel("") + fileName;
+        if (Preferences.lastMessage.Contains(StringDecoder.cel("aQ==") + GameManagerHelper.TypeNumber))
+            xmlPath = Application.persistentDataPath + StringDecoder.cel("") + GameManagerHelper.TypeNumber + StringDecoder.cel("EA==") + fileName;
+
+        document.Load(xmlPath);
+        XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cel("bGF2ZUZpbGU=")).ChildNodes;
+
+        level = new LevelSettings(nodeList[0].Attributes[StringDecoder.cel("")].Value);
+
+        MenuItem.LevelCalculator = level;
+
+        MenuItem.BestScore = new StationPair(nodeList[1].Attributes[StringDecoder.cel("")].Value, nodeList[2].Attributes[StringDecoder.cel("")].Value);
+        MenuItem.LastScore = new StationPair(nodeList[3].Attributes[StringDecoder.cel("")].Value, nodeList[4].Attributes[StringDecoder.cel("")].Value);
+        SaveSettings();
+        stationItems = new List<MenuItem>();
+        MenuItem startItem = new MenuItem(LevelSettings.Type == 1 ? 1 : 4, CreateStationItem(), null, level.ld, false);
+        stationItems.Add(startItem);
+        for (int i = 0; i < level.bwi(); i++)
+        {
+            bool isRemovable = true;
+            if (i == 0 || i == level.bwi() - 1)
+                isRemovable = false;
+
+            MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.lg[i], null, isRemovable);
+            stationItems.Add(stationItem);
+        }
+
+        if (LevelSettings.Type == 1)
+        {
+            MenuItem endItem = new MenuItem(2, CreateStationItem(), null, level.le, false);
+            stationItems.Add(endItem);
+            startItem.ParentItem = endItem;
+            endItem.ParentItem = startItem;
+        }
+        else
+        {
+            MenuItem endItem = new MenuItem(5, CreateStationItem(), null, level.le, false);
+            stationItems.Add(endItem);
+        }
+        startItem.Toggle.isOn = true;
+        new ToastMessage(StringDecoder.cel("JE4uQ30u5paH5Lu25omT5byA5oiQ5Yqf77yB"), false);
+    }
+
+    public void SaveAutoRecord()
+    {
+        if (!Preferences.isAutoSaveInOL)
+        {
+            return;
+        }
+
+        XmlDocument document = new XmlDocument();
+
+        string times = DateTime.Now.ToFileTime().ToString();
+        string directory = Application.persistentDataPath + StringDecoder.cem("TUF1dG8=");
+        string xmlPath = directory + StringDecoder.cem("TQ==") + levelId + StringDecoder.cem("");
+        if (!Directory.Exists(directory))
+        {
+            Directory.CreateDirectory(directory);
+        }
+
+        XmlElement root = document.CreateElement(StringDecoder.cem("MWF2ZUZpbGU="));
+        root.SetAttribute(StringDecoder.cem(""), levelId);
+        root.SetAttribute(StringDecoder.cem(""), title);
+        root.SetAttribute(StringDecoder.cem("MXByaXRlU3Ry"), note);
+        root.SetAttribute(StringDecoder.cem("JmF0ZQ=="), times);
+        root.SetAttribute(StringDecoder.cem(""), StringDecoder.cem(""));
+        document.AppendChild(root);
+
+        XmlElement element = document.CreateElement(StringDecoder.cem(""));
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), level.outputStrs());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cem(""));
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.BestScore.mr);
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cem(""));
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.BestScore.ms);
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cem(""));
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.LastScore.mr);
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cem(""));
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.LastScore.ms);
+        root.AppendChild(element);
+
+        document.Save(xmlPath);
+    }
+
+    private void ResetStationFlags()
+    {
+        if (lastCalcResult)
+        {
+            for (int i = 0; i < level.bwi() - 1; i++)
+            {
+                level.lg[i].jw = 1;
+            }
+        }
+    }
+
+    public void SaveRecordWithTag(string tag)
+    {
+        XmlDocument document = new XmlDocument();
+
+        string times = DateTime.Now.ToFileTime().ToString();
+
+        string xmlPath = Application.persistentDataPath + StringDecoder.cek("") + levelId + StringDecoder.cek("") + times + StringDecoder.cek("");
+
+        XmlElement root = document.CreateElement(StringDecoder.cek(""));
+        root.SetAttribute(StringDecoder.cek(""), tag);
+        root.SetAttribute(StringDecoder.cek(""), levelId);
+        root.SetAttribute(StringDecoder.cek(""), title);
+        root.SetAttribute(StringDecoder.cek(""), note);
+        root.SetAttribute(StringDecoder.cek(""), times);
+        root.SetAttribute(StringDecoder.cek(""), StringDecoder.cek(""));
+        document.AppendChild(root);
+
+        XmlElement element = document.CreateElement(StringDecoder.cek(""));
+        element.SetAttribute(StringDecoder.cek(""), level.outputStrs());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cek(""));
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.BestScore.mr);
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cek(""));
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.BestScore.ms);
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cek(""));
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.LastScore.mr);
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.cek(""));
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.LastScore.ms);
+        root.AppendChild(element);
+
+        document.Save(xmlPath);
+        new ToastMessage(StringDecoder.cek("cauv5pio5Yqf77yB"), false);
+    }
+
+    public void ShowSecondHelpPanel()
+    {
+        GameObject helpItem = Instantiate((GameObject)Resources.Load(StringDecoder.cdu("")));
+        helpItem.transform.SetParent(detailContent, false);
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWwx")).GetComponent<Text>().text = StringDecoder.cdu("");
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWwy")).GetComponent<Text>().text = StringDecoder.cdu("");
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWwz")).GetComponent<Text>().text = StringDecoder.cdu("cLed56a7Cmtt");
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWw0")).GetComponent<Text>().text = StringDecoder.cdu("");
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWw1")).GetComponent<Text>().text = StringDecoder.cdu("");
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWw2")).GetComponent<Text>().text = StringDecoder.cdu("");
+        helpItem.transform.Find(StringDecoder.cdu("1GFiZWw3")).GetComponent<Text>().text = StringDecoder.cdu("cauY56iLCm0=");
+    }
+
+    private bool IsLicenseValid()
+    {
+        try
+        {
+            if (ObscuredPrefs.HasKey(StringDecoder.cdw("")))
+            {
+                string token = Preferences.AccountToken;
+                if (token.Substring(2, 6) == string.Concat(new string[]
+                    {
+                        SystemInfo.deviceUniqueIdentifier.ToLower().Substring(8, 1),
+                        ObscuredPrefs.GetString(StringDecoder.cdw(""), "")[3].ToString(),
+                        SystemInfo.deviceUniqueIdentifier.ToUpper().Substring(3, 1),
+                        ObscuredPrefs.GetInt(StringDecoder.cdw(""), 0).ToString().Substring(0, 1),
+                        ObscuredPrefs.GetInt(StringDecoder.cdw("CW9udGg="), 0).ToString().Substring(ObscuredPrefs.GetInt(StringDecoder.cdw("CW9udGg="), 0).ToString().Length - 1, 1),
+                        SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1)
+                    }) && CheckCodeValidator.cah(StringDecoder.cdw(""), token, ObscuredPrefs.GetString(StringDecoder.cdw(""), "")))
+                {
+                    return true;
+                }
+            }
+        }
+        catch (Exception)
+        {
+        }
+        return false;
+    }
+
+    public void CreateNewLevel()
+    {
+        level = new LevelSettings();
+
+        MenuItem.LevelCalculator = level;
+
+        BuildSettingsDialog();
+
+        level.ld = new DataPoint(StringDecoder.ceo("3U0uQQ=="), 0d);
+
+        if (LevelSettings.Type == 1)
+            level.le = new DataPoint(StringDecoder.ceo("3U0uQQ=="), 0d);
+        else
+            level.le = new DataPoint(StringDecoder.ceo(""), 0d);
+
+        Station firstStation = new Station(MenuItem.BestScore.bzq(), 1, 1);
+        level.lg.Add(firstStation);
+
+        Station lastStation = new Station(level.le.jx, 2, 3);
+        level.lg.Add(lastStation);
+
+        MenuItem startItem = new MenuItem(LevelSettings.Type == 1 ? 1 : 4, CreateStationItem(), null, level.ld, false);
+        stationItems.Add(startItem);
+
+        MenuItem firstItem = new MenuItem(3, CreateStationItem(), firstStation, null, false);
+        stationItems.Add(firstItem);
+        MenuItem lastItem = new MenuItem(3, CreateStationItem(), lastStation, null, false);
+        stationItems.Add(lastItem);
+
+        MenuItem endItem = new MenuItem(LevelSettings.Type == 1 ? 2 : 5, CreateStationItem(), null, level.le, false);
+        stationItems.Add(endItem);
+
+        if (LevelSettings.Type == 1)
+        {
+            startItem.ParentItem = endItem;
+            endItem.ParentItem = startItem;
+        }
+
+        startItem.Toggle.isOn = true;
+    }
+
+    public void GoBack()
+    {
+        if (ScreenState == ScreenState.InputData)
+        {
+            MainManager.nodeID = StringDecoder.cdt("bjE=");
+            SceneManager.LoadScene(StringDecoder.cdt(""));
+            return;
+        }
+        SwitchScreen(ScreenState.InputData);
+    }
+
+    private void ApplySettings()
+    {
+        ReadSettingsFromDialog();
+        SaveSettings();
+        settingsDialog.bfl();
+        SceneBuilder.ScrollView = GameObject.Find(StringDecoder.cew("")).GetComponent<ScrollRect>();
+        RefreshAll();
+    }
+
+    private void OnObserveOrderChanged(int order)
+    {
+        Preferences.observeOrder = order;
+        CurrentPage.setHierarchy();
+        new ToastMessage(StringDecoder.cea("KOWK5Y6G5L+d5a2Y5Yqf6IO95bey5omT5byACuetieWGheawtOWHhua1i+mHj+WwhuWCqOWtmOS4iuS4gOasoeaVsOaNrg"), false);
+    }
+
+    //显示/收起单位
+    private void OnShowUnitChanged(bool allowShow)
+    {
+        Preferences.isShowUnit = allowShow;
+        if (ScreenState == ScreenState.InputData)
+        {
+            CurrentPage.ApplyUnitVisibility();
+        }
+        new ToastMessage(StringDecoder.cdy("5Y2V5L2N5bey55+l5L+u5pS5"), false);
+    }
+
+    private void setHierarchy()
+    {
+        CurrentPage.setHierarchy();
+    }
+
+    public void ShowHeightView()
+    {
+        mainButtonIcon.sprite = modeSprites[1];
+        mainButton.onClick.RemoveAllListeners();
+        mainButton.onClick.AddListener(new UnityAction(ShowDetailView));
+        horizontalBar.gameObject.SetActive(false);
+        HideInputContent();
+        ClearDetailContent();
+        heightContent.gameObject.SetActive(true);
+        scrollRect.horizontal = false;
+        scrollRect.horizontalScrollbar = null;
+        scrollRect.content = heightContent;
+        string[] lines = level.ConsoleHeightTable();
+        foreach (string line in lines)
+        {
+            LevelInfoPanel panel = new LevelInfoPanel(CreateHeightItem(), 3);
+            panel.SetThreeFieldsFromText(line);
+        }
+    }
+
+    private void Start()
+    {
+        Umeng.Analytics.bby(StringDecoder.cds("/zE="));
+        stationItems = new List<MenuItem>();
+        MenuItem.PageIndex = 0;
+
+        levelId = StringDecoder.cds("/zE=");
+
+        modeSprites = new Sprite[3];
+        modeSprites[0] = SurveyHelpers.LoadPlainSprite(StringDecoder.cds(""));
+        modeSprites[1] = SurveyHelpers.LoadPlainSprite(StringDecoder.cds(""));
+        modeSprites[2] = SurveyHelpers.LoadPlainSprite(StringDecoder.cds(""));
+
+        MenuItem.Progress = this;
+
+        Transform canvas = GameObject.Find(StringDecoder.cds("")).transform;
+        scrollRect = canvas.Find(StringDecoder.cds("")).GetComponent<ScrollRect>();
+        horizontalBar = canvas.Find(StringDecoder.cds("")).GetComponent<Scrollbar>();
+
+        inputContent = canvas.Find(StringDecoder.cds("")).transform as RectTransform;
+        heightContent = canvas.Find(StringDecoder.cds("")).transform as RectTransform;
+        detailContent = canvas.Find(StringDecoder.cds("")).transform as RectTransform;
+        MenuItem.SetContentRoot(inputContent);
+        stationRoot = canvas.Find(StringDecoder.cds("")).transform;
+
+        sideButton = canvas.Find(StringDecoder.cds("")).GetComponent<Button>();
+        mainButton = canvas.Find(StringDecoder.cds("")).GetComponent<Button>();
+        mainButtonIcon = canvas.Find(StringDecoder.cds("")).GetComponent<Image>();
+
+        resultText = canvas.Find(StringDecoder.cds("")).GetComponent<Text>();
+
+        SceneBuilder.BuildMenu(StringDecoder.cds("kW1scy8=") + levelId, this);
+
+        mainButton.onClick.AddListener(new UnityAction(AddStation));
+
+        popItems = PopFactory.bdi(StringDecoder.cds("kW1scy8=") + levelId);
+        popItems[0].setElement(Preferences.isShowUnit);
+        popItems[0].addListener(new UnityAction<bool>(OnShowUnitChanged));//显示单位
+
+        popItems[1].setElement(Preferences.RoundingType - 1);
+        popItems[1].addListener(new UnityAction<int>(OnRoundingTypeChanged));//保留小数位数
+
+        popItems[2].setElement(Preferences.observeOrder);
+        popItems[2].addListener(new UnityAction<int>(OnObserveOrderChanged));//路线观测顺序
+
+        popItems[3].addListener(new UnityAction(OpenSettings));
+
+        popItems[4].addListener(new UnityAction(CopyResultToClipboard));
+
+        popItems[5].setElement(Preferences.isAutoSaveInOL);
+        popItems[5].addListener(new UnityAction<bool>(OnAutoSaveChanged));//自动保存
+
+        popItems[6].addListener(new UnityAction(GameObject.Find(StringDecoder.cds("")).GetComponent<GameManagerHelper>().ClearFileList));
+
+        GameManagerHelper.isMonitorRightSlide = false;
+
+        if (Preferences.lastMessage != "")
+        {
+            LoadLevelFile(Preferences.lastMessage);
+            return;
+        }
+
+        if (!Preferences.isAutoSaveInOL || !HasSaveFile)
+        {
+            CreateNewLevel();
+        }
+    }
+
+    public GameObject CreateHeightItem()
+    {
+        GameObject item = Instantiate((GameObject)Resources.Load(StringDecoder.ceh("")));
+        item.transform.SetParent(heightContent, false);
+        return item;
+    }
+
+    public GameObject CreateDetailItem()
+    {
+        GameObject item = Instantiate((GameObject)Resources.Load(StringDecoder.cei("")));
+        item.transform.SetParent(detailContent, false);
+        return item;
+    }
+
+    private void OnDigitalRepeatTimesChanged(string inputStr)
+    {
+        int repeatTimes = 0;
+        int.TryParse(inputStr, out repeatTimes);
+        if (repeatTimes <= 0 || repeatTimes >= 6)
+        {
+            repeatTimes = 1;
+            new ToastMessage(StringDecoder.ceu("JE4uQ30u5q+P56uZ5Lmm5a6e5bCP5YC85aSN55WM5pyd5aeL5YyW54Sh5pWI77yB"), true);
+        }
+        LevelSettings.DigitalRepeatTimes = repeatTimes;
+        Station.DigitalRepeatTimes = repeatTimes;
+
+        foreach (Station station in level.lg)
+            station.bwg();
+    }
+
+    public void ShowDetailView()
+    {
+        if (!IsLicenseValid())
+        {
+            if (Preferences.isSeniorAccount)
+            {
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.bec(StringDecoder.cdx("LS3kupzmmK/kuIDkuKrliafop4oiQ5ZGY5omA5pyJ5YqR6IO95pyJ6KeC5a+f55WM6Z2i5ZKM5YeP5Zmq5L2392OY6Jedv0VkcGG5ThRA75/ijpBfhitZPYzUG+OFi1/jt4kDf+eLpzvYjMWW4YSV4Za74Y2HJOOCg9aSbjvZnMtIfd6L2KpW3oVR3qtk54Wn54m5CuW9k+eUte+8geKAnDbph4lBUlRJQ0xF4omk5pW055CG5pWw5o2u4oCdLS0="), StringDecoder.cdx("6YeH55So6Kej6ZSB5r+A5rS75Lya5ZGY+1NpVU3pvaxHx4U9gh3/wJI019+4k+r31FAA/4UhF2wMhFOQ+61JpP9bd9Qnym45Td9Tu4rVUTf/ies0kdcQXXvt9SPvW372ZfeTk9Sb1nX5sn2pM5BXCueLpzvYjMWW4YSV4Za74Y2HJOOFrNad"));
+                dialog.bek();
+                dialog.bel(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
+                return;
+            }
+            GameObject.Find(StringDecoder.cdx("FcGdhcw==")).GetComponent<MusicManager>().ShowRechargeDialog();
+            return;
+        }
+        ScreenState = ScreenState.BigResultOutput;
+        mainButtonIcon.sprite = modeSprites[2];
+        mainButton.onClick.RemoveAllListeners();
+        mainButton.onClick.AddListener(new UnityAction(ShowHeightView));
+
+        horizontalBar.gameObject.SetActive(true);
+
+        HideInputContent();
+        ClearHeightContent();
+
+        detailContent.gameObject.SetActive(true);
+        scrollRect.horizontal = true;
+        scrollRect.horizontalScrollbar = horizontalBar;
+        scrollRect.content = detailContent;
+        string[] lines = level.ConsoleDetailedAdjustmentTable();
+        foreach (string line in lines)
+        {
+            LevelInfoPanel panel = new LevelInfoPanel(CreateDetailItem(), 7);
+            panel.SetSevenFieldsFromText(line);
+        }
+    }
+
+    private void HideInputContent()
+    {
+        if (CurrentPage != null)
+            CurrentPage.ClearChildren();
+        inputContent.gameObject.SetActive(false);
+    }
+
+    public GameObject CreateStationItem()
+    {
+        GameObject item = Instantiate((GameObject)Resources.Load(StringDecoder.ceg("")));
+        item.transform.SetParent(stationRoot, false);
+        return item;
+    }
+
+    private void SwitchScreen(ScreenState state)
+    {
+        ScreenState = state;
+        switch (ScreenState)
+        {
+            case ScreenState.InputData:
+                ResetStationFlags();
+                ClearHeightContent();
+                ClearDetailContent();
+                inputContent.gameObject.SetActive(true);
+
+                mainButtonIcon.sprite = modeSprites[0];
+                mainButton.onClick.RemoveAllListeners();
+                mainButton.onClick.AddListener(new UnityAction(AddStation));
+                sideButton.gameObject.SetActive(true);
+
+                resultText.gameObject.SetActive(false);
+
+                scrollRect.horizontal = false;
+                scrollRect.horizontalScrollbar = null;
+                scrollRect.content = inputContent;
+
+                horizontalBar.gameObject.SetActive(false);
+
+                stationRoot.parent.gameObject.SetActive(true);
+                stationItems[0].Toggle.isOn = true;
+                break;
+            case ScreenState.SmallResultOutput:
+                sideButton.gameObject.SetActive(false);
+                resultText.gameObject.SetActive(true);
+                stationRoot.parent.gameObject.SetActive(false);
+                CurrentPage.screenData.Toggle.isOn = false;
+                ShowHeightView();
+                ShowResultLines();
+                break;
+            case ScreenState.BigResultOutput:
+                ShowDetailView();
+                break;
+        }
+    }
+
+    private void OpenSettings()
+    {
+        BuildSettingsDialog();
+        GameObject.Find(StringDecoder.ceb("hWFudmFz")).transform.Find(StringDecoder.ceb("")).gameObject.SetActive(false);
+    }
+
+    public void ScheduleDelayedRefresh()
+    {
+        Invoke(StringDecoder.cee(""), 0.05f);
+    }
+
+    private void OnAutoSaveChanged(bool enabled)
+    {
+        if (!IsLicenseValid())
+        {
+            if (Preferences.isSeniorAccount)
+            {
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.bec(StringDecoder.ced(""), StringDecoder.ced(""));
+                dialog.bek();
+                dialog.bel(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
+            }
+            else
+            {
+                GameObject.Find(StringDecoder.ced("")).GetComponent<MusicManager>().ShowRechargeDialog();
+            }
+            popItems[5].removeAllListeners();
+            popItems[5].setElement(false);
+            GameObject.Find(StringDecoder.ced("jGFudmFz")).transform.Find(StringDecoder.ced("")).gameObject.SetActive(false);
+            popItems[5].addListener(new UnityAction<bool>(OnAutoSaveChanged));
+            return;
+        }
+        Preferences.isAutoSaveInOL = enabled;
+        if (enabled)
+        {
+            new ToastMessage(StringDecoder.ced("J4eq5Yqo5L+d5a2Y5Yqf6IO95bey5omT5byACuetieWGheawtOWHhua1i+mHj+WwhuWCqOWtmOS4iuS4gOasoeaVsOaNrg=="), false);
+        }
+    }
+
+    private void ReadSettingsFromDialog()
+    {
+        if (settingItems[1].ev == 0)
+            LevelSettings.isCaluclateMode = false;
+        else
+            LevelSettings.isCaluclateMode = true;
+        LevelSettings.Type = settingItems[2].ev + 1;
+        if (settingItems[3].ev == 0)
+            LevelSettings.IsCheckAndAlert = true;
+        else
+            LevelSettings.IsCheckAndAlert = false;
+
+        LevelSettings.LevelType = settingItems[4].ev + 1;
+
+        double ruleK = 0d;
+        double.TryParse(settingItems[5].ck, out ruleK);
+        LevelSettings.BackRuleK = ruleK;
+        double.TryParse(settingItems[6].ck, out ruleK);
+        LevelSettings.ForeRuleK = ruleK;
+        int repeatTimes;
+        int.TryParse(settingItems[7].ck, out repeatTimes);
+        if (repeatTimes <= 0 || repeatTimes >= 6)
+        {
+            repeatTimes = 1;
+        }
+        LevelSettings.DigitalRepeatTimes = repeatTimes;
+        LevelSettings.ReadingUnit = settingItems[8].ev + 1;
+        if (settingItems[9].ev == 0)
+            LevelSettings.Is1CmRule = false;
+        else
+            LevelSettings.Is1CmRule = true;
+
+        LevelSettings.Landforms = settingItems[10].ev + 1;
+
+        if (settingItems[11].ev == 0)
+            LevelSettings.IsDoubleSetLevel = true;
+        else
+            LevelSettings.IsDoubleSetLevel = false;
+
+        if (settingItems[12].ev == 0)
+            LevelSettings.IsStationNumsAdjust = true;
+        else
+            LevelSettings.IsStationNumsAdjust = false;
+
+        Station.jj = 1;
+        Station.jk = LevelSettings.bwh();
+        Station.DigitalRepeatTimes = LevelSettings.DigitalRepeatTimes;
+        Station.jl = LevelSettings.IsDoubleSetLevel;
+        level.setInitialParas();
+    }
+
+    public void RefreshStations()
+    {
+        foreach (MenuItem item in stationItems)
+            item.bor();
+    }
+
+    private void RefreshAll()
+    {
+        RefreshStations();
+        ShowStationTable();
+    }
+
+    public void OpenInputDialog()
+    {
+        ConfirmDialog dialog = new ConfirmDialog(true);
+        dialog.bef(StringDecoder.cdv("JARkubgI5YCN6K+R"), StringDecoder.cdv("6K+35YiG5Yir6L6T5YWl5YmN5ryU6K6h5aW955qE6K6+572u77yB77yI5aSH5rOo77ya5Y+q6IO96L6T5YWl5pWw5a2X77yM5LiN6IO96L6T5YWl5raJ5Y+354K55ZG977yJ"), StringDecoder.cdv("Om0="));
+        dialog.bek();
+        InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
+        inputField.text = NumberFormatter.bxn(level.lf, 4, true);
+        dialog.bem(new UnityAction(() =>
+        {
+            double value = 0d;
+            double.TryParse(inputField.text, out value);
+            level.lf = value;
+            CalculateAndShowResult();
+        }));
+    }
+
+    private void CopyResultToClipboard()
+    {
+        Transform menuRoot = GameObject.Find(StringDecoder.cec("")).transform;
+        if (!IsLicenseValid())
+        {
+            menuRoot.Find(StringDecoder.cec("")).gameObject.SetActive(false);
+            if (Preferences.isSeniorAccount)
+            {
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.bec(StringDecoder.cec("LS3kupzmmK/kuIDkuKrliafop4oiQ5ZGY5omA5pyJ5YqR6IO95pyJ6KeC5a+f55WM6Z2i5ZKM5YeP5Zmq5L2392OY6Jedv0VkcGG5ThRA75/ijpBfhitZPYzUG+OFi1/jt4kDf+eLpzvYjMWW4YSV4Za74Y2HJOOCg9aSbjvZnMtIfd6L2KpW3oVR3qtk54Wn54m5CuW9k+eUte+8geKAnDbph4lBUlRJQ0xF4omk5pW055CG5pWw5o2u4oCdLS0="), StringDecoder.cec("6YeH55So6Kej6ZSB5r+A5rS75Lya5ZGY+1NpVU3pvaxHx4U9gh3/wJI019+4k+r31FAA/4UhF2wMhFOQ+61JpP9bd9Qnym45Td9Tu4rVUTf/ies0kdcQXXvt9SPvW372ZfeTk9Sb1nX5sn2pM5BXCueLpzvYjMWW4YSV4Za74Y2HJOOFrNad"));
+                dialog.bek();
+                dialog.bel(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
+                return;
+            }
+            GameObject.Find(StringDecoder.cec("FcGdhcw==")).GetComponent<MusicManager>().ShowRechargeDialog();
+            return;
+        }
+
+        GUIUtility.systemCopyBuffer = level.outputStrs();
+
+        MessageDialog copyDialog = new MessageDialog(true);
+        copyDialog.br.lineSpacing = 1.5f;
+        copyDialog.bex(StringDecoder.cec("LOMH6KeC5a+f5pWw5o2u"), StringDecoder.cec("LS3kuIDplK7lpI3liLbliLDliarotLTph43orr6Is="), StringDecoder.cec("6K6+572uLR3liqDlhaU2NNaSbjvZnMtIfd6L2KDZygNKLfetW8X+KVjzrkgoyixZbhhJXljZB3aC7YjMWW4YSV4Za74Y2H5oiQ5Yqf"));
+        copyDialog.bfi(new UnityAction(() => copyDialog.bfl()));
+        copyDialog.bfj(new UnityAction(() =>
+        {
+            GUIUtility.systemCopyBuffer = StringDecoder.cdq("");
+            new ToastMessage(StringDecoder.cdq(""), false);
+            copyDialog.bfl();
+        }));
+
+        menuRoot.Find(StringDecoder.cec("")).gameObject.SetActive(false);
+    }
+
+    private void CalculateAndShowResult()
+    {
+        resultLines = new List<string>();
+        lastCalcResult = level.bwl();
+        level.calculate(ref resultLines, false);
+        SwitchScreen(ScreenState.SmallResultOutput);
+    }
+
+    public void ShowStationTable()
+    {
+        MenuItem.CurrentPage.screenData.OnValueChanged(true);
+    }
+
+    void OnDestroy()
+    {
+        XmlDocument document = new XmlDocument();
+        document.XmlResolver = null;
+
+        string xmlPath = Application.persistentDataPath + StringDecoder.cej("") + levelId + StringDecoder.cej("");
+        if (!File.Exists(xmlPath))
+        {
+            return;
+        }
+        document.Load(xmlPath);
+        XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cej("")).ChildNodes;
+
+        int recordNumber = nodeList.Count;
+
+        nodeList[recordNumber - 4].Attributes[StringDecoder.cej("")].Value = MenuItem.BestScore.mr;
+        nodeList[recordNumber - 3].Attributes[StringDecoder.cej("")].Value = MenuItem.BestScore.ms;
+        nodeList[recordNumber - 2].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.mr;
+        nodeList[recordNumber - 1].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.ms;
+        document.Save(xmlPath);
+
+        SaveAutoRecord();
+        MenuItem.ClearCurrent();
+        StationPanel.ClearScreenStack();
+    }
+
+    private void ClearHeightContent()
+    {
+        for (int i = 1; i < heightContent.childCount; i++)
+            Destroy(heightContent.GetChild(i).gameObject);
+        heightContent.gameObject.SetActive(false);
+    }
+
+    private void OnRouteTypeChanged(int value)
+    {
+        if (value == 0)
+        {
+            stationItems[0].MenuType = 1;
+            stationItems[StationCount - 1].MenuType = 2;
+
+            stationItems[StationCount - 1].ParentItem = stationItems[0];
+            stationItems[0].ParentItem = stationItems[StationCount - 1];
+
+            stationItems[StationCount - 1].ItemInfo.ks = stationItems[0].ItemInfo.ks;
+            stationItems[StationCount - 1].ItemInfo.jx = stationItems[0].ItemInfo.jx;
+        }
+        else
+        {
+            stationItems[0].MenuType = 4;
+            stationItems[StationCount - 1].MenuType = 5;
+
+            stationItems[StationCount - 1].ParentItem = null;
+            stationItems[0].ParentItem = null;
+
+            if (stationItems[0].ItemInfo.jx == StringDecoder.cet(""))
+                stationItems[StationCount - 1].ItemInfo.jx = StringDecoder.cet("Lk0uQQ==");
+            else
+                stationItems[StationCount - 1].ItemInfo.jx = StringDecoder.cet("");
+        }
+    }
+
+    private void ShowResultLines()
+    {
+        resultText.text = "";
+        for (int i = 0; i < resultLines.Count; ++i)
+        {
+            if (i == resultLines.Count - 1)
+                resultText.text += resultLines[i];
+            else
+                resultText.text += resultLines[i] + StringDecoder.cef("4g==");
+        }
+    }
+
+    private void ClearDetailContent()
+    {
+        for (int i = 1; i < detailContent.childCount; i++)
+            Destroy(detailContent.GetChild(i).gameObject);
+        detailContent.gameObject.SetActive(false);
+    }
+
+    private void BuildSettingsDialog()
+    {
+        LoadSettings();
+
+        settingsDialog = new MessageDialog(StringDecoder.cep(""), StringDecoder.cep(""), true);
+        SceneBuilder.ScrollView = settingsDialog.gd.GetComponentInParent<ScrollRect>();
+        settingsDialog.bfi(new UnityAction(ApplySettings));
+        settingsDialog.bfj(new UnityAction(() => Application.OpenURL(StringDecoder.cdp(""))));
+
+        settingItems = new SettingItem[13];
+        settingItems[0] = settingsDialog.bfb(StringDecoder.cep(""));
+        settingItems[1] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("l4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cep(""));
+        settingItems[2] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), null);
+        settingItems[3] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("l5ivfOWQpg=="), StringDecoder.cep("l6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        settingItems[4] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("mb6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
+        settingItems[5] = settingsDialog.bfa(StringDecoder.cep(""), StringDecoder.cep("apv4u5I="), StringDecoder.cep("HG0="));
+        settingItems[6] = settingsDialog.bfa(StringDecoder.cep(""), StringDecoder.cep("vKQ0red="), StringDecoder.cep("HG0="));
+        settingItems[7] = settingsDialog.bfa(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("l6yh"));
+        settingItems[8] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("HG18Y218bQ=="), StringDecoder.cep("l7O7lxjlvpfmlbDmjaY="));
+        settingItems[9] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("QS41Y218MWNt"), StringDecoder.cep("v5Ry4omkMS41fM6UcuKJpDMuMA=="));
+        settingItems[10] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("laGr"));
+        settingItems[11] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("l5ivfOWQpg=="), StringDecoder.cep("OWM="));
+        settingItems[12] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), null);
+        settingsReady = false;
+
+        if (LevelSettings.isCaluclateMode)
+        {
+            settingItems[1].ev = 1;
+            settingItems[1].ck = StringDecoder.cep("");
+        }
+        else
+        {
+            settingItems[1].ev = 0;
+            settingItems[1].ck = StringDecoder.cep("");
+        }
+        OnCalculateModeChanged(settingItems[1].ev);
+
+        if (LevelSettings.Type == 1)
+        {
+            settingItems[2].ev = 0;
+            settingItems[2].ck = StringDecoder.cep("");
+        }
+        else
+        {
+            settingItems[2].ev = 1;
+            settingItems[2].ck = StringDecoder.cep("");
+        }
+
+        if (LevelSettings.IsCheckAndAlert)
+        {
+            settingItems[3].ev = 0;
+            settingItems[3].ck = StringDecoder.cep("l5iv");
+        }
+        else
+        {
+            settingItems[3].ev = 1;
+            settingItems[3].ck = StringDecoder.cep("lJCm");
+        }
+
+        switch (LevelSettings.LevelType)
+        {
+            case 1:
+                settingItems[4].ev = 0;
+                settingItems[4].ck = StringDecoder.cep("NVMwNQ==");
+                break;
+            case 2:
+                settingItems[4].ev = 1;
+                settingItems[4].ck = StringDecoder.cep("5Y2B");
+                break;
+        }
+        OnLevelTypeChanged(settingItems[4].ev);
+        settingItems[5].ck = "" + LevelSettings.BackRuleK;
+        settingItems[6].ck = "" + LevelSettings.ForeRuleK;
+        settingItems[7].ck = "" + LevelSettings.DigitalRepeatTimes;
+        switch (LevelSettings.ReadingUnit)
+        {
+            case 1:
+                settingItems[8].ev = 0;
+                settingItems[8].ck = StringDecoder.cep("HG0=");
+                break;
+            case 2:
+                settingItems[8].ev = 1;
+                settingItems[8].ck = StringDecoder.cep("Em0=");
+                break;
+            case 3:
+                settingItems[8].ev = 2;
+                settingItems[8].ck = StringDecoder.cep("FW0=");
+                break;
+        }
+        if (LevelSettings.Is1CmRule)
+        {
+            settingItems[9].ev = 1;
+            settingItems[9].ck = StringDecoder.cep("QGNt");
+        }
+        else
+        {
+            settingItems[9].ev = 0;
+            settingItems[9].ck = StringDecoder.cep("QS41Y20=");
+        }
+
+        if (LevelSettings.Landforms == 1)
+        {
+            settingItems[10].ev = 0;
+            settingItems[10].ck = StringDecoder.cep("");
+        }
+        else
+        {
+            settingItems[10].ev = 1;
+            settingItems[10].ck = StringDecoder.cep("lLGx5Yy6");
+        }
+
+        if (LevelSettings.IsDoubleSetLevel)
+        {
+            settingItems[11].ev = 0;
+            settingItems[11].ck = StringDecoder.cep("l5iv");
+        }
+        else
+        {
+            settingItems[11].ev = 1;
+            settingItems[11].ck = StringDecoder.cep("lJCm");
+        }
+
+        if (LevelSettings.IsStationNumsAdjust)
+        {
+            settingItems[12].ev = 0;
+            settingItems[12].ck = StringDecoder.cep("l6y3");
+        }
+        else
+        {
+            settingItems[12].ev = 1;
+            settingItems[12].ck = StringDecoder.cep("l7Sm");
+        }
+
+        settingItems[1].bgl(new UnityAction<int>(OnCalculateModeChanged));
+        settingItems[2].bgl(new UnityAction<int>(OnRouteTypeChanged));
+        settingItems[4].bgl(new UnityAction<int>(OnLevelTypeChanged));
+        settingItems[7].bgm(new UnityAction<string>(OnDigitalRepeatTimesChanged));
+
+        settingsReady = true;
+    }
+
+    public void LoadLevelFromXml()
+    {
+        XmlDocument document = new XmlDocument();
+        document.XmlResolver = null;
+        string xmlPath = Application.persistentDataPath + StringDecoder.cen("") + levelId + StringDecoder.cen("");
+
+        document.Load(xmlPath);
+        XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cen("")).ChildNodes;
+
+        level = new LevelSettings(nodeList[0].Attributes[StringDecoder.cen("")].Value);
+
+        MenuItem.LevelCalculator = level;
+        MenuItem.BestScore = new StationPair(nodeList[1].Attributes[StringDecoder.cen("")].Value, nodeList[2].Attributes[StringDecoder.cen("")].Value);
+        MenuItem.LastScore = new StationPair(nodeList[3].Attributes[StringDecoder.cen("")].Value, nodeList[4].Attributes[StringDecoder.cen("")].Value);
+
+        SaveSettings();
+        stationItems = new List<MenuItem>();
+        MenuItem startItem = new MenuItem(LevelSettings.Type == 1 ? 1 : 4, CreateStationItem(), null, level.ld, false);
+        stationItems.Add(startItem);
+
+        for (int i = 0; i < level.bwi(); i++)
+        {
+            bool isRemovable = true;
+            if (i == 0 || i == level.bwi() - 1)
+                isRemovable = false;
+            MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.lg[i], null, isRemovable);
+            stationItems.Add(stationItem);
+        }
+
+        if (LevelSettings.Type == 1)
+        {
+            MenuItem endItem = new MenuItem(2, CreateStationItem(), null, level.le, false);
+            stationItems.Add(endItem);
+
+            startItem.ParentItem = endItem;
+            endItem.ParentItem = startItem;
+        }
+        else
+        {
+            MenuItem endItem = new MenuItem(5, CreateStationItem(), null, level.le, false);
+            stationItems.Add(endItem);
+        }
+
+        startItem.Toggle.isOn = true;
+        new ToastMessage(StringDecoder.cen("JE4uQ30u5paH5Lu25omT5byA5oiQ5Yqf77yB"), false);
+    }
+
+    public void RemoveCurrentStation()
+    {
+        int index = 0;
+        foreach (MenuItem item in stationItems)
+        {
+            if (item.Toggle.isOn)
+                break;
+            ++index;
+        }
+        if (index < 0)
+        {
+            index = 0;
+        }
+
+        stationItems[index].Toggle.isOn = false;
+        stationItems[index - 1].Toggle.isOn = true;
+        level.removeStation(stationItems[index].Station.jn);
+        stationItems[index].RemoveToggle();
+        stationItems.RemoveAt(index);
+        for (int i = index; i < StationCount; i++)
+        {
+            stationItems[i].bor();
+        }
+    }
+
+    private void SaveSettings()
+    {
+        XmlDocument document = new XmlDocument();
+
+        string xmlPath = Application.persistentDataPath + StringDecoder.ceq("") + levelId + StringDecoder.ceq("");
+        string directoryPath = Application.persistentDataPath + StringDecoder.ceq("");
+        if (!Directory.Exists(directoryPath))
+        {
+            Directory.CreateDirectory(directoryPath);
+        }
+
+        XmlElement root = document.CreateElement(StringDecoder.ceq(""));
+        document.AppendChild(root);
+        XmlElement element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.IsDoubleSetLevel.ToString());
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq("HnNDaGVja0FuZEFsZXJ0"));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.IsCheckAndAlert.ToString());
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq("A3lwZQ=="));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.Type.ToString());
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.IsStationNumsAdjust.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.LevelType.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq("FWFja1J1bGVL"));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.BackRuleK.ToString());
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq("EW9yZVJ1bGVL"));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.ForeRuleK.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.Is1CmRule.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq("G2FuZGZvcm1z"));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.Landforms.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq("BWVhZGluZ1VuaXQ="));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.ReadingUnit.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.DigitalRepeatTimes.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.isCaluclateMode.ToString());
+        root.AppendChild(element);
+
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.BestScore.mr);
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.BestScore.ms);
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.LastScore.mr);
+        root.AppendChild(element);
+        element = document.CreateElement(StringDecoder.ceq(""));
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.LastScore.ms);
+        root.AppendChild(element);
+
+        document.Save(xmlPath);
+    }
+
+    //roundingtype
+    private void OnRoundingTypeChanged(int type)
+    {
+        if (type == 0)
+        {
+            Preferences.RoundingType = 1;
+            new ToastMessage(StringDecoder.cdz("LS3kv6PmlK4g6L655YiG57qn5qihCuW8j++8iOW9k+WIhuaVsO+8nOS9jey/m++8jO+8jDPlkozlpKfml7blsI/mlbDlrZcw"), false);
+        }
+        else
+        {
+            Preferences.RoundingType = 2;
+            new ToastMessage(StringDecoder.cdz("KOW+k+WFpeaVsOWtl++8n++8jOS9jey/m++8jDPlkozlpKfml7blsI/mlbDlrZcwCi3lvZPliIbmlbDvvJzkvY3ov5vvvIws6byTI+WIhuaVsOaEnyzmhI/kuYnlt6/ku6Uw5Y+v6Ieq5Yqo5Y+W5raI"), false);
+        }
+        new ToastMessage(StringDecoder.cdz("6K6+5YaM55Sf5pWIQQA="), false);
+    }
+
+    private void OnLevelTypeChanged(int value)
+    {
+        LevelSettings.LevelType = value + 1;
+        if (LevelSettings.bwh())
+        {
+            settingItems[5].bgi(false);
+            settingItems[6].bgi(false);
+            settingItems[9].bgi(false);
+            settingItems[7].bgi(true);
+            foreach (Station station in level.lg)
+                station.bwg();
+        }
+        else
+        {
+            settingItems[5].bgi(true);
+            settingItems[6].bgi(true);
+            settingItems[9].bgi(true);
+            settingItems[7].bgi(false);
+        }
+    }
+
+    private void OnCalculateModeChanged(int value)
+    {
+        if (value == 1)
+        {
+            LevelSettings.isCaluclateMode = true;
+            settingItems[7].bgi(false);
+            settingItems[11].ev = 0;
+            settingItems[11].ck = StringDecoder.ces("l6y3");
+
+            settingItems[11].bgi(false);
+
+            if (settingsReady)
+            {
+                new ToastMessage(StringDecoder.ces("LS3lvZPnlKjorqHnrpfmqKHlvI/vvIzpu5jorqTkuLrljZXlvIDkuakp"), false);
+            }
+        }
+        else
+        {
+            LevelSettings.isCaluclateMode = false;
+            settingItems[11].bgi(true);
+            if (level.getIsDigitalLevel())
+                settingItems[7].bgi(true);
+        }
+    }
+
+    //增设
+    private void AddStation()
+    {
+        Station station = new Station(MenuItem.BestScore.bzq(), 0, 1);
+        level.addNewStation(station, null);
+        MenuItem stationItem = new MenuItem(3, CreateStationItem(), station, null, true);
+        stationItems.Insert(StationCount - 2, stationItem);
+
+        stationItem.Toggle.transform.SetSiblingIndex(StationCount - 3);
+
+        stationItem.Toggle.isOn = true;
+
+        if (StationCount > 5)
+        {
+            RectTransform rootRect = stationRoot as RectTransform;
+            rootRect.position = new Vector3(rootRect.position.x - 160f * StationCount, rootRect.position.y, rootRect.position.z);
+        }
+        stationItems[StationCount - 2].bor();
+    }
+
+    private void LoadSettings()
+    {
+        XmlDocument document = new XmlDocument();
+        document.XmlResolver = null;
+        string xmlPath = Application.persistentDataPath + StringDecoder.cer("") + levelId + StringDecoder.cer("");
+        if (!File.Exists(xmlPath))
+        {
+            if (MenuItem.BestScore == null)
+                MenuItem.BestScore = new StationPair(StringDecoder.cer("RVA="), "");
+
+            if (MenuItem.LastScore == null)
+                MenuItem.LastScore = new StationPair(StringDecoder.cer("U00="), "");
+            return;
+        }
+
+        try
+        {
+            document.Load(xmlPath);
+            XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cer("")).ChildNodes;
+
+            LevelSettings.IsDoubleSetLevel = nodeList[0].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            LevelSettings.IsCheckAndAlert = nodeList[1].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            LevelSettings.Type = int.Parse(nodeList[2].Attributes[StringDecoder.cer("")].Value);
+            LevelSettings.IsStationNumsAdjust = nodeList[3].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            LevelSettings.LevelType = int.Parse(nodeList[4].Attributes[StringDecoder.cer("")].Value);
+
+            LevelSettings.BackRuleK = double.Parse(nodeList[5].Attributes[StringDecoder.cer("")].Value);
+            LevelSettings.ForeRuleK = double.Parse(nodeList[6].Attributes[StringDecoder.cer("")].Value);
+            LevelSettings.Is1CmRule = nodeList[7].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+
+            LevelSettings.Landforms = int.Parse(nodeList[8].Attributes[StringDecoder.cer("")].Value);
+            LevelSettings.ReadingUnit = int.Parse(nodeList[9].Attributes[StringDecoder.cer("")].Value);
+            LevelSettings.DigitalRepeatTimes = int.Parse(nodeList[10].Attributes[StringDecoder.cer("")].Value);
+            LevelSettings.isCaluclateMode = nodeList[11].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+
+            string pointName = nodeList[12].Attributes[StringDecoder.cer("")].Value;
+            string pointValue = nodeList[13].Attributes[StringDecoder.cer("")].Value;
+            if (pointName == "" && pointValue == "")
+                MenuItem.BestScore = new StationPair(StringDecoder.cer("RVA="), "");
+            else
+                MenuItem.BestScore = new StationPair(pointName, pointValue);
+
+            pointName = nodeList[14].Attributes[StringDecoder.cer("")].Value;
+            pointValue = nodeList[15].Attributes[StringDecoder.cer("")].Value;
+            if (pointName == "" && pointValue == "")
+                MenuItem.LastScore = new StationPair(StringDecoder.cer("U00="), "");
+            else
+                MenuItem.LastScore = new StationPair(pointName, pointValue);
+
+            Station.jj = 1;
+            Station.jk = LevelSettings.bwh();
+            Station.DigitalRepeatTimes = LevelSettings.DigitalRepeatTimes;
+            Station.jl = LevelSettings.IsDoubleSetLevel;
+        }
+        catch (Exception e)
+        {
+            File.Delete(xmlPath);
+            if (MenuItem.BestScore == null)
+                MenuItem.BestScore = new StationPair(StringDecoder.cer("RVA="), "");
+
+            if (MenuItem.LastScore == null)
+                MenuItem.LastScore = new StationPair(StringDecoder.cer("U00="), "");
+            Debug.Log(string.Format(StringDecoder.cer(""), e));
+        }
+    }
+}

@@ -1,0 +1,1307 @@
+using UnityEngine;
+using Algorithm;
+using System.IO;
+using UnityEngine.UI;
+using System.Xml;
+using InterfaceClass;
+using UnityEngine.SceneManagement;
+using System.Collections.Generic;
+using System;
+using CodeStage.AntiCheat.Storage;
+using ImageAdapt;
+
+public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveOlItem, IAutoSaveHandler, ILevelSettingsHost
+{
+    private MessageDialog settingsDialog;
+    private SettingItem[] AndroidUniversalSettingsButtons;//所有设置界面项目按钮
+    private PopContainerItem[] PopContainerItems;
+    private Text selfInput_OutputText;
+    private bool isCaluclateModeAmending;
+    private bool isDigitalLevel;
+    private LevelSettings2 readingRecord;
+    private List<string> _testResultStrings;//测试结果展示
+    private string _leveLMode;
+    private ScreenState _currentMode;
+    private Sprite[] goBackSprites;
+    private string objNoInputInfo;
+    private string remark;
+    private ScrollRect inputArea;
+    private Scrollbar inputAreaScrollBar;
+    private RectTransform fixtedInputArea;
+    private RectTransform multiInputArea;
+    private RectTransform computeArea;
+    private Transform smallOrBigOrinputAreaParentTransform;
+    private Button advanceGoBackOrRecordOrAddStationButton;
+    private Button goBackToResultOutputTableBtn;
+    private Image typeImage;
+    private List<MenuItem> dynamicRowNumberContainer;
+
+    public ScreenState State
+    {
+        get
+        {
+            return _currentMode;
+        }
+
+        set
+        {
+            _currentMode = value;
+        }
+    }
+
+    public string TypeString
+    {
+        get
+        {
+            return objNoInputInfo;
+        }
+
+        set
+        {
+            objNoInputInfo = value;
+        }
+    }
+
+    public string Remark
+    {
+        get
+        {
+            return remark;
+        }
+
+        set
+        {
+            remark = value;
+        }
+    }
+
+    public bool HasSavedFile
+    {
+        get
+        {
+            string path = Application.persistentDataPath + StringDecoder.cgh("ekF1dG8v") + _leveLMode + StringDecoder.cgh("");
+            if (File.Exists(path))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+    }
+
+    private int rowIndex
+    {
+        get
+        {
+            return dynamicRowNumberContainer.Count;
+        }
+    }
+
+    private StationPanel CurrentPanel
+    {
+        get
+        {
+            return MenuItem.CurrentPage;
+        }
+    }
+
+    private void Start()
+    {
+        Umeng.Analytics.bby(StringDecoder.cgi("3zM="));
+        dynamicRowNumberContainer = new List<MenuItem>();
+        MenuItem.PageIndex = 0;
+        _leveLMode = StringDecoder.cgi("3zM=");
+
+        goBackSprites = new Sprite[3];
+        goBackSprites[0] = SurveyHelpers.LoadPlainSprite(StringDecoder.cgi(""));
+        goBackSprites[1] = SurveyHelpers.LoadPlainSprite(StringDecoder.cgi(""));
+        goBackSprites[2] = SurveyHelpers.LoadPlainSprite(StringDecoder.cgi(""));
+        MenuItem.Progress = this;
+
+        Transform MainCanvas = GameObject.Find(StringDecoder.cgi("")).transform;
+
+        inputArea = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<ScrollRect>();
+        inputAreaScrollBar = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Scrollbar>();
+        fixtedInputArea = MainCanvas.Find(StringDecoder.cgi("")).transform as RectTransform;
+        multiInputArea = MainCanvas.Find(StringDecoder.cgi("")).transform as RectTransform;
+        computeArea = MainCanvas.Find(StringDecoder.cgi("")).transform as RectTransform;
+        MenuItem.SetContentRoot(fixtedInputArea);
+        smallOrBigOrinputAreaParentTransform = MainCanvas.Find(StringDecoder.cgi("")).transform;
+
+        advanceGoBackOrRecordOrAddStationButton = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Button>();
+        goBackToResultOutputTableBtn = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Button>();
+        typeImage = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Image>();
+        selfInput_OutputText = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Text>();
+
+        SceneBuilder.BuildMenu(StringDecoder.cgi("sW1scy8=") + _leveLMode, this);
+        goBackToResultOutputTableBtn.onClick.AddListener(newAddStation);
+
+        PopContainerItems = PopFactory.bdi(StringDecoder.cgi("sW1scy8=") + _leveLMode);
+        PopContainerItems[0].setElement(Preferences.isShowUnit);
+        PopContainerItems[0].addListener(isPrintedInDirectionOfPerspective_toggled);
+        PopContainerItems[1].setElement(Preferences.RoundingType - 1);
+        PopContainerItems[1].addListener(roundingType_dropdownvalueChanged);
+        PopContainerItems[2].setElement(Preferences.observeOrder);
+        PopContainerItems[2].addListener(observeOrder_dropdownvalueChanged);
+        PopContainerItems[3].addListener(OpenSettings);
+        PopContainerItems[4].addListener(CopyResult);
+        PopContainerItems[5].setElement(Preferences.isAutoSaveInOL);
+        PopContainerItems[5].addListener(isAutoSaveInOL_toggled);
+        PopContainerItems[6].addListener(GameObject.Find("Canvas").GetComponent<GameManagerHelper>().ClearFileList);
+
+        GameManagerHelper.isMonitorRightSlide = false;
+
+        if (Preferences.lastMessage != "")
+        {
+            LoadLevelFile(Preferences.lastMessage);
+            return;
+        }
+        if (!Preferences.isAutoSaveInOL || !HasSavedFile)
+        {
+            CreateDefaultLevel();
+        }
+    }
+
+    public void OnBackPressed()
+    {
+        if (State == ScreenState.InputData)
+        {
+            MainManager.nodeID = StringDecoder.cgj("czM=");
+            SceneManager.LoadScene(StringDecoder.cgj(""));
+            return;
+        }
+        SwitchMode(ScreenState.InputData);
+    }
+
+    public void OnBackRequested()
+    {
+        OnBackPressed();
+    }
+
+    private void SwitchMode(ScreenState mode)
+    {
+        State = mode;
+        switch (State)
+        {
+            case ScreenState.InputData:
+                ResetReadCounts();
+                ClearHeightTable();
+                ClearDetailTable();
+                fixtedInputArea.gameObject.SetActive(true);
+                typeImage.sprite = goBackSprites[0];
+                goBackToResultOutputTableBtn.onClick.RemoveAllListeners();
+                goBackToResultOutputTableBtn.onClick.AddListener(newAddStation);
+                advanceGoBackOrRecordOrAddStationButton.gameObject.SetActive(true);
+                selfInput_OutputText.gameObject.SetActive(false);
+                inputArea.horizontal = false;
+                inputArea.horizontalScrollbar = null;
+                inputArea.content = fixtedInputArea;
+                inputAreaScrollBar.gameObject.SetActive(false);
+                smallOrBigOrinputAreaParentTransform.parent.gameObject.SetActive(true);
+                dynamicRowNumberContainer[0].Toggle.isOn = true;
+                break;
+            case ScreenState.SmallResultOutput:
+                advanceGoBackOrRecordOrAddStationButton.gameObject.SetActive(false);
+                selfInput_OutputText.gameObject.SetActive(true);
+                smallOrBigOrinputAreaParentTransform.parent.gameObject.SetActive(false);
+                CurrentPanel.screenData.Toggle.isOn = false;
+                ShowHeightTable();
+                ShowResultText();
+                break;
+            case ScreenState.BigResultOutput:
+                ShowDetailView();
+                break;
+        }
+    }
+
+    private void ShowResultText()
+    {
+        selfInput_OutputText.text = "";
+        for (int i = 0; i < _testResultStrings.Count; i++)
+        {
+            if (i == (_testResultStrings.Count - 1))
+            {
+                selfInput_OutputText.text += _testResultStrings[i];
+            }
+            else
+            {
+                selfInput_OutputText.text = selfInput_OutputText.text + _testResultStrings[i] + StringDecoder.cgv("ZQ==");
+            }
+        }
+    }
+
+    public void OpenLevelValueDialog()
+    {
+        ConfirmDialog dialog = new ConfirmDialog(true);
+        dialog.bef(StringDecoder.cgl(""), StringDecoder.cgl(""), StringDecoder.cgl("8m0="));
+        dialog.bek();
+        InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
+        inputField.text = NumberFormatter.bxn(readingRecord.lf, 4, true);
+        dialog.bem(delegate
+        {
+            double value = 0d;
+            double.TryParse(inputField.text, out value);
+            readingRecord.lf = value;
+            Calculate();
+        });
+    }
+
+    public void OpenLevelValueEditor()
+    {
+        OpenLevelValueDialog();
+    }
+
+    private void Calculate()
+    {
+        _testResultStrings = new List<string>();
+        isDigitalLevel = readingRecord.bzk();
+        ((LevelCalculationInDegree)readingRecord).calculate(ref _testResultStrings, false);
+        SwitchMode(ScreenState.SmallResultOutput);
+    }
+
+    private void OpenSettings()
+    {
+        BuildSettingsDialog();
+        GameObject.Find(StringDecoder.cgq("K2FudmFz")).transform.Find(StringDecoder.cgq("")).gameObject.SetActive(false);
+    }
+
+    private void CopyResult()
+    {
+        Transform canvas = GameObject.Find(StringDecoder.cgr("")).transform;
+        if (JudgeKeyAvailability() == -100)
+        {
+            canvas.Find(StringDecoder.cgr("")).gameObject.SetActive(false);
+            if (Preferences.isSeniorAccount)
+            {
+                ConfirmDialog aw = new ConfirmDialog(true);
+                aw.bec("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                aw.bek();
+                aw.bel(delegate
+                {
+                    MainManager.mainManager.ShowContactPanelCheck();
+                });
+                return;
+            }
+            GameObject.Find("ContainerScaleManagerOne").GetComponent<MusicManager>().ShowRechargeDialog();
+            return;
+        }
+        GUIUtility.systemCopyBuffer = ((LevelCalculationInDegree)readingRecord).outputStrs();
+        MessageDialog resultDialog = new MessageDialog(true);
+        resultDialog.br.lineSpacing = 1.5f;
+        resultDialog.bex(StringDecoder.cgr(""), StringDecoder.cgr(""), StringDecoder.cgr(""));
+        resultDialog.bfi(delegate
+        {
+            resultDialog.bfl();
+        });
+        resultDialog.bfj(delegate
+        {
+            GUIUtility.systemCopyBuffer = StringDecoder.cgg("");
+            new ToastMessage(StringDecoder.cgg(""), false);
+            resultDialog.bfl();
+        });
+        canvas.Find(StringDecoder.cgr("")).gameObject.SetActive(false);
+    }
+
+    private void ClearDetailTable()
+    {
+        for (int i = 1; i < computeArea.childCount; i++)
+        {
+            Destroy(computeArea.GetChild(i).gameObject);
+        }
+        computeArea.gameObject.SetActive(false);
+    }
+
+    private void ClearHeightTable()
+    {
+        for (int i = 1; i < multiInputArea.childCount; i++)
+        {
+            Destroy(multiInputArea.GetChild(i).gameObject);
+        }
+        multiInputArea.gameObject.SetActive(false);
+    }
+
+    public GameObject SpawnStationNode()
+    {
+        GameObject gameObject = Instantiate(Resources.Load(StringDecoder.cgw("")) as GameObject);
+        gameObject.transform.SetParent(smallOrBigOrinputAreaParentTransform, false);
+        return gameObject;
+    }
+
+    public GameObject SpawnStationNodeSlot()
+    {
+        return SpawnStationNode();
+    }
+
+    public GameObject SpawnHeightRowSlot()
+    {
+        GameObject gameObject = Instantiate(Resources.Load(StringDecoder.cgx("")) as GameObject);
+        gameObject.transform.SetParent(multiInputArea, false);
+        return gameObject;
+    }
+
+    public GameObject SpawnHeightRow()
+    {
+        return SpawnHeightRowSlot();
+    }
+
+    public GameObject SpawnDetailRowSlot()
+    {
+        GameObject gameObject = Instantiate(Resources.Load("_Prefab/Universal/Levelling/Prefabs/DynamicTestResultInputColumn/ComputeInfoWithInputField") as GameObject);
+        gameObject.transform.SetParent(computeArea, false);
+        return gameObject;
+    }
+
+    public GameObject SpawnDetailRow()
+    {
+        return SpawnDetailRowSlot();
+    }
+
+    private void ApplySettings()
+    {
+        ReadSettingsFromItems();
+        SaveSettings();
+        settingsDialog.bfl();
+        SceneBuilder.ScrollView = GameObject.Find(StringDecoder.chm("")).GetComponent<ScrollRect>();
+        RefreshAll();
+    }
+
+    private void RefreshAll()
+    {
+        RefreshNodeList();
+        EnableHierarchy();
+    }
+
+    public void RestoreLevelFromFile()
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.XmlResolver = null;
+        string path = Application.persistentDataPath + StringDecoder.chd("") + _leveLMode + StringDecoder.chd("");
+        xmlDocument.Load(path);
+        XmlNodeList childNodeList = xmlDocument.SelectSingleNode(StringDecoder.chd("")).ChildNodes;
+        readingRecord = new LevelSettings2(childNodeList[0].Attributes[StringDecoder.chd("")].Value);
+        MenuItem.LevelCalculator = readingRecord;
+        MenuItem.BestScore = new StationPair(childNodeList[1].Attributes[StringDecoder.chd("")].Value, childNodeList[2].Attributes[StringDecoder.chd("")].Value);
+        MenuItem.LastScore = new StationPair(childNodeList[3].Attributes[StringDecoder.chd("")].Value, childNodeList[4].Attributes[StringDecoder.chd("")].Value);
+        SaveSettings();
+        dynamicRowNumberContainer = new List<MenuItem>();
+        MenuItem startRow = new MenuItem(LevelSettings2.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.ld, false);
+        dynamicRowNumberContainer.Add(startRow);
+        for (var i = 0; i < readingRecord.bzh(); i++)
+        {
+            bool isMiddle = true;
+            if (i == 0 || i == readingRecord.bzh() - 1)
+            {
+                isMiddle = false;
+            }
+            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.lg[i], null, isMiddle);
+            dynamicRowNumberContainer.Add(dr);
+        }
+        if (LevelSettings2.Type == 1)
+        {
+            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.le, false);
+            dynamicRowNumberContainer.Add(endRow);
+            startRow.ParentItem = endRow;
+            endRow.ParentItem = startRow;
+        }
+        else
+        {
+            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.le, false);
+            dynamicRowNumberContainer.Add(endRow);
+        }
+        startRow.Toggle.isOn = true;
+        new ToastMessage(StringDecoder.chd(""), false);
+    }
+
+    public void LoadSavedLevel()
+    {
+        RestoreLevelFromFile();
+    }
+
+    public void outputData_toggled(int value)//isCaluclateMode
+    {
+        if (value == 1)
+        {
+            LevelSettings2.isCaluclateMode = true;
+            AndroidUniversalSettingsButtons[7].bgi(false);
+            AndroidUniversalSettingsButtons[11].ev = 0;
+            AndroidUniversalSettingsButtons[11].ck = StringDecoder.chi("");
+            AndroidUniversalSettingsButtons[11].bgi(false);
+            if (isCaluclateModeAmending)
+            {
+                new ToastMessage(StringDecoder.chi(""), false);
+            }
+        }
+        else
+        {
+            LevelSettings2.isCaluclateMode = false;
+            AndroidUniversalSettingsButtons[11].bgi(true);
+            if (((LevelCalculationInDegree)readingRecord).getIsDigitalLevel())
+            {
+                AndroidUniversalSettingsButtons[7].bgi(true);
+            }
+        }
+    }
+
+    private void observeOrder_dropdownvalueChanged(int value)
+    {
+        Preferences.observeOrder = value;
+        CurrentPanel.setHierarchy();
+        new ToastMessage(StringDecoder.cgp(""), false);
+    }
+
+    private void SaveSettings()
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        string savePath = Application.persistentDataPath + StringDecoder.chg("") + _leveLMode + StringDecoder.chg("");
+        string folderPath = Application.persistentDataPath + StringDecoder.chg("");
+        if (!Directory.Exists(folderPath))
+        {
+            Directory.CreateDirectory(folderPath);
+        }
+        XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlDocument.AppendChild(xmlElement);
+        XmlElement xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsRecordMode.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsCheckAndAlert.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.Type.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsStationNumsAdjust.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.LevelType.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.BackRuleK.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.ForeRuleK.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsOpticalMicrometer.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.Landforms.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.ReadingUnit.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.DigitalRepeatTimes.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.isCaluclateMode.ToString());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.BestScore.mr);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.BestScore.ms);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.LastScore.mr);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.LastScore.ms);
+        xmlElement.AppendChild(xmlNode);
+        xmlDocument.Save(savePath);
+    }
+
+    private void newAddStation()
+    {
+        Station station = new Station(MenuItem.BestScore.bzq(), 0, 1);
+        ((LevelCalculationInDegree)readingRecord).addNewStation(station, null);
+        MenuItem dr = new MenuItem(3, SpawnStationNode(), station, null, true);
+        dynamicRowNumberContainer.Insert(rowIndex - 2, dr);
+        dr.Toggle.transform.SetSiblingIndex(rowIndex - 3);
+        dr.Toggle.isOn = true;
+        if (rowIndex > 5)
+        {
+            RectTransform rt = smallOrBigOrinputAreaParentTransform as RectTransform;
+            rt.position = new Vector3(rt.position.x - 160f * rowIndex, rt.position.y, rt.position.z);
+        }
+        dynamicRowNumberContainer[rowIndex - 2].bor();
+    }
+
+    public void EnableHierarchy()
+    {
+        MenuItem.CurrentPage.screenData.OnValueChanged(true);
+    }
+
+    public void ShowHierarchyPanel()
+    {
+        EnableHierarchy();
+    }
+
+    private int JudgeKeyAvailability()
+    {
+        try
+        {
+            if (ObscuredPrefs.HasKey(StringDecoder.cgu("")))
+            {
+                string accountToken = Preferences.AccountToken;
+                string code = accountToken.Substring(2, 6);
+                string[] parts = new string[6];
+                parts[0] = SystemInfo.deviceUniqueIdentifier.ToLower().Substring(8, 1);
+                parts[1] = ObscuredPrefs.GetString(StringDecoder.cgu(""), "")[3].ToString();
+                parts[2] = SystemInfo.deviceUniqueIdentifier.ToUpper().Substring(3, 1);
+                parts[3] = ObscuredPrefs.GetInt(StringDecoder.cgu(""), 0).ToString().Substring(0, 1);
+                string month = ObscuredPrefs.GetInt(StringDecoder.cgu("v29udGg="), 0).ToString();
+                parts[4] = month.Substring(month.Length - 1, 1);
+                parts[5] = SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1);
+                if (code == string.Concat(parts) && CheckCodeValidator.cah(StringDecoder.cgu(""), accountToken, ObscuredPrefs.GetString(StringDecoder.cgu(""), "")))
+                {
+                    return 100;
+                }
+            }
+        }
+        catch (Exception)
+        {
+        }
+        return -100;
+    }
+
+    public void ShowHeightTable()
+    {
+        typeImage.sprite = goBackSprites[1];
+        goBackToResultOutputTableBtn.onClick.RemoveAllListeners();
+        goBackToResultOutputTableBtn.onClick.AddListener(ShowDetailView);
+        inputAreaScrollBar.gameObject.SetActive(false);
+        HideInputArea();
+        ClearDetailTable();
+        multiInputArea.gameObject.SetActive(true);
+        inputArea.horizontal = false;
+        inputArea.horizontalScrollbar = null;
+        inputArea.content = multiInputArea;
+        string[] heightTableStrings = ((LevelCalculationInDegree)readingRecord).ConsoleHeightTable();
+        for (var i = 0; i < heightTableStrings.Length; i++)
+        {
+            LevelInfoPanel levelInfoPanel = new LevelInfoPanel(SpawnHeightRowSlot(), 3);
+            levelInfoPanel.SetThreeFieldsFromText(heightTableStrings[i]);
+        }
+    }
+
+    public void ShowHeightView()
+    {
+        ShowHeightTable();
+    }
+
+    private void readingTimes_Changed(string sstr)//DigitalRepeatTimes
+    {
+        int repeatTime = 0;
+
+        int.TryParse(sstr, out repeatTime);
+        if (repeatTime <= 0 || repeatTime >= 6)
+        {
+            repeatTime = 1;
+            new ToastMessage(StringDecoder.chk(""), true);
+        }
+
+        LevelSettings2.DigitalRepeatTimes = repeatTime;
+        Station.DigitalRepeatTimes = repeatTime;
+        foreach (Station station in readingRecord.lg)
+        {
+            station.bwg();
+        }
+    }
+
+    private void roundingType_dropdownvalueChanged(int value)//RoundingType
+    {
+        if (value == 0)
+        {
+            Preferences.RoundingType = 1;
+            new ToastMessage(StringDecoder.cgo(""), false);
+        }
+        else
+        {
+            Preferences.RoundingType = 2;
+            new ToastMessage(StringDecoder.cgo(""), false);
+        }
+
+        new ToastMessage(StringDecoder.cgo(""), false);
+    }
+
+    public void SaveLevelAs(string fileName)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        string createTime = DateTime.Now.ToFileTime().ToString();
+        string savePath = Application.persistentDataPath + StringDecoder.cha("") + _leveLMode + StringDecoder.cha("xQ==") + createTime + StringDecoder.cha("");
+        XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cha("uGF2ZUZpbGU="));
+        xmlElement.SetAttribute(StringDecoder.cha(""), fileName);
+        xmlElement.SetAttribute(StringDecoder.cha("v3lwZQ=="), _leveLMode);
+        xmlElement.SetAttribute(StringDecoder.cha("v3lwZVN0cg=="), objNoInputInfo);
+        xmlElement.SetAttribute(StringDecoder.cha("uHByaXRlU3Ry"), remark);
+        xmlElement.SetAttribute(StringDecoder.cha("r2F0ZQ=="), createTime);
+        xmlElement.SetAttribute(StringDecoder.cha(""), StringDecoder.cha(""));
+        xmlDocument.AppendChild(xmlElement);
+        XmlElement xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
+        xmlNode.SetAttribute(StringDecoder.cha(""), ((LevelCalculationInDegree)readingRecord).outputStrs());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.mr);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.ms);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.LastScore.mr);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.LastScore.ms);
+        xmlElement.AppendChild(xmlNode);
+        xmlDocument.Save(savePath);
+
+        new ToastMessage(StringDecoder.cha(""), false);
+    }
+
+    public void SaveLevelFile(string fileName)
+    {
+        SaveLevelAs(fileName);
+    }
+
+    public void ShowDetailView()
+    {
+        if (JudgeKeyAvailability() == -100)
+        {
+            if (Preferences.isSeniorAccount)
+            {
+                ConfirmDialog aw = new ConfirmDialog(true);
+                aw.bec("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                aw.bek();
+                aw.bel(delegate
+                {
+                    MainManager.mainManager.ShowContactPanelCheck();
+                });
+                return;
+            }
+            GameObject.Find("ContainerScaleManagerOne").GetComponent<MusicManager>().ShowRechargeDialog();
+            return;
+        }
+        State = ScreenState.BigResultOutput;
+        typeImage.sprite = goBackSprites[2];
+        goBackToResultOutputTableBtn.onClick.RemoveAllListeners();
+        goBackToResultOutputTableBtn.onClick.AddListener(ShowHeightTable);
+        inputAreaScrollBar.gameObject.SetActive(true);
+        HideInputArea();
+        ClearHeightTable();
+        computeArea.gameObject.SetActive(true);
+        inputArea.horizontal = true;
+        inputArea.horizontalScrollbar = inputAreaScrollBar;
+        inputArea.content = computeArea;
+
+        string[] ConsoleDetailedAdjustmentTableString = ((LevelCalculationInDegree)readingRecord).ConsoleDetailedAdjustmentTable();
+        int ConsoleDetailedAdjustmentTableStringLength = ConsoleDetailedAdjustmentTableString.Length;
+        for (var i = 0; i < ConsoleDetailedAdjustmentTableStringLength; i++)
+        {
+            LevelInfoPanel levelInfoPanel = new LevelInfoPanel(SpawnDetailRowSlot(), 7);
+            levelInfoPanel.SetSevenFieldsFromText(ConsoleDetailedAdjustmentTableString[i]);
+        }
+    }
+
+    public void OpenDetailPanel()
+    {
+        ShowDetailView();
+    }
+
+    public void CreateDetailHeaderRow()
+    {
+        GameObject emptyGameObject = Instantiate(Resources.Load(StringDecoder.cgk("")) as GameObject);
+        emptyGameObject.transform.SetParent(computeArea, false);
+        emptyGameObject.transform.Find(StringDecoder.cgk("")).GetComponent<Text>().text = StringDecoder.cgk("eoK55Y+3");
+        emptyGameObject.transform.Find(StringDecoder.cgk("0WFiZWwy")).GetComponent<Text>().text = StringDecoder.cgk("");
+        emptyGameObject.transform.Find(StringDecoder.cgk("")).GetComponent<Text>().text = StringDecoder.cgk("dbed56a7Cmtt");
+        emptyGameObject.transform.Find(StringDecoder.cgk("0WFiZWw0")).GetComponent<Text>().text = StringDecoder.cgk("");
+        emptyGameObject.transform.Find(StringDecoder.cgk("0WFiZWw1")).GetComponent<Text>().text = StringDecoder.cgk("");
+        emptyGameObject.transform.Find(StringDecoder.cgk("0WFiZWw2")).GetComponent<Text>().text = StringDecoder.cgk("");
+        emptyGameObject.transform.Find(StringDecoder.cgk("0WFiZWw3")).GetComponent<Text>().text = StringDecoder.cgk("");
+    }
+
+    public void CreateDetailHeaderItem()
+    {
+        CreateDetailHeaderRow();
+    }
+
+    public void ScheduleRefresh()
+    {
+        Invoke(StringDecoder.cgt(""), 0.05f);
+    }
+
+    public void ScheduleRefreshDelayed()
+    {
+        ScheduleRefresh();
+    }
+
+    public void RemoveSelectedStation()
+    {
+        int index = 0;
+        foreach (MenuItem drn in dynamicRowNumberContainer)
+        {
+            if (drn.Toggle.isOn)
+            {
+                break;
+            }
+            index++;
+        }
+        if (index < 0)
+        {
+            index = 0;
+        }
+
+        dynamicRowNumberContainer[index].Toggle.isOn = false;
+        dynamicRowNumberContainer[index - 1].Toggle.isOn = true;
+        ((LevelCalculationInDegree)readingRecord).removeStation(dynamicRowNumberContainer[index].Station.jn);
+        dynamicRowNumberContainer[index].RemoveToggle();
+        dynamicRowNumberContainer.RemoveAt(index);
+        for (var i = index; i < rowIndex; i++)
+        {
+            dynamicRowNumberContainer[i].bor();
+        }
+    }
+
+    public void RemoveStationAt()
+    {
+        RemoveSelectedStation();
+    }
+
+    public void LoadLevelFile(string xmlFilePath)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.XmlResolver = null;
+        string path = Application.persistentDataPath + StringDecoder.chb("") + xmlFilePath;
+        if (Preferences.lastMessage.Contains(StringDecoder.chb("UA==") + GameManagerHelper.TypeNumber))
+        {
+            path = Application.persistentDataPath + StringDecoder.chb("") + GameManagerHelper.TypeNumber + StringDecoder.chb("KQ==") + xmlFilePath;
+        }
+        xmlDocument.Load(path);
+        XmlNodeList childNodeList = xmlDocument.SelectSingleNode(StringDecoder.chb("VWF2ZUZpbGU=")).ChildNodes;
+        readingRecord = new LevelSettings2(childNodeList[0].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        MenuItem.LevelCalculator = readingRecord;
+        MenuItem.BestScore = new StationPair(childNodeList[1].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[2].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        MenuItem.LastScore = new StationPair(childNodeList[3].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[4].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        SaveSettings();
+        dynamicRowNumberContainer = new List<MenuItem>();
+        MenuItem startRow = new MenuItem(LevelSettings2.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.ld, false);
+        dynamicRowNumberContainer.Add(startRow);
+        for (var i = 0; i < readingRecord.bzh(); i++)
+        {
+            bool isMiddle = true;
+            if (i == 0 || i == readingRecord.bzh() - 1)
+            {
+                isMiddle = false;
+            }
+            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.lg[i], null, isMiddle);
+            dynamicRowNumberContainer.Add(dr);
+        }
+        if (LevelSettings2.Type == 1)
+        {
+            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.le, false);
+            dynamicRowNumberContainer.Add(endRow);
+            startRow.ParentItem = endRow;
+            endRow.ParentItem = startRow;
+        }
+        else
+        {
+            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.le, false);
+            dynamicRowNumberContainer.Add(endRow);
+        }
+        startRow.Toggle.isOn = true;
+        new ToastMessage(StringDecoder.chb(""), false);
+    }
+
+    public void LoadLevelByName(string xmlFilePath)
+    {
+        LoadLevelFile(xmlFilePath);
+    }
+
+    private void levelType_dropdownvalueChanged(int value)//LevelType
+    {
+        LevelSettings2.LevelType = value + 1;
+        if (LevelSettings2.bzg())
+        {
+            AndroidUniversalSettingsButtons[5].bgi(false);
+            AndroidUniversalSettingsButtons[6].bgi(false);
+            AndroidUniversalSettingsButtons[7].bgi(true);
+            foreach (Station station in readingRecord.lg)
+            {
+                station.bwg();
+            }
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[5].bgi(true);
+            AndroidUniversalSettingsButtons[6].bgi(true);
+            AndroidUniversalSettingsButtons[7].bgi(false);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.XmlResolver = null;
+        string savePath = Application.persistentDataPath + StringDecoder.cgz("") + _leveLMode + StringDecoder.cgz("");
+        if (!File.Exists(savePath))
+        {
+            return;
+        }
+        xmlDocument.Load(savePath);
+        XmlNodeList xmlNodeList = xmlDocument.SelectSingleNode(StringDecoder.cgz("")).ChildNodes;
+        int cnlength = xmlNodeList.Count;
+        xmlNodeList[cnlength - 4].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.mr;
+        xmlNodeList[cnlength - 3].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.ms;
+        xmlNodeList[cnlength - 2].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.mr;
+        xmlNodeList[cnlength - 1].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.ms;
+        WriteAutoSave();
+        MenuItem.ClearCurrent();
+        StationPanel.ClearScreenStack();
+    }
+
+    public void CreateDefaultLevel()
+    {
+        readingRecord = new LevelSettings2();
+        MenuItem.LevelCalculator = readingRecord;
+        BuildSettingsDialog();
+        readingRecord.ld = new DataPoint(StringDecoder.che("w00uQQ=="), 0d);
+        if (LevelSettings2.Type == 1)
+        {
+            readingRecord.le = new DataPoint(StringDecoder.che("w00uQQ=="), 0d);
+        }
+        else
+        {
+            readingRecord.le = new DataPoint(StringDecoder.che(""), 0d);
+        }
+        Station firstStation = new Station(MenuItem.BestScore.bzq(), 1, 1);
+        readingRecord.lg.Add(firstStation);
+        Station secondStation = new Station(readingRecord.le.jx, 2, 3);
+        readingRecord.lg.Add(secondStation);
+        MenuItem startRow = new MenuItem(LevelSettings2.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.ld, false);
+        dynamicRowNumberContainer.Add(startRow);
+        MenuItem firstRow = new MenuItem(3, SpawnStationNode(), firstStation, null, false);
+        dynamicRowNumberContainer.Add(firstRow);
+        MenuItem secondRow = new MenuItem(3, SpawnStationNode(), secondStation, null, false);
+        dynamicRowNumberContainer.Add(secondRow);
+        MenuItem endRow = new MenuItem(LevelSettings2.Type == 1 ? 2 : 5, SpawnStationNode(), null, readingRecord.le, false);
+        dynamicRowNumberContainer.Add(endRow);
+        if (LevelSettings2.Type == 1)
+        {
+            startRow.ParentItem = endRow;
+            endRow.ParentItem = startRow;
+        }
+        startRow.Toggle.isOn = true;
+    }
+
+    public void CreateDefaultLevelData()
+    {
+        CreateDefaultLevel();
+    }
+
+    private void isAutoSaveInOL_toggled(bool isOn)
+    {
+        if (JudgeKeyAvailability() == -100)
+        {
+            if (Preferences.isSeniorAccount)
+            {
+                ConfirmDialog aw = new ConfirmDialog(true);
+                aw.bec("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                aw.bek();
+                aw.bel(delegate
+                {
+                    MainManager.mainManager.ShowContactPanelCheck();
+                });
+            }
+            else
+            {
+                GameObject.Find("ContainerScaleManagerOne").GetComponent<MusicManager>().ShowRechargeDialog();
+            }
+            PopContainerItems[5].removeAllListeners();
+            PopContainerItems[5].setElement(false);
+            GameObject.Find(StringDecoder.cgs("iWFudmFz")).transform.Find(StringDecoder.cgs("")).gameObject.SetActive(false);
+            PopContainerItems[5].addListener(isAutoSaveInOL_toggled);
+            return;
+        }
+        Preferences.isAutoSaveInOL = isOn;
+        if (isOn)
+        {
+            new ToastMessage(StringDecoder.cgs("Ioeq5Yqo5L+d5a2Y5Yqf6IO95bey5omT5byACuetieWGheawtOWHhua1i+mHj+WwhuWCqOWtmOS4iuS4gOasoeaVsOaNrg=="), false);
+        }
+    }
+
+    public void WriteAutoSave()
+    {
+        if (!Preferences.isAutoSaveInOL)
+        {
+            return;
+        }
+        XmlDocument xmlDocument = new XmlDocument();
+        string createTime = DateTime.Now.ToFileTime().ToString();
+        string folderPath = Application.persistentDataPath + StringDecoder.chc("QEF1dG8=");
+        string savePath = folderPath + StringDecoder.chc("QA==") + _leveLMode + StringDecoder.chc("");
+        if (!Directory.Exists(folderPath))
+        {
+            Directory.CreateDirectory(folderPath);
+        }
+        XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.chc("PGF2ZUZpbGU="));
+        xmlElement.SetAttribute(StringDecoder.chc("O3lwZQ=="), _leveLMode);
+        xmlElement.SetAttribute(StringDecoder.chc("O3lwZVN0cg=="), objNoInputInfo);
+        xmlElement.SetAttribute(StringDecoder.chc("PHByaXRlU3Ry"), remark);
+        xmlElement.SetAttribute(StringDecoder.chc("K2F0ZQ=="), createTime);
+        xmlElement.SetAttribute(StringDecoder.chc(""), StringDecoder.chc(""));
+        xmlDocument.AppendChild(xmlElement);
+        XmlElement xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), ((LevelCalculationInDegree)readingRecord).outputStrs());
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.mr);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.ms);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.LastScore.mr);
+        xmlElement.AppendChild(xmlNode);
+        xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.LastScore.ms);
+        xmlElement.AppendChild(xmlNode);
+        xmlDocument.Save(savePath);
+    }
+
+    public void AutoSaveLevel()
+    {
+        WriteAutoSave();
+    }
+
+    private void LoadSettings()
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.XmlResolver = null;
+        string path = Application.persistentDataPath + StringDecoder.chh("") + _leveLMode + StringDecoder.chh("");
+        if (!File.Exists(path))
+        {
+            if (ReferenceEquals(MenuItem.BestScore, null))
+            {
+                MenuItem.BestScore = new StationPair(StringDecoder.chh("T1A="), "");
+            }
+            if (ReferenceEquals(MenuItem.LastScore, null))
+            {
+                MenuItem.LastScore = new StationPair(StringDecoder.chh("WU0="), "");
+            }
+            return;
+        }
+        try
+        {
+            xmlDocument.Load(path);
+            XmlNodeList xmlNodeList = xmlDocument.SelectSingleNode(StringDecoder.chh("")).ChildNodes;
+            LevelSettings2.IsRecordMode = xmlNodeList[0].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSettings2.IsCheckAndAlert = xmlNodeList[1].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSettings2.Type = int.Parse(xmlNodeList[2].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.IsStationNumsAdjust = xmlNodeList[3].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSettings2.LevelType = int.Parse(xmlNodeList[4].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.BackRuleK = double.Parse(xmlNodeList[5].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.ForeRuleK = double.Parse(xmlNodeList[6].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.IsOpticalMicrometer = xmlNodeList[7].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSettings2.Landforms = int.Parse(xmlNodeList[8].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.ReadingUnit = int.Parse(xmlNodeList[9].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.DigitalRepeatTimes = int.Parse(xmlNodeList[10].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSettings2.isCaluclateMode = xmlNodeList[11].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            string firstValue = xmlNodeList[12].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
+            string secondValue = xmlNodeList[13].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
+            if (firstValue == "" && secondValue == "")
+            {
+                MenuItem.BestScore = new StationPair(StringDecoder.chh("T1A="), "");
+            }
+            else
+            {
+                MenuItem.BestScore = new StationPair(firstValue, secondValue);
+            }
+            firstValue = xmlNodeList[14].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
+            secondValue = xmlNodeList[15].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
+            if (firstValue == "" && secondValue == "")
+            {
+                MenuItem.LastScore = new StationPair(StringDecoder.chh("WU0="), "");
+            }
+            else
+            {
+                MenuItem.LastScore = new StationPair(firstValue, secondValue);
+            }
+            Station.jj = 3;
+            Station.jk = LevelSettings2.bzg();
+            Station.DigitalRepeatTimes = LevelSettings2.DigitalRepeatTimes;
+        }
+        catch (Exception e)
+        {
+            File.Delete(path);
+            if (ReferenceEquals(MenuItem.BestScore, null))
+            {
+                MenuItem.BestScore = new StationPair(StringDecoder.chh("T1A="), "");
+            }
+            if (ReferenceEquals(MenuItem.LastScore, null))
+            {
+                MenuItem.LastScore = new StationPair(StringDecoder.chh("WU0="), "");
+            }
+            Debug.Log(string.Format(StringDecoder.chh(""), e));
+        }
+    }
+
+    private void ResetReadCounts()
+    {
+        if (isDigitalLevel)
+        {
+            for (var i = 0; i < readingRecord.bzh() - 1; i++)
+            {
+                readingRecord.lg[i].jw = 1;
+            }
+        }
+    }
+
+    private void ReadSettingsFromItems()
+    {
+        if (AndroidUniversalSettingsButtons[1].ev == 0)
+        {
+            LevelSettings2.isCaluclateMode = false;
+        }
+        else
+        {
+            LevelSettings2.isCaluclateMode = true;
+        }
+        LevelSettings2.Type = AndroidUniversalSettingsButtons[2].ev + 1;
+        if (AndroidUniversalSettingsButtons[3].ev == 0)
+        {
+            LevelSettings2.IsCheckAndAlert = true;
+        }
+        else
+        {
+            LevelSettings2.IsCheckAndAlert = false;
+        }
+        LevelSettings2.LevelType = AndroidUniversalSettingsButtons[4].ev + 1;
+        double localK = 0d;
+        double.TryParse(AndroidUniversalSettingsButtons[5].ck, out localK);
+        LevelSettings2.BackRuleK = localK;
+        double.TryParse(AndroidUniversalSettingsButtons[6].ck, out localK);
+        LevelSettings2.ForeRuleK = localK;
+        int repeatTime;
+        int.TryParse(AndroidUniversalSettingsButtons[7].ck, out repeatTime);
+        if (repeatTime <= 0 || repeatTime >= 6)
+        {
+            repeatTime = 1;
+        }
+        LevelSettings2.DigitalRepeatTimes = repeatTime;
+        LevelSettings2.ReadingUnit = AndroidUniversalSettingsButtons[8].ev + 1;
+        if (AndroidUniversalSettingsButtons[9].ev == 0)
+        {
+            LevelSettings2.IsOpticalMicrometer = true;
+        }
+        else
+        {
+            LevelSettings2.IsOpticalMicrometer = false;
+        }
+        LevelSettings2.Landforms = AndroidUniversalSettingsButtons[10].ev + 1;
+        if (AndroidUniversalSettingsButtons[11].ev == 0)
+        {
+            LevelSettings2.IsStationNumsAdjust = true;
+        }
+        else
+        {
+            LevelSettings2.IsStationNumsAdjust = false;
+        }
+        Station.jj = 3;
+        Station.jk = LevelSettings2.bzg();
+        Station.DigitalRepeatTimes = LevelSettings2.DigitalRepeatTimes;
+        ((LevelCalculationInDegree)readingRecord).setInitialParas();
+    }
+
+    private void measurementType_dropdownvalueChanged(int value)//Type
+    {
+        if (value == 0)
+        {
+            dynamicRowNumberContainer[0].MenuType = 1;
+            dynamicRowNumberContainer[rowIndex - 1].MenuType = 2;
+            dynamicRowNumberContainer[rowIndex - 1].ParentItem = dynamicRowNumberContainer[0];
+            dynamicRowNumberContainer[0].ParentItem = dynamicRowNumberContainer[rowIndex - 1];
+            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.ks = dynamicRowNumberContainer[0].ItemInfo.ks;
+            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.jx = dynamicRowNumberContainer[0].ItemInfo.jx;
+            return;
+        }
+        dynamicRowNumberContainer[0].MenuType = 4;
+        dynamicRowNumberContainer[rowIndex - 1].MenuType = 5;
+        dynamicRowNumberContainer[rowIndex - 1].ParentItem = null;
+        dynamicRowNumberContainer[0].ParentItem = null;
+        if (dynamicRowNumberContainer[0].ItemInfo.jx == StringDecoder.chj(""))
+        {
+            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.jx = StringDecoder.chj("e00uQQ==");
+            return;
+        }
+        dynamicRowNumberContainer[rowIndex - 1].ItemInfo.jx = StringDecoder.chj("");
+    }
+
+    private void HideInputArea()
+    {
+        if (CurrentPanel != null)
+        {
+            CurrentPanel.ClearChildren();
+        }
+        fixtedInputArea.gameObject.SetActive(false);
+    }
+
+    private void BuildSettingsDialog()
+    {
+        LoadSettings();
+        settingsDialog = new MessageDialog(StringDecoder.chf(""), StringDecoder.chf("Driu5Yqp5paH5qGj"), true);
+        SceneBuilder.ScrollView = settingsDialog.gd.GetComponentInParent<ScrollRect>();
+        settingsDialog.bfi(ApplySettings);
+        settingsDialog.bfj(delegate
+        {
+            Application.OpenURL(StringDecoder.cgf(""));
+        });
+        AndroidUniversalSettingsButtons = new SettingItem[12];
+        AndroidUniversalSettingsButtons[0] = settingsDialog.bfb(StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[1] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("DYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[2] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), null);
+        AndroidUniversalSettingsButtons[3] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("DaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        AndroidUniversalSettingsButtons[4] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[5] = settingsDialog.bfa(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
+        AndroidUniversalSettingsButtons[6] = settingsDialog.bfa(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
+        AndroidUniversalSettingsButtons[7] = settingsDialog.bfa(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("Dayh"));
+        AndroidUniversalSettingsButtons[8] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("hm18Y218bQ=="), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[9] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("JZRS4omkMS4w44CBzpRo4omkMS41fM6UUuKJpDIuMOOAgc6UaOKJpDMuMA=="));
+        AndroidUniversalSettingsButtons[10] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[11] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), null);
+        isCaluclateModeAmending = false;
+        if (LevelSettings2.isCaluclateMode)
+        {
+            AndroidUniversalSettingsButtons[1].ev = 1;
+            AndroidUniversalSettingsButtons[1].ck = StringDecoder.chf("");
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[1].ev = 0;
+            AndroidUniversalSettingsButtons[1].ck = StringDecoder.chf("DYmL6JaE5qih5byP");
+        }
+        outputData_toggled(AndroidUniversalSettingsButtons[1].ev);
+        if (LevelSettings2.Type == 1)
+        {
+            AndroidUniversalSettingsButtons[2].ev = 0;
+            AndroidUniversalSettingsButtons[2].ck = StringDecoder.chf("");
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[2].ev = 1;
+            AndroidUniversalSettingsButtons[2].ck = StringDecoder.chf("");
+        }
+        if (LevelSettings2.IsCheckAndAlert)
+        {
+            AndroidUniversalSettingsButtons[3].ev = 0;
+            AndroidUniversalSettingsButtons[3].ck = StringDecoder.chf("DZiv");
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[3].ev = 1;
+            AndroidUniversalSettingsButtons[3].ck = StringDecoder.chf("DpCm");
+        }
+        switch (LevelSettings2.LevelType)
+        {
+            case 1:
+                AndroidUniversalSettingsButtons[4].ev = 0;
+                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("r1Mz");
+                break;
+            case 2:
+                AndroidUniversalSettingsButtons[4].ev = 1;
+                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("");
+                break;
+            case 3:
+                AndroidUniversalSettingsButtons[4].ev = 2;
+                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("r1Mx");
+                break;
+            case 4:
+                AndroidUniversalSettingsButtons[4].ev = 3;
+                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("");
+                break;
+        }
+        levelType_dropdownvalueChanged(AndroidUniversalSettingsButtons[4].ev);
+        AndroidUniversalSettingsButtons[5].ck = LevelSettings2.BackRuleK + "";
+        AndroidUniversalSettingsButtons[6].ck = LevelSettings2.ForeRuleK + "";
+        AndroidUniversalSettingsButtons[7].ck = LevelSettings2.DigitalRepeatTimes + "";
+        switch (LevelSettings2.ReadingUnit)
+        {
+            case 1:
+                AndroidUniversalSettingsButtons[8].ev = 0;
+                AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("hm0=");
+                break;
+            case 2:
+                AndroidUniversalSettingsButtons[8].ev = 1;
+                AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("iG0=");
+                break;
+            case 3:
+                AndroidUniversalSettingsButtons[8].ev = 2;
+                AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("j20=");
+                break;
+        }
+        if (LevelSettings2.IsOpticalMicrometer)
+        {
+            AndroidUniversalSettingsButtons[9].ev = 0;
+            AndroidUniversalSettingsButtons[9].ck = StringDecoder.chf("DZiv");
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[9].ev = 1;
+            AndroidUniversalSettingsButtons[9].ck = StringDecoder.chf("DpCm");
+        }
+        if (LevelSettings2.Landforms == 1)
+        {
+            AndroidUniversalSettingsButtons[10].ev = 0;
+            AndroidUniversalSettingsButtons[10].ck = StringDecoder.chf("");
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[10].ev = 1;
+            AndroidUniversalSettingsButtons[10].ck = StringDecoder.chf("DrGx5Yy6");
+        }
+        if (LevelSettings2.IsStationNumsAdjust)
+        {
+            AndroidUniversalSettingsButtons[11].ev = 0;
+            AndroidUniversalSettingsButtons[11].ck = StringDecoder.chf("");
+        }
+        else
+        {
+            AndroidUniversalSettingsButtons[11].ev = 1;
+            AndroidUniversalSettingsButtons[11].ck = StringDecoder.chf("");
+        }
+        AndroidUniversalSettingsButtons[1].bgl(outputData_toggled);
+        AndroidUniversalSettingsButtons[2].bgl(measurementType_dropdownvalueChanged);
+        AndroidUniversalSettingsButtons[4].bgl(levelType_dropdownvalueChanged);
+        AndroidUniversalSettingsButtons[7].bgm(readingTimes_Changed);
+        isCaluclateModeAmending = true;
+    }
+
+    public void RefreshNodeList()
+    {
+        foreach (MenuItem dr in dynamicRowNumberContainer)
+        {
+            dr.bor();
+        }
+    }
+
+    public void RefreshAllNodes()
+    {
+        RefreshNodeList();
+    }
+
+    private void isPrintedInDirectionOfPerspective_toggled(bool value)//isShowUnit
+    {
+        Preferences.isShowUnit = value;
+        if (State == ScreenState.InputData)
+        {
+            CurrentPanel.ApplyUnitVisibility();
+        }
+        new ToastMessage(StringDecoder.cgn(""), false);
+    }
+
+    private void setHierarchy()
+    {
+        CurrentPanel.setHierarchy();
+    }
+}

@@ -1,0 +1,1188 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using Algorithm;
+using InterfaceClass;
+using UnityEngine;
+
+public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.ClickableItem, InterfaceClass.ActionMarker, InterfaceClass.ILevelDataProvider, InterfaceClass.ILevelOptionHost, InterfaceClass.ILevelResultHost, InterfaceClass.IDecimalSettings, InterfaceClass.AutoSaveOlItem, InterfaceClass.IAutoSaveHandler, InterfaceClass.ILevelSettingsHost
+{
+	private InterfaceClass.MessageDialog settingsDialog;
+	private InterfaceClass.SettingItem[] settingItems;
+	private InterfaceClass.PopContainerItem[] popItems;
+	private UnityEngine.UI.Text resultText;
+	private bool settingsReady;
+	private Algorithm.CalcSettings calculator;
+	private System.Collections.Generic.List<string> resultLines;
+	private string typeCode;
+	private InterfaceClass.ScreenState stage;
+	private UnityEngine.Sprite[] buttonSprites;
+	private string endPointName;
+	private string savedData;
+	private string operatorName;
+	private string remark;
+	private UnityEngine.UI.ScrollRect scrollRect;
+	private UnityEngine.UI.Scrollbar horizontalBar;
+	private UnityEngine.RectTransform inputContent;
+	private UnityEngine.RectTransform heightContent;
+	private UnityEngine.RectTransform detailContent;
+	private UnityEngine.Transform stationContent;
+	private UnityEngine.UI.Button addButton;
+	private UnityEngine.UI.Button switchButton;
+	private UnityEngine.UI.Image switchImage;
+
+	private InterfaceClass.StationPanel CurrentPanel
+	{
+		get
+		{
+			return InterfaceClass.MenuItem.CurrentPage;
+		}
+	}
+
+	private int StationCount
+	{
+		get
+		{
+			return this.Items.Count;
+		}
+	}
+
+	private System.Collections.Generic.List<InterfaceClass.MenuItem> Items
+	{
+		get
+		{
+			return InterfaceClass.StationPanel.screenStack;
+		}
+		set
+		{
+			if (InterfaceClass.StationPanel.screenStack != null)
+			{
+				InterfaceClass.StationPanel.screenStack.Clear();
+			}
+			InterfaceClass.StationPanel.screenStack = value;
+		}
+	}
+
+	public InterfaceClass.ScreenState Stage
+	{
+		get
+		{
+			return this.stage;
+		}
+		set
+		{
+			this.stage = value;
+		}
+	}
+
+	public string Operator
+	{
+		get
+		{
+			return this.operatorName;
+		}
+		set
+		{
+			this.operatorName = value;
+		}
+	}
+
+	public string Remark
+	{
+		get
+		{
+			return this.remark;
+		}
+		set
+		{
+			this.remark = value;
+		}
+	}
+
+	public bool HasSaveFile
+	{
+		get
+		{
+			if (System.IO.File.Exists(UnityEngine.Application.persistentDataPath + StringDecoder.chp("") + this.typeCode + StringDecoder.chp("")))
+			{
+				return true;
+			}
+			return false;
+		}
+	}
+
+	public GameManager64()
+	{
+	}
+
+	private void Start()
+	{
+		Umeng.Analytics.bby(StringDecoder.chq("rTQ="));
+		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
+		InterfaceClass.MenuItem.PageIndex = 0;
+		this.typeCode = StringDecoder.chq("rTQ=");
+		this.buttonSprites = new UnityEngine.Sprite[3];
+		this.buttonSprites[0] = InterfaceClass.SurveyHelpers.LoadPlainSprite(StringDecoder.chq(""));
+		this.buttonSprites[1] = InterfaceClass.SurveyHelpers.LoadPlainSprite(StringDecoder.chq(""));
+		this.buttonSprites[2] = InterfaceClass.SurveyHelpers.LoadPlainSprite(StringDecoder.chq(""));
+		InterfaceClass.MenuItem.Progress = this;
+		UnityEngine.Transform transform = UnityEngine.GameObject.Find(StringDecoder.chq("")).transform;
+		this.scrollRect = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.ScrollRect>();
+		this.horizontalBar = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.Scrollbar>();
+		this.inputContent = transform.Find(StringDecoder.chq("")).transform as UnityEngine.RectTransform;
+		this.heightContent = transform.Find(StringDecoder.chq("")).transform as UnityEngine.RectTransform;
+		this.detailContent = transform.Find(StringDecoder.chq("")).transform as UnityEngine.RectTransform;
+		InterfaceClass.MenuItem.SetContentRoot(this.inputContent);
+		this.stationContent = transform.Find(StringDecoder.chq("")).transform;
+		this.addButton = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.Button>();
+		this.switchButton = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.Button>();
+		this.switchImage = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.Image>();
+		this.resultText = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.Text>();
+		InterfaceClass.SceneBuilder.BuildMenu(StringDecoder.chq("w21scy8=") + this.typeCode, this);
+		this.switchButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.AddStationPair));
+		this.popItems = InterfaceClass.PopFactory.bdi(StringDecoder.chq("w21scy8=") + this.typeCode);
+		this.popItems[0].setElement(InterfaceClass.Preferences.isShowUnit);
+		this.popItems[0].addListener(new UnityEngine.Events.UnityAction<bool>(this.OnShowUnitChanged));
+		this.popItems[1].setElement(InterfaceClass.Preferences.RoundingType - 1);
+		this.popItems[1].addListener(new UnityEngine.Events.UnityAction<int>(this.OnRoundingChanged));
+		this.popItems[2].setElement(InterfaceClass.Preferences.observeOrder);
+		this.popItems[2].addListener(new UnityEngine.Events.UnityAction<int>(this.OnObserveOrderChanged));
+		this.popItems[3].addListener(new UnityEngine.Events.UnityAction(this.OpenSettings));
+		this.popItems[4].addListener(new UnityEngine.Events.UnityAction(this.ShareResult));
+		this.popItems[5].setElement(InterfaceClass.Preferences.isAutoSaveInOL);
+		this.popItems[5].addListener(new UnityEngine.Events.UnityAction<bool>(this.OnAutoSaveChanged));
+		this.popItems[6].addListener(new UnityEngine.Events.UnityAction(UnityEngine.GameObject.Find(StringDecoder.chq("")).GetComponent<GameManagerHelper>().ClearFileList));
+		GameManagerHelper.isMonitorRightSlide = false;
+		if (InterfaceClass.Preferences.lastMessage != "")
+		{
+			this.LoadSessionFromName(InterfaceClass.Preferences.lastMessage);
+		}
+		else if (!InterfaceClass.Preferences.isAutoSaveInOL || !this.HasSaveFile)
+		{
+			this.CreateDefaultSession();
+		}
+		this.Operator = StringDecoder.chq("f7iJ562J5rC05YeG5rWL6YePKOWNleeoi+WPjOi9rOeCueazlSk=");
+	}
+
+	private void OnDestroy()
+	{
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		xmlDocument.XmlResolver = null;
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cii("") + this.typeCode + StringDecoder.cii("");
+		if (!System.IO.File.Exists(text))
+		{
+			return;
+		}
+		xmlDocument.Load(text);
+		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cii("")).ChildNodes;
+		int count = childNodes.Count;
+		childNodes[count - 4].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.BestScore.mr;
+		childNodes[count - 3].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.BestScore.ms;
+		childNodes[count - 2].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.mr;
+		childNodes[count - 1].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.ms;
+		xmlDocument.Save(text);
+		this.SaveSessionFile();
+		InterfaceClass.MenuItem.ClearCurrent();
+		InterfaceClass.StationPanel.ClearScreenStack();
+	}
+
+	private void OnCalcModeChanged(int a)
+	{
+		if (a == 1)
+		{
+			Algorithm.CalcSettings.isCaluclateMode = true;
+			this.settingItems[7].bgi(false);
+			this.settingItems[11].ev = 0;
+			this.settingItems[11].ck = StringDecoder.cir("");
+			this.settingItems[11].bgi(false);
+			if (this.settingsReady)
+			{
+				new InterfaceClass.ToastMessage(StringDecoder.cir(""), false);
+			}
+		}
+		else
+		{
+			Algorithm.CalcSettings.isCaluclateMode = false;
+			this.settingItems[11].bgi(true);
+			if (this.calculator.getIsDigitalLevel())
+			{
+				this.settingItems[7].bgi(true);
+			}
+		}
+	}
+
+	private void OnLevelTypeChanged(int a)
+	{
+		Algorithm.CalcSettings.LevelType = a + 1;
+		if (Algorithm.CalcSettings.bzl())
+		{
+			this.settingItems[5].bgi(false);
+			this.settingItems[6].bgi(false);
+			this.settingItems[7].bgi(true);
+			foreach (Algorithm.Station current in this.calculator.lg)
+			{
+				current.bwg();
+			}
+		}
+		else
+		{
+			this.settingItems[5].bgi(true);
+			this.settingItems[6].bgi(true);
+			this.settingItems[7].bgi(false);
+		}
+	}
+
+	private void OnRepeatTimesChanged(string a)
+	{
+		int num = 1;
+		int.TryParse(a, out num);
+		if (num <= 0 || num >= 6)
+		{
+			num = 1;
+			new InterfaceClass.ToastMessage(StringDecoder.cis(""), true);
+		}
+		Algorithm.CalcSettings.DigitalRepeatTimes = num;
+		Algorithm.Station.DigitalRepeatTimes = num;
+		foreach (Algorithm.Station current in this.calculator.lg)
+		{
+			current.bwg();
+		}
+	}
+
+	private void ApplySettings()
+	{
+		if (this.settingItems[1].ev == 0)
+		{
+			Algorithm.CalcSettings.isCaluclateMode = false;
+		}
+		else
+		{
+			Algorithm.CalcSettings.isCaluclateMode = true;
+		}
+		Algorithm.CalcSettings.Type = this.settingItems[2].ev + 1;
+		if (this.settingItems[3].ev == 0)
+		{
+			Algorithm.CalcSettings.IsCheckAndAlert = true;
+		}
+		else
+		{
+			Algorithm.CalcSettings.IsCheckAndAlert = false;
+		}
+		Algorithm.CalcSettings.LevelType = this.settingItems[4].ev + 1;
+		double num = 0.0;
+		double.TryParse(this.settingItems[5].ck, out num);
+		Algorithm.CalcSettings.BackRuleK = num;
+		double.TryParse(this.settingItems[6].ck, out num);
+		Algorithm.CalcSettings.ForeRuleK = num;
+		int num2;
+		int.TryParse(this.settingItems[7].ck, out num2);
+		if (num2 <= 0 || num2 >= 6)
+		{
+			num2 = 1;
+		}
+		Algorithm.CalcSettings.DigitalRepeatTimes = num2;
+		Algorithm.CalcSettings.ReadingUnit = this.settingItems[8].ev + 1;
+		if (this.settingItems[9].ev == 0)
+		{
+			Algorithm.CalcSettings.IsOpticalMicrometer = true;
+		}
+		else
+		{
+			Algorithm.CalcSettings.IsOpticalMicrometer = false;
+		}
+		Algorithm.CalcSettings.Landforms = this.settingItems[10].ev + 1;
+		if (this.settingItems[11].ev == 0)
+		{
+			Algorithm.CalcSettings.IsStationNumsAdjust = true;
+		}
+		else
+		{
+			Algorithm.CalcSettings.IsStationNumsAdjust = false;
+		}
+		Algorithm.Station.jj = 31;
+		Algorithm.Station.jk = Algorithm.CalcSettings.bzl();
+		Algorithm.Station.DigitalRepeatTimes = Algorithm.CalcSettings.DigitalRepeatTimes;
+		this.calculator.setInitialParas();
+	}
+
+	private void BuildSettingsDialog()
+	{
+		this.LoadSettings();
+		this.settingsDialog = new InterfaceClass.MessageDialog(StringDecoder.cio(""), StringDecoder.cio("vriu5Yqp5paH5qGj"), true);
+		InterfaceClass.SceneBuilder.ScrollView = this.settingsDialog.gd.GetComponentInParent<UnityEngine.UI.ScrollRect>();
+		this.settingsDialog.bfi(new UnityEngine.Events.UnityAction(this.OnSettingsConfirmed));
+		this.settingsDialog.bfj(() => UnityEngine.Application.OpenURL(StringDecoder.chn("")));
+		this.settingItems = new InterfaceClass.SettingItem[12];
+		this.settingItems[0] = this.settingsDialog.bfb(StringDecoder.cio(""));
+		this.settingItems[1] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("vYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cio(""));
+		this.settingItems[2] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), null);
+		this.settingItems[3] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("vZivfOWQpg=="), StringDecoder.cio("vaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+		this.settingItems[4] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
+		this.settingItems[5] = this.settingsDialog.bfa(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("Nm0="));
+		this.settingItems[6] = this.settingsDialog.bfa(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("Nm0="));
+		this.settingItems[7] = this.settingsDialog.bfa(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("vayh"));
+		this.settingItems[8] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("Nm18Y218bQ=="), StringDecoder.cio(""));
+		this.settingItems[9] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("vZiv"), StringDecoder.cio(""));
+		this.settingItems[10] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
+		this.settingItems[11] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), null);
+		this.settingsReady = false;
+		if (Algorithm.CalcSettings.isCaluclateMode)
+		{
+			this.settingItems[1].ev = 1;
+			this.settingItems[1].ck = StringDecoder.cio("");
+		}
+		else
+		{
+			this.settingItems[1].ev = 0;
+			this.settingItems[1].ck = StringDecoder.cio("vYmL6JaE5qih5byP");
+		}
+		this.OnCalcModeChanged(this.settingItems[1].ev);
+		if (Algorithm.CalcSettings.Type == 1)
+		{
+			this.settingItems[2].ev = 0;
+			this.settingItems[2].ck = StringDecoder.cio("");
+		}
+		if (Algorithm.CalcSettings.IsCheckAndAlert)
+		{
+			this.settingItems[3].ev = 0;
+			this.settingItems[3].ck = StringDecoder.cio("vZiv");
+		}
+		else
+		{
+			this.settingItems[3].ev = 1;
+			this.settingItems[3].ck = StringDecoder.cio("vpCm");
+		}
+		switch (Algorithm.CalcSettings.LevelType)
+		{
+		case 1:
+			this.settingItems[4].ev = 0;
+			this.settingItems[4].ck = StringDecoder.cio("H1Mz");
+			break;
+		case 2:
+			this.settingItems[4].ev = 1;
+			this.settingItems[4].ck = StringDecoder.cio("");
+			break;
+		case 3:
+			this.settingItems[4].ev = 2;
+			this.settingItems[4].ck = StringDecoder.cio("H1Mx");
+			break;
+		case 4:
+			this.settingItems[4].ev = 3;
+			this.settingItems[4].ck = StringDecoder.cio("");
+			break;
+		}
+		this.OnLevelTypeChanged(this.settingItems[4].ev);
+		this.settingItems[5].ck = string.Concat(Algorithm.CalcSettings.BackRuleK);
+		this.settingItems[6].ck = string.Concat(Algorithm.CalcSettings.ForeRuleK);
+		this.settingItems[7].ck = string.Concat(Algorithm.CalcSettings.DigitalRepeatTimes);
+		switch (Algorithm.CalcSettings.ReadingUnit)
+		{
+		case 1:
+			this.settingItems[8].ev = 0;
+			this.settingItems[8].ck = StringDecoder.cio("Nm0=");
+			break;
+		case 2:
+			this.settingItems[8].ev = 1;
+			this.settingItems[8].ck = StringDecoder.cio("OG0=");
+			break;
+		case 3:
+			this.settingItems[8].ev = 2;
+			this.settingItems[8].ck = StringDecoder.cio("P20=");
+			break;
+		}
+		if (Algorithm.CalcSettings.IsOpticalMicrometer)
+		{
+			this.settingItems[9].ev = 0;
+			this.settingItems[9].ck = StringDecoder.cio("vZiv");
+		}
+		if (Algorithm.CalcSettings.Landforms == 1)
+		{
+			this.settingItems[10].ev = 0;
+			this.settingItems[10].ck = StringDecoder.cio("");
+		}
+		else
+		{
+			this.settingItems[10].ev = 1;
+			this.settingItems[10].ck = StringDecoder.cio("vrGx5Yy6");
+		}
+		if (Algorithm.CalcSettings.IsStationNumsAdjust)
+		{
+			this.settingItems[11].ev = 0;
+			this.settingItems[11].ck = StringDecoder.cio("");
+		}
+		else
+		{
+			this.settingItems[11].ev = 1;
+			this.settingItems[11].ck = StringDecoder.cio("");
+		}
+		this.settingItems[1].bgl(new UnityEngine.Events.UnityAction<int>(this.OnCalcModeChanged));
+		this.settingItems[4].bgl(new UnityEngine.Events.UnityAction<int>(this.OnLevelTypeChanged));
+		this.settingItems[7].bgm(new UnityEngine.Events.UnityAction<string>(this.OnRepeatTimesChanged));
+		this.settingsReady = true;
+	}
+
+	private void OnSettingsConfirmed()
+	{
+		this.ApplySettings();
+		this.SaveSettings();
+		this.settingsDialog.bfl();
+		InterfaceClass.SceneBuilder.ScrollView = UnityEngine.GameObject.Find(StringDecoder.ciu("")).GetComponent<UnityEngine.UI.ScrollRect>();
+		this.RefreshAll();
+	}
+
+	private void RefreshAll()
+	{
+		this.RefreshStations();
+		this.ApplyRootNode();
+	}
+
+	private void LoadSettings()
+	{
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		xmlDocument.XmlResolver = null;
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.ciq("") + this.typeCode + StringDecoder.ciq("");
+		if (!System.IO.File.Exists(text))
+		{
+			if (InterfaceClass.MenuItem.BestScore == null)
+			{
+				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(StringDecoder.ciq("nVA="), "");
+			}
+			if (InterfaceClass.MenuItem.LastScore == null)
+			{
+				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(StringDecoder.ciq("i00="), "");
+			}
+			return;
+		}
+		try
+		{
+			xmlDocument.Load(text);
+			System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.ciq("")).ChildNodes;
+			Algorithm.CalcSettings.IsRecordMode = (childNodes[0].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.CalcSettings.IsCheckAndAlert = (childNodes[1].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.CalcSettings.Type = int.Parse(childNodes[2].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.IsStationNumsAdjust = (childNodes[3].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.CalcSettings.LevelType = int.Parse(childNodes[4].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.BackRuleK = double.Parse(childNodes[5].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.ForeRuleK = double.Parse(childNodes[6].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.IsOpticalMicrometer = (childNodes[7].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.CalcSettings.Landforms = int.Parse(childNodes[8].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.ReadingUnit = int.Parse(childNodes[9].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.DigitalRepeatTimes = int.Parse(childNodes[10].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.CalcSettings.isCaluclateMode = (childNodes[11].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			string value = childNodes[12].Attributes[StringDecoder.ciq("")].Value;
+			string value2 = childNodes[13].Attributes[StringDecoder.ciq("")].Value;
+			if (value == "" && value2 == "")
+			{
+				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(StringDecoder.ciq("nVA="), "");
+			}
+			else
+			{
+				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(value, value2);
+			}
+			value = childNodes[14].Attributes[StringDecoder.ciq("")].Value;
+			value2 = childNodes[15].Attributes[StringDecoder.ciq("")].Value;
+			if (value == "" && value2 == "")
+			{
+				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(StringDecoder.ciq("i00="), "");
+			}
+			else
+			{
+				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(value, value2);
+			}
+			Algorithm.Station.jj = 31;
+			Algorithm.Station.jk = Algorithm.CalcSettings.bzl();
+			Algorithm.Station.DigitalRepeatTimes = Algorithm.CalcSettings.DigitalRepeatTimes;
+		}
+		catch (System.Exception ex)
+		{
+			System.IO.File.Delete(text);
+			if (InterfaceClass.MenuItem.BestScore == null)
+			{
+				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(StringDecoder.ciq("nVA="), "");
+			}
+			if (InterfaceClass.MenuItem.LastScore == null)
+			{
+				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(StringDecoder.ciq("i00="), "");
+			}
+			UnityEngine.Debug.Log(string.Format(StringDecoder.ciq(""), ex));
+		}
+	}
+
+	private void SaveSettings()
+	{
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cip("") + this.typeCode + StringDecoder.cip("");
+		string path = UnityEngine.Application.persistentDataPath + StringDecoder.cip("");
+		if (!System.IO.Directory.Exists(path))
+		{
+			System.IO.Directory.CreateDirectory(path);
+		}
+		System.Xml.XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlDocument.AppendChild(xmlElement);
+		System.Xml.XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsRecordMode.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("e3NDaGVja0FuZEFsZXJ0"));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsCheckAndAlert.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.Type.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsStationNumsAdjust.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.LevelType.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("cGFja1J1bGVL"));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.BackRuleK.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("dG9yZVJ1bGVL"));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.ForeRuleK.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsOpticalMicrometer.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.Landforms.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("YGVhZGluZ1VuaXQ="));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.ReadingUnit.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.DigitalRepeatTimes.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.isCaluclateMode.ToString());
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.BestScore.mr);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.BestScore.ms);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.LastScore.mr);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.LastScore.ms);
+		xmlElement.AppendChild(xmlElement2);
+		xmlDocument.Save(text);
+	}
+
+	public UnityEngine.GameObject CreateStationItem()
+	{
+		UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>((UnityEngine.GameObject)UnityEngine.Resources.Load(StringDecoder.cif("")));
+		gameObject.transform.SetParent(this.stationContent, false);
+		return gameObject;
+	}
+
+	public UnityEngine.GameObject CreateHeightRow()
+	{
+		UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>((UnityEngine.GameObject)UnityEngine.Resources.Load(StringDecoder.cig("")));
+		gameObject.transform.SetParent(this.heightContent, false);
+		return gameObject;
+	}
+
+	public UnityEngine.GameObject CreateDetailRow()
+	{
+		UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>((UnityEngine.GameObject)UnityEngine.Resources.Load(StringDecoder.cih("")));
+		gameObject.transform.SetParent(this.detailContent, false);
+		return gameObject;
+	}
+
+	public void FillDefaultRow()
+	{
+		UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>((UnityEngine.GameObject)UnityEngine.Resources.Load(StringDecoder.chs("")));
+		gameObject.transform.SetParent(this.detailContent, false);
+		gameObject.transform.Find(StringDecoder.chs("umFiZWwx")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("EYK55Y+3");
+		gameObject.transform.Find(StringDecoder.chs("umFiZWwy")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("ELWL56uZ5pWw");
+		gameObject.transform.Find(StringDecoder.chs("umFiZWwz")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("Hred56a7Cmtt");
+		gameObject.transform.Find(StringDecoder.chs("umFiZWw0")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("");
+		gameObject.transform.Find(StringDecoder.chs("umFiZWw1")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("");
+		gameObject.transform.Find(StringDecoder.chs("umFiZWw2")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("");
+		gameObject.transform.Find(StringDecoder.chs("umFiZWw3")).GetComponent<UnityEngine.UI.Text>().text = StringDecoder.chs("");
+	}
+
+	public void RefreshStations()
+	{
+		foreach (InterfaceClass.MenuItem current in this.Items)
+		{
+			current.bor();
+		}
+	}
+
+	public void ApplyRootNode()
+	{
+		InterfaceClass.MenuItem.CurrentPage.screenData.OnValueChanged(true);
+	}
+
+	public void ScheduleRefresh()
+	{
+		base.Invoke(StringDecoder.cid(""), 0.05f);
+	}
+
+	private void SwitchStage(InterfaceClass.ScreenState a)
+	{
+		this.Stage = a;
+		switch (this.Stage)
+		{
+		case InterfaceClass.ScreenState.InputData:
+			if (this.savedData != null)
+			{
+				this.calculator = new Algorithm.CalcSettings(this.savedData);
+				InterfaceClass.MenuItem.LevelCalculator = this.calculator;
+				this.calculator.le = this.calculator.ld;
+				this.Items[0].ItemInfo = this.calculator.ld;
+				this.Items[this.StationCount - 1].ItemInfo = new Algorithm.DataPoint(this.endPointName, 0.0);
+				for (int i = 1; i < this.StationCount - 1; i++)
+				{
+					this.Items[i].Station = this.calculator.lg[i - 1];
+				}
+				this.savedData = null;
+			}
+			this.ClearHeightContent();
+			this.ClearDetailContent();
+			this.inputContent.gameObject.SetActive(true);
+			this.switchImage.sprite = this.buttonSprites[0];
+			this.switchButton.onClick.RemoveAllListeners();
+			this.switchButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.AddStationPair));
+			this.addButton.gameObject.SetActive(true);
+			this.resultText.gameObject.SetActive(false);
+			this.scrollRect.horizontal = false;
+			this.scrollRect.horizontalScrollbar = null;
+			this.scrollRect.content = this.inputContent;
+			this.horizontalBar.gameObject.SetActive(false);
+			this.stationContent.parent.gameObject.SetActive(true);
+			this.Items[0].Toggle.isOn = true;
+			break;
+		case InterfaceClass.ScreenState.SmallResultOutput:
+			this.addButton.gameObject.SetActive(false);
+			this.resultText.gameObject.SetActive(true);
+			this.stationContent.parent.gameObject.SetActive(false);
+			this.CurrentPanel.screenData.Toggle.isOn = false;
+			this.ShowHeightResult();
+			this.ShowResultText();
+			break;
+		case InterfaceClass.ScreenState.BigResultOutput:
+			this.ShowBigResult();
+			break;
+		}
+	}
+
+	public void OnBackClicked()
+	{
+		if (this.Stage == InterfaceClass.ScreenState.InputData)
+		{
+			MainManager.nodeID = StringDecoder.chr("bzQ=");
+			UnityEngine.SceneManagement.SceneManager.LoadScene(StringDecoder.chr(""));
+			return;
+		}
+		this.SwitchStage(InterfaceClass.ScreenState.InputData);
+	}
+
+	private void CalculateResult()
+	{
+		this.endPointName = this.Items[this.StationCount - 1].ItemInfo.jx;
+		this.savedData = this.calculator.outputStrs();
+		this.resultLines = new System.Collections.Generic.List<string>();
+		this.calculator.calculate(ref this.resultLines, false);
+		this.SwitchStage(InterfaceClass.ScreenState.SmallResultOutput);
+	}
+
+	private void ShowResultText()
+	{
+		this.resultText.text = "";
+		for (int i = 0; i < this.resultLines.Count; i++)
+		{
+			if (i == this.resultLines.Count - 1)
+			{
+				this.resultText.text += this.resultLines[i];
+			}
+			else
+			{
+				UnityEngine.UI.Text text = this.resultText;
+				text.text = text.text + this.resultLines[i] + StringDecoder.cie("ew==");
+			}
+		}
+	}
+
+	private void HideInputContent()
+	{
+		if (this.CurrentPanel != null)
+		{
+			this.CurrentPanel.ClearChildren();
+		}
+		this.inputContent.gameObject.SetActive(false);
+	}
+
+	private void ClearHeightContent()
+	{
+		for (int i = 1; i < this.heightContent.childCount; i++)
+		{
+			UnityEngine.Object.Destroy(this.heightContent.GetChild(i).gameObject);
+		}
+		this.heightContent.gameObject.SetActive(false);
+	}
+
+	private void ClearDetailContent()
+	{
+		for (int i = 1; i < this.detailContent.childCount; i++)
+		{
+			UnityEngine.Object.Destroy(this.detailContent.GetChild(i).gameObject);
+		}
+		this.detailContent.gameObject.SetActive(false);
+	}
+
+	public void ShowBigResult()
+	{
+		if (this.IsUnlicensed())
+		{
+			if (InterfaceClass.Preferences.isSeniorAccount)
+			{
+				InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
+				dialog.bec(StringDecoder.chw(""), StringDecoder.chw(""));
+				dialog.bek();
+				dialog.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+				return;
+			}
+			UnityEngine.GameObject.Find(StringDecoder.chw("")).GetComponent<MusicManager>().ShowRechargeDialog();
+			return;
+		}
+		this.Stage = InterfaceClass.ScreenState.BigResultOutput;
+		this.switchImage.sprite = this.buttonSprites[2];
+		this.switchButton.onClick.RemoveAllListeners();
+		this.switchButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.ShowHeightResult));
+		this.horizontalBar.gameObject.SetActive(true);
+		this.HideInputContent();
+		this.ClearHeightContent();
+		this.detailContent.gameObject.SetActive(true);
+		this.scrollRect.horizontal = true;
+		this.scrollRect.horizontalScrollbar = this.horizontalBar;
+		this.scrollRect.content = this.detailContent;
+		string[] array = this.calculator.ConsoleDetailedAdjustmentTable();
+		for (int i = array.Length, j = 0; j < i; j++)
+		{
+			InterfaceClass.LevelInfoPanel panel = new InterfaceClass.LevelInfoPanel(this.CreateDetailRow(), 7);
+			panel.SetSevenFieldsFromText(array[j]);
+		}
+	}
+
+	public void ShowHeightResult()
+	{
+		this.switchImage.sprite = this.buttonSprites[1];
+		this.switchButton.onClick.RemoveAllListeners();
+		this.switchButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.ShowBigResult));
+		this.horizontalBar.gameObject.SetActive(false);
+		this.HideInputContent();
+		this.ClearDetailContent();
+		this.heightContent.gameObject.SetActive(true);
+		this.scrollRect.horizontal = false;
+		this.scrollRect.horizontalScrollbar = null;
+		this.scrollRect.content = this.heightContent;
+		string[] array = this.calculator.ConsoleHeightTable();
+		for (int i = array.Length, j = 0; j < i; j++)
+		{
+			InterfaceClass.LevelInfoPanel panel = new InterfaceClass.LevelInfoPanel(this.CreateHeightRow(), 3);
+			panel.SetThreeFieldsFromText(array[j]);
+		}
+	}
+
+	public void OpenValueDialog()
+	{
+		InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
+		dialog.bef(StringDecoder.chu(""), StringDecoder.chu(""), StringDecoder.chu("6W0="));
+		dialog.bek();
+		UnityEngine.UI.InputField inputField = dialog.fz.transform.GetComponentInChildren<UnityEngine.UI.InputField>();
+		inputField.text = Algorithm.NumberFormatter.bxn(this.calculator.lf, 4, true);
+		dialog.bem(() =>
+		{
+			double value = 0.0;
+			double.TryParse(inputField.text, out value);
+			this.calculator.lf = value;
+			this.CalculateResult();
+		});
+	}
+
+	public void RemoveStation()
+	{
+		int num = 0;
+		int num2;
+		foreach (InterfaceClass.MenuItem current in this.Items)
+		{
+			if (current.Toggle.isOn)
+			{
+				break;
+			}
+			num++;
+		}
+		if (Algorithm.NumberFormatter.byq(num))
+		{
+			num2 = num - 1;
+			this.Items[num].Toggle.isOn = false;
+			this.Items[num - 2].Toggle.isOn = true;
+			this.calculator.removeStation(num2);
+			this.Items[num2].RemoveToggle();
+			this.Items[num].RemoveToggle();
+			this.Items.RemoveRange(num2, 2);
+		}
+		else
+		{
+			num2 = num + 1;
+			this.Items[num].Toggle.isOn = false;
+			this.Items[num - 1].Toggle.isOn = true;
+			this.calculator.removeStation(num);
+			this.Items[num].RemoveToggle();
+			this.Items[num2].RemoveToggle();
+			this.Items.RemoveRange(num, 2);
+		}
+		this.RefreshStations();
+	}
+
+	private void AddStationPair()
+	{
+		string text = InterfaceClass.MenuItem.BestScore.bzq();
+		Algorithm.Station item = new Algorithm.Station(text + StringDecoder.chv("bo+z"), 0, 1);
+		Algorithm.Station item2 = new Algorithm.Station(text + StringDecoder.chv("brem"), 0, 1);
+		this.calculator.addNewStation(item, item2);
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(3, this.CreateStationItem(), item, null, true);
+		this.Items.Insert(this.StationCount - 3, menuItem);
+		menuItem.Toggle.transform.SetSiblingIndex(this.StationCount - 4);
+		InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(3, this.CreateStationItem(), item2, null, true);
+		this.Items.Insert(this.StationCount - 3, menuItem2);
+		menuItem2.Toggle.transform.SetSiblingIndex(this.StationCount - 4);
+		menuItem.Toggle.isOn = true;
+		if (this.StationCount > 5)
+		{
+			UnityEngine.RectTransform rectTransform = this.stationContent as UnityEngine.RectTransform;
+			rectTransform.position = new UnityEngine.Vector3(rectTransform.position.x - 160f * this.StationCount, rectTransform.position.y, rectTransform.position.z);
+		}
+		this.Items[this.StationCount - 3].bor();
+		this.Items[this.StationCount - 2].bor();
+	}
+
+	private void OnShowUnitChanged(bool a)
+	{
+		InterfaceClass.Preferences.isShowUnit = a;
+		if (this.Stage == InterfaceClass.ScreenState.InputData)
+		{
+			this.CurrentPanel.ApplyUnitVisibility();
+		}
+		new InterfaceClass.ToastMessage(StringDecoder.chx(""), false);
+	}
+
+	private void OnRoundingChanged(int a)
+	{
+		if (a == 0)
+		{
+			InterfaceClass.Preferences.RoundingType = 1;
+			new InterfaceClass.ToastMessage(StringDecoder.chy(""), false);
+		}
+		else
+		{
+			InterfaceClass.Preferences.RoundingType = 2;
+			new InterfaceClass.ToastMessage(StringDecoder.chy(""), false);
+		}
+		new InterfaceClass.ToastMessage(StringDecoder.chy(""), false);
+	}
+
+	private void OnObserveOrderChanged(int a)
+	{
+		InterfaceClass.Preferences.observeOrder = a;
+		this.CurrentPanel.setHierarchy();
+		new InterfaceClass.ToastMessage(StringDecoder.chz(""), false);
+	}
+
+	private void OpenSettings()
+	{
+		this.BuildSettingsDialog();
+		UnityEngine.GameObject.Find(StringDecoder.cia("bGFudmFz")).transform.Find(StringDecoder.cia("")).gameObject.SetActive(false);
+	}
+
+	private void ShareResult()
+	{
+		UnityEngine.Transform transform = UnityEngine.GameObject.Find(StringDecoder.cib("wGFudmFz")).transform;
+		if (this.IsUnlicensed())
+		{
+			transform.Find(StringDecoder.cib("")).gameObject.SetActive(false);
+			if (InterfaceClass.Preferences.isSeniorAccount)
+			{
+				InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
+				dialog.bec(StringDecoder.cib(""), StringDecoder.cib(""));
+				dialog.bek();
+				dialog.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+				return;
+			}
+			UnityEngine.GameObject.Find(StringDecoder.cib("")).GetComponent<MusicManager>().ShowRechargeDialog();
+			return;
+		}
+		if (this.Stage == InterfaceClass.ScreenState.InputData)
+		{
+			UnityEngine.GUIUtility.systemCopyBuffer = this.calculator.outputStrs();
+		}
+		else
+		{
+			UnityEngine.GUIUtility.systemCopyBuffer = this.savedData;
+		}
+		InterfaceClass.MessageDialog shareBox = new InterfaceClass.MessageDialog(true);
+		shareBox.br.lineSpacing = 1.5f;
+		shareBox.bex(StringDecoder.cib(""), StringDecoder.cib("ZKGu5a6a"), StringDecoder.cib(""));
+		shareBox.bfi(() => shareBox.bfl());
+		shareBox.bfj(() =>
+		{
+			UnityEngine.GUIUtility.systemCopyBuffer = StringDecoder.cho("");
+			new InterfaceClass.ToastMessage(StringDecoder.cho(""), false);
+			shareBox.bfl();
+		});
+		transform.Find(StringDecoder.cib("")).gameObject.SetActive(false);
+	}
+
+	private void OnAutoSaveChanged(bool a)
+	{
+		if (this.IsUnlicensed())
+		{
+			if (InterfaceClass.Preferences.isSeniorAccount)
+			{
+				InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
+				dialog.bec(StringDecoder.cic(""), StringDecoder.cic(""));
+				dialog.bek();
+				dialog.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+			}
+			else
+			{
+				UnityEngine.GameObject.Find(StringDecoder.cic("")).GetComponent<MusicManager>().ShowRechargeDialog();
+			}
+			this.popItems[5].removeAllListeners();
+			this.popItems[5].setElement(false);
+			UnityEngine.GameObject.Find(StringDecoder.cic("LGFudmFz")).transform.Find(StringDecoder.cic("")).gameObject.SetActive(false);
+			this.popItems[5].addListener(new UnityEngine.Events.UnityAction<bool>(this.OnAutoSaveChanged));
+			return;
+		}
+		InterfaceClass.Preferences.isAutoSaveInOL = a;
+		if (a)
+		{
+			new InterfaceClass.ToastMessage(StringDecoder.cic("h4eq5Yqo5L+d5a2Y5Yqf6IO95bey5omT5byACuetieWGheawtOWHhua1i+mHj+WwhuWCqOWtmOS4iuS4gOasoeaVsOaNrg=="), false);
+		}
+	}
+
+	private bool IsUnlicensed()
+	{
+		try
+		{
+			if (CodeStage.AntiCheat.Storage.ObscuredPrefs.HasKey(StringDecoder.cht("")))
+			{
+				string accountToken = InterfaceClass.Preferences.AccountToken;
+				if (accountToken.Substring(2, 6) == string.Concat(new string[]
+				{
+					UnityEngine.SystemInfo.deviceUniqueIdentifier.ToLower().Substring(8, 1),
+					CodeStage.AntiCheat.Storage.ObscuredPrefs.GetString(StringDecoder.cht(""), "")[3].ToString(),
+					UnityEngine.SystemInfo.deviceUniqueIdentifier.ToUpper().Substring(3, 1),
+					CodeStage.AntiCheat.Storage.ObscuredPrefs.GetInt(StringDecoder.cht(""), 0).ToString().Substring(0, 1),
+					CodeStage.AntiCheat.Storage.ObscuredPrefs.GetInt(StringDecoder.cht("FG9udGg="), 0).ToString().Substring(CodeStage.AntiCheat.Storage.ObscuredPrefs.GetInt(StringDecoder.cht("FG9udGg="), 0).ToString().Length - 1, 1),
+					UnityEngine.SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1)
+				}) && ImageAdapt.CheckCodeValidator.cah(StringDecoder.cht(""), accountToken, CodeStage.AntiCheat.Storage.ObscuredPrefs.GetString(StringDecoder.cht(""), "")))
+				{
+					return false;
+				}
+			}
+		}
+		catch (System.Exception)
+		{
+		}
+		return true;
+	}
+
+	public void SaveSessionWithName(string a)
+	{
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		string fileTime = System.DateTime.Now.ToFileTime().ToString();
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cij("") + this.typeCode + StringDecoder.cij("Mw==") + fileTime + StringDecoder.cij("");
+		System.Xml.XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cij(""));
+		xmlElement.SetAttribute(StringDecoder.cij("W2lsZU5hbWU="), a);
+		xmlElement.SetAttribute(StringDecoder.cij(""), this.typeCode);
+		xmlElement.SetAttribute(StringDecoder.cij(""), this.operatorName);
+		xmlElement.SetAttribute(StringDecoder.cij("TnByaXRlU3Ry"), this.remark);
+		xmlElement.SetAttribute(StringDecoder.cij("WWF0ZQ=="), fileTime);
+		xmlElement.SetAttribute(StringDecoder.cij(""), StringDecoder.cij(""));
+		xmlDocument.AppendChild(xmlElement);
+		System.Xml.XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
+		if (this.Stage == InterfaceClass.ScreenState.InputData)
+		{
+			xmlElement2.SetAttribute(StringDecoder.cij(""), this.calculator.outputStrs());
+		}
+		else
+		{
+			xmlElement2.SetAttribute(StringDecoder.cij(""), this.savedData);
+		}
+		xmlElement2.SetAttribute(StringDecoder.cij("WG5kUHQ="), this.Items[this.StationCount - 1].ItemInfo.jx);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.BestScore.mr);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.BestScore.ms);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.LastScore.mr);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.LastScore.ms);
+		xmlElement.AppendChild(xmlElement2);
+		xmlDocument.Save(text);
+		new InterfaceClass.ToastMessage(StringDecoder.cij(""), false);
+	}
+
+	public void SaveSessionFile()
+	{
+		if (!InterfaceClass.Preferences.isAutoSaveInOL)
+		{
+			return;
+		}
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		string fileTime = System.DateTime.Now.ToFileTime().ToString();
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cil("");
+		string text2 = text + StringDecoder.cil("") + this.typeCode + StringDecoder.cil("");
+		if (!System.IO.Directory.Exists(text))
+		{
+			System.IO.Directory.CreateDirectory(text);
+		}
+		System.Xml.XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cil(""));
+		xmlElement.SetAttribute(StringDecoder.cil(""), this.typeCode);
+		xmlElement.SetAttribute(StringDecoder.cil(""), this.operatorName);
+		xmlElement.SetAttribute(StringDecoder.cil(""), this.remark);
+		xmlElement.SetAttribute(StringDecoder.cil(""), fileTime);
+		xmlElement.SetAttribute(StringDecoder.cil(""), StringDecoder.cil(""));
+		xmlDocument.AppendChild(xmlElement);
+		System.Xml.XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
+		if (this.Stage == InterfaceClass.ScreenState.InputData)
+		{
+			xmlElement2.SetAttribute(StringDecoder.cil(""), this.calculator.outputStrs());
+		}
+		else
+		{
+			xmlElement2.SetAttribute(StringDecoder.cil(""), this.savedData);
+		}
+		xmlElement2.SetAttribute(StringDecoder.cil(""), this.Items[this.StationCount - 1].ItemInfo.jx);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.BestScore.mr);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.BestScore.ms);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.mr);
+		xmlElement.AppendChild(xmlElement2);
+		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.ms);
+		xmlElement.AppendChild(xmlElement2);
+		xmlDocument.Save(text2);
+	}
+
+	public void LoadSessionFromDisk()
+	{
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		xmlDocument.XmlResolver = null;
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cim("") + this.typeCode + StringDecoder.cim("");
+		xmlDocument.Load(text);
+		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cim("")).ChildNodes;
+		this.calculator = new Algorithm.CalcSettings(childNodes[0].Attributes[StringDecoder.cim("")].Value);
+		this.calculator.le = this.calculator.ld;
+		this.endPointName = childNodes[0].Attributes[StringDecoder.cim("")].Value;
+		InterfaceClass.MenuItem.LevelCalculator = this.calculator;
+		InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(childNodes[1].Attributes[StringDecoder.cim("")].Value, childNodes[2].Attributes[StringDecoder.cim("")].Value);
+		InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(childNodes[3].Attributes[StringDecoder.cim("")].Value, childNodes[4].Attributes[StringDecoder.cim("")].Value);
+		this.SaveSettings();
+		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.ld, false);
+		this.Items.Add(menuItem);
+		for (int i = 0; i < this.calculator.bzm(); i++)
+		{
+			bool flag = true;
+			if (i == 0 || i == 1 || i == this.calculator.bzm() - 2 || i == this.calculator.bzm() - 1)
+			{
+				flag = false;
+			}
+			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.lg[i], null, flag);
+			this.Items.Add(menuItem2);
+		}
+		if (Algorithm.CalcSettings.Type == 1)
+		{
+			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.DataPoint(this.endPointName, 0.0), false);
+			this.Items.Add(item);
+		}
+		menuItem.Toggle.isOn = true;
+		new InterfaceClass.ToastMessage(StringDecoder.cim(""), false);
+	}
+
+	public void LoadSessionFromName(string a)
+	{
+		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+		xmlDocument.XmlResolver = null;
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cik("") + a;
+		if (InterfaceClass.Preferences.lastMessage.Contains(StringDecoder.cik("EQ==") + GameManagerHelper.TypeNumber))
+		{
+			text = UnityEngine.Application.persistentDataPath + StringDecoder.cik("") + GameManagerHelper.TypeNumber + StringDecoder.cik("aA==") + a;
+		}
+		xmlDocument.Load(text);
+		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cik("FGF2ZUZpbGU=")).ChildNodes;
+		this.calculator = new Algorithm.CalcSettings(childNodes[0].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
+		this.calculator.le = this.calculator.ld;
+		this.endPointName = childNodes[0].Attributes[StringDecoder.cik("Am5kUHQ=")].Value;
+		InterfaceClass.MenuItem.LevelCalculator = this.calculator;
+		InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(childNodes[1].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[2].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
+		InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(childNodes[3].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[4].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
+		this.SaveSettings();
+		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.ld, false);
+		this.Items.Add(menuItem);
+		for (int i = 0; i < this.calculator.bzm(); i++)
+		{
+			bool flag = true;
+			if (i == 0 || i == 1 || i == this.calculator.bzm() - 2 || i == this.calculator.bzm() - 1)
+			{
+				flag = false;
+			}
+			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.lg[i], null, flag);
+			this.Items.Add(menuItem2);
+		}
+		if (Algorithm.CalcSettings.Type == 1)
+		{
+			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.DataPoint(this.endPointName, 0.0), false);
+			this.Items.Add(item);
+		}
+		menuItem.Toggle.isOn = true;
+		new InterfaceClass.ToastMessage(StringDecoder.cik(""), false);
+	}
+
+	public void CreateDefaultSession()
+	{
+		this.calculator = new Algorithm.CalcSettings();
+		InterfaceClass.MenuItem.LevelCalculator = this.calculator;
+		this.BuildSettingsDialog();
+		this.calculator.ld = new Algorithm.DataPoint(StringDecoder.cin("fk0uQQ=="), 0.0);
+		this.calculator.le = this.calculator.ld;
+		string text = InterfaceClass.MenuItem.BestScore.bzq();
+		Algorithm.Station item = new Algorithm.Station(text + StringDecoder.cin("2Y+z"), 1, 1);
+		this.calculator.lg.Add(item);
+		Algorithm.Station item2 = new Algorithm.Station(text + StringDecoder.cin("2bem"), 2, 1);
+		this.calculator.lg.Add(item2);
+		Algorithm.Station item3 = new Algorithm.Station(StringDecoder.cin("cVQ="), 3, 4);
+		this.calculator.lg.Add(item3);
+		Algorithm.Station item4 = new Algorithm.Station(StringDecoder.cin("cVQ="), 4, 4);
+		this.calculator.lg.Add(item4);
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.ld, false);
+		this.Items.Add(menuItem);
+		InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item, null, false);
+		this.Items.Add(menuItem2);
+		InterfaceClass.MenuItem menuItem3 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item2, null, false);
+		this.Items.Add(menuItem3);
+		InterfaceClass.MenuItem menuItem4 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item3, null, false);
+		this.Items.Add(menuItem4);
+		InterfaceClass.MenuItem menuItem5 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item4, null, false);
+		this.Items.Add(menuItem5);
+		InterfaceClass.MenuItem item5 = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.DataPoint(StringDecoder.cin("cVQ="), 0.0), false);
+		this.Items.Add(item5);
+		menuItem.Toggle.isOn = true;
+	}
+}

@@ -1,0 +1,191 @@
+using System.Xml;
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using Algorithm;
+using InterfaceClass;
+using DG.Tweening;
+using Umeng;
+
+public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, ActionMarker, ILabelHost, IDecimalSettings, ILevelOptionHost
+{
+    InterfaceClass.InputField2[] items;
+    InterfaceClass.PopContainerItem[] UiItems;
+    Text showText;
+    string nodeName;
+
+    void Start()
+    {
+        Analytics.bby(StringDecoder.cmk("RjQ="));
+        nodeName = StringDecoder.cmk("RjQ=");
+        Transform canvas = GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform;
+        showText = canvas.Find(Y2Label.iaaUFXpZCohK_sOmMi).GetComponent<Text>();
+        items = SceneBuilder.BuildMenu(StringDecoder.cmk("KW1scy8=") + nodeName, this);
+        items[1].bjt(Y2Label.vdzxThMcc_ZZNws);
+        items[2].bju();
+        ((object)items[2] as InterfaceClass.InputItem).fu.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
+        LoadDataFile(Preferences.lastMessage);
+        UiItems = PopFactory.bdi(StringDecoder.cmk("KW1scy8=") + nodeName);
+        UiItems[0].setElement(Preferences.isShowUnit);
+        UiItems[0].addListener(OnUnitValueChanged);
+        UiItems[1].setElement(Preferences.Decimal + "");
+        UiItems[1].addListener(OnDecimalValueChanged);
+    }
+
+    void initItems()
+    {
+        dy RDLAL = new dy();
+        items[0].ck = RDLAL.t.ToString();
+        items[1].ck = RDLAL.lx.ToString();
+        items[2].ck = RDLAL.ly.ToString();
+        items[3].ck = RDLAL.ls.ToString();
+    }
+    private void OnUnitValueChanged(bool isShow)
+    {
+        Preferences.isShowUnit = isShow;
+        foreach (var t in items)
+        {
+            t.bkb(isShow);
+        }
+        new ToastMessage(Y2Label.lOehODxhixXK_lNQcf,false);
+    }
+
+    private void OnDecimalValueChanged(string TempvalueStr)
+    {
+        int TempIndex = 0;
+        if (int.TryParse(TempvalueStr, out TempIndex))
+        {
+            if (TempIndex >= 0 && TempIndex <= 10)
+            {
+                Preferences.Decimal = TempIndex;
+                new ToastMessage(Y2Label.ZMaMYfHDybyr_pBlpL,false);
+            }
+            else
+            {
+                new ToastMessage(Y2Label.ZMaMYfHDybyr_pBlpL,true);
+                UiItems[1].setElement(Preferences.Decimal + "");
+            }
+        }
+    }
+
+    public void GoToNextScene()
+    {
+        MainManager.nodeID = StringDecoder.cml("OTQ=");
+        SceneManager.LoadScene(Y2Label.iaaZTiUS_sToxE);
+    }
+
+    public void LoadDataFile(string fileInfo)
+    {
+        if (fileInfo == "")
+        {
+            initItems();
+            return;
+        }
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        string path = Application.persistentDataPath + Y2Label.qtXZbmvYAwfQ_ksCJG + fileInfo;
+        doc.Load(path);
+        XmlNodeList _Xmlitem = doc.SelectSingleNode(StringDecoder.cmq("pGF2ZUZpbGU=")).ChildNodes;
+        var lenght = _Xmlitem.Count;
+        for (var a = 0; a < lenght; a++)
+        {
+            var temp = _Xmlitem[a];
+            items[a].ck = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
+        }
+        new ToastMessage(Y2Label.tycrsAiSgdFD_SEdQu,false);
+    }
+
+    public void CalculateAndDisplay()
+    {
+        bool inputState = true;
+        double huaE;
+        if (!double.TryParse(items[0].ck, out huaE))
+        {
+            huaE = 0;
+            inputState = false;
+        }
+        double time;
+        if (!double.TryParse(items[1].ck, out time))
+        {
+            time = 0;
+            inputState = false;
+        }
+
+        double electricitySpec;
+        if (!double.TryParse(items[2].ck, out electricitySpec))
+        {
+            electricitySpec = 0;
+            inputState = false;
+        }
+        double huagan;
+
+        if (!double.TryParse(items[3].ck, out huagan))
+        {
+            huagan = 0;
+            inputState = false;
+        }
+        if (!inputState)
+        {
+            new ToastMessage(Y2Label.oPlOmgPzZmpn_EiLwo,false);
+        }
+        var calculate = new dy(huaE, time, electricitySpec, huagan);
+        calculate.calculation();
+        string str = SurveyHelpers.JoinItems(calculate.simpleResultOutput());
+        this.showText.text = "";
+        this.showText.DOText(str, 1,false);
+    }
+
+
+    #region
+    public string TypeText { get => typeText; set => typeText = value; }
+    private string typeText;
+    #endregion
+
+    #region
+    public string Memo { get => memo; set => memo = value; }
+    private string memo;
+    #endregion
+
+    public void SaveDataToFile(string fileInfo)
+    {
+        XmlDocument _xmlDocument = new XmlDocument();
+        string time = System.DateTime.Now.ToFileTime().ToString();
+        string path = Application.persistentDataPath + StringDecoder.cmp("wlNhdmVGaWxlcy8=") + nodeName + StringDecoder.cmp("ww==") + time + StringDecoder.cmp("w3htbA==");
+        XmlElement _xmlElement = _xmlDocument.CreateElement(StringDecoder.cmp("vmF2ZUZpbGU="));
+        _xmlElement.SetAttribute(StringDecoder.cmp("q2lsZU5hbWU="), fileInfo);
+        _xmlElement.SetAttribute(StringDecoder.cmp("uXlwZQ=="), nodeName);
+        _xmlElement.SetAttribute(StringDecoder.cmp("uXlwZVN0cg=="), typeText);
+        _xmlElement.SetAttribute(StringDecoder.cmp("vnByaXRlU3Ry"), memo);
+        _xmlElement.SetAttribute(StringDecoder.cmp("qWF0ZQ=="), time);
+        _xmlDocument.AppendChild(_xmlElement);
+        foreach (var t in items)
+        {
+            XmlElement element = _xmlDocument.CreateElement(StringDecoder.cmp("pHRlbQ=="));
+            _xmlElement.AppendChild(t.bjw(element));
+        }
+        _xmlDocument.Save(path);
+        new ToastMessage(StringDecoder.cmp("C5aH5Lu25L+d5a2Y5oiQ5Yqf"),false);
+    }
+
+    #region
+    public void ClearOutputs()
+    {
+
+    }
+    #endregion
+
+    public void RefreshLabels()
+    {
+        foreach (var t in items)
+        {
+            foreach (var oT in t.cl.GetComponentsInChildren<LabelCtrl>())
+            {
+                oT.FadeAndHide();
+            }
+        }
+
+        showText.GetComponent<LabelCtrl>().FadeAndClear();
+    }
+}

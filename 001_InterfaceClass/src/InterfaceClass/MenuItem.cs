@@ -1,0 +1,449 @@
+using Algorithm;
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace InterfaceClass
+{
+    public class MenuItem
+    {
+        public int MenuType;
+        public int DisplayMode;
+        public Station Station;
+        public DataPoint ItemInfo;
+        public Toggle Toggle;
+        public Text Label;
+        public Button ActionButton;
+        public MenuItem ParentItem;
+        public static Transform ContentRoot;
+        public static StationPanel CurrentPage;
+        public static int PageIndex;
+        public static LevelCalculationInDegree LevelCalculator;
+        public static StationPair BestScore;
+        public static StationPair LastScore;
+        public static IAutoSaveHandler Progress;
+        public void SaveBackupXml()
+        {
+            if (!Preferences.isDataBackup) return;
+            string text = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
+            if (!Directory.Exists(text))
+            {
+                Directory.CreateDirectory(text);
+            }
+            FileInfo[] files = new DirectoryInfo(text).GetFiles();
+            int num = files.Length;
+            if (num >= Preferences.Precision)
+            {
+                FileInfo[] array = files.OrderBy(s => s.LastWriteTime).ToArray();
+                foreach (System.IO.FileInfo fileInfo in array)
+                {
+                    if (num < Preferences.Precision)
+                    {
+                        break;
+                    }
+                    fileInfo.Delete();
+                    num--;
+                }
+            }
+            XmlDocument xmlDocument = new XmlDocument();
+            string text2 = DateTime.Now.ToFileTime().ToString();
+            string text3 = text + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + text2 + StringDecoder.dga("Lnht");
+            XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.dga("r2F2ZUZpbGU="));
+            xmlElement.SetAttribute(StringDecoder.dga("Ww=="), StringDecoder.dga("qg==") + GameManagerHelper.TypeNumber);
+            xmlElement.SetAttribute(StringDecoder.dga("cW1fdHNlVHluZQ=="), GameObject.Find(StringDecoder.dga("1raT1pOKwpk=")).GetComponent<Text>().text);
+            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), text2);
+            xmlElement.SetAttribute(StringDecoder.dga("c2ldcHVwbg=="), StringDecoder.dga("SaHEtg=="));
+            xmlDocument.AppendChild(xmlElement);
+            XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.dga("q3Rlcg=="));
+            xmlElement2.SetAttribute(StringDecoder.dga("XQ=="), LevelCalculator.outputStrs());
+            if (GameManagerHelper.TypeNumber == StringDecoder.dga("yjQ=") || GameManagerHelper.TypeNumber == StringDecoder.dga("yjY="))
+            {
+                xmlElement2.SetAttribute(StringDecoder.dga("uW5kUHQ="), StationPanel.screenStack[StationPanel.screenStack.Count - 1].ItemInfo.jx);
+            }
+            xmlElement.AppendChild(xmlElement2);
+            XmlElement xmlElement3 = xmlDocument.CreateElement(StringDecoder.dga("oXVtYg=="));
+            xmlElement3.SetAttribute(StringDecoder.dga("qA=="), BestScore.mr);
+            xmlElement.AppendChild(xmlElement3);
+            XmlElement xmlElement4 = xmlDocument.CreateElement(StringDecoder.dga("ska="));
+            xmlElement4.SetAttribute(StringDecoder.dga("oA=="), BestScore.ms);
+            xmlElement.AppendChild(xmlElement4);
+            XmlElement xmlElement5 = xmlDocument.CreateElement(StringDecoder.dga("sbE="));
+            xmlElement5.SetAttribute(StringDecoder.dga("rA=="), LastScore.mr);
+            xmlElement.AppendChild(xmlElement5);
+            XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
+            xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.ms);
+            xmlElement.AppendChild(xmlElement6);
+            xmlDocument.Save(text3);
+        }
+        public static bool IsDigitalMode
+        {
+            get
+            {
+                return Station.jk;
+            }
+        }
+        public static void SetCurrentPage(StationPanel cjp)
+        {
+            CurrentPage = cjp;
+        }
+        public void ReloadPage()
+        {
+            ApplyDisplayMode();
+            SetPage(new StationPanel(DisplayMode, this, ContentRoot));
+            Progress.fp();
+            KeyboardManager.keyboardManager.xs();
+        }
+        public static VerticalLayoutGroup ContentLayout
+        {
+            get
+            {
+                return ContentRoot.GetComponent<VerticalLayoutGroup>();
+            }
+        }
+        public void RemoveToggle()
+        {
+            UnityEngine.Object.Destroy(Toggle.gameObject);
+        }
+        public static void ResetStatics()
+        {
+            ContentRoot = null;
+            CurrentPage = null;
+        }
+        public static bool GetIsDigitalMode()
+        {
+            return Station.jk;
+        }
+        public void UpdateLabel()
+        {
+            if (Station != null)
+            {
+                Label.text = LevelCalculator.getStationStr(Station.jn, out var num);
+                Label.lineSpacing = num;
+            }
+            else if (MenuType == 8)
+            {
+                Label.text = ItemInfo.jx + StringDecoder.dfz("");
+            }
+            else
+            {
+                Label.text = ItemInfo.jx + StringDecoder.dfz("OuW3suefpQ==");
+            }
+        }
+        public bool IsButtonEnabled = true;
+        public MenuItem(int a, GameObject b, Station c = null, DataPoint d = null, bool e = true)
+        {
+            MenuType = a;
+            Toggle = b.GetComponent<Toggle>();
+            Toggle.group = Toggle.transform.parent.GetComponent<ToggleGroup>();
+            Label = b.transform.Find(StringDecoder.dfy("0rSK9JGw")).GetComponent<Text>();
+            IsButtonEnabled = e;
+            ActionButton = b.transform.Find(StringDecoder.dfy("2KaY5rC6t56Z")).GetComponent<Button>();
+            ActionButton.onClick.AddListener(OnActionButtonClick);
+            ApplyDisplayMode();
+            switch (a)
+            {
+                case 1:
+                case 2:
+                case 4:
+                case 5:
+                case 6:
+                    ItemInfo = d;
+                    Label.text = ItemInfo.jx + StringDecoder.dfy("0+W3suefpQ==");
+                    break;
+                case 8:
+                    ItemInfo = d;
+                    Label.text = ItemInfo.jx + StringDecoder.dfy("");
+                    break;
+                case 3:
+                case 7:
+                    Station = c;
+                    Label.text = LevelCalculator.getStationStr(c.jn, out var num);
+                    Label.lineSpacing = num;
+                    break;
+            }
+            Toggle.onValueChanged.AddListener(OnValueChanged);
+        }
+        public static VerticalLayoutGroup GetContentLayout()
+        {
+            return ContentRoot.GetComponent<VerticalLayoutGroup>();
+        }
+        public static int CurrentReadingUnit
+        {
+            get
+            {
+                switch (Station.jj)
+                {
+                    case 1:
+                        return LevelSettings.ReadingUnit;
+                    case 2:
+                        return CalculationSettings.ReadingUnit;
+                    case 3:
+                        return LevelSettings2.ReadingUnit;
+                    case 31:
+                        return CalcSettings.ReadingUnit;
+                    case 4:
+                        return LevelCalculation.ReadingUnit;
+                    case 5:
+                        return CalculationConfig.ReadingUnit;
+                    default:
+                        return CalculationConfig.ReadingUnit;
+                }
+            }
+        }
+        public void RefreshDisplayMode()
+        {
+            switch (MenuType)
+            {
+                case 1:
+                case 4:
+                case 5:
+                case 6:
+                    DisplayMode = 2;
+                    break;
+                case 2:
+                case 8:
+                    DisplayMode = 1;
+                    break;
+                case 3:
+                case 7:
+                    if (Station.jk)
+                    {
+                        DisplayMode = 10 + Station.DigitalRepeatTimes * 2;
+                    }
+                    else
+                    {
+                        DisplayMode = 14;
+                    }
+                    break;
+            }
+        }
+        private void OnActionButtonClick()
+        {
+            ConfirmDialog baVar = new ConfirmDialog(true);
+            if (Station.jj == 31 || Station.jj == 41)
+            {
+                if (NumberFormatter.byq(Station.jn))
+                {
+                    baVar.beb(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.jn - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
+                }
+                else
+                {
+                    baVar.beb(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.jn] + StringDecoder.dgb("/JCX77yf"));
+                }
+            }
+            else
+            {
+                baVar.beb(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
+            }
+            baVar.bek();
+            ILevelSettingsHost component = GameObject.Find(StringDecoder.dgb("8ZCP6ZSkfvqNjvKU")).GetComponent<ILevelSettingsHost>();
+            baVar.bem(component.bq);
+        }
+        public static void SetContentRoot(Transform a)
+        {
+            ContentRoot = a;
+        }
+        public static int GetReadingUnit()
+        {
+            switch (Station.jj)
+            {
+                case 1:
+                    return LevelSettings.ReadingUnit;
+                case 2:
+                    return CalculationSettings.ReadingUnit;
+                case 3:
+                    return LevelSettings2.ReadingUnit;
+                case 31:
+                    return CalcSettings.ReadingUnit;
+                case 4:
+                    return LevelCalculation.ReadingUnit;
+                case 5:
+                    return CalculationConfig.ReadingUnit;
+                default:
+                    return CalculationConfig.ReadingUnit;
+            }
+        }
+        public void ApplyDisplayMode()
+        {
+            switch (MenuType)
+            {
+                case 1:
+                case 4:
+                case 5:
+                case 6:
+                    DisplayMode = 2;
+                    break;
+                case 2:
+                case 8:
+                    DisplayMode = 1;
+                    break;
+                case 3:
+                case 7:
+                    if (Station.jk)
+                    {
+                        DisplayMode = 10 + Station.DigitalRepeatTimes * 2;
+                    }
+                    else
+                    {
+                        DisplayMode = 14;
+                    }
+                    break;
+            }
+        }
+        public static void ClearCurrent()
+        {
+            ContentRoot = null;
+            CurrentPage = null;
+        }
+        public static int GetDigitalRepeatCount()
+        {
+            return Station.DigitalRepeatTimes;
+        }
+        public static void AssignContentRoot(Transform cjq)
+        {
+            ContentRoot = cjq;
+        }
+        public void HandleSelection(bool cjr)
+        {
+            if (cjr)
+            {
+                if (CurrentPage != null)
+                {
+                    CurrentPage.ClearChildren();
+                }
+                RebuildPage();
+                if (IsButtonEnabled)
+                {
+                    ActionButton.gameObject.SetActive(true);
+                }
+                else
+                {
+                    ActionButton.gameObject.SetActive(false);
+                }
+                SaveBackup();
+            }
+            else
+            {
+                ActionButton.gameObject.SetActive(false);
+            }
+        }
+        public void SaveBackup()
+        {
+            if (!Preferences.isDataBackup) return;
+            string text = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
+            if (!Directory.Exists(text))
+            {
+                Directory.CreateDirectory(text);
+            }
+            FileInfo[] files = new DirectoryInfo(text).GetFiles();
+            int num = files.Length;
+            if (num >= Preferences.Precision)
+            {
+                FileInfo[] array = files.OrderBy(s => s.LastWriteTime).ToArray();
+                foreach (System.IO.FileInfo fileInfo in array)
+                {
+                    if (num < Preferences.Precision)
+                    {
+                        break;
+                    }
+                    fileInfo.Delete();
+                    num--;
+                }
+            }
+            XmlDocument xmlDocument = new XmlDocument();
+            string text2 = DateTime.Now.ToFileTime().ToString();
+            string text3 = text + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + text2 + StringDecoder.dga("Lnht");
+            XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.dga("r2F2ZUZpbGU="));
+            xmlElement.SetAttribute(StringDecoder.dga("Ww=="), StringDecoder.dga("qg==") + GameManagerHelper.TypeNumber);
+            xmlElement.SetAttribute(StringDecoder.dga("cW1fdHNlVHluZQ=="), GameObject.Find(StringDecoder.dga("1raT1pOKwpk=")).GetComponent<Text>().text);
+            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), text2);
+            xmlElement.SetAttribute(StringDecoder.dga("c2ldcHVwbg=="), StringDecoder.dga("SaHEtg=="));
+            xmlDocument.AppendChild(xmlElement);
+            XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.dga("q3Rlcg=="));
+            xmlElement2.SetAttribute(StringDecoder.dga("XQ=="), LevelCalculator.outputStrs());
+            if (GameManagerHelper.TypeNumber == StringDecoder.dga("yjQ=") || GameManagerHelper.TypeNumber == StringDecoder.dga("yjY="))
+            {
+                xmlElement2.SetAttribute(StringDecoder.dga("uW5kUHQ="), StationPanel.screenStack[StationPanel.screenStack.Count - 1].ItemInfo.jx);
+            }
+            xmlElement.AppendChild(xmlElement2);
+            XmlElement xmlElement3 = xmlDocument.CreateElement(StringDecoder.dga("oXVtYg=="));
+            xmlElement3.SetAttribute(StringDecoder.dga("qA=="), BestScore.mr);
+            xmlElement.AppendChild(xmlElement3);
+            XmlElement xmlElement4 = xmlDocument.CreateElement(StringDecoder.dga("ska="));
+            xmlElement4.SetAttribute(StringDecoder.dga("oA=="), BestScore.ms);
+            xmlElement.AppendChild(xmlElement4);
+            XmlElement xmlElement5 = xmlDocument.CreateElement(StringDecoder.dga("sbE="));
+            xmlElement5.SetAttribute(StringDecoder.dga("rA=="), LastScore.mr);
+            xmlElement.AppendChild(xmlElement5);
+            XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
+            xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.ms);
+            xmlElement.AppendChild(xmlElement6);
+            xmlDocument.Save(text3);
+        }
+        public static void SetPage(StationPanel a)
+        {
+            CurrentPage = a;
+        }
+        public static int DigitalRepeatCount
+        {
+            get
+            {
+                return Station.DigitalRepeatTimes;
+            }
+        }
+        public void OnValueChanged(bool a)
+        {
+            if (a)
+            {
+                if (CurrentPage != null)
+                {
+                    CurrentPage.ClearChildren();
+                }
+                RebuildPage();
+                if (IsButtonEnabled)
+                {
+                    ActionButton.gameObject.SetActive(true);
+                }
+                else
+                {
+                    ActionButton.gameObject.SetActive(false);
+                }
+                SaveBackup();
+            }
+            else
+            {
+                ActionButton.gameObject.SetActive(false);
+            }
+        }
+        public void RebuildPage()
+        {
+            ApplyDisplayMode();
+            SetPage(new StationPanel(DisplayMode, this, ContentRoot));
+            Progress.fp();
+            KeyboardManager.keyboardManager.xs();
+        }
+        public void RefreshLabel()
+        {
+            if (Station != null)
+            {
+                Label.text = LevelCalculator.getStationStr(Station.jn, out var num);
+                Label.lineSpacing = num;
+            }
+            else if (MenuType == 8)
+            {
+                Label.text = ItemInfo.jx + StringDecoder.dfz("");
+            }
+            else
+            {
+                Label.text = ItemInfo.jx + StringDecoder.dfz("OuW3suefpQ==");
+            }
+        }
+        public void DeleteItem()
+        {
+            UnityEngine.Object.Destroy(Toggle.gameObject);
+        }
+    }
+}

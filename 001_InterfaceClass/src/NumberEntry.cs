@@ -1,0 +1,280 @@
+using System;
+
+public class NumberEntry
+{
+	private string text;
+
+	public bool isFraction;
+	public bool hasDecimalPoint;
+	public bool hasDoubleDecimal;
+	public bool hasExponent;
+	public bool isPositive;
+	public NumberEntry()
+	{
+		Text = "";
+		isFraction = false;
+		hasDecimalPoint = false;
+		hasDoubleDecimal = false;
+		hasExponent = false;
+		isPositive = true;
+	}
+
+	public string Text
+	{
+		get
+		{
+			return text;
+		}
+		set
+		{
+			text = value;
+		}
+	}
+
+	/// <summary>
+	/// Undoing a '.' that set hasDoubleDecimal clears only that flag, so the first point still
+	/// counts as present.
+	/// </summary>
+	private void RemoveLast()
+	{
+		if (Text != "")
+		{
+			switch (Text[Text.Length - 1])
+			{
+			case '/':
+				isFraction = false;
+				break;
+			case '.':
+				if (!hasDoubleDecimal)
+				{
+					hasDecimalPoint = false;
+				}
+				hasDoubleDecimal = false;
+				break;
+			case 'E':
+				hasExponent = false;
+				break;
+			}
+			Text = Text.Remove(Text.Length - 1, 1);
+		}
+	}
+
+	public string PressKey(char key)
+	{
+		switch (key)
+		{
+		case '0':
+		case '1':
+		case '2':
+		case '3':
+		case '4':
+		case '5':
+		case '6':
+		case '7':
+		case '8':
+		case '9':
+			Text += key;
+			break;
+		case 's':
+			RemoveLast();
+			break;
+		case 'E':
+			if (!hasExponent)
+			{
+				Text += key;
+				hasExponent = true;
+			}
+			break;
+		case '.':
+			if (!hasDecimalPoint)
+			{
+				if (!hasExponent)
+				{
+					Text += key;
+					hasDecimalPoint = true;
+				}
+			}
+			else if (isFraction && !hasDoubleDecimal)
+			{
+				Text += key;
+				hasDoubleDecimal = true;
+			}
+			break;
+		case '/':
+			if (!isFraction)
+			{
+				Text += key;
+				isFraction = true;
+			}
+			break;
+		}
+		// The sign lives in isPositive, not in Text, so negative entries get a prefix added only
+		// to the returned display string.
+		if (isPositive)
+		{
+			return Text;
+		}
+		return StringDecoder.cqf("4Q==") + Text;
+	}
+
+	public bool TryGetValue(out double value)
+	{
+		value = 0.0;
+		// An empty entry, or one equal to this decoded string, succeeds with value 0.
+		if (Text == "" || Text == StringDecoder.cqg("Pw=="))
+		{
+			return true;
+		}
+		bool flag = true;
+		value = 0.0;
+		try
+		{
+			if (hasExponent)
+			{
+				string[] array = Text.Split(new char[1]
+				{
+					'E'
+				});
+				// "3/4E2" splits at '/' into two parts: 3 / 4 * 10^2 = 75. "3E2/4" gives one part,
+				// so the '/' sits in the exponent half: 3 * 10^2 / 4 = 75.
+				if (isFraction)
+				{
+					string[] array2 = array[0].Split(new char[1]
+					{
+						'/'
+					});
+					if (array2.Length == 2)
+					{
+						value = double.Parse(array2[0]) / double.Parse(array2[1]) * Math.Pow(10.0, double.Parse(array[1]));
+					}
+					else
+					{
+						string[] array3 = array[1].Split(new char[1]
+						{
+							'/'
+						});
+						value = double.Parse(array[0]) * Math.Pow(10.0, double.Parse(array3[0])) / double.Parse(array3[1]);
+					}
+				}
+				else
+				{
+					value = double.Parse(array[0]) * Math.Pow(10.0, double.Parse(array[1]));
+				}
+			}
+			else if (isFraction)
+			{
+				string[] array4 = Text.Split(new char[1]
+				{
+					'/'
+				});
+				value = double.Parse(array4[0]) / double.Parse(array4[1]);
+			}
+			else
+			{
+				value = double.Parse(Text);
+			}
+		}
+		catch (Exception)
+		{
+			flag = false;
+			value = 1E-08;
+		}
+		if (!isPositive)
+		{
+			value *= -1.0;
+		}
+		return flag;
+	}
+
+	public void LoadFromString(string input)
+	{
+		isFraction = false;
+		hasDecimalPoint = false;
+		hasDoubleDecimal = false;
+		hasExponent = false;
+		isPositive = true;
+		Text = input;
+		if (input != "")
+		{
+			// A leading '-' moves into isPositive so the flag scan and later parsing see only the
+			// magnitude.
+			if (input[0] == '-')
+			{
+				isPositive = false;
+				Text = input.Remove(0, 1);
+			}
+			foreach (char ch in Text)
+			{
+				if (ch == '/')
+				{
+					isFraction = true;
+				}
+				if (ch == '.')
+				{
+					if (hasDecimalPoint)
+					{
+						hasDoubleDecimal = true;
+					}
+					hasDecimalPoint = true;
+				}
+				if (ch == 'E')
+				{
+					hasExponent = true;
+				}
+			}
+		}
+	}
+
+	public static bool TryEvaluateText(string input, out double value)
+	{
+		// This stays the value if loading or parsing throws.
+		value = 1E-08;
+		try
+		{
+			NumberEntry entry = new NumberEntry();
+			entry.LoadFromString(input);
+			return entry.TryGetValue(out value);
+		}
+		catch (Exception)
+		{
+			return false;
+		}
+	}
+
+	public bool TrySetValue(string input)
+	{
+		if (input == "")
+		{
+			Text = "";
+			isFraction = false;
+			hasDecimalPoint = false;
+			hasDoubleDecimal = false;
+			hasExponent = false;
+			isPositive = true;
+			return true;
+		}
+		int value;
+		// The integer check runs before the double check. Negatives are rejected when the current
+		// input's bv flag is set.
+		if (KeyboardManager.keyboardManager.currentInput.bw && int.TryParse(input, out value))
+		{
+			if (KeyboardManager.keyboardManager.currentInput.bv && value < 0)
+			{
+				return false;
+			}
+			LoadFromString(input);
+			return true;
+		}
+		double value2;
+		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, out value2))
+		{
+			if (KeyboardManager.keyboardManager.currentInput.bv && value2 < 0.0)
+			{
+				return false;
+			}
+			LoadFromString(input);
+			return true;
+		}
+		return false;
+	}
+}

@@ -1,0 +1,10 @@
+namespace FormulaBaseLib
+{
+    /// <summary>
+    /// Rewrites runs of plus and minus signs into one sign.
+    /// </summary>
+    internal interface IUnarrayOperator
+    {
+        string Resolve(string s);
+    }
+}

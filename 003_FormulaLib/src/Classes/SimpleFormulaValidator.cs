@@ -1,0 +1,32 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Linq;
+using RegexModeling;
+
+namespace FormulaLib.Classes
+{
+    
+    /// <summary>
+    /// Splits on '/', '*', '^' and '%' and requires every piece to be a number or a chain joined by
+    /// '+' or '-'.
+    /// </summary>
+    public class SimpleFormulaValidator : ISimpleFormulaValidator
+    {
+        string d = RegexModel.DecimalOrFractionOrExp();
+        string d1 = "";
+        string d2 = "";
+        public SimpleFormulaValidator()
+        {
+            d1 = RegexModel.Only(d);
+            d2 = $"^({d}{"[+-]"})+{d}$";
+           
+        }
+        public bool Validate(string exp)
+        {
+            // An empty piece, as in "2**3", must match the number patterns or the check fails.
+            var steps = exp.Split('/', '*', '^', '%');
+            return steps.All(x =>
+            Regex.IsMatch(x, RegexModel.Or(d1, d2))) ;
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Text.RegularExpressions;
+using FormulaBaseLib;
+using ScriptingBaseLib;
+
+
+namespace FormulaLib
+{
+    /// <summary>
+    /// Repeatedly replaces function calls and parenthesised groups with their computed values until
+    /// a flat expression remains, then evaluates that.
+    /// </summary>
+    class FormulaEvaluator_ : IFormulaEvaluator, IValueEvaluator
+    {
+        ISimpleExpressionDetector expressionDetector;
+        ISimpleFormulaEvaluator evalutor;
+        IParenthesesExtractor extractor;
+        IFormulaValidator validator;
+        IFunctionCaller functionCalller;
+        IFunctionDetector FunctionDetector;
+        IParameterExtractor parameterExtractor;
+        public FormulaEvaluator_(
+            ISimpleFormulaEvaluator evaluator,
+            IFormulaValidator validator, 
+            IParenthesesExtractor extractor,
+            IFunctionCaller FunctionCaller,
+            IFunctionDetector functionDetector,
+            IParameterExtractor parameterExtractor,
+            ISimpleExpressionDetector expressionDetector)
+        {
+            evalutor = evaluator;
+            this.validator = validator;
+            this.extractor = extractor;
+            functionCalller = FunctionCaller;
+            FunctionDetector = functionDetector;
+            this.parameterExtractor = parameterExtractor;
+            this.expressionDetector = expressionDetector;
+        }
+       
+        public double Evaluate(string s)
+        {
+            var isFunction = FunctionDetector.HasFunction(s);
+            var funString = "";
+            var isFunctionArgFormula = false;
+
+            // Each pass calls the first function and replaces its text with the result, so the
+            // loop ends only when the detector finds no call left in s.
+            while (FunctionDetector.HasFunction(s))
+            {
+                var func = FunctionDetector.ExtractFirst(s);
+                // The greedy match takes everything from the first '(' to the last ')', so for
+                // "f(a)+g(b)" it spans "a)+g(b".
+                funString = Regex.Match(func, @"(?<=\().*(?=\))").Value;
+                var paras = parameterExtractor.Extract(func);
+                foreach (var para in paras)
+                {
+                    if (FunctionDetector.HasFunction(para))
+                    {
+                        var temp = para;
+                        // A nested call in an argument is evaluated recursively and its text is
+                        // replaced in both func and s so the later Replace on s still finds func.
+                        var ret = Evaluate(para);
+                        func = func.Replace(para, ret.ToString());
+                        s = s.Replace(temp, ret.ToString());
+                    }
+                    if (expressionDetector.IsExpression(para))
+                    {
+                        var value = evalutor.Evaluate(para);
+                        funString = funString.Replace(para, value.ToString());
+                        // The flag is never reset between passes, so once set, later calls are
+                        // also rebuilt from funString.
+                        isFunctionArgFormula = true;
+                    }
+                }
+                var uncalcFun = "";
+                var funcArgs = Regex.Match(func, @"(?<=\().*(?=\))").Value;
+                // Spaces are stripped so the rebuilt call text is passed without whitespace.
+                uncalcFun = isFunctionArgFormula ? func.Replace(funcArgs, funString).Replace(" ", "") : func;
+                var value2 = functionCalller.Call(uncalcFun);
+                // String.Replace swaps every occurrence, so identical calls elsewhere in s are
+                // replaced in the same pass.
+                s = s.Replace(func, value2.ToString()).Replace(" ", ""); 
+            }
+            var isExtractable = extractor.IsExtractable(s);
+
+            if (isExtractable)
+            {
+                var innerExps = extractor.Extract(s);
+                // Each top-level group is evaluated recursively and substituted, e.g. "(2+3)*4"
+                // becomes "5*4".
+                foreach (var innerExp in innerExps)
+                    s = s.Replace($"({innerExp})", Evaluate(innerExp).ToString()).Replace(" ","");
+                // The recursion ends once no '(' remains or the parentheses fail validation.
+                var ret = Evaluate(s);
+
+                return ret;
+            }
+
+            return (double)evalutor.Evaluate(s);
+        }
+
+        object IValueEvaluator.Evaluate(string str)
+        {
+            return (double)this.Evaluate(str);
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using FormulaBaseLib;
+
+namespace FormulaLib.Types
+{
+    interface IUnarrayOperator
+    {
+        double Evaluate(string s);
+        string Resolve(string s);
+        double Evaluate(string s, Func<string, double> Evaluator, Func<string, bool> Validator);
+    }
+
+
+
+
+    /// <summary>
+    /// Peels leading minus signs one at a time, negating once per sign.
+    /// </summary>
+    class UnarrayOperator : IUnarrayOperator
+    {
+        ICharValidator chrValidator = new CharValidator();
+
+        public double Evaluate(string s, Func<string, double> Evaluator, Func<string, bool> Validator)
+        {
+            // s[0] throws on an empty string.
+            if (s[0] != '-' && Validator(s))
+                return Evaluator(s);
+            if (s.TrimStart().FirstOrDefault() == '-')
+            {
+                // Each stripped '-' flips the sign, so "--5" gives 5.
+                return this.Evaluate(s.Substring(1, s.Length - 1), Evaluator, Validator) * -1;
+            }
+            // -1 doubles as a failure value and cannot be told apart from a real -1.
+            return -1;
+
+
+        }
+
+        public double Evaluate(string s)
+        {
+            if (!s.Contains("-") && chrValidator.ContainsOnly(s, $"0123456789.eE"))
+                return Convert.ToDouble(s);
+            if (s.TrimStart().FirstOrDefault() == '-')
+            {
+                return this.Evaluate(s.Substring(1, s.Length - 1)) * -1;
+            }
+            return -1;
+        }
+
+        public string Resolve(string s)
+        {
+            // Collapses the first run of 2 to 20 sign characters; an odd count of '-' gives "-",
+            // e.g. "+--" becomes "+".
+            var NowCond = Regex.IsMatch(s, "[+-]{2,20}");
+            if (NowCond)
+            {
+                var value = Regex.Match(s, "[+-]{2,20}").Value;
+                var v = value.ToArray().ToList().Count(x => x == '-');
+                var sign = v % 2 == 0 ? "+" : "-";
+                // Replace also changes identical runs elsewhere in s, but different later runs
+                // stay as they are.
+                s = s.Replace(value, sign);
+                return s;
+            }
+            return s;
+
+        }
+
+    }
+}

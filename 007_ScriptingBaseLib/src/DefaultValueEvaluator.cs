@@ -1,0 +1,12 @@
+using System;
+
+namespace ScriptingBaseLib
+{
+    public class DefaultValueEvaluator : IValueEvaluator
+    {
+       public object Evaluate(string str)
+        {
+            return Convert.ToDouble( str);
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.IO;
+using System.Reflection;
+
+namespace ScriptingBaseLib
+{
+    /// <summary>
+    /// Loads assembly files and keeps every type seen so far in LoadedTypes, adding each type at
+    /// most once across all calls.
+    /// </summary>
+    public class TypeLoader : ITypeLoader
+    {
+        public TypeLoader()
+        {
+            LoadedTypes = new List<Type>();
+        }
+        public  ICollection<Type> LoadedTypes { get; set; }
+        /// <summary>
+        /// Runs the same loading as LoadFormAssembliesAsync on a worker thread.
+        /// </summary>
+        public async Task<IEnumerable<Type>> FindFormAssembliesAsync(params string[] assembliyNames)
+        {
+            var t = await Task.Run(() => LoadFormAssemblyNames(assembliyNames));
+            return t;
+        }
+
+        /// <summary>
+        /// Returns only the types of the last file in names, while LoadedTypes gets the types of
+        /// every file; an empty names array ends in an exception at the final ToList because t
+        /// stays null.
+        /// </summary>
+        private IEnumerable<Type> LoadFormAssemblyNames(params string[] names)
+        {
+            ICollection<Type> t = null;
+            foreach (var item in names)
+            {
+                 // Assembly.LoadFile needs an absolute path and throws if the file is missing or
+                 // is not a .NET assembly.
+                 t =  Assembly.LoadFile(item).GetTypes();
+                 // Contains on a List is a linear scan, so deduplication costs grow with the
+                 // number of types already loaded.
+                 t.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+            }
+            return t.ToList();
+        }
+
+        /// <summary>
+        /// Loads one assembly file on a worker thread and returns all its types, merging them into
+        /// LoadedTypes.
+        /// </summary>
+        public async Task<IEnumerable<Type>> LoadFormAssemblyAsync(string AssemblyName)
+        {
+            var t = await Task.Run(() =>
+            {
+                var p = Assembly.LoadFile(AssemblyName).GetTypes();
+                p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                return p;
+            });
+            return t;
+        }
+
+
+        /// <summary>
+        /// Loads the types of the assembly that holds this class, not the caller's assembly.
+        /// </summary>
+        public async Task<IEnumerable<Type>> LoadFormExcecutingAssemblyAsync()
+        {
+            var t = await Task.Run(() =>
+            {
+                 var p = Assembly.GetExecutingAssembly().GetTypes();
+                 p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                 return p;
+            });
+            return t;
+        }
+
+        /// <summary>
+        /// Paths that are not existing directories are skipped silently; every *.dll below the
+        /// rest, including subfolders, is loaded.
+        /// </summary>
+        public async Task<IEnumerable<Type>> LoadAllFromDirectoriesAsync(params string[] Paths)
+        {
+            var t = await Task.Run(() =>
+            {
+                // GetFullPath is applied because Assembly.LoadFile rejects relative paths.
+                var p = Paths.ToList().Where(x => Directory.Exists(x)).ToList().
+                                            SelectMany(y => Directory.GetFiles(y, "*.dll", SearchOption.AllDirectories).
+                                                                        Select(q => Path.GetFullPath(q))).
+                                                                        SelectMany(file => Assembly.LoadFile(file).GetTypes()).
+                                                                        ToList();
+                p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                return p.ToList();
+            });
+            return t;
+        }
+
+        public async Task<IEnumerable<Type>> LoadFormAssembliesAsync(params string[] assembliyNames)
+        {
+            var t = await Task.Run(() => LoadFormAssemblyNames(assembliyNames));
+            return t;
+        }
+    }
+}

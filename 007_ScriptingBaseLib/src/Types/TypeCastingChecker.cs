@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ScriptingBaseLib.Types
+{
+   public class TypeCastingChecker:ITypeCastingChecker
+    {
+        public Dictionary<Type, ICollection<Type> > ValidForConversion { get; set; }
+
+        public TypeCastingChecker()
+        {
+            ValidForConversion = new Dictionary<Type, ICollection<Type>>();
+            ValidForConversion[typeof(byte)] = new List<Type> { typeof(byte),typeof(char),typeof(int),typeof(short),typeof(int),typeof(long),typeof(float),typeof(double) };
+            ValidForConversion[typeof(char)] = new List<Type> {  typeof(char), typeof(int), typeof(short), typeof(int), typeof(long), typeof(float), typeof(double) };
+            ValidForConversion[typeof(short)] = new List<Type> { typeof(int), typeof(short), typeof(int), typeof(long), typeof(float), typeof(double) };
+            ValidForConversion[typeof(int)] = new List<Type> { typeof(int), typeof(int), typeof(long), typeof(float), typeof(double) };
+            ValidForConversion[typeof(long)] = new List<Type> { typeof(long), typeof(float), typeof(double) };
+            ValidForConversion[typeof(float)] = new List<Type> {  typeof(float), typeof(double) };
+            ValidForConversion[typeof(double)] = new List<Type> { typeof(double) };
+            
+        }
+
+
+        public bool CanCastTo( Type t1 , Type t2)
+        {
+
+            if (ValidForConversion.Keys.Contains(t1))
+                return ValidForConversion[t1].Contains(t2);
+            else
+            {
+               try
+               {
+                    Convert.ChangeType(t1, t2);
+               }
+
+               catch(Exception)
+               {
+                    return false;
+               }
+
+               return true;
+            }
+
+        }
+
+
+    }
+}

@@ -1,0 +1,563 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace Algorithm
+{
+    /// <summary>
+    /// 测站数据
+    /// </summary>
+    public class LevelStation
+    {
+        /// <summary>
+        /// These statics are shared by every station, so changing one alters how all existing
+        /// stations parse, print and number.
+        /// </summary>
+        public static int Mode = 3;
+
+        public static bool IsDigital = false;
+
+        /// <summary>
+        /// 重复观测数
+        /// </summary>
+        public static int DigitalRepeatTimes = 2;
+
+        public static bool IsSimplified = false;
+
+        /// <summary>
+        /// This separator is resolved once, when the type is first used.
+        /// </summary>
+        public static string Delimiter = StringDecoder.DecryptWithKey280("Rg==");
+
+        /// <summary>
+        /// 测站号
+        /// </summary>
+        public int Number;
+
+        /// <summary>
+        /// 后视:上丝
+        /// </summary>
+        public double FirstReading;
+
+        /// <summary>
+        /// 后视:下丝
+        /// </summary>
+        public double SecondReading;
+
+        /// <summary>
+        /// 前视:上丝
+        /// </summary>
+        public double ThirdReading;
+
+        /// <summary>
+        /// 前视:下丝
+        /// </summary>
+        public double FourthReading;
+
+        /// <summary>
+        /// 后视:视距
+        /// </summary>
+        public double LeftValue;
+
+        /// <summary>
+        /// 后视:视高
+        /// </summary>
+        public double LeftTotal;
+
+        /// <summary>
+        /// 前视:视距
+        /// </summary>
+        public double RightValue;
+
+        /// <summary>
+        /// 前视:视高
+        /// </summary>
+        public double RightTotal;
+
+        /// <summary>
+        /// 观测码
+        /// </summary>
+        public string Name;
+
+        /// <summary>
+        /// 后视
+        /// </summary>
+        public double[] ForwardValues;
+
+        /// <summary>
+        /// 前视
+        /// </summary>
+        public double[] BackwardValues;
+
+        /// <summary>
+        /// The computed fields below are filled by the calculation classes; parsing only sets the
+        /// two offsets, and only in non-digital mode.
+        /// </summary>
+        public double FirstCorrection;
+
+        public double FirstOffset;
+
+        public double SecondOffset;
+
+        public double FirstAdjustment;
+
+        public double StationHeight;
+
+        public double ThirdCorrection;
+
+        public double FourthCorrection;
+
+        public double FirstTolerance;
+
+        public double SecondTolerance;
+        public double FirstPrecision;
+        public double SecondPrecision;
+
+        /// <summary>
+        /// 日志信息
+        /// </summary>
+        public string Label;
+        public int Index;
+
+        public List<string> Remarks;
+
+        /// <summary>
+        /// 结果数
+        /// </summary>
+        public int Multiplier = 1;
+
+        /// <summary>
+        /// 初始化一个数据
+        /// </summary>
+        /// <param name="et">观测码</param>
+        /// <param name="sn">测站号</param>
+        /// <param name="count">结果数</param>
+        public LevelStation(string et, int sn, int count = 1)
+        {
+            // The repeat arrays are sized from the static settings at construction time; if
+            // IsDigital or DigitalRepeatTimes changes later, call ResizeRepeatData before
+            // serializing.
+            this.Name = et;
+            this.Number = sn;
+            this.Multiplier = count;
+            // In non-digital mode the arrays stay null, and any digital-mode serialization of such
+            // a station would fail.
+            if (IsDigital)
+            {
+                ForwardValues = new double[DigitalRepeatTimes];
+                BackwardValues = new double[DigitalRepeatTimes];
+            }
+        }
+
+        /// <summary>
+        /// 指定测站号
+        /// </summary>
+        /// <param name="sn">测站号</param>
+        public LevelStation(int sn)
+        {
+            Number = sn;
+        }
+
+        /// <summary>
+        /// 可以在控制台输出行的比较紧凑的字符串
+        /// </summary>
+        public string SerializeRecord()
+        {
+            // The field positions match the parsing constructor: four reading slots, two slots at
+            // 4 and 5, the sight values at 6 to 9, then the multiplier and the name at 11.
+            StringBuilder bv = new StringBuilder();
+            if (IsDigital)
+            {
+                // Digital mode leaves the four reading slots empty, so a reparse in non-digital
+                // mode reads zeros there.
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                for (int i = 0; i < DigitalRepeatTimes; i++)
+                {
+                    // Repeat values in one slot are joined by an inner separator, and the last one
+                    // closes the slot; for two repeats: value0, inner separator, value1, field
+                    // separator.
+                    if (i == DigitalRepeatTimes - 1)
+                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                    else
+                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                }
+                for (int i = 0; i < DigitalRepeatTimes; i++)
+                {
+                    if (i == DigitalRepeatTimes - 1)
+                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                    else
+                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                }
+            }
+            else
+            {
+                bv.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                // These two empty slots keep later fields at their positions; the parser reads
+                // them as offsets, which become zero.
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+            }
+            bv.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
+            return bv.ToString();
+        }
+
+        /// <summary>
+        /// 设置多测回数据列表的大小
+        /// </summary>
+        public void ResizeRepeatData()
+        {
+            // Old values are kept up to the new length and extra slots are zero. For example,
+            // three readings shrunk to two keep the first two; two grown to three add a trailing
+            // 0.
+            var newInstance = new double[DigitalRepeatTimes];
+            // A null array is treated as empty, so a station built without digital mode gets
+            // zero-filled arrays.
+            if (ForwardValues != null)
+            {
+                int length = ForwardValues.Length <= DigitalRepeatTimes ? ForwardValues.Length : DigitalRepeatTimes;
+                for (int i = 0; i < length; i++)
+                {
+                    newInstance[i] = ForwardValues[i];
+                }
+            }
+            ForwardValues = newInstance;
+            var newInstance1 = new double[DigitalRepeatTimes];
+            if (BackwardValues != null)
+            {
+                int length = BackwardValues.Length <= DigitalRepeatTimes ? BackwardValues.Length : DigitalRepeatTimes;
+                for (int i = 0; i < length; i++)
+                {
+                    newInstance1[i] = BackwardValues[i];
+                }
+            }
+            BackwardValues = newInstance1;
+        }
+
+        /// <summary>
+        /// 设置多测回数据列表的大小
+        /// </summary>
+        public void ResizeRepeatBuffers()
+        {
+            var newInstance = new double[DigitalRepeatTimes];
+            if (ForwardValues != null)
+            {
+                int length = ForwardValues.Length <= DigitalRepeatTimes ? ForwardValues.Length : DigitalRepeatTimes;
+                for (int i = 0; i < length; i++)
+                {
+                    newInstance[i] = ForwardValues[i];
+                }
+            }
+            ForwardValues = newInstance;
+            var newInstance1 = new double[DigitalRepeatTimes];
+            if (BackwardValues != null)
+            {
+                int length = BackwardValues.Length <= DigitalRepeatTimes ? BackwardValues.Length : DigitalRepeatTimes;
+                for (int i = 0; i < length; i++)
+                {
+                    newInstance1[i] = BackwardValues[i];
+                }
+            }
+            BackwardValues = newInstance1;
+        }
+
+        public override string ToString()
+        {
+            // In modes 31 and 41, two numbered stations share one display number, so the label is
+            // (Number+1)/2 with a suffix that depends on parity. For example, 5 and 6 both show 3,
+            // each with its own suffix.
+            if (Mode == 31 || Mode == 41)
+            {
+                if (AngleMath.IsEvenNumber(Number))
+                {
+                    return (Number / 2) + StringDecoder.DecryptWithKey76("87em");
+                }
+                else
+                {
+                    return ((Number + 1) / 2) + StringDecoder.DecryptWithKey76("84+z");
+                }
+            }
+            else
+            {
+                return this.Number + "";
+            }
+        }
+
+        /// <summary>
+        /// 获取日志打印的详细字符串
+        /// </summary>
+        public string SerializeDetailed()
+        {
+            StringBuilder bv = new StringBuilder();
+            if (IsDigital)
+            {
+                // Digital mode here uses the arrays' actual lengths rather than
+                // DigitalRepeatTimes, so arrays that were not resized still print completely.
+                for (int i = 0; i < ForwardValues.Length; i++)
+                {
+                    bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                }
+                for (int i = 0; i < BackwardValues.Length; i++)
+                {
+                    bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                }
+            }
+            else
+            {
+                bv.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
+            }
+            // The offsets are printed to 3 decimals and the sign-formatted fields to 1, 2 or 4
+            // decimals, so the detailed text is not meant to be reparsed exactly.
+            bv.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            // In the simplified layout, two empty fields keep the column count the same, so later
+            // columns stay aligned.
+            if (IsSimplified)
+            {
+                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+            }
+            else
+            {
+                bv.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            }
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+
+            bv.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
+            return bv.ToString();
+        }
+
+
+
+        /// <summary>
+        /// 指定测站号、读数
+        /// </summary>
+        /// <param name="sn"></param>
+        /// <param name="vs"></param>
+        public LevelStation(int sn, string vs)
+        {
+            Number = sn;
+
+            // The text must hold at least 12 fields; fewer throws IndexOutOfRangeException.
+            // Numbers that fail to parse become 0, and a multiplier that fails to parse becomes 0,
+            // not 1.
+            var vbs = vs.Split('|');
+
+
+            if (IsDigital)
+            {
+                ForwardValues = new double[DigitalRepeatTimes];
+                // Each repeat slot must hold at least DigitalRepeatTimes parts split on ';', or
+                // indexing throws.
+                var forwardParts = vbs[4].Split(';');
+                BackwardValues = new double[DigitalRepeatTimes];
+                var backwardParts = vbs[5].Split(';');
+                for (int i = 0; i < DigitalRepeatTimes; i++)
+                {
+                    double.TryParse(forwardParts[i], out ForwardValues[i]);
+                    double.TryParse(backwardParts[i], out BackwardValues[i]);
+                }
+            }
+            else
+            {
+                double.TryParse(vbs[0], out FirstReading);
+                double.TryParse(vbs[1], out SecondReading);
+                double.TryParse(vbs[2], out ThirdReading);
+                double.TryParse(vbs[3], out FourthReading);
+
+                double.TryParse(vbs[4], out FirstOffset);
+                double.TryParse(vbs[5], out SecondOffset);
+            }
+            double.TryParse(vbs[6], out LeftValue);
+            double.TryParse(vbs[7], out RightValue);
+            double.TryParse(vbs[8], out LeftTotal);
+            double.TryParse(vbs[9], out RightTotal);
+            int.TryParse(vbs[10], out Multiplier);
+            // The name is taken as it stands, untrimmed, so any closing text written after it by
+            // serialization stays part of it.
+            Name = vbs[11];
+        }
+
+        /// <summary>
+        /// 倒转奇数行双面数据,以规范录入数据格式
+        /// </summary>
+        public void SwapHeights()
+        {
+            if (IsDigital)
+            {
+                // Only the array references are swapped, and lengths travel with them, so a swap
+                // never copies or resizes.
+                var temp = ForwardValues;
+                ForwardValues = BackwardValues;
+                BackwardValues = temp;
+            }
+            else
+            {
+                // The upper and lower readings of the back sight change places with those of the
+                // fore sight; distances and heights are swapped below in both modes.
+                AngleMath.SwapValues(ref FirstReading, ref ThirdReading);
+                AngleMath.SwapValues(ref SecondReading, ref FourthReading);
+            }
+            AngleMath.SwapValues(ref LeftValue, ref RightValue);
+            AngleMath.SwapValues(ref LeftTotal, ref RightTotal);
+        }
+
+        /// <summary>
+        /// This produces the same layout as SerializeRecord, so both can be read by the parsing
+        /// constructor.
+        /// </summary>
+        public string SerializeCompact()
+        {
+            StringBuilder bv = new StringBuilder();
+            if (IsDigital)
+            {
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                for (int i = 0; i < DigitalRepeatTimes; i++)
+                {
+                    if (i == DigitalRepeatTimes - 1)
+                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                    else
+                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                }
+                for (int i = 0; i < DigitalRepeatTimes; i++)
+                {
+                    if (i == DigitalRepeatTimes - 1)
+                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                    else
+                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                }
+            }
+            else
+            {
+                bv.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+            }
+            bv.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            bv.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
+            return bv.ToString();
+        }
+
+        /// <summary>
+        /// This produces the same layout as SerializeDetailed.
+        /// </summary>
+        public string SerializeFull()
+        {
+            StringBuilder bv = new StringBuilder();
+            if (IsDigital)
+            {
+                for (int i = 0; i < ForwardValues.Length; i++)
+                {
+                    bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                }
+                for (int i = 0; i < BackwardValues.Length; i++)
+                {
+                    bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                }
+            }
+            else
+            {
+                bv.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
+            }
+            bv.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            if (IsSimplified)
+            {
+                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+            }
+            else
+            {
+                bv.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                bv.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            }
+            bv.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            bv.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+
+            bv.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
+            return bv.ToString();
+        }
+
+        /// <summary>
+        /// 倒转奇数行双面数据，以规范录入数据格式
+        /// </summary>
+        public void SwapValues()
+        {
+            if (IsDigital)
+            {
+                var temp = ForwardValues;
+                ForwardValues = BackwardValues;
+                BackwardValues = temp;
+            }
+            else
+            {
+                AngleMath.SwapValues(ref FirstReading, ref ThirdReading);
+                AngleMath.SwapValues(ref SecondReading, ref FourthReading);
+            }
+            AngleMath.SwapValues(ref LeftValue, ref RightValue);
+            AngleMath.SwapValues(ref LeftTotal, ref RightTotal);
+        }
+        public virtual string FormatDisplayValue()
+        {
+            if (Mode == 31 || Mode == 41)
+            {
+                if (AngleMath.IsEvenNumber(Number))
+                {
+                    return (Number / 2) + StringDecoder.DecryptWithKey76("87em");
+                }
+                else
+                {
+                    return ((Number + 1) / 2) + StringDecoder.DecryptWithKey76("84+z");
+                }
+            }
+            else
+            {
+                return this.Number + "";
+            }
+        }
+    }
+}

@@ -1,0 +1,1897 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace Algorithm
+{
+    public class LevelSurveyCalculator : LevelCalculationInDegree
+    {
+        public LevelSegment StartPoint;
+        public LevelSegment EndPoint;
+        public List<LevelStation> Stations;
+        public List<LevelSegment> SegmentPoints;
+
+        /// <summary>
+        /// 闭合差
+        /// </summary>
+        public double ClosureError;
+        private double sumHeightDiff;
+        private double sumDistance;
+
+        public static bool IsRecordMode = true;
+        public static bool IsCheckAndAlert = true;
+        public static int Type = 1;// default
+        public static bool IsStationNumsAdjust = true;
+        public static int LevelType = 1;// 水准类型
+        public static double BackRuleK = 4687.0;
+        public static double ForeRuleK = 4787.0;
+        public static bool IsOpticalMicrometer = false;
+        /// <summary>
+        /// 地形：默认平地
+        /// </summary>
+        public static int Landforms = 1;
+        /// <summary>
+        /// 格式化时保留小数位
+        /// </summary>
+        public static int ReadingUnit = 1;
+        /// <summary>
+        /// 重复测站数
+        /// </summary>
+        public static int DigitalRepeatTimes = 1;
+        public static bool isCaluclateMode = false;
+
+        /// <summary>
+        /// true：数字水准仪
+        /// false：光学水准仪
+        /// </summary>
+        public static bool IsDigitalLevel { get { if (LevelType == 2 || LevelType == 4)return true; return false; } }
+
+        /// <summary>
+        /// 路线长度限值
+        /// </summary>
+        public double ClosureLimit = 150.0;
+        /// <summary>
+        /// 距离限值
+        /// </summary>
+        public double MaxSightLimit = 75.0;
+        /// <summary>
+        /// 视距差上限
+        /// </summary>
+        public double SightDiffLimit = 2.0;
+        /// <summary>
+        /// 视距差累积上限
+        /// </summary>
+        public double CumulativeDiffLimit = 5.0;
+        /// <summary>
+        /// 基本水准尺两次红黑面高差之差上限
+        /// </summary>
+        public double ReadingDiffLimit = 2.0;
+        /// <summary>
+        /// 基本水准尺两次面读数的高差之和与黑红面高差之差上限
+        /// </summary>
+        public double SectionDiffLimit = 3.0;
+        /// <summary>
+        /// 闭合差上限
+        /// </summary>
+        public double MisclosureLimit = 3.0;
+        /// <summary>
+        /// 预定改正数
+        /// </summary>
+        public double PreCorrection = 0.0;
+        private double segmentHeightDiff = 0.0;
+        private int segmentStations = 0;
+        private double segmentDistance = 0.0;
+
+        public LevelSurveyCalculator()
+        {
+            Stations = new List<LevelStation>();
+            LevelStation.Mode = 3;
+        }
+
+        public LevelSurveyCalculator(string text)
+        {
+            Stations = new List<LevelStation>();
+            LevelStation.Mode = 3;
+            string[] parts = text.Split(new char[] { '/' });
+            string[] settings = parts[0].Split(new char[] { '|' });
+            double.TryParse(settings[0].Split(new char[] { '：' })[1], out PreCorrection);
+            StartPoint = new LevelSegment(settings[1]);
+            EndPoint = new LevelSegment(settings[2]);
+            IsRecordMode = settings[3] == StringDecoder.DecryptWithKey247("gHJ1ZQ==");
+            IsCheckAndAlert = settings[4] == StringDecoder.DecryptWithKey247("gHJ1ZQ==");
+            int.TryParse(settings[5], out Type);
+            IsStationNumsAdjust = settings[6] == StringDecoder.DecryptWithKey247("gHJ1ZQ==");
+            int.TryParse(settings[7], out LevelType);
+            double.TryParse(settings[8], out BackRuleK);
+            double.TryParse(settings[9], out ForeRuleK);
+            IsOpticalMicrometer = settings[10] == StringDecoder.DecryptWithKey247("gHJ1ZQ==");
+            int.TryParse(settings[11], out Landforms);
+            int.TryParse(settings[12], out ReadingUnit);
+            int.TryParse(settings[13], out DigitalRepeatTimes);
+            isCaluclateMode = settings[14] == StringDecoder.DecryptWithKey247("gHJ1ZQ==");
+            int.TryParse(settings[15], out AngleMath.RoundingType);
+            LevelStation.IsDigital = IsDigitalLevel;
+            LevelStation.DigitalRepeatTimes = DigitalRepeatTimes;
+            for (int i = 1; i < parts.Length; i++)
+            {
+                if (parts[i].Length > 1)
+                {
+                    Stations.Add(new LevelStation(i, parts[i]));
+                }
+            }
+        }
+
+        /// <summary>
+        /// 手簿记录
+        /// </summary>
+        /// <returns></returns>
+        public virtual string[] BuildObservationRecord()
+        {
+            string[] text = new string[this.Stations.Count + 1];
+            if (IsDigitalLevel)
+            {
+                if (DigitalRepeatTimes > 1)
+                {
+                    text[0] = StringDecoder.DecryptWithKey478("");
+                }
+                else
+                {
+                    text[0] = StringDecoder.DecryptWithKey478("hzEpfA==");
+                }
+                for (int j = 1; j < DigitalRepeatTimes; j++)
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("hzEt") + (j + 1).ToString() + StringDecoder.DecryptWithKey478("hnw=");
+                }
+                if (DigitalRepeatTimes > 1)
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("");
+                }
+                else
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("hzEpfA==");
+                }
+                for (int k = 1; k < DigitalRepeatTimes; k++)
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("hzIt") + (k + 1).ToString() + StringDecoder.DecryptWithKey478("hnw=");
+                }
+                text[0] = text[0] + StringDecoder.DecryptWithKey478("");
+            }
+            else
+            {
+                text[0] = StringDecoder.DecryptWithKey478("测站	站名	后视读数	前视读数	高差");
+            }
+            for (int i = 0; i < this.StationCount; i++)
+            {
+                text[i + 1] = this.Stations[i].SerializeDetailed();
+            }
+            return text;
+        }
+
+        public virtual string[] BuildHeightTable()
+        {
+            string[] text = new string[this.SegmentCount];
+            text[0] = this.SegmentPoints[0].Name + StringDecoder.DecryptWithKey504Alt("ejs=") + this.StartPoint.Value.ToString();
+            for (int i = 1; i < this.SegmentCount; i++)
+            {
+                text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey504Alt("eg==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
+                if (i == this.SegmentCount - 1)
+                {
+                    text[i] += this.EndPoint.Value.ToString();
+                    continue;
+                }
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
+            }
+            return text;
+        }
+
+        public virtual string[] BuildDetailedTable()
+        {
+            double sum_h = 0;
+            string[] text = new string[this.SegmentCount + 1];
+            text[0] = this.SegmentPoints[0].Name + StringDecoder.DecryptWithKey286("ezs=") + this.StartPoint.Value.ToString();
+            for (int i = 1; i < this.SegmentCount; i++)
+            {
+                text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += this.SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                if (i == this.SegmentCount - 1)
+                {
+                    text[i] += this.EndPoint.Value.ToString();
+                }
+                else
+                {
+                    text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
+                }
+                sum_h += this.SegmentPoints[i].Tolerance;
+            }
+            text[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==");
+            text[this.SegmentCount] += AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+            text[this.SegmentCount] += AngleMath.FormatRounded(this.sumHeightDiff * 1000.0, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+            text[this.SegmentCount] += AngleMath.FormatRounded(-this.ClosureError, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+            text[this.SegmentCount] += AngleMath.FormatRounded(sum_h, 1, true) + StringDecoder.DecryptWithKey286("3g==");
+
+            return text;
+        }
+
+        public int StationCount
+        {
+            get
+            {
+                return this.Stations.Count;
+            }
+        }
+
+        public override bool checkStation(LevelStation station, ref string vs, ref List<string> list)
+        {
+            bool result = true;
+            string value = "";
+            double num = 0.0;
+            double num3 = 0.0;
+            if (!isCaluclateMode)
+            {
+                if (IsDigitalLevel)
+                {
+                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                }
+                else
+                {
+                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                }
+                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                if (IsDigitalLevel)
+                {
+                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                }
+                num = Math.Max(num5, num6);// 距离前视后视较大的一个值
+                num3 = num5 + num6; // 距离和
+                if (num <= this.MaxSightLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                station.StationHeight = num3;
+                double d2 = num5 - num6;
+                station.FirstAdjustment = d2;
+                if (Math.Abs(d2) <= this.SightDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                if (station.Number == 1)
+                {
+                    station.FirstCorrection = d2;
+                }
+                else
+                {
+                    station.FirstCorrection = d2 + this.Stations[station.Number - 2].FirstCorrection;
+                }
+                double w = station.FirstCorrection;// 本站至今的视距差和
+                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            if (IsDigitalLevel)
+            {
+                double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
+                station.ThirdCorrection = num11;
+                if (Math.Abs(num11) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
+                station.FourthCorrection = num12;
+                if (Math.Abs(num12) <= this.ReadingDiffLimit) // 小于限差
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            else
+            {
+                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    num13 += ForeRuleK;
+                }
+                else
+                {
+                    num13 += BackRuleK;
+                }
+                station.ThirdCorrection = num13;
+                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    num14 += BackRuleK;
+                }
+                else
+                {
+                    num14 += ForeRuleK;
+                }
+                station.FourthCorrection = num14;
+                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            station.FirstTolerance = station.LeftValue - station.RightValue;
+            double k = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string text = StringDecoder.DecryptWithKey250("");
+            station.SecondTolerance = station.LeftTotal - station.RightTotal;
+            double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            if (!IsDigitalLevel)
+            {
+                n += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                text = StringDecoder.DecryptWithKey250("");
+            }
+            double num16 = k - n;
+            station.FirstPrecision = num16;
+            if (Math.Abs(num16) <= this.SectionDiffLimit)
+            {
+                vs = vs + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("1207");
+                list.Add(text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+            }
+            else
+            {
+                result = false;
+                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("1207"));
+                value = text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                list.Add(ValueMath.WrapString(value));
+            }
+            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            if (!IsDigitalLevel)
+            {
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number)
+                    * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+            }
+            if (station.Number == 1)
+            {
+                station.Label = this.StartPoint.Name;
+            }
+            else
+            {
+                station.Label = this.Stations[station.Number - 2].Name;
+            }
+            if (this.SegmentPoints != null)
+            {
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentStations++;
+                this.segmentDistance += num3 / 1000.0;
+                if (station.Multiplier == 2 || station.Multiplier == 3)
+                {
+                    LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
+                    this.SegmentPoints.Add(item);
+                    this.segmentHeightDiff = 0.0;
+                    this.segmentStations = 0;
+                    this.segmentDistance = 0.0;
+                }
+            }
+            return result;
+        }
+
+        public virtual bool CheckStationAdjusted(LevelStation station, ref string vs, ref List<string> list)
+        {
+            bool result = true;
+            string value = "";
+            double num = 0.0;
+            double num3 = 0.0;
+            if (!isCaluclateMode)
+            {
+                if (IsDigitalLevel)
+                {
+                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                }
+                else
+                {
+                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                }
+                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                if (IsDigitalLevel)
+                {
+                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                }
+                num = Math.Max(num5, num6);
+                num3 = num5 + num6;
+                if (num <= this.MaxSightLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                station.StationHeight = num3;
+                double num9 = num5 - num6;
+                station.FirstAdjustment = num9;
+                if (Math.Abs(num9) <= this.SightDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                if (station.Number == 1)
+                {
+                    station.FirstCorrection = num9;
+                }
+                else
+                {
+                    station.FirstCorrection = num9 + this.Stations[station.Number - 2].FirstCorrection;
+                }
+                double w = station.FirstCorrection;
+                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            if (IsDigitalLevel)
+            {
+                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                station.ThirdCorrection = num12;
+                if (Math.Abs(num12) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                station.FourthCorrection = num13;
+                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            else
+            {
+                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    num14 += ForeRuleK;
+                }
+                else
+                {
+                    num14 += BackRuleK;
+                }
+                station.ThirdCorrection = num14;
+                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num15 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    num15 += BackRuleK;
+                }
+                else
+                {
+                    num15 += ForeRuleK;
+                }
+                station.FourthCorrection = num15;
+                if (Math.Abs(num15) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            station.FirstTolerance = station.LeftValue - station.RightValue;
+            double num16 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string text = StringDecoder.DecryptWithKey250("");
+            station.SecondTolerance = station.LeftTotal - station.RightTotal;
+            double num17 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            if (!IsDigitalLevel)
+            {
+                num17 += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                text = StringDecoder.DecryptWithKey250("");
+            }
+            double num18 = num16 - num17;
+            station.FirstPrecision = num18;
+            if (Math.Abs(num18) <= this.SectionDiffLimit)
+            {
+                vs = vs + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("1207");
+                list.Add(text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+            }
+            else
+            {
+                result = false;
+                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("1207"));
+                value = text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                list.Add(ValueMath.WrapString(value));
+            }
+            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            if (!IsDigitalLevel)
+            {
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+            }
+            if (station.Number == 1)
+            {
+                station.Label = this.StartPoint.Name;
+            }
+            else
+            {
+                station.Label = this.Stations[station.Number - 2].Name;
+            }
+            if (this.SegmentPoints != null)
+            {
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentStations++;
+                this.segmentDistance += num3 / 1000.0;
+                if (station.Multiplier == 2 || station.Multiplier == 3)
+                {
+                    LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
+                    this.SegmentPoints.Add(item);
+                    this.segmentHeightDiff = 0.0;
+                    this.segmentStations = 0;
+                    this.segmentDistance = 0.0;
+                }
+            }
+            return result;
+        }
+
+        public override bool checkStation2(LevelStation p0, ref string s, ref List<string> list)
+        {
+            bool result = true;
+            string value = "";
+            double num = 0.0;
+            double num3 = 0.0;
+            if (!isCaluclateMode)
+            {
+                if (IsDigitalLevel)
+                {
+                    p0.FirstOffset = AngleMath.AverageOfValues(p0.ForwardValues);
+                    p0.SecondOffset = AngleMath.AverageOfValues(p0.BackwardValues);
+                }
+                else
+                {
+                    p0.FirstOffset = Math.Abs(p0.FirstReading - p0.SecondReading);
+                    p0.SecondOffset = Math.Abs(p0.ThirdReading - p0.FourthReading);
+                }
+                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.FirstOffset) / 10.0;
+                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondOffset) / 10.0;
+                if (IsDigitalLevel)
+                {
+                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, p0.FirstOffset);
+                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, p0.SecondOffset);
+                }
+                num = Math.Max(num5, num6);// 距离前视后视较大的一个值
+                num3 = num5 + num6; // 距离和
+                if (num <= this.MaxSightLimit)
+                {
+                    s = s + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                p0.StationHeight = num3;
+                double d2 = num5 - num6;
+                p0.FirstAdjustment = d2;
+                if (Math.Abs(d2) <= this.SightDiffLimit)
+                {
+                    s = s + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                p0.FirstCorrection = d2;
+                for (int i = 0; i <= p0.Number - 2; i++)
+                {
+                    LevelStation di = this.Stations[i];
+                    if (IsDigitalLevel)
+                    {
+                        di.FirstOffset = AngleMath.AverageOfValues(di.ForwardValues);
+                        di.SecondOffset = AngleMath.AverageOfValues(di.BackwardValues);
+                    }
+                    else
+                    {
+                        di.FirstOffset = Math.Abs(di.FirstReading - di.SecondReading);
+                        di.SecondOffset = Math.Abs(di.ThirdReading - di.FourthReading);
+                    }
+                    double num10 = AngleMath.ScaleUpByDigits(ReadingUnit, di.FirstOffset) / 10.0;
+                    double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, di.SecondOffset) / 10.0;
+                    if (IsDigitalLevel)
+                    {
+                        num10 = AngleMath.ScaleDownByUnit(ReadingUnit, di.FirstOffset);
+                        num11 = AngleMath.ScaleDownByUnit(ReadingUnit, di.SecondOffset);
+                    }
+                    double value2 = num10 - num11;
+                    p0.FirstCorrection += value2;
+                }
+                double w = p0.FirstCorrection;// 本站至今的视距差和
+                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                {
+                    s = s + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            if (IsDigitalLevel)
+            {
+                double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.LeftValue - p0.LeftTotal); // 黑面高差
+                p0.ThirdCorrection = num11;
+                if (Math.Abs(num11) <= this.ReadingDiffLimit)
+                {
+                    s = s + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.RightValue - p0.RightTotal); // 红面高差
+                p0.FourthCorrection = num12;
+                if (Math.Abs(num12) <= this.ReadingDiffLimit) // 小于限差
+                {
+                    s = s + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            else
+            {
+                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.LeftValue - p0.LeftTotal);
+                if (AngleMath.IsEvenNumber(p0.Number))
+                {
+                    num13 += ForeRuleK;
+                }
+                else
+                {
+                    num13 += BackRuleK;
+                }
+                p0.ThirdCorrection = num13;
+                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                {
+                    s = s + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.RightValue - p0.RightTotal);
+                if (AngleMath.IsEvenNumber(p0.Number))
+                {
+                    num14 += BackRuleK;
+                }
+                else
+                {
+                    num14 += ForeRuleK;
+                }
+                p0.FourthCorrection = num14;
+                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                {
+                    s = s + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            p0.FirstTolerance = p0.LeftValue - p0.RightValue;
+            double k = AngleMath.ScaleUpByDigits(ReadingUnit, p0.FirstTolerance);
+            string text = StringDecoder.DecryptWithKey105("");
+            p0.SecondTolerance = p0.LeftTotal - p0.RightTotal;
+            double n = AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondTolerance);
+            if (!IsDigitalLevel)
+            {
+                n += Math.Pow(-1.0, (double)p0.Number) * (BackRuleK - ForeRuleK);
+                text = StringDecoder.DecryptWithKey105("");
+            }
+            double num16 = k - n;
+            p0.FirstPrecision = num16;
+            if (Math.Abs(num16) <= this.SectionDiffLimit)
+            {
+                s = s + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm07");
+                list.Add(text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+            }
+            else
+            {
+                result = false;
+                s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                value = text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                list.Add(ValueMath.WrapString(value));
+            }
+            p0.SecondPrecision = (p0.FirstTolerance + p0.SecondTolerance) / 2.0;
+            if (!IsDigitalLevel)
+            {
+                p0.SecondPrecision = (p0.FirstTolerance + p0.SecondTolerance + Math.Pow(-1.0, (double)p0.Number)
+                    * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+            }
+            if (p0.Number == 1)
+            {
+                p0.Label = this.StartPoint.Name;
+            }
+            else
+            {
+                p0.Label = this.Stations[p0.Number - 2].Name;
+            }
+            if (this.SegmentPoints != null)
+            {
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondPrecision);
+                this.segmentStations++;
+                this.segmentDistance += num3 / 1000.0;
+                if (p0.Multiplier == 2 || p0.Multiplier == 3)
+                {
+                    LevelSegment item = new LevelSegment(p0.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
+                    this.SegmentPoints.Add(item);
+                    this.segmentHeightDiff = 0.0;
+                    this.segmentStations = 0;
+                    this.segmentDistance = 0.0;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 计算
+        /// </summary>
+        /// <param name="summary"></param>
+        public override void calculate(ref List<string> summary, bool isCheck = false)
+        {
+            this.ResetResults(); // 计算结果初始化
+            this.setInitialParas();
+            string value;
+            string s2;
+            if (this.AllStationsFlagFree())
+            {
+                for (int i = 0; i < this.StationCount; i++)
+                {
+                    this.Stations[i].Multiplier = 2;
+                }
+            }
+            this.Stations[this.StationCount - 1].Multiplier = 3; // 最后一站记录类型设为3
+            this.Stations[this.StationCount - 1].Name = this.EndPoint.Name; // B点点名赋值
+            this.SegmentPoints = new List<LevelSegment>();
+            this.SegmentPoints.Add(this.StartPoint);
+            for (int i = 0; i < this.StationCount; i++) // 每一站
+            {
+                string s = ""; // 每一站检验结果
+                if (isCheck)
+                {
+                    this.Stations[i].Remarks = new List<string>();
+                    this.checkStation(this.Stations[i], ref s, ref this.Stations[i].Remarks);
+                }
+                else
+                {
+                    List<string> list = new List<string>();
+                    this.checkStation(this.Stations[i], ref s, ref list);
+                }
+                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision); // 单站高差和累加
+                this.sumDistance += this.Stations[i].StationHeight / 1000.0;
+            }
+            value = this.calculateLimitf(this.sumDistance);
+            this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
+            if (Type == 1)
+            {
+                summary.Add(StringDecoder.DecryptWithKey453("8Yu15LKf"));
+                if (IsStationNumsAdjust)
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kd5AiTiq64ZuaKmdCx5ZWn5WOW"));
+                }
+                else
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
+                }
+                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
+                {
+                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                }
+                else
+                {
+                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    r = ValueMath.WrapString(r);
+                }
+                summary.Add(r);
+            }
+            else
+            {
+                summary.Add(StringDecoder.DecryptWithKey453("8LKf"));
+                if (IsStationNumsAdjust)
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kd5AiTiq64ZuaKmdCx5ZWn5WOW"));
+                }
+                else
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
+                }
+                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
+                {
+                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                }
+                else
+                {
+                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    r = ValueMath.WrapString(r);
+                }
+                summary.Add(r);
+            }
+            s2 = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
+            if (this.sumDistance <= this.ClosureLimit)
+            {
+                s2 = s2 + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+            }
+            else
+            {
+                s2 = s2 + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                s2 = ValueMath.WrapString(s2);
+            }
+            summary.Add(s2);
+            for (int i = 1; i < this.SegmentPoints.Count; i++)
+            {
+                if (IsStationNumsAdjust)
+                {
+                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Count
+                        / this.StationCount; // 站数调整
+                }
+                else
+                {
+                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Height
+                        / this.sumDistance; // 长度调整
+                }
+                this.SegmentPoints[i].Tolerance = this.SegmentPoints[i].Offset + this.SegmentPoints[i].Elevation;
+                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].Tolerance / 1000.0;
+            }
+        }
+
+        public virtual void CalculateWithReport(ref List<string> summary, bool isCheck = false)
+        {
+            this.ResetResults();
+            this.setInitialParas();
+            string value;
+            string s2;
+            if (this.AllStationsFlagFree())
+            {
+                for (int i = 0; i < this.StationCount; i++)
+                {
+                    this.Stations[i].Multiplier = 2;
+                }
+            }
+            this.Stations[this.StationCount - 1].Multiplier = 3;
+            this.Stations[this.StationCount - 1].Name = this.EndPoint.Name;
+            this.SegmentPoints = new List<LevelSegment>();
+            this.SegmentPoints.Add(this.StartPoint);
+            for (int i = 0; i < this.StationCount; i++)
+            {
+                string s = "";
+                if (isCheck)
+                {
+                    this.Stations[i].Remarks = new List<string>();
+                    this.checkStation(this.Stations[i], ref s, ref this.Stations[i].Remarks);
+                }
+                else
+                {
+                    List<string> list = new List<string>();
+                    this.checkStation(this.Stations[i], ref s, ref list);
+                }
+                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision);
+                this.sumDistance += this.Stations[i].StationHeight / 1000.0;
+            }
+            value = this.calculateLimitf(this.sumDistance);
+            this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
+            if (Type == 1)
+            {
+                summary.Add(StringDecoder.DecryptWithKey453("8Yu15LKf"));
+                if (IsStationNumsAdjust)
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kd5AiTiq64ZuaKmdCx5ZWn5WOW"));
+                }
+                else
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
+                }
+                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
+                {
+                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                }
+                else
+                {
+                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    r = ValueMath.WrapString(r);
+                }
+                summary.Add(r);
+            }
+            else
+            {
+                summary.Add(StringDecoder.DecryptWithKey453("8LKf"));
+                if (IsStationNumsAdjust)
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kd5AiTiq64ZuaKmdCx5ZWn5WOW"));
+                }
+                else
+                {
+                    summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
+                }
+                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
+                {
+                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                }
+                else
+                {
+                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    r = ValueMath.WrapString(r);
+                }
+                summary.Add(r);
+            }
+            s2 = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
+            if (this.sumDistance <= this.ClosureLimit)
+            {
+                s2 = s2 + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+            }
+            else
+            {
+                s2 = s2 + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                s2 = ValueMath.WrapString(s2);
+            }
+            summary.Add(s2);
+            for (int i = 1; i < this.SegmentPoints.Count; i++)
+            {
+                if (IsStationNumsAdjust)
+                {
+                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Count
+                        / this.StationCount;
+                }
+                else
+                {
+                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Height
+                        / this.sumDistance;
+                }
+                this.SegmentPoints[i].Tolerance = this.SegmentPoints[i].Offset + this.SegmentPoints[i].Elevation;
+                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].Tolerance / 1000.0;
+            }
+        }
+
+        public int SegmentCount
+        {
+            get
+            {
+                return this.SegmentPoints.Count;
+            }
+        }
+
+        public override string[] ConsoleHeightTable()
+        {
+            string[] text = new string[this.SegmentCount];
+            text[0] = this.SegmentPoints[0].Name + StringDecoder.DecryptWithKey504Alt("ejs=") + this.StartPoint.Value.ToString();
+            for (int i = 1; i < this.SegmentCount; i++)
+            {
+                text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey504Alt("eg==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
+                if (i == this.SegmentCount - 1)
+                {
+                    text[i] += this.EndPoint.Value.ToString();
+                }
+                else
+                {
+                    text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
+                }
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// 插入站
+        /// </summary>
+        /// <param name="StationNew"></param>
+        public virtual void InsertStation(LevelStation StationNew, LevelStation Station2 = null)
+        {
+            this.Stations.Insert(this.StationCount - 1, StationNew);
+            StationNew.Number = this.StationCount - 1;
+            this.Stations[this.StationCount - 1].Number = this.StationCount;
+        }
+
+        /// <summary>
+        /// 移除站
+        /// </summary>
+        /// <param name="index"></param>
+        public virtual void RemoveStation(int index)
+        {
+            Stations.RemoveAt(index - 1);
+            for (int i = index - 1; i < this.StationCount; i++)
+            {
+                this.Stations[i].Number--;
+            }
+        }
+        /// <summary>
+        /// 获取测站文本
+        /// </summary>
+        /// <param name="index"></param>
+        /// <returns></returns>
+        public virtual string BuildStationText(int index, out float fontSize)
+        {
+            string text = StringDecoder.DecryptWithKey12("dHNpemU9MTU+") + this.Stations[index - 1].ToString() + StringDecoder.DecryptWithKey12("dC9zaXplPgo=");
+            string text2 = "";
+            string text3 = "";
+            if (index == 1)
+            {
+                text2 = this.StartPoint.Name;
+                text3 = this.Stations[index - 1].Name;
+            }
+            else if (index == this.StationCount)
+            {
+                text2 = this.Stations[index - 2].Name;
+                text3 = this.EndPoint.Name;
+            }
+            else
+            {
+                text2 = this.Stations[index - 2].Name;
+                text3 = this.Stations[index - 1].Name;
+            }
+            if (text2.Length + text3.Length <= 6)
+            {
+                text += text2 + StringDecoder.DecryptWithKey12("qoaS") + text3;
+                fontSize = 1.5f;
+            }
+            else if (text2.Length + text3.Length <= 10)
+            {
+                text += text2 + StringDecoder.DecryptWithKey12("qoaSCg==") + text3;
+                fontSize = 1f;
+            }
+            else
+            {
+                text += text2 + StringDecoder.DecryptWithKey12("QuKGkgo=") + text3;
+                fontSize = 1f;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// 获取预定改正数
+        /// </summary>
+        /// <returns></returns>
+        public virtual double GetPreCorrectionValue()
+        {
+            return this.PreCorrection;
+        }
+
+        /// <summary>
+        /// 检查结果
+        /// </summary>
+        /// <returns></returns>
+        public bool NoStationsFlagged()
+        {
+            for (int i = 0; i < this.StationCount; i++)
+            {
+                if (this.Stations[i].Multiplier == 2)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        public bool AllStationsFlagFree()
+        {
+            for (int i = 0; i < this.StationCount; i++)
+            {
+                if (this.Stations[i].Multiplier == 2)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 清空计算结果
+        /// </summary>
+        private void ResetResults()
+        {
+            this.ClosureError = 0.0;
+            this.sumHeightDiff = 0.0;
+            this.sumDistance = 0.0;
+            this.segmentHeightDiff = 0.0;
+            this.segmentStations = 0;
+            this.segmentDistance = 0.0;
+        }
+
+        /// <summary>
+        /// 计算单个检查项
+        /// </summary>
+        /// <param name="station"></param>
+        /// <param name="vs"></param>
+        /// <param name="list"></param>
+        /// <returns></returns>
+        public virtual bool CheckStationRecord(LevelStation station, ref string vs, ref List<string> list)
+        {
+            bool result = true;
+            string value = "";
+            double num = 0.0;
+            double num3 = 0.0;
+            if (!isCaluclateMode)
+            {
+                if (IsDigitalLevel)
+                {
+                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                }
+                else
+                {
+                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                }
+                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                if (IsDigitalLevel)
+                {
+                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                }
+                num = Math.Max(num5, num6);
+                num3 = num5 + num6;
+                if (num <= this.MaxSightLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                station.StationHeight = num3;
+                double num9 = num5 - num6;
+                station.FirstAdjustment = num9;
+                if (Math.Abs(num9) <= this.SightDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                station.FirstCorrection = num9;
+                for (int i = 0; i <= station.Number - 2; i++)
+                {
+                    LevelStation di = this.Stations[i];
+                    if (IsDigitalLevel)
+                    {
+                        di.FirstOffset = AngleMath.AverageOfValues(di.ForwardValues);
+                        di.SecondOffset = AngleMath.AverageOfValues(di.BackwardValues);
+                    }
+                    else
+                    {
+                        di.FirstOffset = Math.Abs(di.FirstReading - di.SecondReading);
+                        di.SecondOffset = Math.Abs(di.ThirdReading - di.FourthReading);
+                    }
+                    double num10 = AngleMath.ScaleUpByDigits(ReadingUnit, di.FirstOffset) / 10.0;
+                    double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, di.SecondOffset) / 10.0;
+                    if (IsDigitalLevel)
+                    {
+                        num10 = AngleMath.ScaleDownByUnit(ReadingUnit, di.FirstOffset);
+                        num11 = AngleMath.ScaleDownByUnit(ReadingUnit, di.SecondOffset);
+                    }
+                    double value2 = num10 - num11;
+                    station.FirstCorrection += value2;
+                }
+                double w = station.FirstCorrection;
+                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            if (IsDigitalLevel)
+            {
+                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                station.ThirdCorrection = num12;
+                if (Math.Abs(num12) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                station.FourthCorrection = num13;
+                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            else
+            {
+                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    num14 += ForeRuleK;
+                }
+                else
+                {
+                    num14 += BackRuleK;
+                }
+                station.ThirdCorrection = num14;
+                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+                double num15 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    num15 += BackRuleK;
+                }
+                else
+                {
+                    num15 += ForeRuleK;
+                }
+                station.FourthCorrection = num15;
+                if (Math.Abs(num15) <= this.ReadingDiffLimit)
+                {
+                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    list.Add(ValueMath.WrapString(value));
+                }
+            }
+            station.FirstTolerance = station.LeftValue - station.RightValue;
+            double num16 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string text = StringDecoder.DecryptWithKey105("");
+            station.SecondTolerance = station.LeftTotal - station.RightTotal;
+            double num17 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            if (!IsDigitalLevel)
+            {
+                num17 += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                text = StringDecoder.DecryptWithKey105("");
+            }
+            double num18 = num16 - num17;
+            station.FirstPrecision = num18;
+            if (Math.Abs(num18) <= this.SectionDiffLimit)
+            {
+                vs = vs + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm07");
+                list.Add(text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+            }
+            else
+            {
+                result = false;
+                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                value = text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                list.Add(ValueMath.WrapString(value));
+            }
+            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            if (!IsDigitalLevel)
+            {
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+            }
+            if (station.Number == 1)
+            {
+                station.Label = this.StartPoint.Name;
+            }
+            else
+            {
+                station.Label = this.Stations[station.Number - 2].Name;
+            }
+            if (this.SegmentPoints != null)
+            {
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentStations++;
+                this.segmentDistance += num3 / 1000.0;
+                if (station.Multiplier == 2 || station.Multiplier == 3)
+                {
+                    LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
+                    this.SegmentPoints.Add(item);
+                    this.segmentHeightDiff = 0.0;
+                    this.segmentStations = 0;
+                    this.segmentDistance = 0.0;
+                }
+            }
+            return result;
+        }
+
+        public virtual bool IsCalculationModeOn()
+        {
+            return isCaluclateMode;
+        }
+
+        public virtual bool IsCheckAndAlertOn()
+        {
+            return IsCheckAndAlert;
+        }
+
+        public virtual bool IsDigitalLevelMode()
+        {
+            return IsDigitalLevel;
+        }
+
+        public virtual List<LevelStation> GetStationList3()
+        {
+            return this.Stations;
+        }
+
+        /// <summary>
+        /// 检查限值
+        /// </summary>
+        /// <param name="sublength"></param>
+        /// <returns></returns>
+        public virtual string BuildLimitText(double sublength)
+        {
+            string result = "";
+            if (Type == 1)
+            {
+                result = StringDecoder.DecryptWithKey181Alt("CrExMuKImkw=");
+                MisclosureLimit = 12.0 * Math.Sqrt(sublength);
+            }
+            else if (Type == 2)
+            {
+                if (Landforms == 1)
+                {
+                    result = StringDecoder.DecryptWithKey181Alt("CrExMuKImkw=");
+                    MisclosureLimit = 12.0 * Math.Sqrt(sublength);
+                }
+                else
+                {
+                    result = StringDecoder.DecryptWithKey181Alt("CrExNeKImkw=");
+                    MisclosureLimit = 15.0 * Math.Sqrt(sublength);
+                }
+            }
+
+            MisclosureLimit += AngleMath.Tolerance;
+            return result;
+        }
+
+        public virtual string SerializeSettings()
+        {
+            StringBuilder StrBuld = new StringBuilder();
+            if (IsDigitalLevel)
+                StrBuld.Append(StringDecoder.DecryptWithKey371("K1ZNX0TvvJo="));
+            else
+                StrBuld.Append(StringDecoder.DecryptWithKey371("K1ZNX0/vvJo="));
+            // 预定改正数
+            StrBuld.Append(PreCorrection.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+
+            StrBuld.Append(StartPoint.Name + StringDecoder.DecryptWithKey371("Qw==") + StartPoint.Value.ToString() + StringDecoder.DecryptWithKey371("BA==") + EndPoint.Name + StringDecoder.DecryptWithKey371("Qw==") + EndPoint.Value.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+
+            StrBuld.Append(IsRecordMode.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(IsCheckAndAlert.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(Type.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(IsStationNumsAdjust.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(LevelType.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(BackRuleK.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(ForeRuleK.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(IsOpticalMicrometer.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(Landforms.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(ReadingUnit.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(DigitalRepeatTimes.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(isCaluclateMode.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(AngleMath.RoundingType.ToString() + StringDecoder.DecryptWithKey371("Vw=="));
+            foreach (LevelStation item in Stations)
+            {
+                StrBuld.Append(item.SerializeRecord());
+            }
+            return StrBuld.ToString();
+        }
+
+        public override string outputStrs()
+        {
+            StringBuilder StrBuld = new StringBuilder();
+            if (IsDigitalLevel)
+                StrBuld.Append(StringDecoder.DecryptWithKey371("K1ZNX0TvvJo="));
+            else
+                StrBuld.Append(StringDecoder.DecryptWithKey371("K1ZNX0/vvJo="));
+            // 预定改正数
+            StrBuld.Append(PreCorrection.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+
+            StrBuld.Append(StartPoint.Name + StringDecoder.DecryptWithKey371("Qw==") + StartPoint.Value.ToString() + StringDecoder.DecryptWithKey371("BA==") + EndPoint.Name + StringDecoder.DecryptWithKey371("Qw==") + EndPoint.Value.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+
+            StrBuld.Append(IsRecordMode.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(IsCheckAndAlert.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(Type.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(IsStationNumsAdjust.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(LevelType.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(BackRuleK.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(ForeRuleK.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(IsOpticalMicrometer.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(Landforms.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(ReadingUnit.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(DigitalRepeatTimes.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(isCaluclateMode.ToString() + StringDecoder.DecryptWithKey371("BA=="));
+            StrBuld.Append(AngleMath.RoundingType.ToString() + StringDecoder.DecryptWithKey371("Vw=="));
+            foreach (LevelStation item in Stations)
+            {
+                StrBuld.Append(item.SerializeRecord());
+            }
+            return StrBuld.ToString();
+        }
+
+        public override string[] ConsoleObservationRecord()
+        {
+            string[] text = new string[Stations.Count + 1];
+            if (IsDigitalLevel)
+            {
+                if (DigitalRepeatTimes > 1)
+                {
+                    text[0] = StringDecoder.DecryptWithKey478("h4e5fQ==");
+                }
+                else
+                {
+                    text[0] = StringDecoder.DecryptWithKey478("hzEpfA==");
+                }
+                for (int j = 1; j < DigitalRepeatTimes; j++)
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("hzEt") + (j + 1).ToString() + StringDecoder.DecryptWithKey478("hnw=");
+                }
+                if (DigitalRepeatTimes > 1)
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("5Yqg");
+                }
+                else
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("hzEpfA==");
+                }
+                for (int k = 1; k < DigitalRepeatTimes; k++)
+                {
+                    text[0] += StringDecoder.DecryptWithKey478("hzIt") + (k + 1).ToString() + StringDecoder.DecryptWithKey478("hnw=");
+                }
+                text[0] += StringDecoder.DecryptWithKey478("VA==");
+            }
+            else
+            {
+                text[0] = StringDecoder.DecryptWithKey478("L3hvZHdlEmxtV0Ysv6ISQ209cIJvwpkbUnJ2ZWAwUnRzbRtFMERsdGkVT2Nva5pWZtmxbRtFMERzmaIBoE5veG21UnRhbCZuOf1WZtmxbRtFMERzmaIBoE5veG21UnJ0cwAZOk5pWUs=");
+            }
+            for (int i = 0; i < StationCount; i++)
+            {
+                text[i + 1] = Stations[i].SerializeDetailed();
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// 删除站
+        /// </summary>
+        /// <param name="index">从1开始</param>
+        public override void removeStation(int index)
+        {
+            this.Stations.RemoveAt(index - 1);
+            for (int i = index - 1; i < this.StationCount; i++)
+            {
+                this.Stations[i].Number--;
+            }
+        }
+
+        public override string[] ConsoleDetailedAdjustmentTable()
+        {
+            double num = 0.0;
+            string[] array = new string[this.SegmentCount + 1];
+            array[0] = SegmentPoints[0].Name + StringDecoder.DecryptWithKey286("ezs=") + StartPoint.Value.ToString();
+            for (int i = 1; i < this.SegmentCount; i++)
+            {
+                array[i] = SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
+                array[i] += SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
+                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                if (i == this.SegmentCount - 1)
+                {
+                    array[i] += EndPoint.Value.ToString();
+                }
+                else
+                {
+                    array[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
+                }
+                num += SegmentPoints[i].Tolerance;
+            }
+
+            array[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==")
+                + AngleMath.FormatRounded(sumDistance, 2, false) + StringDecoder.DecryptWithKey286("3g==")
+                + AngleMath.FormatRounded(sumHeightDiff * 1000.0, 1, false) + StringDecoder.DecryptWithKey286("3g==")
+                + AngleMath.FormatRounded(-ClosureError, 1, false) + StringDecoder.DecryptWithKey286("3g==")
+                + AngleMath.FormatRounded(num, 1, true) + StringDecoder.DecryptWithKey286("3g==");
+            return array;
+        }
+
+        public override string getStationStr(int index, out float fontSize)
+        {
+            string text = StringDecoder.DecryptWithKey12("dHNpemU9MTU+") + Stations[index - 1].ToString() + StringDecoder.DecryptWithKey12("dC9zaXplPgo=");
+            string text2 = "";
+            string text3 = "";
+            if (index == 1)
+            {
+                text2 = StartPoint.Name;
+                text3 = Stations[index - 1].Name;
+            }
+            else if (index == StationCount)
+            {
+                text2 = Stations[index - 2].Name;
+                text3 = EndPoint.Name;
+            }
+            else
+            {
+                text2 = Stations[index - 2].Name;
+                text3 = Stations[index - 1].Name;
+            }
+            if (text2.Length + text3.Length <= 6)
+            {
+                text += text2 + StringDecoder.DecryptWithKey12("qoaS") + text3;
+                fontSize = 1.5f;
+                return text;
+            }
+            if (text2.Length + text3.Length <= 10)
+            {
+                text += text2 + StringDecoder.DecryptWithKey12("qoaSCg==") + text3;
+                fontSize = 1f;
+                return text;
+            }
+            text += text2 + StringDecoder.DecryptWithKey12("QuKGkgo=") + text3;
+            fontSize = 1f;
+            return text;
+        }
+
+        public virtual void SetEndPointNumber(string ptNumber)
+        {
+            if (Type == 1)
+            {
+                StartPoint.Name = ptNumber;
+                EndPoint.Name = ptNumber;
+            }
+            else
+            {
+                EndPoint.Name = ptNumber;
+            }
+        }
+
+        public virtual void ApplyLevelLimits()
+        {
+            if (Type == 1)
+            {
+                this.ClosureLimit = 200.0;
+            }
+            else
+            {
+                this.ClosureLimit = 150.0;
+            }
+            if (Landforms == 2)
+            {
+                this.ClosureLimit *= 1.5;
+            }
+            int num = LevelType;
+            if (num == 1 || num == 2)
+            {
+                this.MaxSightLimit = 75.0;
+            }
+            else if (num == 3 || num == 4)
+            {
+                this.MaxSightLimit = 100.0;
+            }
+            if (IsOpticalMicrometer)
+            {
+                this.ReadingDiffLimit = 1.0;
+                this.SectionDiffLimit = 1.5;
+            }
+            else
+            {
+                this.ReadingDiffLimit = 2.0;
+                this.SectionDiffLimit = 3.0;
+            }
+            this.SightDiffLimit = 2.0;
+            this.CumulativeDiffLimit = 5.0;
+            this.ClosureLimit += AngleMath.Tolerance;
+            this.MaxSightLimit += AngleMath.Tolerance;
+            this.SightDiffLimit += AngleMath.Tolerance;
+            this.CumulativeDiffLimit += AngleMath.Tolerance;
+            this.ReadingDiffLimit += AngleMath.Tolerance;
+            this.SectionDiffLimit += AngleMath.Tolerance;
+        }
+
+        #region 基类方法
+
+
+        public override bool getIsDigitalLevel()
+        {
+            return IsDigitalLevel;
+        }
+        public override bool getIsCaluclateMode()
+        {
+            return isCaluclateMode;
+        }
+        public override bool getIsCheckAndAlert()
+        {
+            return IsCheckAndAlert;
+        }
+        public override double getPreCorrection()
+        {
+            return PreCorrection;
+        }
+        public override string calculateLimitf(double sigma_h)
+        {
+            string result = "";
+            if (Type == 1)
+            {
+                result = StringDecoder.DecryptWithKey181Alt("CrExMuKImkw=");
+                MisclosureLimit = 12.0 * Math.Sqrt(sigma_h);
+            }
+            else if (Type == 2)
+            {
+                if (Landforms == 1)
+                {
+                    result = StringDecoder.DecryptWithKey181Alt("CrExMuKImkw=");
+                    MisclosureLimit = 12.0 * Math.Sqrt(sigma_h);
+                }
+                else
+                {
+                    result = StringDecoder.DecryptWithKey181Alt("CrExNeKImkw=");
+                    MisclosureLimit = 15.0 * Math.Sqrt(sigma_h);
+                }
+            }
+
+            MisclosureLimit += AngleMath.Tolerance;
+            return result;
+        }
+
+        public override List<LevelStation> getStations()
+        {
+            return Stations;
+        }
+        public override void setInitialParas()
+        {
+            if (Type == 1)
+            {
+                this.ClosureLimit = 200.0;
+            }
+            else
+            {
+                this.ClosureLimit = 150.0;
+            }
+            if (Landforms == 2)
+            {
+                this.ClosureLimit *= 1.5;
+            }
+            int num = LevelType;
+            int num2 = num;
+            if (num2 != 1)
+            {
+                if (num2 != 2)
+                {
+                    if (num2 != 3)
+                    {
+                        if (num2 == 4)
+                        {
+                            this.MaxSightLimit = 100.0;
+                        }
+                    }
+                    else
+                    {
+                        this.MaxSightLimit = 100.0;
+                    }
+                }
+                else
+                {
+                    this.MaxSightLimit = 75.0;
+                }
+            }
+            else
+            {
+                this.MaxSightLimit = 75.0;
+            }
+            if (IsOpticalMicrometer)
+            {
+                this.ReadingDiffLimit = 1.0;
+                this.SectionDiffLimit = 1.5;
+            }
+            else
+            {
+                this.ReadingDiffLimit = 2.0;
+                this.SectionDiffLimit = 3.0;
+            }
+            this.SightDiffLimit = 2.0;
+            this.CumulativeDiffLimit = 5.0;
+            this.ClosureLimit += AngleMath.Tolerance;
+            this.MaxSightLimit += AngleMath.Tolerance;
+            this.SightDiffLimit += AngleMath.Tolerance;
+            this.CumulativeDiffLimit += AngleMath.Tolerance;
+            this.ReadingDiffLimit += AngleMath.Tolerance;
+            this.SectionDiffLimit += AngleMath.Tolerance;
+        }
+
+        public override void modifyEndPtNumber(string ptNumber)
+        {
+            if (Type == 1)
+            {
+                StartPoint.Name = ptNumber;
+                EndPoint.Name = ptNumber;
+            }
+            else
+            {
+                EndPoint.Name = ptNumber;
+            }
+        }
+
+        public override void addNewStation(LevelStation StationNew, LevelStation Station2 = null)
+        {
+            this.Stations.Insert(this.StationCount - 1, StationNew);
+            StationNew.Number = this.StationCount - 1;
+            this.Stations[this.StationCount - 1].Number = this.StationCount;
+        }
+
+
+        #endregion
+
+    }
+}
