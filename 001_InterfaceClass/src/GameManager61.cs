@@ -25,7 +25,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private bool lastCalcResult;
 
-    private LevelSettings level;
+    private GeneralCalcuCompute level;
 
     private List<string> resultLines;
 
@@ -98,36 +98,36 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         document.Load(xmlPath);
         XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cel("bGF2ZUZpbGU=")).ChildNodes;
 
-        level = new LevelSettings(nodeList[0].Attributes[StringDecoder.cel("")].Value);
+        level = new GeneralCalcuCompute(nodeList[0].Attributes[StringDecoder.cel("")].Value);
 
         MenuItem.LevelCalculator = level;
 
-        MenuItem.BestScore = new StationPair(nodeList[1].Attributes[StringDecoder.cel("")].Value, nodeList[2].Attributes[StringDecoder.cel("")].Value);
-        MenuItem.LastScore = new StationPair(nodeList[3].Attributes[StringDecoder.cel("")].Value, nodeList[4].Attributes[StringDecoder.cel("")].Value);
+        MenuItem.BestScore = new NumberedLabel(nodeList[1].Attributes[StringDecoder.cel("")].Value, nodeList[2].Attributes[StringDecoder.cel("")].Value);
+        MenuItem.LastScore = new NumberedLabel(nodeList[3].Attributes[StringDecoder.cel("")].Value, nodeList[4].Attributes[StringDecoder.cel("")].Value);
         SaveSettings();
         stationItems = new List<MenuItem>();
-        MenuItem startItem = new MenuItem(LevelSettings.Type == 1 ? 1 : 4, CreateStationItem(), null, level.ld, false);
+        MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
-        for (int i = 0; i < level.bwi(); i++)
+        for (int i = 0; i < level.PtNums; i++)
         {
             bool isRemovable = true;
-            if (i == 0 || i == level.bwi() - 1)
+            if (i == 0 || i == level.PtNums - 1)
                 isRemovable = false;
 
-            MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.lg[i], null, isRemovable);
+            MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.GeneralStations[i], null, isRemovable);
             stationItems.Add(stationItem);
         }
 
-        if (LevelSettings.Type == 1)
+        if (GeneralCalcuCompute.Type == 1)
         {
-            MenuItem endItem = new MenuItem(2, CreateStationItem(), null, level.le, false);
+            MenuItem endItem = new MenuItem(2, CreateStationItem(), null, level.End, false);
             stationItems.Add(endItem);
             startItem.ParentItem = endItem;
             endItem.ParentItem = startItem;
         }
         else
         {
-            MenuItem endItem = new MenuItem(5, CreateStationItem(), null, level.le, false);
+            MenuItem endItem = new MenuItem(5, CreateStationItem(), null, level.End, false);
             stationItems.Add(endItem);
         }
         startItem.Toggle.isOn = true;
@@ -164,19 +164,19 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cem(""));
-        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.BestScore.mr);
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.BestScore.Prefix);
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cem(""));
-        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.BestScore.ms);
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.BestScore.Suffix);
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cem(""));
-        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.LastScore.mr);
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.LastScore.Prefix);
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cem(""));
-        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.LastScore.ms);
+        element.SetAttribute(StringDecoder.cem("NGFsdWU="), MenuItem.LastScore.Suffix);
         root.AppendChild(element);
 
         document.Save(xmlPath);
@@ -186,9 +186,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (lastCalcResult)
         {
-            for (int i = 0; i < level.bwi() - 1; i++)
+            for (int i = 0; i < level.PtNums - 1; i++)
             {
-                level.lg[i].jw = 1;
+                level.GeneralStations[i].Multiplier = 1;
             }
         }
     }
@@ -215,19 +215,19 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cek(""));
-        element.SetAttribute(StringDecoder.cek(""), MenuItem.BestScore.mr);
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.BestScore.Prefix);
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cek(""));
-        element.SetAttribute(StringDecoder.cek(""), MenuItem.BestScore.ms);
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.BestScore.Suffix);
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cek(""));
-        element.SetAttribute(StringDecoder.cek(""), MenuItem.LastScore.mr);
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.LastScore.Prefix);
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.cek(""));
-        element.SetAttribute(StringDecoder.cek(""), MenuItem.LastScore.ms);
+        element.SetAttribute(StringDecoder.cek(""), MenuItem.LastScore.Suffix);
         root.AppendChild(element);
 
         document.Save(xmlPath);
@@ -262,7 +262,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                         ObscuredPrefs.GetInt(StringDecoder.cdw(""), 0).ToString().Substring(0, 1),
                         ObscuredPrefs.GetInt(StringDecoder.cdw("CW9udGg="), 0).ToString().Substring(ObscuredPrefs.GetInt(StringDecoder.cdw("CW9udGg="), 0).ToString().Length - 1, 1),
                         SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1)
-                    }) && CheckCodeValidator.cah(StringDecoder.cdw(""), token, ObscuredPrefs.GetString(StringDecoder.cdw(""), "")))
+                    }) && CodeUtil.ValidateCode(StringDecoder.cdw(""), token, ObscuredPrefs.GetString(StringDecoder.cdw(""), "")))
                 {
                     return true;
                 }
@@ -276,26 +276,26 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     public void CreateNewLevel()
     {
-        level = new LevelSettings();
+        level = new GeneralCalcuCompute();
 
         MenuItem.LevelCalculator = level;
 
         BuildSettingsDialog();
 
-        level.ld = new DataPoint(StringDecoder.ceo("3U0uQQ=="), 0d);
+        level.Start = new LevelSegment(StringDecoder.ceo("3U0uQQ=="), 0d);
 
-        if (LevelSettings.Type == 1)
-            level.le = new DataPoint(StringDecoder.ceo("3U0uQQ=="), 0d);
+        if (GeneralCalcuCompute.Type == 1)
+            level.End = new LevelSegment(StringDecoder.ceo("3U0uQQ=="), 0d);
         else
-            level.le = new DataPoint(StringDecoder.ceo(""), 0d);
+            level.End = new LevelSegment(StringDecoder.ceo(""), 0d);
 
-        Station firstStation = new Station(MenuItem.BestScore.bzq(), 1, 1);
-        level.lg.Add(firstStation);
+        LevelStation firstStation = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
+        level.GeneralStations.Add(firstStation);
 
-        Station lastStation = new Station(level.le.jx, 2, 3);
-        level.lg.Add(lastStation);
+        LevelStation lastStation = new LevelStation(level.End.Name, 2, 3);
+        level.GeneralStations.Add(lastStation);
 
-        MenuItem startItem = new MenuItem(LevelSettings.Type == 1 ? 1 : 4, CreateStationItem(), null, level.ld, false);
+        MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
 
         MenuItem firstItem = new MenuItem(3, CreateStationItem(), firstStation, null, false);
@@ -303,10 +303,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         MenuItem lastItem = new MenuItem(3, CreateStationItem(), lastStation, null, false);
         stationItems.Add(lastItem);
 
-        MenuItem endItem = new MenuItem(LevelSettings.Type == 1 ? 2 : 5, CreateStationItem(), null, level.le, false);
+        MenuItem endItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 2 : 5, CreateStationItem(), null, level.End, false);
         stationItems.Add(endItem);
 
-        if (LevelSettings.Type == 1)
+        if (GeneralCalcuCompute.Type == 1)
         {
             startItem.ParentItem = endItem;
             endItem.ParentItem = startItem;
@@ -469,11 +469,11 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             repeatTimes = 1;
             new ToastMessage(StringDecoder.ceu("JE4uQ30u5q+P56uZ5Lmm5a6e5bCP5YC85aSN55WM5pyd5aeL5YyW54Sh5pWI77yB"), true);
         }
-        LevelSettings.DigitalRepeatTimes = repeatTimes;
-        Station.DigitalRepeatTimes = repeatTimes;
+        GeneralCalcuCompute.DigitalRepeatTimes = repeatTimes;
+        LevelStation.DigitalRepeatTimes = repeatTimes;
 
-        foreach (Station station in level.lg)
-            station.bwg();
+        foreach (Station station in level.GeneralStations)
+            station.ResizeRepeatData();
     }
 
     public void ShowDetailView()
@@ -610,51 +610,51 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void ReadSettingsFromDialog()
     {
         if (settingItems[1].ev == 0)
-            LevelSettings.isCaluclateMode = false;
+            GeneralCalcuCompute.isCaluclateMode = false;
         else
-            LevelSettings.isCaluclateMode = true;
-        LevelSettings.Type = settingItems[2].ev + 1;
+            GeneralCalcuCompute.isCaluclateMode = true;
+        GeneralCalcuCompute.Type = settingItems[2].ev + 1;
         if (settingItems[3].ev == 0)
-            LevelSettings.IsCheckAndAlert = true;
+            GeneralCalcuCompute.IsCheckAndAlert = true;
         else
-            LevelSettings.IsCheckAndAlert = false;
+            GeneralCalcuCompute.IsCheckAndAlert = false;
 
-        LevelSettings.LevelType = settingItems[4].ev + 1;
+        GeneralCalcuCompute.LevelType = settingItems[4].ev + 1;
 
         double ruleK = 0d;
         double.TryParse(settingItems[5].ck, out ruleK);
-        LevelSettings.BackRuleK = ruleK;
+        GeneralCalcuCompute.BackRuleK = ruleK;
         double.TryParse(settingItems[6].ck, out ruleK);
-        LevelSettings.ForeRuleK = ruleK;
+        GeneralCalcuCompute.ForeRuleK = ruleK;
         int repeatTimes;
         int.TryParse(settingItems[7].ck, out repeatTimes);
         if (repeatTimes <= 0 || repeatTimes >= 6)
         {
             repeatTimes = 1;
         }
-        LevelSettings.DigitalRepeatTimes = repeatTimes;
-        LevelSettings.ReadingUnit = settingItems[8].ev + 1;
+        GeneralCalcuCompute.DigitalRepeatTimes = repeatTimes;
+        GeneralCalcuCompute.ReadingUnit = settingItems[8].ev + 1;
         if (settingItems[9].ev == 0)
-            LevelSettings.Is1CmRule = false;
+            GeneralCalcuCompute.Is1CmRule = false;
         else
-            LevelSettings.Is1CmRule = true;
+            GeneralCalcuCompute.Is1CmRule = true;
 
-        LevelSettings.Landforms = settingItems[10].ev + 1;
+        GeneralCalcuCompute.Landforms = settingItems[10].ev + 1;
 
         if (settingItems[11].ev == 0)
-            LevelSettings.IsDoubleSetLevel = true;
+            GeneralCalcuCompute.IsDoubleSetLevel = true;
         else
-            LevelSettings.IsDoubleSetLevel = false;
+            GeneralCalcuCompute.IsDoubleSetLevel = false;
 
         if (settingItems[12].ev == 0)
-            LevelSettings.IsStationNumsAdjust = true;
+            GeneralCalcuCompute.IsStationNumsAdjust = true;
         else
-            LevelSettings.IsStationNumsAdjust = false;
+            GeneralCalcuCompute.IsStationNumsAdjust = false;
 
-        Station.jj = 1;
-        Station.jk = LevelSettings.bwh();
-        Station.DigitalRepeatTimes = LevelSettings.DigitalRepeatTimes;
-        Station.jl = LevelSettings.IsDoubleSetLevel;
+        LevelStation.Mode = 1;
+        LevelStation.IsDigital = GeneralCalcuCompute.IsDigitalLevel;
+        LevelStation.DigitalRepeatTimes = GeneralCalcuCompute.DigitalRepeatTimes;
+        LevelStation.IsSimplified = GeneralCalcuCompute.IsDoubleSetLevel;
         level.setInitialParas();
     }
 
@@ -676,12 +676,12 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.bef(StringDecoder.cdv("JARkubgI5YCN6K+R"), StringDecoder.cdv("6K+35YiG5Yir6L6T5YWl5YmN5ryU6K6h5aW955qE6K6+572u77yB77yI5aSH5rOo77ya5Y+q6IO96L6T5YWl5pWw5a2X77yM5LiN6IO96L6T5YWl5raJ5Y+354K55ZG977yJ"), StringDecoder.cdv("Om0="));
         dialog.bek();
         InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
-        inputField.text = NumberFormatter.bxn(level.lf, 4, true);
+        inputField.text = AngleMath.FormatRounded(level.PrecCorrectionSitevalue, 4, true);
         dialog.bem(new UnityAction(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            level.lf = value;
+            level.PrecCorrectionSitevalue = value;
             CalculateAndShowResult();
         }));
     }
@@ -723,7 +723,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void CalculateAndShowResult()
     {
         resultLines = new List<string>();
-        lastCalcResult = level.bwl();
+        lastCalcResult = level.AllFreeStation();
         level.calculate(ref resultLines, false);
         SwitchScreen(ScreenState.SmallResultOutput);
     }
@@ -748,10 +748,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         int recordNumber = nodeList.Count;
 
-        nodeList[recordNumber - 4].Attributes[StringDecoder.cej("")].Value = MenuItem.BestScore.mr;
-        nodeList[recordNumber - 3].Attributes[StringDecoder.cej("")].Value = MenuItem.BestScore.ms;
-        nodeList[recordNumber - 2].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.mr;
-        nodeList[recordNumber - 1].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.ms;
+        nodeList[recordNumber - 4].Attributes[StringDecoder.cej("")].Value = MenuItem.BestScore.Prefix;
+        nodeList[recordNumber - 3].Attributes[StringDecoder.cej("")].Value = MenuItem.BestScore.Suffix;
+        nodeList[recordNumber - 2].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.Prefix;
+        nodeList[recordNumber - 1].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.Suffix;
         document.Save(xmlPath);
 
         SaveAutoRecord();
@@ -776,8 +776,8 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             stationItems[StationCount - 1].ParentItem = stationItems[0];
             stationItems[0].ParentItem = stationItems[StationCount - 1];
 
-            stationItems[StationCount - 1].ItemInfo.ks = stationItems[0].ItemInfo.ks;
-            stationItems[StationCount - 1].ItemInfo.jx = stationItems[0].ItemInfo.jx;
+            stationItems[StationCount - 1].ItemInfo.Value = stationItems[0].ItemInfo.Value;
+            stationItems[StationCount - 1].ItemInfo.Name = stationItems[0].ItemInfo.Name;
         }
         else
         {
@@ -787,10 +787,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             stationItems[StationCount - 1].ParentItem = null;
             stationItems[0].ParentItem = null;
 
-            if (stationItems[0].ItemInfo.jx == StringDecoder.cet(""))
-                stationItems[StationCount - 1].ItemInfo.jx = StringDecoder.cet("Lk0uQQ==");
+            if (stationItems[0].ItemInfo.Name == StringDecoder.cet(""))
+                stationItems[StationCount - 1].ItemInfo.Name = StringDecoder.cet("Lk0uQQ==");
             else
-                stationItems[StationCount - 1].ItemInfo.jx = StringDecoder.cet("");
+                stationItems[StationCount - 1].ItemInfo.Name = StringDecoder.cet("");
         }
     }
 
@@ -838,7 +838,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         settingItems[12] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), null);
         settingsReady = false;
 
-        if (LevelSettings.isCaluclateMode)
+        if (GeneralCalcuCompute.isCaluclateMode)
         {
             settingItems[1].ev = 1;
             settingItems[1].ck = StringDecoder.cep("");
@@ -850,7 +850,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         OnCalculateModeChanged(settingItems[1].ev);
 
-        if (LevelSettings.Type == 1)
+        if (GeneralCalcuCompute.Type == 1)
         {
             settingItems[2].ev = 0;
             settingItems[2].ck = StringDecoder.cep("");
@@ -861,7 +861,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[2].ck = StringDecoder.cep("");
         }
 
-        if (LevelSettings.IsCheckAndAlert)
+        if (GeneralCalcuCompute.IsCheckAndAlert)
         {
             settingItems[3].ev = 0;
             settingItems[3].ck = StringDecoder.cep("l5iv");
@@ -872,7 +872,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[3].ck = StringDecoder.cep("lJCm");
         }
 
-        switch (LevelSettings.LevelType)
+        switch (GeneralCalcuCompute.LevelType)
         {
             case 1:
                 settingItems[4].ev = 0;
@@ -884,10 +884,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
         }
         OnLevelTypeChanged(settingItems[4].ev);
-        settingItems[5].ck = "" + LevelSettings.BackRuleK;
-        settingItems[6].ck = "" + LevelSettings.ForeRuleK;
-        settingItems[7].ck = "" + LevelSettings.DigitalRepeatTimes;
-        switch (LevelSettings.ReadingUnit)
+        settingItems[5].ck = "" + GeneralCalcuCompute.BackRuleK;
+        settingItems[6].ck = "" + GeneralCalcuCompute.ForeRuleK;
+        settingItems[7].ck = "" + GeneralCalcuCompute.DigitalRepeatTimes;
+        switch (GeneralCalcuCompute.ReadingUnit)
         {
             case 1:
                 settingItems[8].ev = 0;
@@ -902,7 +902,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 settingItems[8].ck = StringDecoder.cep("FW0=");
                 break;
         }
-        if (LevelSettings.Is1CmRule)
+        if (GeneralCalcuCompute.Is1CmRule)
         {
             settingItems[9].ev = 1;
             settingItems[9].ck = StringDecoder.cep("QGNt");
@@ -913,7 +913,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[9].ck = StringDecoder.cep("QS41Y20=");
         }
 
-        if (LevelSettings.Landforms == 1)
+        if (GeneralCalcuCompute.Landforms == 1)
         {
             settingItems[10].ev = 0;
             settingItems[10].ck = StringDecoder.cep("");
@@ -924,7 +924,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[10].ck = StringDecoder.cep("lLGx5Yy6");
         }
 
-        if (LevelSettings.IsDoubleSetLevel)
+        if (GeneralCalcuCompute.IsDoubleSetLevel)
         {
             settingItems[11].ev = 0;
             settingItems[11].ck = StringDecoder.cep("l5iv");
@@ -935,7 +935,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[11].ck = StringDecoder.cep("lJCm");
         }
 
-        if (LevelSettings.IsStationNumsAdjust)
+        if (GeneralCalcuCompute.IsStationNumsAdjust)
         {
             settingItems[12].ev = 0;
             settingItems[12].ck = StringDecoder.cep("l6y3");
@@ -963,29 +963,29 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         document.Load(xmlPath);
         XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cen("")).ChildNodes;
 
-        level = new LevelSettings(nodeList[0].Attributes[StringDecoder.cen("")].Value);
+        level = new GeneralCalcuCompute(nodeList[0].Attributes[StringDecoder.cen("")].Value);
 
         MenuItem.LevelCalculator = level;
-        MenuItem.BestScore = new StationPair(nodeList[1].Attributes[StringDecoder.cen("")].Value, nodeList[2].Attributes[StringDecoder.cen("")].Value);
-        MenuItem.LastScore = new StationPair(nodeList[3].Attributes[StringDecoder.cen("")].Value, nodeList[4].Attributes[StringDecoder.cen("")].Value);
+        MenuItem.BestScore = new NumberedLabel(nodeList[1].Attributes[StringDecoder.cen("")].Value, nodeList[2].Attributes[StringDecoder.cen("")].Value);
+        MenuItem.LastScore = new NumberedLabel(nodeList[3].Attributes[StringDecoder.cen("")].Value, nodeList[4].Attributes[StringDecoder.cen("")].Value);
 
         SaveSettings();
         stationItems = new List<MenuItem>();
-        MenuItem startItem = new MenuItem(LevelSettings.Type == 1 ? 1 : 4, CreateStationItem(), null, level.ld, false);
+        MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
 
-        for (int i = 0; i < level.bwi(); i++)
+        for (int i = 0; i < level.PtNums; i++)
         {
             bool isRemovable = true;
-            if (i == 0 || i == level.bwi() - 1)
+            if (i == 0 || i == level.PtNums - 1)
                 isRemovable = false;
-            MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.lg[i], null, isRemovable);
+            MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.GeneralStations[i], null, isRemovable);
             stationItems.Add(stationItem);
         }
 
-        if (LevelSettings.Type == 1)
+        if (GeneralCalcuCompute.Type == 1)
         {
-            MenuItem endItem = new MenuItem(2, CreateStationItem(), null, level.le, false);
+            MenuItem endItem = new MenuItem(2, CreateStationItem(), null, level.End, false);
             stationItems.Add(endItem);
 
             startItem.ParentItem = endItem;
@@ -993,7 +993,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         else
         {
-            MenuItem endItem = new MenuItem(5, CreateStationItem(), null, level.le, false);
+            MenuItem endItem = new MenuItem(5, CreateStationItem(), null, level.End, false);
             stationItems.Add(endItem);
         }
 
@@ -1017,7 +1017,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         stationItems[index].Toggle.isOn = false;
         stationItems[index - 1].Toggle.isOn = true;
-        level.removeStation(stationItems[index].Station.jn);
+        level.removeStation(stationItems[index].Station.Number);
         stationItems[index].RemoveToggle();
         stationItems.RemoveAt(index);
         for (int i = index; i < StationCount; i++)
@@ -1040,60 +1040,60 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlElement root = document.CreateElement(StringDecoder.ceq(""));
         document.AppendChild(root);
         XmlElement element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.IsDoubleSetLevel.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.IsDoubleSetLevel.ToString());
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq("HnNDaGVja0FuZEFsZXJ0"));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.IsCheckAndAlert.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.IsCheckAndAlert.ToString());
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq("A3lwZQ=="));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.Type.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.Type.ToString());
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.IsStationNumsAdjust.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.IsStationNumsAdjust.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.LevelType.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.LevelType.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq("FWFja1J1bGVL"));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.BackRuleK.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.BackRuleK.ToString());
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq("EW9yZVJ1bGVL"));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.ForeRuleK.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.ForeRuleK.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.Is1CmRule.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.Is1CmRule.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq("G2FuZGZvcm1z"));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.Landforms.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.Landforms.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq("BWVhZGluZ1VuaXQ="));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.ReadingUnit.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.ReadingUnit.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.DigitalRepeatTimes.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.DigitalRepeatTimes.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), LevelSettings.isCaluclateMode.ToString());
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), GeneralCalcuCompute.isCaluclateMode.ToString());
         root.AppendChild(element);
 
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.BestScore.mr);
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.BestScore.Prefix);
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.BestScore.ms);
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.BestScore.Suffix);
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.LastScore.mr);
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.LastScore.Prefix);
         root.AppendChild(element);
         element = document.CreateElement(StringDecoder.ceq(""));
-        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.LastScore.ms);
+        element.SetAttribute(StringDecoder.ceq("AWFsdWU="), MenuItem.LastScore.Suffix);
         root.AppendChild(element);
 
         document.Save(xmlPath);
@@ -1117,15 +1117,15 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void OnLevelTypeChanged(int value)
     {
-        LevelSettings.LevelType = value + 1;
-        if (LevelSettings.bwh())
+        GeneralCalcuCompute.LevelType = value + 1;
+        if (GeneralCalcuCompute.IsDigitalLevel)
         {
             settingItems[5].bgi(false);
             settingItems[6].bgi(false);
             settingItems[9].bgi(false);
             settingItems[7].bgi(true);
-            foreach (Station station in level.lg)
-                station.bwg();
+            foreach (Station station in level.GeneralStations)
+                station.ResizeRepeatData();
         }
         else
         {
@@ -1140,7 +1140,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (value == 1)
         {
-            LevelSettings.isCaluclateMode = true;
+            GeneralCalcuCompute.isCaluclateMode = true;
             settingItems[7].bgi(false);
             settingItems[11].ev = 0;
             settingItems[11].ck = StringDecoder.ces("l6y3");
@@ -1154,7 +1154,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         else
         {
-            LevelSettings.isCaluclateMode = false;
+            GeneralCalcuCompute.isCaluclateMode = false;
             settingItems[11].bgi(true);
             if (level.getIsDigitalLevel())
                 settingItems[7].bgi(true);
@@ -1164,7 +1164,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     //增设
     private void AddStation()
     {
-        Station station = new Station(MenuItem.BestScore.bzq(), 0, 1);
+        LevelStation station = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
         level.addNewStation(station, null);
         MenuItem stationItem = new MenuItem(3, CreateStationItem(), station, null, true);
         stationItems.Insert(StationCount - 2, stationItem);
@@ -1189,10 +1189,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (!File.Exists(xmlPath))
         {
             if (MenuItem.BestScore == null)
-                MenuItem.BestScore = new StationPair(StringDecoder.cer("RVA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.cer("RVA="), "");
 
             if (MenuItem.LastScore == null)
-                MenuItem.LastScore = new StationPair(StringDecoder.cer("U00="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.cer("U00="), "");
             return;
         }
 
@@ -1201,48 +1201,48 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             document.Load(xmlPath);
             XmlNodeList nodeList = document.SelectSingleNode(StringDecoder.cer("")).ChildNodes;
 
-            LevelSettings.IsDoubleSetLevel = nodeList[0].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
-            LevelSettings.IsCheckAndAlert = nodeList[1].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
-            LevelSettings.Type = int.Parse(nodeList[2].Attributes[StringDecoder.cer("")].Value);
-            LevelSettings.IsStationNumsAdjust = nodeList[3].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
-            LevelSettings.LevelType = int.Parse(nodeList[4].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.IsDoubleSetLevel = nodeList[0].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            GeneralCalcuCompute.IsCheckAndAlert = nodeList[1].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            GeneralCalcuCompute.Type = int.Parse(nodeList[2].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.IsStationNumsAdjust = nodeList[3].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            GeneralCalcuCompute.LevelType = int.Parse(nodeList[4].Attributes[StringDecoder.cer("")].Value);
 
-            LevelSettings.BackRuleK = double.Parse(nodeList[5].Attributes[StringDecoder.cer("")].Value);
-            LevelSettings.ForeRuleK = double.Parse(nodeList[6].Attributes[StringDecoder.cer("")].Value);
-            LevelSettings.Is1CmRule = nodeList[7].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            GeneralCalcuCompute.BackRuleK = double.Parse(nodeList[5].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.ForeRuleK = double.Parse(nodeList[6].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.Is1CmRule = nodeList[7].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
 
-            LevelSettings.Landforms = int.Parse(nodeList[8].Attributes[StringDecoder.cer("")].Value);
-            LevelSettings.ReadingUnit = int.Parse(nodeList[9].Attributes[StringDecoder.cer("")].Value);
-            LevelSettings.DigitalRepeatTimes = int.Parse(nodeList[10].Attributes[StringDecoder.cer("")].Value);
-            LevelSettings.isCaluclateMode = nodeList[11].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
+            GeneralCalcuCompute.Landforms = int.Parse(nodeList[8].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.ReadingUnit = int.Parse(nodeList[9].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.DigitalRepeatTimes = int.Parse(nodeList[10].Attributes[StringDecoder.cer("")].Value);
+            GeneralCalcuCompute.isCaluclateMode = nodeList[11].Attributes[StringDecoder.cer("")].Value == StringDecoder.cer("RXJ1ZQ==");
 
             string pointName = nodeList[12].Attributes[StringDecoder.cer("")].Value;
             string pointValue = nodeList[13].Attributes[StringDecoder.cer("")].Value;
             if (pointName == "" && pointValue == "")
-                MenuItem.BestScore = new StationPair(StringDecoder.cer("RVA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.cer("RVA="), "");
             else
-                MenuItem.BestScore = new StationPair(pointName, pointValue);
+                MenuItem.BestScore = new NumberedLabel(pointName, pointValue);
 
             pointName = nodeList[14].Attributes[StringDecoder.cer("")].Value;
             pointValue = nodeList[15].Attributes[StringDecoder.cer("")].Value;
             if (pointName == "" && pointValue == "")
-                MenuItem.LastScore = new StationPair(StringDecoder.cer("U00="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.cer("U00="), "");
             else
-                MenuItem.LastScore = new StationPair(pointName, pointValue);
+                MenuItem.LastScore = new NumberedLabel(pointName, pointValue);
 
-            Station.jj = 1;
-            Station.jk = LevelSettings.bwh();
-            Station.DigitalRepeatTimes = LevelSettings.DigitalRepeatTimes;
-            Station.jl = LevelSettings.IsDoubleSetLevel;
+            LevelStation.Mode = 1;
+            LevelStation.IsDigital = GeneralCalcuCompute.IsDigitalLevel;
+            LevelStation.DigitalRepeatTimes = GeneralCalcuCompute.DigitalRepeatTimes;
+            LevelStation.IsSimplified = GeneralCalcuCompute.IsDoubleSetLevel;
         }
         catch (Exception e)
         {
             File.Delete(xmlPath);
             if (MenuItem.BestScore == null)
-                MenuItem.BestScore = new StationPair(StringDecoder.cer("RVA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.cer("RVA="), "");
 
             if (MenuItem.LastScore == null)
-                MenuItem.LastScore = new StationPair(StringDecoder.cer("U00="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.cer("U00="), "");
             Debug.Log(string.Format(StringDecoder.cer(""), e));
         }
     }

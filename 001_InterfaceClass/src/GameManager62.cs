@@ -32,7 +32,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private bool m_isStationReset;
 
     //平差类//
-    private CalculationSettings calculate_03;
+    private LevelSurvey2 calculate_03;
 
     /// <summary>
     /// 最后输出结果
@@ -210,10 +210,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         int uxkumxvg = documentSteps.Count;
 
-        documentSteps[uxkumxvg - 4].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.mr;
-        documentSteps[uxkumxvg - 3].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.ms;
-        documentSteps[uxkumxvg - 2].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.mr;
-        documentSteps[uxkumxvg - 1].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.ms;
+        documentSteps[uxkumxvg - 4].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.Prefix;
+        documentSteps[uxkumxvg - 3].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.Suffix;
+        documentSteps[uxkumxvg - 2].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.Prefix;
+        documentSteps[uxkumxvg - 1].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.Suffix;
 
         document.Save(url);
 
@@ -233,7 +233,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 string _Md5 = Preferences.AccountToken;
 
                 if (_Md5.Substring(2, 6) == SystemInfo.deviceUniqueIdentifier.ToLower().Substring(8, 1) + ObscuredPrefs.GetString(StringDecoder.cff(""), "")[3].ToString() + SystemInfo.deviceUniqueIdentifier.ToUpper().Substring(3, 1) + ObscuredPrefs.GetInt(StringDecoder.cff("DGVjb25k"), 0).ToString().Substring(0, 1) + ObscuredPrefs.GetInt(StringDecoder.cff("Em9udGg="), 0).ToString().Substring(ObscuredPrefs.GetInt(StringDecoder.cff("Em9udGg="), 0).ToString().Length - 1, 1) + SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1)
-                    && CheckCodeValidator.cah(StringDecoder.cff(""), _Md5, ObscuredPrefs.GetString(StringDecoder.cff(""), "")))
+                    && CodeUtil.ValidateCode(StringDecoder.cff(""), _Md5, ObscuredPrefs.GetString(StringDecoder.cff(""), "")))
                 {
                     return StringDecoder.cff("K3J1ZQ==");
                 }
@@ -371,12 +371,12 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.bef(StringDecoder.cfd(""), StringDecoder.cfd(""), StringDecoder.cfd("cW0="));
         dialog.bek();
         InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
-        inputField.text = NumberFormatter.bxn(calculate_03.lf, 4, true);
+        inputField.text = AngleMath.FormatRounded(calculate_03.PreCorrection, 4, true);
         dialog.bem(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            calculate_03.lf = value;
+            calculate_03.PreCorrection = value;
             Calculate();
         });
     }
@@ -435,9 +435,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (m_isStationReset)
         {
-            for (int m = 0; m < calculate_03.bza() - 1; m++)
+            for (int m = 0; m < calculate_03.StationCount - 1; m++)
             {
-                calculate_03.lg[m].jw = 1;
+                calculate_03.Stations[m].Multiplier = 1;
             }
         }
     }
@@ -459,7 +459,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         m_iv_Ctrl[index].Toggle.isOn = false;
         m_iv_Ctrl[index - 1].Toggle.isOn = true;
 
-        calculate_03.removeStation(m_iv_Ctrl[index].Station.jn);
+        calculate_03.removeStation(m_iv_Ctrl[index].Station.Number);
 
         m_iv_Ctrl[index].RemoveToggle();
 
@@ -476,8 +476,8 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     #region 输入类方法
     private void AddStation()
     {
-        Station station = new Station(MenuItem.BestScore.bzq(), 0, 1);
-        calculate_03.addNewStation(station, (Station)null);
+        LevelStation station = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
+        calculate_03.addNewStation(station, (LevelStation)null);
 
         MenuItem item = new MenuItem(3, CreateLevelItem(), station, null, true);
         m_iv_Ctrl.Insert(ItemCount - 2, item);
@@ -541,7 +541,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void Calculate()
     {
         out_strs = new List<string>();
-        m_isStationReset = calculate_03.bzd();
+        m_isStationReset = calculate_03.AreStationsUnmarked();
         calculate_03.calculate(ref out_strs, false);
         SwitchScreen(ScreenState.SmallResultOutput);
     }
@@ -679,7 +679,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         m_isSettingsReady = false;
 
-        if (CalculationSettings.isCaluclateMode)
+        if (LevelSurvey2.isCaluclateMode)
         {
             m_aINs[1].ev = 1;
             m_aINs[1].ck = StringDecoder.cfx("");
@@ -691,7 +691,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         OnCalculateModeChanged(m_aINs[1].ev);
 
-        if (CalculationSettings.Type == 1)
+        if (LevelSurvey2.Type == 1)
         {
             m_aINs[2].ev = 0;
             m_aINs[2].ck = StringDecoder.cfx("");
@@ -702,7 +702,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             m_aINs[2].ck = StringDecoder.cfx("");
         }
 
-        if (CalculationSettings.IsCheckAndAlert)
+        if (LevelSurvey2.IsCheckAndAlert)
         {
             m_aINs[3].ev = 0;
             m_aINs[3].ck = StringDecoder.cfx("L5iv");
@@ -713,7 +713,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             m_aINs[3].ck = StringDecoder.cfx("LJCm");
         }
 
-        switch (CalculationSettings.LevelType)
+        switch (LevelSurvey2.LevelType)
         {
             case 1:
                 m_aINs[4].ev = 0;
@@ -726,11 +726,11 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         OnLevelTypeChanged(m_aINs[4].ev);
 
-        m_aINs[5].ck = Convert.ToString(CalculationSettings.BackRuleK);
-        m_aINs[6].ck = Convert.ToString(CalculationSettings.ForeRuleK);
-        m_aINs[7].ck = Convert.ToString(CalculationSettings.DigitalRepeatTimes);
+        m_aINs[5].ck = Convert.ToString(LevelSurvey2.BackRuleK);
+        m_aINs[6].ck = Convert.ToString(LevelSurvey2.ForeRuleK);
+        m_aINs[7].ck = Convert.ToString(LevelSurvey2.DigitalRepeatTimes);
 
-        switch (CalculationSettings.ReadingUnit)
+        switch (LevelSurvey2.ReadingUnit)
         {
             case 1:
                 m_aINs[8].ev = 0;
@@ -746,7 +746,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
         }
 
-        if (CalculationSettings.Is1CmRule)
+        if (LevelSurvey2.Is1CmRule)
         {
             m_aINs[9].ev = 1;
             m_aINs[9].ck = StringDecoder.cfx("+GNt");
@@ -757,7 +757,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             m_aINs[9].ck = StringDecoder.cfx("+S41Y20=");
         }
 
-        if (CalculationSettings.Landforms == 1)
+        if (LevelSurvey2.Landforms == 1)
         {
             m_aINs[10].ev = 0;
             m_aINs[10].ck = StringDecoder.cfx("");
@@ -768,7 +768,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             m_aINs[10].ck = StringDecoder.cfx("LLGx5Yy6");
         }
 
-        if (CalculationSettings.IsDoubleSetLevel)
+        if (LevelSurvey2.IsDoubleSetLevel)
         {
             m_aINs[11].ev = 0;
             m_aINs[11].ck = StringDecoder.cfx("L5iv");
@@ -779,7 +779,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             m_aINs[11].ck = StringDecoder.cfx("LJCm");
         }
 
-        if (CalculationSettings.IsStationNumsAdjust)
+        if (LevelSurvey2.IsStationNumsAdjust)
         {
             m_aINs[12].ev = 0;
             m_aINs[12].ck = StringDecoder.cfx("");
@@ -811,31 +811,31 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (m_aINs[1].ev == 0)
         {
-            CalculationSettings.isCaluclateMode = false;
+            LevelSurvey2.isCaluclateMode = false;
         }
         else
         {
-            CalculationSettings.isCaluclateMode = true;
+            LevelSurvey2.isCaluclateMode = true;
         }
 
-        CalculationSettings.Type = m_aINs[2].ev + 1;
+        LevelSurvey2.Type = m_aINs[2].ev + 1;
 
         if (m_aINs[3].ev == 0)
         {
-            CalculationSettings.IsCheckAndAlert = true;
+            LevelSurvey2.IsCheckAndAlert = true;
         }
         else
         {
-            CalculationSettings.IsCheckAndAlert = false;
+            LevelSurvey2.IsCheckAndAlert = false;
         }
 
-        CalculationSettings.LevelType = m_aINs[4].ev + 1;
+        LevelSurvey2.LevelType = m_aINs[4].ev + 1;
 
         double value = 0d;
         double.TryParse(m_aINs[5].ck, out value);
-        CalculationSettings.BackRuleK = value;
+        LevelSurvey2.BackRuleK = value;
         double.TryParse(m_aINs[6].ck, out value);
-        CalculationSettings.ForeRuleK = value;
+        LevelSurvey2.ForeRuleK = value;
 
         int t;
         int.TryParse(m_aINs[7].ck, out t);
@@ -843,43 +843,43 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             t = 1;
         }
-        CalculationSettings.DigitalRepeatTimes = t;
+        LevelSurvey2.DigitalRepeatTimes = t;
 
-        CalculationSettings.ReadingUnit = m_aINs[8].ev + 1;
+        LevelSurvey2.ReadingUnit = m_aINs[8].ev + 1;
 
         if (m_aINs[9].ev == 0)
         {
-            CalculationSettings.Is1CmRule = false;
+            LevelSurvey2.Is1CmRule = false;
         }
         else
         {
-            CalculationSettings.Is1CmRule = true;
+            LevelSurvey2.Is1CmRule = true;
         }
 
-        CalculationSettings.Landforms = m_aINs[10].ev + 1;
+        LevelSurvey2.Landforms = m_aINs[10].ev + 1;
 
         if (m_aINs[11].ev == 0)
         {
-            CalculationSettings.IsDoubleSetLevel = true;
+            LevelSurvey2.IsDoubleSetLevel = true;
         }
         else
         {
-            CalculationSettings.IsDoubleSetLevel = false;
+            LevelSurvey2.IsDoubleSetLevel = false;
         }
 
         if (m_aINs[12].ev == 0)
         {
-            CalculationSettings.IsStationNumsAdjust = true;
+            LevelSurvey2.IsStationNumsAdjust = true;
         }
         else
         {
-            CalculationSettings.IsStationNumsAdjust = false;
+            LevelSurvey2.IsStationNumsAdjust = false;
         }
 
-        Station.jj = 2;
-        Station.jk = CalculationSettings.byz();
-        Station.DigitalRepeatTimes = CalculationSettings.DigitalRepeatTimes;
-        Station.jl = CalculationSettings.IsDoubleSetLevel;
+        LevelStation.Mode = 2;
+        LevelStation.IsDigital = LevelSurvey2.IsDigital;
+        LevelStation.DigitalRepeatTimes = LevelSurvey2.DigitalRepeatTimes;
+        LevelStation.IsSimplified = LevelSurvey2.IsDoubleSetLevel;
 
         calculate_03.setInitialParas();
     }
@@ -888,7 +888,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (mode == 1)
         {
-            CalculationSettings.isCaluclateMode = true;
+            LevelSurvey2.isCaluclateMode = true;
             m_aINs[7].bgi(false);
             m_aINs[11].ev = 0;
             m_aINs[11].ck = StringDecoder.cga("");
@@ -900,7 +900,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         else
         {
-            CalculationSettings.isCaluclateMode = false;
+            LevelSurvey2.isCaluclateMode = false;
             m_aINs[11].bgi(true);
             if (calculate_03.getIsDigitalLevel())
             {
@@ -917,8 +917,8 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             m_iv_Ctrl[ItemCount - 1].MenuType = 2;
             m_iv_Ctrl[ItemCount - 1].ParentItem = m_iv_Ctrl[0];
             m_iv_Ctrl[0].ParentItem = m_iv_Ctrl[ItemCount - 1];
-            m_iv_Ctrl[ItemCount - 1].ItemInfo.ks = m_iv_Ctrl[0].ItemInfo.ks;
-            m_iv_Ctrl[ItemCount - 1].ItemInfo.jx = m_iv_Ctrl[0].ItemInfo.jx;
+            m_iv_Ctrl[ItemCount - 1].ItemInfo.Value = m_iv_Ctrl[0].ItemInfo.Value;
+            m_iv_Ctrl[ItemCount - 1].ItemInfo.Name = m_iv_Ctrl[0].ItemInfo.Name;
             return;
         }
 
@@ -927,26 +927,26 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         m_iv_Ctrl[ItemCount - 1].ParentItem = null;
         m_iv_Ctrl[0].ParentItem = null;
 
-        if (m_iv_Ctrl[0].ItemInfo.jx == StringDecoder.cgb("ek0uQg=="))
+        if (m_iv_Ctrl[0].ItemInfo.Name == StringDecoder.cgb("ek0uQg=="))
         {
-            m_iv_Ctrl[ItemCount - 1].ItemInfo.jx = StringDecoder.cgb("ek0uQQ==");
+            m_iv_Ctrl[ItemCount - 1].ItemInfo.Name = StringDecoder.cgb("ek0uQQ==");
             return;
         }
-        m_iv_Ctrl[ItemCount - 1].ItemInfo.jx = StringDecoder.cgb("ek0uQg==");
+        m_iv_Ctrl[ItemCount - 1].ItemInfo.Name = StringDecoder.cgb("ek0uQg==");
     }
 
     private void OnLevelTypeChanged(int index)
     {
-        CalculationSettings.LevelType = index + 1;
-        if (CalculationSettings.byz())
+        LevelSurvey2.LevelType = index + 1;
+        if (LevelSurvey2.IsDigital)
         {
             m_aINs[5].bgi(false);
             m_aINs[6].bgi(false);
             m_aINs[9].bgi(false);
             m_aINs[7].bgi(true);
-            foreach (Station station in calculate_03.lg)
+            foreach (Station station in calculate_03.Stations)
             {
-                station.bwg();
+                station.ResizeRepeatData();
             }
         }
         else
@@ -967,11 +967,11 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             times = 1;
             new ToastMessage(StringDecoder.cgc(""), true);
         }
-        CalculationSettings.DigitalRepeatTimes = times;
-        Station.DigitalRepeatTimes = times;
-        foreach (Station station in calculate_03.lg)
+        LevelSurvey2.DigitalRepeatTimes = times;
+        LevelStation.DigitalRepeatTimes = times;
+        foreach (Station station in calculate_03.Stations)
         {
-            station.bwg();
+            station.ResizeRepeatData();
         }
     }
     #endregion
@@ -979,38 +979,38 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     #region LoadingFile相关
     public void CreateDefaultSession()
     {
-        calculate_03 = new CalculationSettings();
+        calculate_03 = new LevelSurvey2();
 
         MenuItem.LevelCalculator = calculate_03;
 
         OpenSettingsDialog();
 
-        calculate_03.ld = new DataPoint(StringDecoder.cfw("wE0uQQ=="), 0d);
+        calculate_03.StartPoint = new LevelSegment(StringDecoder.cfw("wE0uQQ=="), 0d);
 
-        if (CalculationSettings.Type == 1)
+        if (LevelSurvey2.Type == 1)
         {
-            calculate_03.le = new DataPoint(StringDecoder.cfw("wE0uQQ=="), 0d);
+            calculate_03.EndPoint = new LevelSegment(StringDecoder.cfw("wE0uQQ=="), 0d);
         }
         else
         {
-            calculate_03.le = new DataPoint(StringDecoder.cfw(""), 0d);
+            calculate_03.EndPoint = new LevelSegment(StringDecoder.cfw(""), 0d);
         }
 
-        Station first = new Station(MenuItem.BestScore.bzq(), 1, 1);
-        calculate_03.lg.Add(first);
-        Station second = new Station(calculate_03.le.jx, 2, 3);
-        calculate_03.lg.Add(second);
+        LevelStation first = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
+        calculate_03.Stations.Add(first);
+        LevelStation second = new LevelStation(calculate_03.EndPoint.Name, 2, 3);
+        calculate_03.Stations.Add(second);
 
-        MenuItem begin = new MenuItem(CalculationSettings.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.ld, false);
+        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.StartPoint, false);
         m_iv_Ctrl.Add(begin);
         MenuItem firstItem = new MenuItem(3, CreateLevelItem(), first, null, false);
         m_iv_Ctrl.Add(firstItem);
         MenuItem secondItem = new MenuItem(3, CreateLevelItem(), second, null, false);
         m_iv_Ctrl.Add(secondItem);
-        MenuItem end = new MenuItem(CalculationSettings.Type == 1 ? 2 : 5, CreateLevelItem(), null, calculate_03.le, false);
+        MenuItem end = new MenuItem(LevelSurvey2.Type == 1 ? 2 : 5, CreateLevelItem(), null, calculate_03.EndPoint, false);
         m_iv_Ctrl.Add(end);
 
-        if (CalculationSettings.Type == 1)
+        if (LevelSurvey2.Type == 1)
         {
             begin.ParentItem = end;
             end.ParentItem = begin;
@@ -1030,42 +1030,42 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         XmlNodeList n1 = doc.SelectSingleNode(StringDecoder.cfv("R2F2ZUZpbGU=")).ChildNodes;
 
-        calculate_03 = new CalculationSettings(n1[0].Attributes[StringDecoder.cfv("")].Value);
+        calculate_03 = new LevelSurvey2(n1[0].Attributes[StringDecoder.cfv("")].Value);
 
         MenuItem.LevelCalculator = calculate_03;
 
-        MenuItem.BestScore = new StationPair(n1[1].Attributes[StringDecoder.cfv("")].Value, n1[2].Attributes[StringDecoder.cfv("")].Value);
+        MenuItem.BestScore = new NumberedLabel(n1[1].Attributes[StringDecoder.cfv("")].Value, n1[2].Attributes[StringDecoder.cfv("")].Value);
 
-        MenuItem.LastScore = new StationPair(n1[3].Attributes[StringDecoder.cfv("")].Value, n1[4].Attributes[StringDecoder.cfv("")].Value);
+        MenuItem.LastScore = new NumberedLabel(n1[3].Attributes[StringDecoder.cfv("")].Value, n1[4].Attributes[StringDecoder.cfv("")].Value);
 
         SaveSettingsFile();
 
         m_iv_Ctrl = new List<MenuItem>();
 
-        MenuItem begin = new MenuItem(CalculationSettings.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.ld, false);
+        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.StartPoint, false);
         m_iv_Ctrl.Add(begin);
 
-        for (int p = 0; p < calculate_03.bza(); p++)
+        for (int p = 0; p < calculate_03.StationCount; p++)
         {
             bool editable = true;
-            if (p == 0 || p == calculate_03.bza() - 1)
+            if (p == 0 || p == calculate_03.StationCount - 1)
             {
                 editable = false;
             }
-            MenuItem item = new MenuItem(3, CreateLevelItem(), calculate_03.lg[p], null, editable);
+            MenuItem item = new MenuItem(3, CreateLevelItem(), calculate_03.Stations[p], null, editable);
             m_iv_Ctrl.Add(item);
         }
 
-        if (CalculationSettings.Type == 1)
+        if (LevelSurvey2.Type == 1)
         {
-            MenuItem end = new MenuItem(2, CreateLevelItem(), null, calculate_03.le, false);
+            MenuItem end = new MenuItem(2, CreateLevelItem(), null, calculate_03.EndPoint, false);
             m_iv_Ctrl.Add(end);
             begin.ParentItem = end;
             end.ParentItem = begin;
         }
         else
         {
-            MenuItem end = new MenuItem(5, CreateLevelItem(), null, calculate_03.le, false);
+            MenuItem end = new MenuItem(5, CreateLevelItem(), null, calculate_03.EndPoint, false);
             m_iv_Ctrl.Add(end);
         }
 
@@ -1090,42 +1090,42 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         XmlNodeList n1 = doc.SelectSingleNode(StringDecoder.cft("x2F2ZUZpbGU=")).ChildNodes;
 
-        calculate_03 = new CalculationSettings(n1[0].Attributes[StringDecoder.cft("")].Value);
+        calculate_03 = new LevelSurvey2(n1[0].Attributes[StringDecoder.cft("")].Value);
 
         MenuItem.LevelCalculator = calculate_03;
 
-        MenuItem.BestScore = new StationPair(n1[1].Attributes[StringDecoder.cft("")].Value, n1[2].Attributes[StringDecoder.cft("")].Value);
+        MenuItem.BestScore = new NumberedLabel(n1[1].Attributes[StringDecoder.cft("")].Value, n1[2].Attributes[StringDecoder.cft("")].Value);
 
-        MenuItem.LastScore = new StationPair(n1[3].Attributes[StringDecoder.cft("")].Value, n1[4].Attributes[StringDecoder.cft("")].Value);
+        MenuItem.LastScore = new NumberedLabel(n1[3].Attributes[StringDecoder.cft("")].Value, n1[4].Attributes[StringDecoder.cft("")].Value);
 
         SaveSettingsFile();
 
         m_iv_Ctrl = new List<MenuItem>();
 
-        MenuItem begin = new MenuItem(CalculationSettings.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.ld, false);
+        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.StartPoint, false);
         m_iv_Ctrl.Add(begin);
 
-        for (int p = 0; p < calculate_03.bza(); p++)
+        for (int p = 0; p < calculate_03.StationCount; p++)
         {
             bool editable = true;
-            if (p == 0 || p == calculate_03.bza() - 1)
+            if (p == 0 || p == calculate_03.StationCount - 1)
             {
                 editable = false;
             }
-            MenuItem item = new MenuItem(3, CreateLevelItem(), calculate_03.lg[p], null, editable);
+            MenuItem item = new MenuItem(3, CreateLevelItem(), calculate_03.Stations[p], null, editable);
             m_iv_Ctrl.Add(item);
         }
 
-        if (CalculationSettings.Type == 1)
+        if (LevelSurvey2.Type == 1)
         {
-            MenuItem end = new MenuItem(2, CreateLevelItem(), null, calculate_03.le, false);
+            MenuItem end = new MenuItem(2, CreateLevelItem(), null, calculate_03.EndPoint, false);
             m_iv_Ctrl.Add(end);
             begin.ParentItem = end;
             end.ParentItem = begin;
         }
         else
         {
-            MenuItem end = new MenuItem(5, CreateLevelItem(), null, calculate_03.le, false);
+            MenuItem end = new MenuItem(5, CreateLevelItem(), null, calculate_03.EndPoint, false);
             m_iv_Ctrl.Add(end);
         }
 
@@ -1145,11 +1145,11 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if ((object)MenuItem.BestScore == null)
             {
-                MenuItem.BestScore = new StationPair(StringDecoder.cfz("nFA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.cfz("nFA="), "");
             }
             if ((object)MenuItem.LastScore == null)
             {
-                MenuItem.LastScore = new StationPair(StringDecoder.cfz("ik0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.cfz("ik0="), "");
             }
             return;
         }
@@ -1160,56 +1160,56 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
             XmlNodeList s = doc.SelectSingleNode(StringDecoder.cfz("")).ChildNodes;
 
-            CalculationSettings.IsDoubleSetLevel = s[0].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            CalculationSettings.IsCheckAndAlert = s[1].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            CalculationSettings.Type = int.Parse(s[2].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.IsStationNumsAdjust = s[3].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            CalculationSettings.LevelType = int.Parse(s[4].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.BackRuleK = double.Parse(s[5].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.ForeRuleK = double.Parse(s[6].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.Is1CmRule = s[7].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            CalculationSettings.Landforms = int.Parse(s[8].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.ReadingUnit = int.Parse(s[9].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.DigitalRepeatTimes = int.Parse(s[10].Attributes[StringDecoder.cfz("")].Value);
-            CalculationSettings.isCaluclateMode = s[11].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.IsDoubleSetLevel = s[0].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.IsCheckAndAlert = s[1].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.Type = int.Parse(s[2].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.IsStationNumsAdjust = s[3].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.LevelType = int.Parse(s[4].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.BackRuleK = double.Parse(s[5].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.ForeRuleK = double.Parse(s[6].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.Is1CmRule = s[7].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.Landforms = int.Parse(s[8].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.ReadingUnit = int.Parse(s[9].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.DigitalRepeatTimes = int.Parse(s[10].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.isCaluclateMode = s[11].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
 
             string name = s[12].Attributes[StringDecoder.cfz("")].Value;
             string height = s[13].Attributes[StringDecoder.cfz("")].Value;
             if (name == "" && height == "")
             {
-                MenuItem.BestScore = new StationPair(StringDecoder.cfz("nFA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.cfz("nFA="), "");
             }
             else
             {
-                MenuItem.BestScore = new StationPair(name, height);
+                MenuItem.BestScore = new NumberedLabel(name, height);
             }
 
             name = s[14].Attributes[StringDecoder.cfz("")].Value;
             height = s[15].Attributes[StringDecoder.cfz("")].Value;
             if (name == "" && height == "")
             {
-                MenuItem.LastScore = new StationPair(StringDecoder.cfz("ik0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.cfz("ik0="), "");
             }
             else
             {
-                MenuItem.LastScore = new StationPair(name, height);
+                MenuItem.LastScore = new NumberedLabel(name, height);
             }
 
-            Station.jj = 2;
-            Station.jk = CalculationSettings.byz();
-            Station.DigitalRepeatTimes = CalculationSettings.DigitalRepeatTimes;
-            Station.jl = CalculationSettings.IsDoubleSetLevel;
+            LevelStation.Mode = 2;
+            LevelStation.IsDigital = LevelSurvey2.IsDigital;
+            LevelStation.DigitalRepeatTimes = LevelSurvey2.DigitalRepeatTimes;
+            LevelStation.IsSimplified = LevelSurvey2.IsDoubleSetLevel;
         }
         catch (Exception e)
         {
             File.Delete(url);
             if ((object)MenuItem.BestScore == null)
             {
-                MenuItem.BestScore = new StationPair(StringDecoder.cfz("nFA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.cfz("nFA="), "");
             }
             if ((object)MenuItem.LastScore == null)
             {
-                MenuItem.LastScore = new StationPair(StringDecoder.cfz("ik0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.cfz("ik0="), "");
             }
             Debug.Log(string.Format(StringDecoder.cfz(""), e));
         }
@@ -1235,67 +1235,67 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         document.AppendChild(element1);
 
         XmlElement element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.IsDoubleSetLevel.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsDoubleSetLevel.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.IsCheckAndAlert.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsCheckAndAlert.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.Type.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Type.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.IsStationNumsAdjust.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsStationNumsAdjust.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.LevelType.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.LevelType.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.BackRuleK.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.BackRuleK.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.ForeRuleK.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.ForeRuleK.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.Is1CmRule.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Is1CmRule.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.Landforms.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Landforms.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.ReadingUnit.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.ReadingUnit.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.DigitalRepeatTimes.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.DigitalRepeatTimes.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), CalculationSettings.isCaluclateMode.ToString());
+        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.isCaluclateMode.ToString());
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.mr);
+        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.Prefix);
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.ms);
+        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.Suffix);
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.mr);
+        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.Prefix);
         element1.AppendChild(element3);
 
         element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.ms);
+        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.Suffix);
         element1.AppendChild(element3);
 
         document.Save(url);
@@ -1340,19 +1340,19 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfu(""));
-        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.BestScore.mr);
+        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.BestScore.Prefix);
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfu(""));
-        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.BestScore.ms);
+        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.BestScore.Suffix);
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfu(""));
-        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.LastScore.mr);
+        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.LastScore.Prefix);
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfu(""));
-        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.LastScore.ms);
+        input_conclude.SetAttribute(StringDecoder.cfu(""), MenuItem.LastScore.Suffix);
         xmlinfo.AppendChild(input_conclude);
 
         doc.Save(url);
@@ -1387,19 +1387,19 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfs(""));
-        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.BestScore.mr);
+        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.BestScore.Prefix);
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfs(""));
-        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.BestScore.ms);
+        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.BestScore.Suffix);
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfs(""));
-        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.LastScore.mr);
+        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.LastScore.Prefix);
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfs(""));
-        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.LastScore.ms);
+        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), MenuItem.LastScore.Suffix);
         xmlinfo.AppendChild(input_conclude);
 
         doc.Save(url);

@@ -18,7 +18,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private Text selfInput_OutputText;
     private bool isCaluclateModeAmending;
     private bool isDigitalLevel;
-    private LevelSettings2 readingRecord;
+    private LevelSurveyCalculator readingRecord;
     private List<string> _testResultStrings;//测试结果展示
     private string _leveLMode;
     private ScreenState _currentMode;
@@ -238,12 +238,12 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.bef(StringDecoder.cgl(""), StringDecoder.cgl(""), StringDecoder.cgl("8m0="));
         dialog.bek();
         InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
-        inputField.text = NumberFormatter.bxn(readingRecord.lf, 4, true);
+        inputField.text = AngleMath.FormatRounded(readingRecord.PreCorrection, 4, true);
         dialog.bem(delegate
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            readingRecord.lf = value;
+            readingRecord.PreCorrection = value;
             Calculate();
         });
     }
@@ -256,7 +256,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void Calculate()
     {
         _testResultStrings = new List<string>();
-        isDigitalLevel = readingRecord.bzk();
+        isDigitalLevel = readingRecord.AllStationsFlagFree();
         ((LevelCalculationInDegree)readingRecord).calculate(ref _testResultStrings, false);
         SwitchMode(ScreenState.SmallResultOutput);
     }
@@ -380,34 +380,34 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         string path = Application.persistentDataPath + StringDecoder.chd("") + _leveLMode + StringDecoder.chd("");
         xmlDocument.Load(path);
         XmlNodeList childNodeList = xmlDocument.SelectSingleNode(StringDecoder.chd("")).ChildNodes;
-        readingRecord = new LevelSettings2(childNodeList[0].Attributes[StringDecoder.chd("")].Value);
+        readingRecord = new LevelSurveyCalculator(childNodeList[0].Attributes[StringDecoder.chd("")].Value);
         MenuItem.LevelCalculator = readingRecord;
-        MenuItem.BestScore = new StationPair(childNodeList[1].Attributes[StringDecoder.chd("")].Value, childNodeList[2].Attributes[StringDecoder.chd("")].Value);
-        MenuItem.LastScore = new StationPair(childNodeList[3].Attributes[StringDecoder.chd("")].Value, childNodeList[4].Attributes[StringDecoder.chd("")].Value);
+        MenuItem.BestScore = new NumberedLabel(childNodeList[1].Attributes[StringDecoder.chd("")].Value, childNodeList[2].Attributes[StringDecoder.chd("")].Value);
+        MenuItem.LastScore = new NumberedLabel(childNodeList[3].Attributes[StringDecoder.chd("")].Value, childNodeList[4].Attributes[StringDecoder.chd("")].Value);
         SaveSettings();
         dynamicRowNumberContainer = new List<MenuItem>();
-        MenuItem startRow = new MenuItem(LevelSettings2.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.ld, false);
+        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.StartPoint, false);
         dynamicRowNumberContainer.Add(startRow);
-        for (var i = 0; i < readingRecord.bzh(); i++)
+        for (var i = 0; i < readingRecord.StationCount; i++)
         {
             bool isMiddle = true;
-            if (i == 0 || i == readingRecord.bzh() - 1)
+            if (i == 0 || i == readingRecord.StationCount - 1)
             {
                 isMiddle = false;
             }
-            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.lg[i], null, isMiddle);
+            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.Stations[i], null, isMiddle);
             dynamicRowNumberContainer.Add(dr);
         }
-        if (LevelSettings2.Type == 1)
+        if (LevelSurveyCalculator.Type == 1)
         {
-            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.le, false);
+            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.EndPoint, false);
             dynamicRowNumberContainer.Add(endRow);
             startRow.ParentItem = endRow;
             endRow.ParentItem = startRow;
         }
         else
         {
-            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.le, false);
+            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.EndPoint, false);
             dynamicRowNumberContainer.Add(endRow);
         }
         startRow.Toggle.isOn = true;
@@ -423,7 +423,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (value == 1)
         {
-            LevelSettings2.isCaluclateMode = true;
+            LevelSurveyCalculator.isCaluclateMode = true;
             AndroidUniversalSettingsButtons[7].bgi(false);
             AndroidUniversalSettingsButtons[11].ev = 0;
             AndroidUniversalSettingsButtons[11].ck = StringDecoder.chi("");
@@ -435,7 +435,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         else
         {
-            LevelSettings2.isCaluclateMode = false;
+            LevelSurveyCalculator.isCaluclateMode = false;
             AndroidUniversalSettingsButtons[11].bgi(true);
             if (((LevelCalculationInDegree)readingRecord).getIsDigitalLevel())
             {
@@ -463,59 +463,59 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.chg(""));
         xmlDocument.AppendChild(xmlElement);
         XmlElement xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsRecordMode.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.IsRecordMode.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsCheckAndAlert.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.IsCheckAndAlert.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.Type.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.Type.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsStationNumsAdjust.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.IsStationNumsAdjust.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.LevelType.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.LevelType.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.BackRuleK.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.BackRuleK.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.ForeRuleK.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.ForeRuleK.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.IsOpticalMicrometer.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.IsOpticalMicrometer.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.Landforms.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.Landforms.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.ReadingUnit.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.ReadingUnit.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.DigitalRepeatTimes.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.DigitalRepeatTimes.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSettings2.isCaluclateMode.ToString());
+        xmlNode.SetAttribute(StringDecoder.chg(""), LevelSurveyCalculator.isCaluclateMode.ToString());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.BestScore.mr);
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.BestScore.Prefix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.BestScore.ms);
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.BestScore.Suffix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.LastScore.mr);
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.LastScore.Prefix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chg(""));
-        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.LastScore.ms);
+        xmlNode.SetAttribute(StringDecoder.chg(""), MenuItem.LastScore.Suffix);
         xmlElement.AppendChild(xmlNode);
         xmlDocument.Save(savePath);
     }
 
     private void newAddStation()
     {
-        Station station = new Station(MenuItem.BestScore.bzq(), 0, 1);
+        LevelStation station = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
         ((LevelCalculationInDegree)readingRecord).addNewStation(station, null);
         MenuItem dr = new MenuItem(3, SpawnStationNode(), station, null, true);
         dynamicRowNumberContainer.Insert(rowIndex - 2, dr);
@@ -555,7 +555,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 string month = ObscuredPrefs.GetInt(StringDecoder.cgu("v29udGg="), 0).ToString();
                 parts[4] = month.Substring(month.Length - 1, 1);
                 parts[5] = SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1);
-                if (code == string.Concat(parts) && CheckCodeValidator.cah(StringDecoder.cgu(""), accountToken, ObscuredPrefs.GetString(StringDecoder.cgu(""), "")))
+                if (code == string.Concat(parts) && CodeUtil.ValidateCode(StringDecoder.cgu(""), accountToken, ObscuredPrefs.GetString(StringDecoder.cgu(""), "")))
                 {
                     return 100;
                 }
@@ -603,11 +603,11 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             new ToastMessage(StringDecoder.chk(""), true);
         }
 
-        LevelSettings2.DigitalRepeatTimes = repeatTime;
-        Station.DigitalRepeatTimes = repeatTime;
-        foreach (Station station in readingRecord.lg)
+        LevelSurveyCalculator.DigitalRepeatTimes = repeatTime;
+        LevelStation.DigitalRepeatTimes = repeatTime;
+        foreach (Station station in readingRecord.Stations)
         {
-            station.bwg();
+            station.ResizeRepeatData();
         }
     }
 
@@ -644,16 +644,16 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlNode.SetAttribute(StringDecoder.cha(""), ((LevelCalculationInDegree)readingRecord).outputStrs());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
-        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.mr);
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.Prefix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
-        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.ms);
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.Suffix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
-        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.LastScore.mr);
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.LastScore.Prefix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
-        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.LastScore.ms);
+        xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.LastScore.Suffix);
         xmlElement.AppendChild(xmlNode);
         xmlDocument.Save(savePath);
 
@@ -755,7 +755,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         dynamicRowNumberContainer[index].Toggle.isOn = false;
         dynamicRowNumberContainer[index - 1].Toggle.isOn = true;
-        ((LevelCalculationInDegree)readingRecord).removeStation(dynamicRowNumberContainer[index].Station.jn);
+        ((LevelCalculationInDegree)readingRecord).removeStation(dynamicRowNumberContainer[index].Station.Number);
         dynamicRowNumberContainer[index].RemoveToggle();
         dynamicRowNumberContainer.RemoveAt(index);
         for (var i = index; i < rowIndex; i++)
@@ -780,34 +780,34 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         xmlDocument.Load(path);
         XmlNodeList childNodeList = xmlDocument.SelectSingleNode(StringDecoder.chb("VWF2ZUZpbGU=")).ChildNodes;
-        readingRecord = new LevelSettings2(childNodeList[0].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        readingRecord = new LevelSurveyCalculator(childNodeList[0].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
         MenuItem.LevelCalculator = readingRecord;
-        MenuItem.BestScore = new StationPair(childNodeList[1].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[2].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
-        MenuItem.LastScore = new StationPair(childNodeList[3].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[4].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        MenuItem.BestScore = new NumberedLabel(childNodeList[1].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[2].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        MenuItem.LastScore = new NumberedLabel(childNodeList[3].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[4].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
         SaveSettings();
         dynamicRowNumberContainer = new List<MenuItem>();
-        MenuItem startRow = new MenuItem(LevelSettings2.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.ld, false);
+        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.StartPoint, false);
         dynamicRowNumberContainer.Add(startRow);
-        for (var i = 0; i < readingRecord.bzh(); i++)
+        for (var i = 0; i < readingRecord.StationCount; i++)
         {
             bool isMiddle = true;
-            if (i == 0 || i == readingRecord.bzh() - 1)
+            if (i == 0 || i == readingRecord.StationCount - 1)
             {
                 isMiddle = false;
             }
-            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.lg[i], null, isMiddle);
+            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.Stations[i], null, isMiddle);
             dynamicRowNumberContainer.Add(dr);
         }
-        if (LevelSettings2.Type == 1)
+        if (LevelSurveyCalculator.Type == 1)
         {
-            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.le, false);
+            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.EndPoint, false);
             dynamicRowNumberContainer.Add(endRow);
             startRow.ParentItem = endRow;
             endRow.ParentItem = startRow;
         }
         else
         {
-            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.le, false);
+            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.EndPoint, false);
             dynamicRowNumberContainer.Add(endRow);
         }
         startRow.Toggle.isOn = true;
@@ -821,15 +821,15 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void levelType_dropdownvalueChanged(int value)//LevelType
     {
-        LevelSettings2.LevelType = value + 1;
-        if (LevelSettings2.bzg())
+        LevelSurveyCalculator.LevelType = value + 1;
+        if (LevelSurveyCalculator.IsDigitalLevel)
         {
             AndroidUniversalSettingsButtons[5].bgi(false);
             AndroidUniversalSettingsButtons[6].bgi(false);
             AndroidUniversalSettingsButtons[7].bgi(true);
-            foreach (Station station in readingRecord.lg)
+            foreach (Station station in readingRecord.Stations)
             {
-                station.bwg();
+                station.ResizeRepeatData();
             }
         }
         else
@@ -852,10 +852,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlDocument.Load(savePath);
         XmlNodeList xmlNodeList = xmlDocument.SelectSingleNode(StringDecoder.cgz("")).ChildNodes;
         int cnlength = xmlNodeList.Count;
-        xmlNodeList[cnlength - 4].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.mr;
-        xmlNodeList[cnlength - 3].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.ms;
-        xmlNodeList[cnlength - 2].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.mr;
-        xmlNodeList[cnlength - 1].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.ms;
+        xmlNodeList[cnlength - 4].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.Prefix;
+        xmlNodeList[cnlength - 3].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.Suffix;
+        xmlNodeList[cnlength - 2].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.Prefix;
+        xmlNodeList[cnlength - 1].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.Suffix;
         WriteAutoSave();
         MenuItem.ClearCurrent();
         StationPanel.ClearScreenStack();
@@ -863,31 +863,31 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     public void CreateDefaultLevel()
     {
-        readingRecord = new LevelSettings2();
+        readingRecord = new LevelSurveyCalculator();
         MenuItem.LevelCalculator = readingRecord;
         BuildSettingsDialog();
-        readingRecord.ld = new DataPoint(StringDecoder.che("w00uQQ=="), 0d);
-        if (LevelSettings2.Type == 1)
+        readingRecord.StartPoint = new LevelSegment(StringDecoder.che("w00uQQ=="), 0d);
+        if (LevelSurveyCalculator.Type == 1)
         {
-            readingRecord.le = new DataPoint(StringDecoder.che("w00uQQ=="), 0d);
+            readingRecord.EndPoint = new LevelSegment(StringDecoder.che("w00uQQ=="), 0d);
         }
         else
         {
-            readingRecord.le = new DataPoint(StringDecoder.che(""), 0d);
+            readingRecord.EndPoint = new LevelSegment(StringDecoder.che(""), 0d);
         }
-        Station firstStation = new Station(MenuItem.BestScore.bzq(), 1, 1);
-        readingRecord.lg.Add(firstStation);
-        Station secondStation = new Station(readingRecord.le.jx, 2, 3);
-        readingRecord.lg.Add(secondStation);
-        MenuItem startRow = new MenuItem(LevelSettings2.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.ld, false);
+        LevelStation firstStation = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
+        readingRecord.Stations.Add(firstStation);
+        LevelStation secondStation = new LevelStation(readingRecord.EndPoint.Name, 2, 3);
+        readingRecord.Stations.Add(secondStation);
+        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.StartPoint, false);
         dynamicRowNumberContainer.Add(startRow);
         MenuItem firstRow = new MenuItem(3, SpawnStationNode(), firstStation, null, false);
         dynamicRowNumberContainer.Add(firstRow);
         MenuItem secondRow = new MenuItem(3, SpawnStationNode(), secondStation, null, false);
         dynamicRowNumberContainer.Add(secondRow);
-        MenuItem endRow = new MenuItem(LevelSettings2.Type == 1 ? 2 : 5, SpawnStationNode(), null, readingRecord.le, false);
+        MenuItem endRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 2 : 5, SpawnStationNode(), null, readingRecord.EndPoint, false);
         dynamicRowNumberContainer.Add(endRow);
-        if (LevelSettings2.Type == 1)
+        if (LevelSurveyCalculator.Type == 1)
         {
             startRow.ParentItem = endRow;
             endRow.ParentItem = startRow;
@@ -956,16 +956,16 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), ((LevelCalculationInDegree)readingRecord).outputStrs());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
-        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.mr);
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.Prefix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
-        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.ms);
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.Suffix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
-        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.LastScore.mr);
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.LastScore.Prefix);
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
-        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.LastScore.ms);
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.LastScore.Suffix);
         xmlElement.AppendChild(xmlNode);
         xmlDocument.Save(savePath);
     }
@@ -984,11 +984,11 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (ReferenceEquals(MenuItem.BestScore, null))
             {
-                MenuItem.BestScore = new StationPair(StringDecoder.chh("T1A="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.chh("T1A="), "");
             }
             if (ReferenceEquals(MenuItem.LastScore, null))
             {
-                MenuItem.LastScore = new StationPair(StringDecoder.chh("WU0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.chh("WU0="), "");
             }
             return;
         }
@@ -996,52 +996,52 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             xmlDocument.Load(path);
             XmlNodeList xmlNodeList = xmlDocument.SelectSingleNode(StringDecoder.chh("")).ChildNodes;
-            LevelSettings2.IsRecordMode = xmlNodeList[0].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
-            LevelSettings2.IsCheckAndAlert = xmlNodeList[1].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
-            LevelSettings2.Type = int.Parse(xmlNodeList[2].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.IsStationNumsAdjust = xmlNodeList[3].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
-            LevelSettings2.LevelType = int.Parse(xmlNodeList[4].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.BackRuleK = double.Parse(xmlNodeList[5].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.ForeRuleK = double.Parse(xmlNodeList[6].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.IsOpticalMicrometer = xmlNodeList[7].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
-            LevelSettings2.Landforms = int.Parse(xmlNodeList[8].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.ReadingUnit = int.Parse(xmlNodeList[9].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.DigitalRepeatTimes = int.Parse(xmlNodeList[10].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
-            LevelSettings2.isCaluclateMode = xmlNodeList[11].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSurveyCalculator.IsRecordMode = xmlNodeList[0].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSurveyCalculator.IsCheckAndAlert = xmlNodeList[1].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSurveyCalculator.Type = int.Parse(xmlNodeList[2].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.IsStationNumsAdjust = xmlNodeList[3].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSurveyCalculator.LevelType = int.Parse(xmlNodeList[4].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.BackRuleK = double.Parse(xmlNodeList[5].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.ForeRuleK = double.Parse(xmlNodeList[6].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.IsOpticalMicrometer = xmlNodeList[7].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
+            LevelSurveyCalculator.Landforms = int.Parse(xmlNodeList[8].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.ReadingUnit = int.Parse(xmlNodeList[9].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.DigitalRepeatTimes = int.Parse(xmlNodeList[10].Attributes[StringDecoder.chh("TWFsdWU=")].Value);
+            LevelSurveyCalculator.isCaluclateMode = xmlNodeList[11].Attributes[StringDecoder.chh("TWFsdWU=")].Value == StringDecoder.chh("T3J1ZQ==");
             string firstValue = xmlNodeList[12].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
             string secondValue = xmlNodeList[13].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
             if (firstValue == "" && secondValue == "")
             {
-                MenuItem.BestScore = new StationPair(StringDecoder.chh("T1A="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.chh("T1A="), "");
             }
             else
             {
-                MenuItem.BestScore = new StationPair(firstValue, secondValue);
+                MenuItem.BestScore = new NumberedLabel(firstValue, secondValue);
             }
             firstValue = xmlNodeList[14].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
             secondValue = xmlNodeList[15].Attributes[StringDecoder.chh("TWFsdWU=")].Value;
             if (firstValue == "" && secondValue == "")
             {
-                MenuItem.LastScore = new StationPair(StringDecoder.chh("WU0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.chh("WU0="), "");
             }
             else
             {
-                MenuItem.LastScore = new StationPair(firstValue, secondValue);
+                MenuItem.LastScore = new NumberedLabel(firstValue, secondValue);
             }
-            Station.jj = 3;
-            Station.jk = LevelSettings2.bzg();
-            Station.DigitalRepeatTimes = LevelSettings2.DigitalRepeatTimes;
+            LevelStation.Mode = 3;
+            LevelStation.IsDigital = LevelSurveyCalculator.IsDigitalLevel;
+            LevelStation.DigitalRepeatTimes = LevelSurveyCalculator.DigitalRepeatTimes;
         }
         catch (Exception e)
         {
             File.Delete(path);
             if (ReferenceEquals(MenuItem.BestScore, null))
             {
-                MenuItem.BestScore = new StationPair(StringDecoder.chh("T1A="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.chh("T1A="), "");
             }
             if (ReferenceEquals(MenuItem.LastScore, null))
             {
-                MenuItem.LastScore = new StationPair(StringDecoder.chh("WU0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.chh("WU0="), "");
             }
             Debug.Log(string.Format(StringDecoder.chh(""), e));
         }
@@ -1051,9 +1051,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (isDigitalLevel)
         {
-            for (var i = 0; i < readingRecord.bzh() - 1; i++)
+            for (var i = 0; i < readingRecord.StationCount - 1; i++)
             {
-                readingRecord.lg[i].jw = 1;
+                readingRecord.Stations[i].Multiplier = 1;
             }
         }
     }
@@ -1062,55 +1062,55 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (AndroidUniversalSettingsButtons[1].ev == 0)
         {
-            LevelSettings2.isCaluclateMode = false;
+            LevelSurveyCalculator.isCaluclateMode = false;
         }
         else
         {
-            LevelSettings2.isCaluclateMode = true;
+            LevelSurveyCalculator.isCaluclateMode = true;
         }
-        LevelSettings2.Type = AndroidUniversalSettingsButtons[2].ev + 1;
+        LevelSurveyCalculator.Type = AndroidUniversalSettingsButtons[2].ev + 1;
         if (AndroidUniversalSettingsButtons[3].ev == 0)
         {
-            LevelSettings2.IsCheckAndAlert = true;
+            LevelSurveyCalculator.IsCheckAndAlert = true;
         }
         else
         {
-            LevelSettings2.IsCheckAndAlert = false;
+            LevelSurveyCalculator.IsCheckAndAlert = false;
         }
-        LevelSettings2.LevelType = AndroidUniversalSettingsButtons[4].ev + 1;
+        LevelSurveyCalculator.LevelType = AndroidUniversalSettingsButtons[4].ev + 1;
         double localK = 0d;
         double.TryParse(AndroidUniversalSettingsButtons[5].ck, out localK);
-        LevelSettings2.BackRuleK = localK;
+        LevelSurveyCalculator.BackRuleK = localK;
         double.TryParse(AndroidUniversalSettingsButtons[6].ck, out localK);
-        LevelSettings2.ForeRuleK = localK;
+        LevelSurveyCalculator.ForeRuleK = localK;
         int repeatTime;
         int.TryParse(AndroidUniversalSettingsButtons[7].ck, out repeatTime);
         if (repeatTime <= 0 || repeatTime >= 6)
         {
             repeatTime = 1;
         }
-        LevelSettings2.DigitalRepeatTimes = repeatTime;
-        LevelSettings2.ReadingUnit = AndroidUniversalSettingsButtons[8].ev + 1;
+        LevelSurveyCalculator.DigitalRepeatTimes = repeatTime;
+        LevelSurveyCalculator.ReadingUnit = AndroidUniversalSettingsButtons[8].ev + 1;
         if (AndroidUniversalSettingsButtons[9].ev == 0)
         {
-            LevelSettings2.IsOpticalMicrometer = true;
+            LevelSurveyCalculator.IsOpticalMicrometer = true;
         }
         else
         {
-            LevelSettings2.IsOpticalMicrometer = false;
+            LevelSurveyCalculator.IsOpticalMicrometer = false;
         }
-        LevelSettings2.Landforms = AndroidUniversalSettingsButtons[10].ev + 1;
+        LevelSurveyCalculator.Landforms = AndroidUniversalSettingsButtons[10].ev + 1;
         if (AndroidUniversalSettingsButtons[11].ev == 0)
         {
-            LevelSettings2.IsStationNumsAdjust = true;
+            LevelSurveyCalculator.IsStationNumsAdjust = true;
         }
         else
         {
-            LevelSettings2.IsStationNumsAdjust = false;
+            LevelSurveyCalculator.IsStationNumsAdjust = false;
         }
-        Station.jj = 3;
-        Station.jk = LevelSettings2.bzg();
-        Station.DigitalRepeatTimes = LevelSettings2.DigitalRepeatTimes;
+        LevelStation.Mode = 3;
+        LevelStation.IsDigital = LevelSurveyCalculator.IsDigitalLevel;
+        LevelStation.DigitalRepeatTimes = LevelSurveyCalculator.DigitalRepeatTimes;
         ((LevelCalculationInDegree)readingRecord).setInitialParas();
     }
 
@@ -1122,20 +1122,20 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             dynamicRowNumberContainer[rowIndex - 1].MenuType = 2;
             dynamicRowNumberContainer[rowIndex - 1].ParentItem = dynamicRowNumberContainer[0];
             dynamicRowNumberContainer[0].ParentItem = dynamicRowNumberContainer[rowIndex - 1];
-            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.ks = dynamicRowNumberContainer[0].ItemInfo.ks;
-            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.jx = dynamicRowNumberContainer[0].ItemInfo.jx;
+            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Value = dynamicRowNumberContainer[0].ItemInfo.Value;
+            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Name = dynamicRowNumberContainer[0].ItemInfo.Name;
             return;
         }
         dynamicRowNumberContainer[0].MenuType = 4;
         dynamicRowNumberContainer[rowIndex - 1].MenuType = 5;
         dynamicRowNumberContainer[rowIndex - 1].ParentItem = null;
         dynamicRowNumberContainer[0].ParentItem = null;
-        if (dynamicRowNumberContainer[0].ItemInfo.jx == StringDecoder.chj(""))
+        if (dynamicRowNumberContainer[0].ItemInfo.Name == StringDecoder.chj(""))
         {
-            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.jx = StringDecoder.chj("e00uQQ==");
+            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Name = StringDecoder.chj("e00uQQ==");
             return;
         }
-        dynamicRowNumberContainer[rowIndex - 1].ItemInfo.jx = StringDecoder.chj("");
+        dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Name = StringDecoder.chj("");
     }
 
     private void HideInputArea()
@@ -1171,7 +1171,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         AndroidUniversalSettingsButtons[10] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
         AndroidUniversalSettingsButtons[11] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), null);
         isCaluclateModeAmending = false;
-        if (LevelSettings2.isCaluclateMode)
+        if (LevelSurveyCalculator.isCaluclateMode)
         {
             AndroidUniversalSettingsButtons[1].ev = 1;
             AndroidUniversalSettingsButtons[1].ck = StringDecoder.chf("");
@@ -1182,7 +1182,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             AndroidUniversalSettingsButtons[1].ck = StringDecoder.chf("DYmL6JaE5qih5byP");
         }
         outputData_toggled(AndroidUniversalSettingsButtons[1].ev);
-        if (LevelSettings2.Type == 1)
+        if (LevelSurveyCalculator.Type == 1)
         {
             AndroidUniversalSettingsButtons[2].ev = 0;
             AndroidUniversalSettingsButtons[2].ck = StringDecoder.chf("");
@@ -1192,7 +1192,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             AndroidUniversalSettingsButtons[2].ev = 1;
             AndroidUniversalSettingsButtons[2].ck = StringDecoder.chf("");
         }
-        if (LevelSettings2.IsCheckAndAlert)
+        if (LevelSurveyCalculator.IsCheckAndAlert)
         {
             AndroidUniversalSettingsButtons[3].ev = 0;
             AndroidUniversalSettingsButtons[3].ck = StringDecoder.chf("DZiv");
@@ -1202,7 +1202,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             AndroidUniversalSettingsButtons[3].ev = 1;
             AndroidUniversalSettingsButtons[3].ck = StringDecoder.chf("DpCm");
         }
-        switch (LevelSettings2.LevelType)
+        switch (LevelSurveyCalculator.LevelType)
         {
             case 1:
                 AndroidUniversalSettingsButtons[4].ev = 0;
@@ -1222,10 +1222,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
         }
         levelType_dropdownvalueChanged(AndroidUniversalSettingsButtons[4].ev);
-        AndroidUniversalSettingsButtons[5].ck = LevelSettings2.BackRuleK + "";
-        AndroidUniversalSettingsButtons[6].ck = LevelSettings2.ForeRuleK + "";
-        AndroidUniversalSettingsButtons[7].ck = LevelSettings2.DigitalRepeatTimes + "";
-        switch (LevelSettings2.ReadingUnit)
+        AndroidUniversalSettingsButtons[5].ck = LevelSurveyCalculator.BackRuleK + "";
+        AndroidUniversalSettingsButtons[6].ck = LevelSurveyCalculator.ForeRuleK + "";
+        AndroidUniversalSettingsButtons[7].ck = LevelSurveyCalculator.DigitalRepeatTimes + "";
+        switch (LevelSurveyCalculator.ReadingUnit)
         {
             case 1:
                 AndroidUniversalSettingsButtons[8].ev = 0;
@@ -1240,7 +1240,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("j20=");
                 break;
         }
-        if (LevelSettings2.IsOpticalMicrometer)
+        if (LevelSurveyCalculator.IsOpticalMicrometer)
         {
             AndroidUniversalSettingsButtons[9].ev = 0;
             AndroidUniversalSettingsButtons[9].ck = StringDecoder.chf("DZiv");
@@ -1250,7 +1250,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             AndroidUniversalSettingsButtons[9].ev = 1;
             AndroidUniversalSettingsButtons[9].ck = StringDecoder.chf("DpCm");
         }
-        if (LevelSettings2.Landforms == 1)
+        if (LevelSurveyCalculator.Landforms == 1)
         {
             AndroidUniversalSettingsButtons[10].ev = 0;
             AndroidUniversalSettingsButtons[10].ck = StringDecoder.chf("");
@@ -1260,7 +1260,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             AndroidUniversalSettingsButtons[10].ev = 1;
             AndroidUniversalSettingsButtons[10].ck = StringDecoder.chf("DrGx5Yy6");
         }
-        if (LevelSettings2.IsStationNumsAdjust)
+        if (LevelSurveyCalculator.IsStationNumsAdjust)
         {
             AndroidUniversalSettingsButtons[11].ev = 0;
             AndroidUniversalSettingsButtons[11].ck = StringDecoder.chf("");

@@ -12,7 +12,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	private InterfaceClass.PopContainerItem[] popItems;
 	private UnityEngine.UI.Text resultText;
 	private bool settingsReady;
-	private Algorithm.CalcSettings calculator;
+	private Algorithm.LevelSurvey calculator;
 	private System.Collections.Generic.List<string> resultLines;
 	private string typeCode;
 	private InterfaceClass.ScreenState stage;
@@ -176,10 +176,10 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		xmlDocument.Load(text);
 		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cii("")).ChildNodes;
 		int count = childNodes.Count;
-		childNodes[count - 4].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.BestScore.mr;
-		childNodes[count - 3].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.BestScore.ms;
-		childNodes[count - 2].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.mr;
-		childNodes[count - 1].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.ms;
+		childNodes[count - 4].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.BestScore.Prefix;
+		childNodes[count - 3].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.BestScore.Suffix;
+		childNodes[count - 2].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.Prefix;
+		childNodes[count - 1].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.Suffix;
 		xmlDocument.Save(text);
 		this.SaveSessionFile();
 		InterfaceClass.MenuItem.ClearCurrent();
@@ -190,7 +190,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	{
 		if (a == 1)
 		{
-			Algorithm.CalcSettings.isCaluclateMode = true;
+			Algorithm.LevelSurvey.isCaluclateMode = true;
 			this.settingItems[7].bgi(false);
 			this.settingItems[11].ev = 0;
 			this.settingItems[11].ck = StringDecoder.cir("");
@@ -202,7 +202,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		}
 		else
 		{
-			Algorithm.CalcSettings.isCaluclateMode = false;
+			Algorithm.LevelSurvey.isCaluclateMode = false;
 			this.settingItems[11].bgi(true);
 			if (this.calculator.getIsDigitalLevel())
 			{
@@ -213,15 +213,15 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 
 	private void OnLevelTypeChanged(int a)
 	{
-		Algorithm.CalcSettings.LevelType = a + 1;
-		if (Algorithm.CalcSettings.bzl())
+		Algorithm.LevelSurvey.LevelType = a + 1;
+		if (Algorithm.LevelSurvey.IsCompoundLevelType())
 		{
 			this.settingItems[5].bgi(false);
 			this.settingItems[6].bgi(false);
 			this.settingItems[7].bgi(true);
-			foreach (Algorithm.Station current in this.calculator.lg)
+			foreach (Algorithm.Station current in this.calculator.Stations)
 			{
-				current.bwg();
+				current.ResizeRepeatData();
 			}
 		}
 		else
@@ -241,11 +241,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			num = 1;
 			new InterfaceClass.ToastMessage(StringDecoder.cis(""), true);
 		}
-		Algorithm.CalcSettings.DigitalRepeatTimes = num;
-		Algorithm.Station.DigitalRepeatTimes = num;
-		foreach (Algorithm.Station current in this.calculator.lg)
+		Algorithm.LevelSurvey.DigitalRepeatTimes = num;
+		Algorithm.LevelStation.DigitalRepeatTimes = num;
+		foreach (Algorithm.Station current in this.calculator.Stations)
 		{
-			current.bwg();
+			current.ResizeRepeatData();
 		}
 	}
 
@@ -253,55 +253,55 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	{
 		if (this.settingItems[1].ev == 0)
 		{
-			Algorithm.CalcSettings.isCaluclateMode = false;
+			Algorithm.LevelSurvey.isCaluclateMode = false;
 		}
 		else
 		{
-			Algorithm.CalcSettings.isCaluclateMode = true;
+			Algorithm.LevelSurvey.isCaluclateMode = true;
 		}
-		Algorithm.CalcSettings.Type = this.settingItems[2].ev + 1;
+		Algorithm.LevelSurvey.Type = this.settingItems[2].ev + 1;
 		if (this.settingItems[3].ev == 0)
 		{
-			Algorithm.CalcSettings.IsCheckAndAlert = true;
+			Algorithm.LevelSurvey.IsCheckAndAlert = true;
 		}
 		else
 		{
-			Algorithm.CalcSettings.IsCheckAndAlert = false;
+			Algorithm.LevelSurvey.IsCheckAndAlert = false;
 		}
-		Algorithm.CalcSettings.LevelType = this.settingItems[4].ev + 1;
+		Algorithm.LevelSurvey.LevelType = this.settingItems[4].ev + 1;
 		double num = 0.0;
 		double.TryParse(this.settingItems[5].ck, out num);
-		Algorithm.CalcSettings.BackRuleK = num;
+		Algorithm.LevelSurvey.BackRuleK = num;
 		double.TryParse(this.settingItems[6].ck, out num);
-		Algorithm.CalcSettings.ForeRuleK = num;
+		Algorithm.LevelSurvey.ForeRuleK = num;
 		int num2;
 		int.TryParse(this.settingItems[7].ck, out num2);
 		if (num2 <= 0 || num2 >= 6)
 		{
 			num2 = 1;
 		}
-		Algorithm.CalcSettings.DigitalRepeatTimes = num2;
-		Algorithm.CalcSettings.ReadingUnit = this.settingItems[8].ev + 1;
+		Algorithm.LevelSurvey.DigitalRepeatTimes = num2;
+		Algorithm.LevelSurvey.ReadingUnit = this.settingItems[8].ev + 1;
 		if (this.settingItems[9].ev == 0)
 		{
-			Algorithm.CalcSettings.IsOpticalMicrometer = true;
+			Algorithm.LevelSurvey.IsOpticalMicrometer = true;
 		}
 		else
 		{
-			Algorithm.CalcSettings.IsOpticalMicrometer = false;
+			Algorithm.LevelSurvey.IsOpticalMicrometer = false;
 		}
-		Algorithm.CalcSettings.Landforms = this.settingItems[10].ev + 1;
+		Algorithm.LevelSurvey.Landforms = this.settingItems[10].ev + 1;
 		if (this.settingItems[11].ev == 0)
 		{
-			Algorithm.CalcSettings.IsStationNumsAdjust = true;
+			Algorithm.LevelSurvey.IsStationNumsAdjust = true;
 		}
 		else
 		{
-			Algorithm.CalcSettings.IsStationNumsAdjust = false;
+			Algorithm.LevelSurvey.IsStationNumsAdjust = false;
 		}
-		Algorithm.Station.jj = 31;
-		Algorithm.Station.jk = Algorithm.CalcSettings.bzl();
-		Algorithm.Station.DigitalRepeatTimes = Algorithm.CalcSettings.DigitalRepeatTimes;
+		Algorithm.LevelStation.Mode = 31;
+		Algorithm.LevelStation.IsDigital = Algorithm.LevelSurvey.IsCompoundLevelType();
+		Algorithm.LevelStation.DigitalRepeatTimes = Algorithm.LevelSurvey.DigitalRepeatTimes;
 		this.calculator.setInitialParas();
 	}
 
@@ -326,7 +326,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.settingItems[10] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
 		this.settingItems[11] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), null);
 		this.settingsReady = false;
-		if (Algorithm.CalcSettings.isCaluclateMode)
+		if (Algorithm.LevelSurvey.isCaluclateMode)
 		{
 			this.settingItems[1].ev = 1;
 			this.settingItems[1].ck = StringDecoder.cio("");
@@ -337,12 +337,12 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			this.settingItems[1].ck = StringDecoder.cio("vYmL6JaE5qih5byP");
 		}
 		this.OnCalcModeChanged(this.settingItems[1].ev);
-		if (Algorithm.CalcSettings.Type == 1)
+		if (Algorithm.LevelSurvey.Type == 1)
 		{
 			this.settingItems[2].ev = 0;
 			this.settingItems[2].ck = StringDecoder.cio("");
 		}
-		if (Algorithm.CalcSettings.IsCheckAndAlert)
+		if (Algorithm.LevelSurvey.IsCheckAndAlert)
 		{
 			this.settingItems[3].ev = 0;
 			this.settingItems[3].ck = StringDecoder.cio("vZiv");
@@ -352,7 +352,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			this.settingItems[3].ev = 1;
 			this.settingItems[3].ck = StringDecoder.cio("vpCm");
 		}
-		switch (Algorithm.CalcSettings.LevelType)
+		switch (Algorithm.LevelSurvey.LevelType)
 		{
 		case 1:
 			this.settingItems[4].ev = 0;
@@ -372,10 +372,10 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			break;
 		}
 		this.OnLevelTypeChanged(this.settingItems[4].ev);
-		this.settingItems[5].ck = string.Concat(Algorithm.CalcSettings.BackRuleK);
-		this.settingItems[6].ck = string.Concat(Algorithm.CalcSettings.ForeRuleK);
-		this.settingItems[7].ck = string.Concat(Algorithm.CalcSettings.DigitalRepeatTimes);
-		switch (Algorithm.CalcSettings.ReadingUnit)
+		this.settingItems[5].ck = string.Concat(Algorithm.LevelSurvey.BackRuleK);
+		this.settingItems[6].ck = string.Concat(Algorithm.LevelSurvey.ForeRuleK);
+		this.settingItems[7].ck = string.Concat(Algorithm.LevelSurvey.DigitalRepeatTimes);
+		switch (Algorithm.LevelSurvey.ReadingUnit)
 		{
 		case 1:
 			this.settingItems[8].ev = 0;
@@ -390,12 +390,12 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			this.settingItems[8].ck = StringDecoder.cio("P20=");
 			break;
 		}
-		if (Algorithm.CalcSettings.IsOpticalMicrometer)
+		if (Algorithm.LevelSurvey.IsOpticalMicrometer)
 		{
 			this.settingItems[9].ev = 0;
 			this.settingItems[9].ck = StringDecoder.cio("vZiv");
 		}
-		if (Algorithm.CalcSettings.Landforms == 1)
+		if (Algorithm.LevelSurvey.Landforms == 1)
 		{
 			this.settingItems[10].ev = 0;
 			this.settingItems[10].ck = StringDecoder.cio("");
@@ -405,7 +405,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			this.settingItems[10].ev = 1;
 			this.settingItems[10].ck = StringDecoder.cio("vrGx5Yy6");
 		}
-		if (Algorithm.CalcSettings.IsStationNumsAdjust)
+		if (Algorithm.LevelSurvey.IsStationNumsAdjust)
 		{
 			this.settingItems[11].ev = 0;
 			this.settingItems[11].ck = StringDecoder.cio("");
@@ -445,11 +445,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			if (InterfaceClass.MenuItem.BestScore == null)
 			{
-				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(StringDecoder.ciq("nVA="), "");
+				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(StringDecoder.ciq("nVA="), "");
 			}
 			if (InterfaceClass.MenuItem.LastScore == null)
 			{
-				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(StringDecoder.ciq("i00="), "");
+				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(StringDecoder.ciq("i00="), "");
 			}
 			return;
 		}
@@ -457,52 +457,52 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			xmlDocument.Load(text);
 			System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.ciq("")).ChildNodes;
-			Algorithm.CalcSettings.IsRecordMode = (childNodes[0].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
-			Algorithm.CalcSettings.IsCheckAndAlert = (childNodes[1].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
-			Algorithm.CalcSettings.Type = int.Parse(childNodes[2].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.IsStationNumsAdjust = (childNodes[3].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
-			Algorithm.CalcSettings.LevelType = int.Parse(childNodes[4].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.BackRuleK = double.Parse(childNodes[5].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.ForeRuleK = double.Parse(childNodes[6].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.IsOpticalMicrometer = (childNodes[7].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
-			Algorithm.CalcSettings.Landforms = int.Parse(childNodes[8].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.ReadingUnit = int.Parse(childNodes[9].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.DigitalRepeatTimes = int.Parse(childNodes[10].Attributes[StringDecoder.ciq("")].Value);
-			Algorithm.CalcSettings.isCaluclateMode = (childNodes[11].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.LevelSurvey.IsRecordMode = (childNodes[0].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.LevelSurvey.IsCheckAndAlert = (childNodes[1].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.LevelSurvey.Type = int.Parse(childNodes[2].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.IsStationNumsAdjust = (childNodes[3].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.LevelSurvey.LevelType = int.Parse(childNodes[4].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.BackRuleK = double.Parse(childNodes[5].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.ForeRuleK = double.Parse(childNodes[6].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.IsOpticalMicrometer = (childNodes[7].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
+			Algorithm.LevelSurvey.Landforms = int.Parse(childNodes[8].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.ReadingUnit = int.Parse(childNodes[9].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.DigitalRepeatTimes = int.Parse(childNodes[10].Attributes[StringDecoder.ciq("")].Value);
+			Algorithm.LevelSurvey.isCaluclateMode = (childNodes[11].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
 			string value = childNodes[12].Attributes[StringDecoder.ciq("")].Value;
 			string value2 = childNodes[13].Attributes[StringDecoder.ciq("")].Value;
 			if (value == "" && value2 == "")
 			{
-				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(StringDecoder.ciq("nVA="), "");
+				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(StringDecoder.ciq("nVA="), "");
 			}
 			else
 			{
-				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(value, value2);
+				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(value, value2);
 			}
 			value = childNodes[14].Attributes[StringDecoder.ciq("")].Value;
 			value2 = childNodes[15].Attributes[StringDecoder.ciq("")].Value;
 			if (value == "" && value2 == "")
 			{
-				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(StringDecoder.ciq("i00="), "");
+				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(StringDecoder.ciq("i00="), "");
 			}
 			else
 			{
-				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(value, value2);
+				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(value, value2);
 			}
-			Algorithm.Station.jj = 31;
-			Algorithm.Station.jk = Algorithm.CalcSettings.bzl();
-			Algorithm.Station.DigitalRepeatTimes = Algorithm.CalcSettings.DigitalRepeatTimes;
+			Algorithm.LevelStation.Mode = 31;
+			Algorithm.LevelStation.IsDigital = Algorithm.LevelSurvey.IsCompoundLevelType();
+			Algorithm.LevelStation.DigitalRepeatTimes = Algorithm.LevelSurvey.DigitalRepeatTimes;
 		}
 		catch (System.Exception ex)
 		{
 			System.IO.File.Delete(text);
 			if (InterfaceClass.MenuItem.BestScore == null)
 			{
-				InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(StringDecoder.ciq("nVA="), "");
+				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(StringDecoder.ciq("nVA="), "");
 			}
 			if (InterfaceClass.MenuItem.LastScore == null)
 			{
-				InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(StringDecoder.ciq("i00="), "");
+				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(StringDecoder.ciq("i00="), "");
 			}
 			UnityEngine.Debug.Log(string.Format(StringDecoder.ciq(""), ex));
 		}
@@ -520,52 +520,52 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		System.Xml.XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cip(""));
 		xmlDocument.AppendChild(xmlElement);
 		System.Xml.XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsRecordMode.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.IsRecordMode.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("e3NDaGVja0FuZEFsZXJ0"));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsCheckAndAlert.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.IsCheckAndAlert.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.Type.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.Type.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsStationNumsAdjust.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.IsStationNumsAdjust.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.LevelType.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.LevelType.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("cGFja1J1bGVL"));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.BackRuleK.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.BackRuleK.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("dG9yZVJ1bGVL"));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.ForeRuleK.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.ForeRuleK.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.IsOpticalMicrometer.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.IsOpticalMicrometer.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.Landforms.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.Landforms.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip("YGVhZGluZ1VuaXQ="));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.ReadingUnit.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.ReadingUnit.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.DigitalRepeatTimes.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.DigitalRepeatTimes.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.CalcSettings.isCaluclateMode.ToString());
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), Algorithm.LevelSurvey.isCaluclateMode.ToString());
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.BestScore.mr);
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.BestScore.Prefix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.BestScore.ms);
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.BestScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.LastScore.mr);
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.LastScore.Prefix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cip(""));
-		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.LastScore.ms);
+		xmlElement2.SetAttribute(StringDecoder.cip("ZGFsdWU="), InterfaceClass.MenuItem.LastScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlDocument.Save(text);
 	}
@@ -630,14 +630,14 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		case InterfaceClass.ScreenState.InputData:
 			if (this.savedData != null)
 			{
-				this.calculator = new Algorithm.CalcSettings(this.savedData);
+				this.calculator = new Algorithm.LevelSurvey(this.savedData);
 				InterfaceClass.MenuItem.LevelCalculator = this.calculator;
-				this.calculator.le = this.calculator.ld;
-				this.Items[0].ItemInfo = this.calculator.ld;
-				this.Items[this.StationCount - 1].ItemInfo = new Algorithm.DataPoint(this.endPointName, 0.0);
+				this.calculator.EndPoint = this.calculator.StartPoint;
+				this.Items[0].ItemInfo = this.calculator.StartPoint;
+				this.Items[this.StationCount - 1].ItemInfo = new Algorithm.LevelSegment(this.endPointName, 0.0);
 				for (int i = 1; i < this.StationCount - 1; i++)
 				{
-					this.Items[i].Station = this.calculator.lg[i - 1];
+					this.Items[i].Station = this.calculator.Stations[i - 1];
 				}
 				this.savedData = null;
 			}
@@ -683,7 +683,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 
 	private void CalculateResult()
 	{
-		this.endPointName = this.Items[this.StationCount - 1].ItemInfo.jx;
+		this.endPointName = this.Items[this.StationCount - 1].ItemInfo.Name;
 		this.savedData = this.calculator.outputStrs();
 		this.resultLines = new System.Collections.Generic.List<string>();
 		this.calculator.calculate(ref this.resultLines, false);
@@ -794,12 +794,12 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		dialog.bef(StringDecoder.chu(""), StringDecoder.chu(""), StringDecoder.chu("6W0="));
 		dialog.bek();
 		UnityEngine.UI.InputField inputField = dialog.fz.transform.GetComponentInChildren<UnityEngine.UI.InputField>();
-		inputField.text = Algorithm.NumberFormatter.bxn(this.calculator.lf, 4, true);
+		inputField.text = Algorithm.AngleMath.FormatRounded(this.calculator.PreCorrection, 4, true);
 		dialog.bem(() =>
 		{
 			double value = 0.0;
 			double.TryParse(inputField.text, out value);
-			this.calculator.lf = value;
+			this.calculator.PreCorrection = value;
 			this.CalculateResult();
 		});
 	}
@@ -816,7 +816,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			}
 			num++;
 		}
-		if (Algorithm.NumberFormatter.byq(num))
+		if (Algorithm.AngleMath.IsEven(num))
 		{
 			num2 = num - 1;
 			this.Items[num].Toggle.isOn = false;
@@ -841,7 +841,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 
 	private void AddStationPair()
 	{
-		string text = InterfaceClass.MenuItem.BestScore.bzq();
+		string text = InterfaceClass.MenuItem.BestScore.Next();
 		Algorithm.Station item = new Algorithm.Station(text + StringDecoder.chv("bo+z"), 0, 1);
 		Algorithm.Station item2 = new Algorithm.Station(text + StringDecoder.chv("brem"), 0, 1);
 		this.calculator.addNewStation(item, item2);
@@ -980,7 +980,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 					CodeStage.AntiCheat.Storage.ObscuredPrefs.GetInt(StringDecoder.cht(""), 0).ToString().Substring(0, 1),
 					CodeStage.AntiCheat.Storage.ObscuredPrefs.GetInt(StringDecoder.cht("FG9udGg="), 0).ToString().Substring(CodeStage.AntiCheat.Storage.ObscuredPrefs.GetInt(StringDecoder.cht("FG9udGg="), 0).ToString().Length - 1, 1),
 					UnityEngine.SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1)
-				}) && ImageAdapt.CheckCodeValidator.cah(StringDecoder.cht(""), accountToken, CodeStage.AntiCheat.Storage.ObscuredPrefs.GetString(StringDecoder.cht(""), "")))
+				}) && ImageAdapt.CodeUtil.ValidateCode(StringDecoder.cht(""), accountToken, CodeStage.AntiCheat.Storage.ObscuredPrefs.GetString(StringDecoder.cht(""), "")))
 				{
 					return false;
 				}
@@ -1014,19 +1014,19 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			xmlElement2.SetAttribute(StringDecoder.cij(""), this.savedData);
 		}
-		xmlElement2.SetAttribute(StringDecoder.cij("WG5kUHQ="), this.Items[this.StationCount - 1].ItemInfo.jx);
+		xmlElement2.SetAttribute(StringDecoder.cij("WG5kUHQ="), this.Items[this.StationCount - 1].ItemInfo.Name);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
-		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.BestScore.mr);
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.BestScore.Prefix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
-		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.BestScore.ms);
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.BestScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
-		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.LastScore.mr);
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.LastScore.Prefix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cij(""));
-		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.LastScore.ms);
+		xmlElement2.SetAttribute(StringDecoder.cij(""), InterfaceClass.MenuItem.LastScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlDocument.Save(text);
 		new InterfaceClass.ToastMessage(StringDecoder.cij(""), false);
@@ -1062,19 +1062,19 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			xmlElement2.SetAttribute(StringDecoder.cil(""), this.savedData);
 		}
-		xmlElement2.SetAttribute(StringDecoder.cil(""), this.Items[this.StationCount - 1].ItemInfo.jx);
+		xmlElement2.SetAttribute(StringDecoder.cil(""), this.Items[this.StationCount - 1].ItemInfo.Name);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
-		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.BestScore.mr);
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.BestScore.Prefix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
-		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.BestScore.ms);
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.BestScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
-		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.mr);
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.Prefix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
-		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.ms);
+		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
 		xmlDocument.Save(text2);
 	}
@@ -1086,29 +1086,29 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cim("") + this.typeCode + StringDecoder.cim("");
 		xmlDocument.Load(text);
 		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cim("")).ChildNodes;
-		this.calculator = new Algorithm.CalcSettings(childNodes[0].Attributes[StringDecoder.cim("")].Value);
-		this.calculator.le = this.calculator.ld;
+		this.calculator = new Algorithm.LevelSurvey(childNodes[0].Attributes[StringDecoder.cim("")].Value);
+		this.calculator.EndPoint = this.calculator.StartPoint;
 		this.endPointName = childNodes[0].Attributes[StringDecoder.cim("")].Value;
 		InterfaceClass.MenuItem.LevelCalculator = this.calculator;
-		InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(childNodes[1].Attributes[StringDecoder.cim("")].Value, childNodes[2].Attributes[StringDecoder.cim("")].Value);
-		InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(childNodes[3].Attributes[StringDecoder.cim("")].Value, childNodes[4].Attributes[StringDecoder.cim("")].Value);
+		InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(childNodes[1].Attributes[StringDecoder.cim("")].Value, childNodes[2].Attributes[StringDecoder.cim("")].Value);
+		InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(childNodes[3].Attributes[StringDecoder.cim("")].Value, childNodes[4].Attributes[StringDecoder.cim("")].Value);
 		this.SaveSettings();
 		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.ld, false);
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
 		this.Items.Add(menuItem);
-		for (int i = 0; i < this.calculator.bzm(); i++)
+		for (int i = 0; i < this.calculator.StationCount; i++)
 		{
 			bool flag = true;
-			if (i == 0 || i == 1 || i == this.calculator.bzm() - 2 || i == this.calculator.bzm() - 1)
+			if (i == 0 || i == 1 || i == this.calculator.StationCount - 2 || i == this.calculator.StationCount - 1)
 			{
 				flag = false;
 			}
-			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.lg[i], null, flag);
+			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.Stations[i], null, flag);
 			this.Items.Add(menuItem2);
 		}
-		if (Algorithm.CalcSettings.Type == 1)
+		if (Algorithm.LevelSurvey.Type == 1)
 		{
-			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.DataPoint(this.endPointName, 0.0), false);
+			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(this.endPointName, 0.0), false);
 			this.Items.Add(item);
 		}
 		menuItem.Toggle.isOn = true;
@@ -1126,29 +1126,29 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		}
 		xmlDocument.Load(text);
 		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cik("FGF2ZUZpbGU=")).ChildNodes;
-		this.calculator = new Algorithm.CalcSettings(childNodes[0].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
-		this.calculator.le = this.calculator.ld;
+		this.calculator = new Algorithm.LevelSurvey(childNodes[0].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
+		this.calculator.EndPoint = this.calculator.StartPoint;
 		this.endPointName = childNodes[0].Attributes[StringDecoder.cik("Am5kUHQ=")].Value;
 		InterfaceClass.MenuItem.LevelCalculator = this.calculator;
-		InterfaceClass.MenuItem.BestScore = new Algorithm.StationPair(childNodes[1].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[2].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
-		InterfaceClass.MenuItem.LastScore = new Algorithm.StationPair(childNodes[3].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[4].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
+		InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(childNodes[1].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[2].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
+		InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(childNodes[3].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[4].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
 		this.SaveSettings();
 		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.ld, false);
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
 		this.Items.Add(menuItem);
-		for (int i = 0; i < this.calculator.bzm(); i++)
+		for (int i = 0; i < this.calculator.StationCount; i++)
 		{
 			bool flag = true;
-			if (i == 0 || i == 1 || i == this.calculator.bzm() - 2 || i == this.calculator.bzm() - 1)
+			if (i == 0 || i == 1 || i == this.calculator.StationCount - 2 || i == this.calculator.StationCount - 1)
 			{
 				flag = false;
 			}
-			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.lg[i], null, flag);
+			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.Stations[i], null, flag);
 			this.Items.Add(menuItem2);
 		}
-		if (Algorithm.CalcSettings.Type == 1)
+		if (Algorithm.LevelSurvey.Type == 1)
 		{
-			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.DataPoint(this.endPointName, 0.0), false);
+			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(this.endPointName, 0.0), false);
 			this.Items.Add(item);
 		}
 		menuItem.Toggle.isOn = true;
@@ -1157,21 +1157,21 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 
 	public void CreateDefaultSession()
 	{
-		this.calculator = new Algorithm.CalcSettings();
+		this.calculator = new Algorithm.LevelSurvey();
 		InterfaceClass.MenuItem.LevelCalculator = this.calculator;
 		this.BuildSettingsDialog();
-		this.calculator.ld = new Algorithm.DataPoint(StringDecoder.cin("fk0uQQ=="), 0.0);
-		this.calculator.le = this.calculator.ld;
-		string text = InterfaceClass.MenuItem.BestScore.bzq();
+		this.calculator.StartPoint = new Algorithm.LevelSegment(StringDecoder.cin("fk0uQQ=="), 0.0);
+		this.calculator.EndPoint = this.calculator.StartPoint;
+		string text = InterfaceClass.MenuItem.BestScore.Next();
 		Algorithm.Station item = new Algorithm.Station(text + StringDecoder.cin("2Y+z"), 1, 1);
-		this.calculator.lg.Add(item);
+		this.calculator.Stations.Add(item);
 		Algorithm.Station item2 = new Algorithm.Station(text + StringDecoder.cin("2bem"), 2, 1);
-		this.calculator.lg.Add(item2);
+		this.calculator.Stations.Add(item2);
 		Algorithm.Station item3 = new Algorithm.Station(StringDecoder.cin("cVQ="), 3, 4);
-		this.calculator.lg.Add(item3);
+		this.calculator.Stations.Add(item3);
 		Algorithm.Station item4 = new Algorithm.Station(StringDecoder.cin("cVQ="), 4, 4);
-		this.calculator.lg.Add(item4);
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.ld, false);
+		this.calculator.Stations.Add(item4);
+		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
 		this.Items.Add(menuItem);
 		InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item, null, false);
 		this.Items.Add(menuItem2);
@@ -1181,7 +1181,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.Items.Add(menuItem4);
 		InterfaceClass.MenuItem menuItem5 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item4, null, false);
 		this.Items.Add(menuItem5);
-		InterfaceClass.MenuItem item5 = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.DataPoint(StringDecoder.cin("cVQ="), 0.0), false);
+		InterfaceClass.MenuItem item5 = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(StringDecoder.cin("cVQ="), 0.0), false);
 		this.Items.Add(item5);
 		menuItem.Toggle.isOn = true;
 	}

@@ -20,7 +20,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     //-----------------------------------------
     bool isOnAccFinished;
     bool isMulDistribution;//多测段
-    LevelCalculation calculationStation;
+    LevelTraverse calculationStation;
     List<string> bsLists;
     string fileName = "";
     ScreenState status;
@@ -147,9 +147,9 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (!System.IO.File.Exists(fileUrl))
         {
             if (MenuItem.BestScore == null)
-                MenuItem.BestScore = new StationPair(StringDecoder.DecodeSettingsLoadText("4lA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("4lA="), "");
             if (MenuItem.LastScore == null)
-                MenuItem.LastScore = new StationPair(StringDecoder.DecodeSettingsLoadText("9E0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("9E0="), "");
             return;
         }
         try
@@ -157,44 +157,44 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             xmlDoc.Load(fileUrl);
             XmlNodeList nodeList = xmlDoc.SelectSingleNode("Worksheet").ChildNodes;
 
-            LevelCalculation.IsRecordMode = nodeList[0].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
-            LevelCalculation.IsCheckAndAlert = nodeList[1].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
-            LevelCalculation.Type = int.Parse(nodeList[2].Attributes["DataStyle"].Value);
-            LevelCalculation.IsStationNumsAdjust = nodeList[3].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
-            LevelCalculation.LevelType = int.Parse(nodeList[4].Attributes["DataStyle"].Value);
-            LevelCalculation.BackRuleK = double.Parse(nodeList[5].Attributes["DataStyle"].Value);
-            LevelCalculation.ForeRuleK = double.Parse(nodeList[6].Attributes["DataStyle"].Value);
-            LevelCalculation.IsOpticalMicrometer = nodeList[7].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
-            LevelCalculation.Landforms = int.Parse(nodeList[8].Attributes["DataStyle"].Value);
-            LevelCalculation.ReadingUnit = int.Parse(nodeList[9].Attributes["DataStyle"].Value);
-            LevelCalculation.DigitalRepeatTimes = int.Parse(nodeList[10].Attributes["DataStyle"].Value);
-            LevelCalculation.isCaluclateMode = nodeList[11].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
+            LevelTraverse.IsRecordMode = nodeList[0].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
+            LevelTraverse.IsCheckAndAlert = nodeList[1].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
+            LevelTraverse.Type = int.Parse(nodeList[2].Attributes["DataStyle"].Value);
+            LevelTraverse.IsStationNumsAdjust = nodeList[3].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
+            LevelTraverse.LevelType = int.Parse(nodeList[4].Attributes["DataStyle"].Value);
+            LevelTraverse.BackRuleK = double.Parse(nodeList[5].Attributes["DataStyle"].Value);
+            LevelTraverse.ForeRuleK = double.Parse(nodeList[6].Attributes["DataStyle"].Value);
+            LevelTraverse.IsOpticalMicrometer = nodeList[7].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
+            LevelTraverse.Landforms = int.Parse(nodeList[8].Attributes["DataStyle"].Value);
+            LevelTraverse.ReadingUnit = int.Parse(nodeList[9].Attributes["DataStyle"].Value);
+            LevelTraverse.DigitalRepeatTimes = int.Parse(nodeList[10].Attributes["DataStyle"].Value);
+            LevelTraverse.isCaluclateMode = nodeList[11].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
             string col_mrStr = nodeList[12].Attributes["DataStyle"].Value;
             string mr_ms_Str = nodeList[13].Attributes["DataStyle"].Value;
 
             if (col_mrStr == "" && mr_ms_Str == "")
-                MenuItem.BestScore = new StationPair(StringDecoder.DecodeSettingsLoadText("4lA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("4lA="), "");
             else
-                MenuItem.BestScore = new StationPair(col_mrStr, mr_ms_Str);
+                MenuItem.BestScore = new NumberedLabel(col_mrStr, mr_ms_Str);
 
             col_mrStr = nodeList[14].Attributes["DataStyle"].Value;
             mr_ms_Str = nodeList[15].Attributes["DataStyle"].Value;
             if (col_mrStr == "" && mr_ms_Str == "")
-                MenuItem.LastScore = new StationPair(StringDecoder.DecodeSettingsLoadText("9E0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("9E0="), "");
             else
-                MenuItem.LastScore = new StationPair(col_mrStr, mr_ms_Str);
+                MenuItem.LastScore = new NumberedLabel(col_mrStr, mr_ms_Str);
 
-            Station.DecimalDigits = 4;
-            Station.IsDigitalLevel = LevelCalculation.IsDigitalLevelType();
-            Station.DigitalRepeatTimes = LevelCalculation.DigitalRepeatTimes;
+            LevelStation.Mode = 4;
+            LevelStation.IsDigital = LevelTraverse.IsDigitalMode;
+            LevelStation.DigitalRepeatTimes = LevelTraverse.DigitalRepeatTimes;
         }
         catch (Exception e)
         {
             System.IO.File.Delete(fileUrl);
             if (MenuItem.BestScore == null)
-                MenuItem.BestScore = new StationPair(StringDecoder.DecodeSettingsLoadText("4lA="), "");
+                MenuItem.BestScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("4lA="), "");
             if (MenuItem.LastScore == null)
-                MenuItem.LastScore = new StationPair(StringDecoder.DecodeSettingsLoadText("9E0="), "");
+                MenuItem.LastScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("9E0="), "");
             Debug.Log(string.Format("slideChange error {0}", e));
         }
     }
@@ -215,67 +215,67 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlElement xeA1;
 
         xeA1 = xmlDoc.CreateElement("IsRecordMode");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.IsRecordMode.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.IsRecordMode.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("IsCheckAndAlert");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.IsCheckAndAlert.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.IsCheckAndAlert.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("Type");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.Type.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.Type.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("IsStationNumsAdjust");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.IsStationNumsAdjust.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.IsStationNumsAdjust.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("LevelType");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.LevelType.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.LevelType.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("BackRuleK");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.BackRuleK.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.BackRuleK.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("ForeRuleK");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.ForeRuleK.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.ForeRuleK.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("IsOpticalMicrometer");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.IsOpticalMicrometer.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.IsOpticalMicrometer.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("Landforms");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.Landforms.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.Landforms.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("ReadingUnit");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.ReadingUnit.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.ReadingUnit.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("DigitalRepeatTimes");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.DigitalRepeatTimes.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.DigitalRepeatTimes.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("isCaluclateMode");
-        xeA1.SetAttribute("DataStyle", LevelCalculation.isCaluclateMode.ToString());
+        xeA1.SetAttribute("DataStyle", LevelTraverse.isCaluclateMode.ToString());
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("StartName");
-        xeA1.SetAttribute("DataStyle", MenuItem.BestScore.col_mr);
+        xeA1.SetAttribute("DataStyle", MenuItem.BestScore.Prefix);
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("StartMRName");
-        xeA1.SetAttribute("DataStyle", MenuItem.BestScore.mr_ms);
+        xeA1.SetAttribute("DataStyle", MenuItem.BestScore.Suffix);
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("EndName");
-        xeA1.SetAttribute("DataStyle", MenuItem.LastScore.col_mr);
+        xeA1.SetAttribute("DataStyle", MenuItem.LastScore.Prefix);
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("EndMRName");
-        xeA1.SetAttribute("DataStyle", MenuItem.LastScore.mr_ms);
+        xeA1.SetAttribute("DataStyle", MenuItem.LastScore.Suffix);
         xeA.AppendChild(xeA1);
         xmlDoc.Save(fileUrl);
     }
@@ -285,7 +285,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     /// </summary>
     private void onAddStationEvent()
     {
-        Station newStation = new Station(MenuItem.BestScore.NextName(), 0, 1);
+        LevelStation newStation = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
         calculationStation.addNewStation(newStation, null);
         MenuItem stationContainer = new MenuItem(3, InstantiateStationItem(), newStation, null, true);
         stationList.Insert(stationAmounts - 2, stationContainer);
@@ -314,7 +314,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         stationList[i].Toggle.isOn = false;
         stationList[i - 1].Toggle.isOn = true;
-        calculationStation.removeStation(stationList[i].Station.Index);
+        calculationStation.removeStation(stationList[i].Station.Number);
 
         stationList[i].RemoveToggle();
         stationList.RemoveAt(i);
@@ -341,7 +341,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     void statisticsOnGenerateCalculatation()
     {
         bsLists = new List<string>();
-        isMulDistribution = calculationStation.IsMulDistribution();
+        isMulDistribution = calculationStation.AllStationsNormal();
         calculationStation.calculate(ref bsLists, false);
         statusChangementImpact(ScreenState.SmallResultOutput);
     }
@@ -377,8 +377,8 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (isMulDistribution)
         {
-            for (int i = 0; i < calculationStation.StationCount() - 1; i++)
-                calculationStation.Stations[i].LevelSection = 1;
+            for (int i = 0; i < calculationStation.StationCount - 1; i++)
+                calculationStation.Stations[i].Multiplier = 1;
         }
     }
 
@@ -505,12 +505,12 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.setInputContent(StringDecoder.DecodeInputDialogText(""), StringDecoder.DecodeInputDialogText(""), StringDecoder.DecodeInputDialogText("PG0="));
         dialog.show();
         InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
-        inputField.text = NumberFormatter.Format(calculationStation.KnownHeight, 4, true);
+        inputField.text = AngleMath.FormatRounded(calculationStation.PreCorrection, 4, true);
         dialog.addConfirmListener(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            calculationStation.KnownHeight = value;
+            calculationStation.PreCorrection = value;
             statisticsOnGenerateCalculatation();
         });
     }
@@ -559,7 +559,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         settingItems[11] = settingsDialog.addDropdown(StringDecoder.DecodeSettingsText(""), StringDecoder.DecodeSettingsText(""), null);
         isOnAccFinished = false;
 
-        if (LevelCalculation.isCaluclateMode)
+        if (LevelTraverse.isCaluclateMode)
         {
             settingItems[1].SelectedIndex = 1;
             settingItems[1].Text = StringDecoder.DecodeSettingsText("");
@@ -571,7 +571,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         OnCalculateModeChangeEvent(settingItems[1].SelectedIndex);
 
-        if (LevelCalculation.Type == 1)
+        if (LevelTraverse.Type == 1)
         {
             settingItems[2].SelectedIndex = 0;
             settingItems[2].Text = StringDecoder.DecodeSettingsText("");
@@ -582,7 +582,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[2].Text = StringDecoder.DecodeSettingsText("");
         }
 
-        if (LevelCalculation.IsCheckAndAlert)
+        if (LevelTraverse.IsCheckAndAlert)
         {
             settingItems[3].SelectedIndex = 0;
             settingItems[3].Text = StringDecoder.DecodeSettingsText("epiv");
@@ -593,7 +593,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[3].Text = StringDecoder.DecodeSettingsText("eZCm");
         }
 
-        switch (LevelCalculation.LevelType)
+        switch (LevelTraverse.LevelType)
         {
             case 1:
                 settingItems[4].SelectedIndex = 0;
@@ -614,11 +614,11 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         onLevelChangeEvent(settingItems[4].SelectedIndex);
 
-        settingItems[5].Text = string.Concat(LevelCalculation.BackRuleK);
-        settingItems[6].Text = string.Concat(LevelCalculation.ForeRuleK);
-        settingItems[7].Text = string.Concat(LevelCalculation.DigitalRepeatTimes);
+        settingItems[5].Text = string.Concat(LevelTraverse.BackRuleK);
+        settingItems[6].Text = string.Concat(LevelTraverse.ForeRuleK);
+        settingItems[7].Text = string.Concat(LevelTraverse.DigitalRepeatTimes);
 
-        switch (LevelCalculation.ReadingUnit)
+        switch (LevelTraverse.ReadingUnit)
         {
             case 1:
                 settingItems[8].SelectedIndex = 0;
@@ -634,7 +634,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
         }
 
-        if (LevelCalculation.Landforms == 1)
+        if (LevelTraverse.Landforms == 1)
         {
             settingItems[10].SelectedIndex = 0;
             settingItems[10].Text = StringDecoder.DecodeSettingsText("ebmz5Y6f");
@@ -645,7 +645,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[10].Text = StringDecoder.DecodeSettingsText("ebGx5Yy6");
         }
 
-        if (LevelCalculation.IsStationNumsAdjust)
+        if (LevelTraverse.IsStationNumsAdjust)
         {
             settingItems[11].SelectedIndex = 0;
             settingItems[11].Text = StringDecoder.DecodeSettingsText("");
@@ -668,7 +668,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (a == 1)
         {
-            LevelCalculation.isCaluclateMode = true;
+            LevelTraverse.isCaluclateMode = true;
             settingItems[7].setInteractable(false);
             settingItems[11].SelectedIndex = 0;
             settingItems[11].Text = StringDecoder.DecodeModeText("");
@@ -680,7 +680,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         else
         {
-            LevelCalculation.isCaluclateMode = false;
+            LevelTraverse.isCaluclateMode = false;
             settingItems[11].setInteractable(true);
             if (calculationStation.getIsDigitalLevel())
             {
@@ -698,25 +698,25 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             temp = 1;
             new ToastMessage("重复次数应不小于1且应小于6", true);
         }
-        LevelCalculation.DigitalRepeatTimes = temp;
-        Station.DigitalRepeatTimes = temp;
+        LevelTraverse.DigitalRepeatTimes = temp;
+        LevelStation.DigitalRepeatTimes = temp;
         foreach (Station ds in calculationStation.Stations)
         {
-            ds.setModel();
+            ds.ResizeRepeatData();
         }
     }
 
     private void onLevelChangeEvent(int a)
     {
-        LevelCalculation.LevelType = a + 1;
-        if (LevelCalculation.IsDigitalLevelType())
+        LevelTraverse.LevelType = a + 1;
+        if (LevelTraverse.IsDigitalMode)
         {
             settingItems[5].setInteractable(false);
             settingItems[6].setInteractable(false);
             settingItems[7].setInteractable(true);
             foreach (Station ds in calculationStation.Stations)
             {
-                ds.setModel();
+                ds.ResizeRepeatData();
             }
         }
         else
@@ -736,7 +736,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             stationList[stationAmounts - 1].ParentItem = stationList[0];
             stationList[0].ParentItem = stationList[stationAmounts - 1];
 
-            stationList[stationAmounts - 1].ItemInfo.Height = stationList[0].ItemInfo.Height;
+            stationList[stationAmounts - 1].ItemInfo.Value = stationList[0].ItemInfo.Value;
             stationList[stationAmounts - 1].ItemInfo.Name = stationList[0].ItemInfo.Name;
             return;
         }
@@ -755,38 +755,38 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void applySettings()
     {
         if (settingItems[1].SelectedIndex == 0)
-            LevelCalculation.isCaluclateMode = false;
+            LevelTraverse.isCaluclateMode = false;
         else
-            LevelCalculation.isCaluclateMode = true;
-        LevelCalculation.Type = settingItems[2].SelectedIndex + 1;
+            LevelTraverse.isCaluclateMode = true;
+        LevelTraverse.Type = settingItems[2].SelectedIndex + 1;
         if (settingItems[3].SelectedIndex == 0)
-            LevelCalculation.IsCheckAndAlert = true;
+            LevelTraverse.IsCheckAndAlert = true;
         else
-            LevelCalculation.IsCheckAndAlert = false;
-        LevelCalculation.LevelType = settingItems[4].SelectedIndex + 1;
+            LevelTraverse.IsCheckAndAlert = false;
+        LevelTraverse.LevelType = settingItems[4].SelectedIndex + 1;
         double temp = 0d;
         double.TryParse(settingItems[5].Text, out temp);
-        LevelCalculation.BackRuleK = temp;
+        LevelTraverse.BackRuleK = temp;
         double.TryParse(settingItems[6].Text, out temp);
-        LevelCalculation.ForeRuleK = temp;
+        LevelTraverse.ForeRuleK = temp;
         int repeatTimes;
         int.TryParse(settingItems[7].Text, out repeatTimes);
         if (repeatTimes <= 0 || repeatTimes >= 6)
             repeatTimes = 1;
-        LevelCalculation.DigitalRepeatTimes = repeatTimes;
-        LevelCalculation.ReadingUnit = settingItems[8].SelectedIndex + 1;
+        LevelTraverse.DigitalRepeatTimes = repeatTimes;
+        LevelTraverse.ReadingUnit = settingItems[8].SelectedIndex + 1;
         if (settingItems[9].SelectedIndex == 0)
-            LevelCalculation.IsOpticalMicrometer = true;
+            LevelTraverse.IsOpticalMicrometer = true;
         else
-            LevelCalculation.IsOpticalMicrometer = false;
-        LevelCalculation.Landforms = settingItems[10].SelectedIndex + 1;
+            LevelTraverse.IsOpticalMicrometer = false;
+        LevelTraverse.Landforms = settingItems[10].SelectedIndex + 1;
         if (settingItems[11].SelectedIndex == 0)
-            LevelCalculation.IsStationNumsAdjust = true;
+            LevelTraverse.IsStationNumsAdjust = true;
         else
-            LevelCalculation.IsStationNumsAdjust = false;
-        Station.DecimalDigits = 4;
-        Station.IsDigitalLevel = LevelCalculation.IsDigitalLevelType();
-        Station.DigitalRepeatTimes = LevelCalculation.DigitalRepeatTimes;
+            LevelTraverse.IsStationNumsAdjust = false;
+        LevelStation.Mode = 4;
+        LevelStation.IsDigital = LevelTraverse.IsDigitalMode;
+        LevelStation.DigitalRepeatTimes = LevelTraverse.DigitalRepeatTimes;
         calculationStation.setInitialParas();
     }
 
@@ -938,7 +938,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                     + Uuid.ToUpper().Substring(3, 1) + ObscuredPrefs.GetInt("SecurityKey", 0).ToString().Substring(0, 1)
                     + lastDigits.Substring(lastDigits.Length - 1, 1)
                     + Uuid.ToLower().Substring(0, 1);
-                if (tempStr == tempIndentOfSth && CheckCodeValidator.checkCipher("SecurityKey", strDog, ObscuredPrefs.GetString("SecurityKey", "")))
+                if (tempStr == tempIndentOfSth && CodeUtil.ValidateCode("SecurityKey", strDog, ObscuredPrefs.GetString("SecurityKey", "")))
                 {
                     return 9;
                 }
@@ -976,16 +976,16 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement("StartName");
-        xeA1.SetAttribute("Value", MenuItem.BestScore.col_mr);
+        xeA1.SetAttribute("Value", MenuItem.BestScore.Prefix);
         xeA.AppendChild(xeA1);
         xeA1 = xmlDoc.CreateElement("StartMRName");
-        xeA1.SetAttribute("Value", MenuItem.BestScore.mr_ms);
+        xeA1.SetAttribute("Value", MenuItem.BestScore.Suffix);
         xeA.AppendChild(xeA1);
         xeA1 = xmlDoc.CreateElement("EndName");
-        xeA1.SetAttribute("Value", MenuItem.LastScore.col_mr);
+        xeA1.SetAttribute("Value", MenuItem.LastScore.Prefix);
         xeA.AppendChild(xeA1);
         xeA1 = xmlDoc.CreateElement("EndMRName");
-        xeA1.SetAttribute("Value", MenuItem.LastScore.mr_ms);
+        xeA1.SetAttribute("Value", MenuItem.LastScore.Suffix);
         xeA.AppendChild(xeA1);
 
         xmlDoc.Save(fullFileName);
@@ -1011,16 +1011,16 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xeA.AppendChild(xeA1);
 
         xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.col_mr);
+        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.Prefix);
         xeA.AppendChild(xeA1);
         xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.mr_ms);
+        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.Suffix);
         xeA.AppendChild(xeA1);
         xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.col_mr);
+        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.Prefix);
         xeA.AppendChild(xeA1);
         xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.mr_ms);
+        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.Suffix);
         xeA.AppendChild(xeA1);
 
         xmlDoc.Save(fullFileName);
@@ -1039,27 +1039,27 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlNodeList nodeList = xmlDoc.SelectSingleNode(StringDecoder.DecodeRecordText("22F2ZUZpbGU=")).ChildNodes;
 
         #region  initialize all data container
-        calculationStation = new LevelCalculation(nodeList[0].Attributes["Value"].Value);
+        calculationStation = new LevelTraverse(nodeList[0].Attributes["Value"].Value);
         MenuItem.LevelCalculator = calculationStation;
-        MenuItem.BestScore = new StationPair(nodeList[1].Attributes["Value"].Value, nodeList[2].Attributes["Value"].Value);
-        MenuItem.LastScore = new StationPair(nodeList[3].Attributes["Value"].Value, nodeList[4].Attributes["Value"].Value);
+        MenuItem.BestScore = new NumberedLabel(nodeList[1].Attributes["Value"].Value, nodeList[2].Attributes["Value"].Value);
+        MenuItem.LastScore = new NumberedLabel(nodeList[3].Attributes["Value"].Value, nodeList[4].Attributes["Value"].Value);
         instantiateTopTable();
 
         stationList = new List<MenuItem>();
-        MenuItem uiCalculationStation = new MenuItem(LevelCalculation.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
+        MenuItem uiCalculationStation = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
         stationList.Add(uiCalculationStation);
 
-        for (int i = 0; i < calculationStation.StationCount(); i++)
+        for (int i = 0; i < calculationStation.StationCount; i++)
         {
             bool iscome_and_back = true;
-            if (i == 0 || i == calculationStation.StationCount() - 1)
+            if (i == 0 || i == calculationStation.StationCount - 1)
                 iscome_and_back = false;
 
             MenuItem uiStation = new MenuItem(3, InstantiateStationItem(), calculationStation.Stations[i], null, iscome_and_back);
             stationList.Add(uiStation);
         }
 
-        if (LevelCalculation.Type == 1)
+        if (LevelTraverse.Type == 1)
         {
             MenuItem uiDistributionCalculateStation = new MenuItem(2, InstantiateStationItem(), null, calculationStation.EndPoint, false);
             stationList.Add(uiDistributionCalculateStation);
@@ -1085,28 +1085,28 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlDoc.Load(fileUrl);
         XmlNodeList nodeList = xmlDoc.SelectSingleNode("Worksheet").ChildNodes;
 
-        calculationStation = new LevelCalculation(nodeList[0].Attributes["Value"].Value);
+        calculationStation = new LevelTraverse(nodeList[0].Attributes["Value"].Value);
         MenuItem.LevelCalculator = calculationStation;
 
-        MenuItem.BestScore = new StationPair(nodeList[1].Attributes["Value"].Value, nodeList[2].Attributes["Value"].Value);
-        MenuItem.LastScore = new StationPair(nodeList[3].Attributes["Value"].Value, nodeList[4].Attributes["Value"].Value);
+        MenuItem.BestScore = new NumberedLabel(nodeList[1].Attributes["Value"].Value, nodeList[2].Attributes["Value"].Value);
+        MenuItem.LastScore = new NumberedLabel(nodeList[3].Attributes["Value"].Value, nodeList[4].Attributes["Value"].Value);
         instantiateTopTable();
 
         #region  initialize all data container
         stationList = new List<MenuItem>();
-        MenuItem uiCalculationStation = new MenuItem(LevelCalculation.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
+        MenuItem uiCalculationStation = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
         stationList.Add(uiCalculationStation);
-        for (int i = 0; i < calculationStation.StationCount(); i++)
+        for (int i = 0; i < calculationStation.StationCount; i++)
         {
             bool iscome_and_back = true;
-            if (i == 0 || i == calculationStation.StationCount() - 1)
+            if (i == 0 || i == calculationStation.StationCount - 1)
                 iscome_and_back = false;
 
             MenuItem uiStation = new MenuItem(3, InstantiateStationItem(), calculationStation.Stations[i], null, iscome_and_back);
             stationList.Add(uiStation);
         }
 
-        if (LevelCalculation.Type == 1)
+        if (LevelTraverse.Type == 1)
         {
             MenuItem uiDistributionCalculateStation = new MenuItem(2, InstantiateStationItem(), null, calculationStation.EndPoint, false);
             stationList.Add(uiDistributionCalculateStation);
@@ -1125,31 +1125,31 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     public void CreateDefaultRecord()
     {
-        calculationStation = new LevelCalculation();
+        calculationStation = new LevelTraverse();
         MenuItem.LevelCalculator = calculationStation;
 
         BuildSettingsDialog();
-        calculationStation.StartPoint = new DataPoint(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
+        calculationStation.StartPoint = new LevelSegment(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
 
-        if (LevelCalculation.Type == 1)
-            calculationStation.EndPoint = new DataPoint(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
+        if (LevelTraverse.Type == 1)
+            calculationStation.EndPoint = new LevelSegment(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
         else
-            calculationStation.EndPoint = new DataPoint("C", 0d);
+            calculationStation.EndPoint = new LevelSegment("C", 0d);
 
-        Station standardBackMeasurementStation = new Station(MenuItem.BestScore.NextName(), 1, 1);
+        LevelStation standardBackMeasurementStation = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
         calculationStation.Stations.Add(standardBackMeasurementStation);
-        Station standardForeMeasurementStation = new Station(calculationStation.EndPoint.Name, 2, 3);
+        LevelStation standardForeMeasurementStation = new LevelStation(calculationStation.EndPoint.Name, 2, 3);
         calculationStation.Stations.Add(standardForeMeasurementStation);
 
-        MenuItem uiCalculationStation = new MenuItem(LevelCalculation.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
+        MenuItem uiCalculationStation = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
         stationList.Add(uiCalculationStation);
         MenuItem uiBackMeasurementStation = new MenuItem(3, InstantiateStationItem(), standardBackMeasurementStation, null, false);
         stationList.Add(uiBackMeasurementStation);
         MenuItem uiForeasurementStation = new MenuItem(3, InstantiateStationItem(), standardForeMeasurementStation, null, false);
         stationList.Add(uiForeasurementStation);
-        MenuItem uiDistributionCalculateStation = new MenuItem(LevelCalculation.Type == 1 ? 2 : 5, InstantiateStationItem(), null, calculationStation.EndPoint, false);
+        MenuItem uiDistributionCalculateStation = new MenuItem(LevelTraverse.Type == 1 ? 2 : 5, InstantiateStationItem(), null, calculationStation.EndPoint, false);
         stationList.Add(uiDistributionCalculateStation);
-        if (LevelCalculation.Type == 1)
+        if (LevelTraverse.Type == 1)
         {
             uiCalculationStation.ParentItem = uiDistributionCalculateStation;
             uiDistributionCalculateStation.ParentItem = uiCalculationStation;
@@ -1166,10 +1166,10 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             return;
         xmlDoc.Load(fileUrl);
         XmlNodeList nodeList = xmlDoc.SelectSingleNode("Worksheet").ChildNodes; int index = nodeList.Count;
-        nodeList[index - 4].Attributes["DataStyle"].Value = MenuItem.BestScore.col_mr;
-        nodeList[index - 3].Attributes["DataStyle"].Value = MenuItem.BestScore.mr_ms;
-        nodeList[index - 2].Attributes["DataStyle"].Value = MenuItem.LastScore.col_mr;
-        nodeList[index - 1].Attributes["DataStyle"].Value = MenuItem.LastScore.mr_ms;
+        nodeList[index - 4].Attributes["DataStyle"].Value = MenuItem.BestScore.Prefix;
+        nodeList[index - 3].Attributes["DataStyle"].Value = MenuItem.BestScore.Suffix;
+        nodeList[index - 2].Attributes["DataStyle"].Value = MenuItem.LastScore.Prefix;
+        nodeList[index - 1].Attributes["DataStyle"].Value = MenuItem.LastScore.Suffix;
 
         SaveRecordFile();//自动保存
         MenuItem.ClearCurrent();

@@ -57,11 +57,11 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
 
     void initItems()
     {
-        dx dengyingma = new dx();
-        items[0].ck = dengyingma.H.ToString();
-        items[1].ck = dengyingma.lt.ToString();
-        items[2].ck = dengyingma.lu.ToString();
-        items[3].ck = dengyingma.lv.ToString();
+        SeaLevelDrift dengyingma = new SeaLevelDrift();
+        items[0].ck = dengyingma.Depth.ToString();
+        items[1].ck = dengyingma.LatitudeDegrees.ToString();
+        items[2].ck = dengyingma.LatitudeMinutes.ToString();
+        items[3].ck = dengyingma.Gradient.ToString();
     }
 
     private void OnUnitValueChanged(bool isShow)
@@ -125,7 +125,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         {
             new ToastMessage(Y2Label.oPlOmgPzZmpn_EiLwo,false);
         }
-        calculateModel = new dx(voltage, current, chargeCurrent, chargeVoltage);
+        calculateModel = new SeaLevelDrift(voltage, current, chargeCurrent, chargeVoltage);
         calculateModel.calculation();
         string str = SurveyHelpers.JoinItems(calculateModel.simpleResultOutput());
         this.showText.text = "";

@@ -36,11 +36,11 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
 
     void initItems()
     {
-        dy RDLAL = new dy();
-        items[0].ck = RDLAL.t.ToString();
-        items[1].ck = RDLAL.lx.ToString();
-        items[2].ck = RDLAL.ly.ToString();
-        items[3].ck = RDLAL.ls.ToString();
+        ThicknessLoad RDLAL = new ThicknessLoad();
+        items[0].ck = RDLAL.TopLevel.ToString();
+        items[1].ck = RDLAL.BottomLevel.ToString();
+        items[2].ck = RDLAL.Coefficient.ToString();
+        items[3].ck = RDLAL.Span.ToString();
     }
     private void OnUnitValueChanged(bool isShow)
     {
@@ -130,7 +130,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         {
             new ToastMessage(Y2Label.oPlOmgPzZmpn_EiLwo,false);
         }
-        var calculate = new dy(huaE, time, electricitySpec, huagan);
+        var calculate = new ThicknessLoad(huaE, time, electricitySpec, huagan);
         calculate.calculation();
         string str = SurveyHelpers.JoinItems(calculate.simpleResultOutput());
         this.showText.text = "";

@@ -103,7 +103,7 @@ public class MainManager : MonoBehaviour {
         menuElementBase[4].addListener(ShowSupportDialog);
         menuElementBase[5].setElement(Preferences.isAutoSave);
         menuElementBase[5].addListener(AutoSave);
-        if (NumberFormatter.RoundingType == 1) { menuElementBase[6].setElement(0); } else { menuElementBase[6].setElement(1); }
+        if (AngleMath.RoundingType == 1) { menuElementBase[6].setElement(0); } else { menuElementBase[6].setElement(1); }
         menuElementBase[6].addListener(RoundingChanged);
         menuElementBase[7].setElement(Preferences.isBuiltInKeyboardEnabled);
         menuElementBase[7].addListener(CustomKeypad);
@@ -910,7 +910,7 @@ public class MainManager : MonoBehaviour {
                         return;
                     }
                 }
-                if (CheckCodeValidator.cah(SecureValue, Preferences.AccountToken, passwordInput.text)) {
+                if (CodeUtil.ValidateCode(SecureValue, Preferences.AccountToken, passwordInput.text)) {
                     ObscuredPrefs.SetString(StringDecoder.cnp(""), passwordInput.text);
                     new ToastMessage(StringDecoder.cnp(""), false);
                     Preferences.isSeniorAccount = true;
@@ -938,7 +938,7 @@ public class MainManager : MonoBehaviour {
                         ObscuredPrefs.GetInt(StringDecoder.cpi(""), 0).ToString().Substring(0, 1),
                         ObscuredPrefs.GetInt(StringDecoder.cpi("XG9udGg="), 0).ToString().Substring(ObscuredPrefs.GetInt(StringDecoder.cpi("XG9udGg="), 0).ToString().Length - 1, 1),
                         SystemInfo.deviceUniqueIdentifier.ToLower().Substring(0, 1) })
-                    && CheckCodeValidator.cah(StringDecoder.cpi(""), token, ObscuredPrefs.GetString(StringDecoder.cpi(""), ""))) {
+                    && CodeUtil.ValidateCode(StringDecoder.cpi(""), token, ObscuredPrefs.GetString(StringDecoder.cpi(""), ""))) {
                     return true;
                 }
             }

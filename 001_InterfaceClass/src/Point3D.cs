@@ -10,7 +10,7 @@ public class Point3D
 		{
 			if (CoordinateClipboard.Point.Y == 0.0 && CoordinateClipboard.Point.Z == 0.0)
 			{
-				text = Algorithm.NumberFormatter.byh(CoordinateClipboard.Point.X);
+				text = Algorithm.AngleMath.FormatRoundedDefault(CoordinateClipboard.Point.X);
 			}
 			else
 			{
@@ -27,7 +27,7 @@ public class Point3D
 		}
 		else
 		{
-			text = Algorithm.NumberFormatter.byd(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
+			text = Algorithm.AngleMath.FormatDmsValue(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
 		}
 		return text;
 	}
@@ -39,7 +39,7 @@ public class Point3D
 		{
 			if (CoordinateClipboard.Point.Y == 0.0 && CoordinateClipboard.Point.Z == 0.0)
 			{
-				text = Algorithm.NumberFormatter.byh(CoordinateClipboard.Point.X);
+				text = Algorithm.AngleMath.FormatRoundedDefault(CoordinateClipboard.Point.X);
 			}
 			else
 			{
@@ -56,7 +56,7 @@ public class Point3D
 		}
 		else
 		{
-			text = Algorithm.NumberFormatter.byd(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
+			text = Algorithm.AngleMath.FormatDmsValue(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
 		}
 		return text;
 	}

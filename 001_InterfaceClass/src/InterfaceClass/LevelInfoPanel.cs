@@ -16,11 +16,11 @@ namespace InterfaceClass
         /// The second label shows data.mk. SetDetailedInfo and SetInfoWithMultiplier show data.ml
         /// instead.
         /// </summary>
-        public void SetFullInfo(LevelPoint point, LevelData data)
+        public void SetFullInfo(LevelPoint point, LevelSection data)
         {
             infoTexts[0].text = point.id;
-            infoTexts[1].text = NumberFormatter.bxo(data.mk, false) + Preferences.UnitLabel;
-            infoTexts[2].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+            infoTexts[1].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+            infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
         /// Leaves infoTexts[1] untouched, so it keeps whatever an earlier call wrote there.
@@ -28,24 +28,24 @@ namespace InterfaceClass
         public void SetIdAndHeight(LevelPoint point)
         {
             infoTexts[0].text = point.id;
-            infoTexts[2].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+            infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
-        public void SetDetailedInfo(LevelPoint point, LevelData data)
+        public void SetDetailedInfo(LevelPoint point, LevelSection data)
         {
             infoTexts[0].text = point.id;
-            infoTexts[1].text = NumberFormatter.bxo(data.ml, false) + Preferences.UnitLabel;
-            infoTexts[2].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+            infoTexts[1].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+            infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         public void SetBasicInfo(LevelPoint point)
         {
             infoTexts[0].text = point.id;
-            infoTexts[2].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+            infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
         /// index is zero-based and shown from 1. Cleared columns are set to "" so a reused row does
         /// not keep values from an earlier mode.
         /// </summary>
-        public void SetNumberedRow(int mode, int index, LevelPoint point, LevelData data)
+        public void SetNumberedRow(int mode, int index, LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = string.Concat(index + 1);
             this.infoTexts[1].text = point.id;
@@ -57,15 +57,15 @@ namespace InterfaceClass
                     this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
-                    this.infoTexts[5].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 1:
                 case 3:
                 case 4:
                     this.infoTexts[2].text = "";
                     this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.mi);
-                    this.infoTexts[4].text = NumberFormatter.bxo(data.mk, false) + Preferences.UnitLabel;
-                    this.infoTexts[5].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+                    this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 2:
                     this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
@@ -79,11 +79,11 @@ namespace InterfaceClass
                     return;
             }
         }
-        public void SetInfoWithMultiplier(LevelPoint point, LevelData data)
+        public void SetInfoWithMultiplier(LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = point.id;
-            this.infoTexts[1].text = NumberFormatter.bxo(data.ml, false) + Preferences.UnitLabel;
-            this.infoTexts[2].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+            this.infoTexts[1].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+            this.infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
         /// Joins values, putting the decoded separator between them but not after the last. For
@@ -129,17 +129,17 @@ namespace InterfaceClass
             this.infoTexts[1].text = array[1];
             this.infoTexts[2].text = array[2];
         }
-        public void SetInfoWithBase(LevelPoint point, LevelData data)
+        public void SetInfoWithBase(LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = point.id;
-            this.infoTexts[1].text = NumberFormatter.bxo(data.mk, false) + Preferences.UnitLabel;
-            this.infoTexts[2].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+            this.infoTexts[1].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+            this.infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
         /// Same layout as SetNumberedRow, plus an ml column at index 5, which moves the height to
         /// index 6.
         /// </summary>
-        public void SetNumberedRowExtended(int mode, int index, LevelPoint point, LevelData data)
+        public void SetNumberedRowExtended(int mode, int index, LevelPoint point, LevelSection data)
         {
             infoTexts[0].text = (index + 1).ToString();
             infoTexts[1].text = point.id;
@@ -150,16 +150,16 @@ namespace InterfaceClass
                     infoTexts[3].text = "";
                     infoTexts[4].text = "";
                     infoTexts[5].text = "";
-                    infoTexts[6].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    infoTexts[6].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     break;
                 case 1:
                 case 3:
                 case 4:
                     infoTexts[2].text = "";
                     infoTexts[3].text = FormatValues(data.mi);
-                    infoTexts[4].text = NumberFormatter.bxo(data.mk, false) + Preferences.UnitLabel;
-                    infoTexts[5].text = NumberFormatter.bxo(data.ml, false) + Preferences.UnitLabel;
-                    infoTexts[6].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+                    infoTexts[5].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+                    infoTexts[6].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     break;
                 case 2:
                     infoTexts[2].text = FormatValues(data.mh);
@@ -187,7 +187,7 @@ namespace InterfaceClass
                 infoTexts[k - 1] = root.transform.Find(StringDecoder.dgn("QWFiZWw=") + k).GetComponent<Text>();
             }
         }
-        public void SetNumberedRowCompact(int mode, int index, LevelPoint point, LevelData data)
+        public void SetNumberedRowCompact(int mode, int index, LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = string.Concat(index + 1);
             this.infoTexts[1].text = point.id;
@@ -197,15 +197,15 @@ namespace InterfaceClass
                     this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
-                    this.infoTexts[5].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 1:
                 case 3:
                 case 4:
                     this.infoTexts[2].text = "";
                     this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.mi);
-                    this.infoTexts[4].text = NumberFormatter.bxo(data.mk, false) + Preferences.UnitLabel;
-                    this.infoTexts[5].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+                    this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 2:
                     this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
@@ -246,7 +246,7 @@ namespace InterfaceClass
             this.infoTexts[5].text = array[5];
             this.infoTexts[6].text = array[6];
         }
-        public void SetNumberedRowFull(int mode, int index, LevelPoint point, LevelData data)
+        public void SetNumberedRowFull(int mode, int index, LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = string.Concat(index + 1);
             this.infoTexts[1].text = point.id;
@@ -257,16 +257,16 @@ namespace InterfaceClass
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = "";
-                    this.infoTexts[6].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    this.infoTexts[6].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 1:
                 case 3:
                 case 4:
                     this.infoTexts[2].text = "";
                     this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.mi);
-                    this.infoTexts[4].text = NumberFormatter.bxo(data.mk, false) + Preferences.UnitLabel;
-                    this.infoTexts[5].text = NumberFormatter.bxo(data.ml, false) + Preferences.UnitLabel;
-                    this.infoTexts[6].text = NumberFormatter.bxm(point.height, false) + Preferences.UnitLabel;
+                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+                    this.infoTexts[5].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+                    this.infoTexts[6].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 2:
                     this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);

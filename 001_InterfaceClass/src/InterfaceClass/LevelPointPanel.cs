@@ -48,15 +48,15 @@ namespace InterfaceClass
                     sightLabels[0].text = StringDecoder.dfw("5ZCO6KeG");
                     sightLabels[0].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spritePoint;
                     unitLabels[0].text = StringDecoder.dfw("tw==");
-                    if (!Algorithm.NumberFormatter.byk(Point.height))
+                    if (!Algorithm.AngleMath.IsZero(Point.height))
                     {
                         if (KeyboardInputField.isEnabled)
                         {
-                            keyboardInputs[0].Text = Algorithm.NumberFormatter.bxs(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
+                            keyboardInputs[0].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
                         }
                         else
                         {
-                            inputFields[0].text = Algorithm.NumberFormatter.bxs(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
+                            inputFields[0].text = Algorithm.AngleMath.FormatRoundedDigits(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
                         }
                     }
 
@@ -65,15 +65,15 @@ namespace InterfaceClass
                     {
                         sightLabels[i].text = StringDecoder.dfw("4q+GuQ==") + i;
                         sightLabels[i].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spriteRound;
-                        if (!Algorithm.NumberFormatter.byk(Point.backSights[i - 1]))
+                        if (!Algorithm.AngleMath.IsZero(Point.backSights[i - 1]))
                         {
                             if (KeyboardInputField.isEnabled)
                             {
-                                keyboardInputs[i].Text = Algorithm.NumberFormatter.bxs(Point.backSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                keyboardInputs[i].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.backSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                             else
                             {
-                                inputFields[i].text = Algorithm.NumberFormatter.bxs(Point.backSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                inputFields[i].text = Algorithm.AngleMath.FormatRoundedDigits(Point.backSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                         }
 
@@ -88,15 +88,15 @@ namespace InterfaceClass
                     {
                         sightLabels[i - 1].text = StringDecoder.dfw("4q+GuQ==") + i;
                         sightLabels[i - 1].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spriteRound;
-                        if (!Algorithm.NumberFormatter.byk(Point.foreSights[i - 1]))
+                        if (!Algorithm.AngleMath.IsZero(Point.foreSights[i - 1]))
                         {
                             if (KeyboardInputField.isEnabled)
                             {
-                                keyboardInputs[i - 1].Text = Algorithm.NumberFormatter.bxs(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                keyboardInputs[i - 1].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                             else
                             {
-                                inputFields[i - 1].text = Algorithm.NumberFormatter.bxs(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                inputFields[i - 1].text = Algorithm.AngleMath.FormatRoundedDigits(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                         }
 
@@ -107,15 +107,15 @@ namespace InterfaceClass
                     {
                         sightLabels[i - 1].text = StringDecoder.dfw("4q+GuQ==") + (i - count1);
                         sightLabels[i - 1].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spriteRound;
-                        if (!Algorithm.NumberFormatter.byk(Point.backSights[i - count1 - 1]))
+                        if (!Algorithm.AngleMath.IsZero(Point.backSights[i - count1 - 1]))
                         {
                             if (KeyboardInputField.isEnabled)
                             {
-                                keyboardInputs[i - 1].Text = Algorithm.NumberFormatter.bxs(Point.backSights[i - count1 - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                keyboardInputs[i - 1].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.backSights[i - count1 - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                             else
                             {
-                                inputFields[i - 1].text = Algorithm.NumberFormatter.bxs(Point.backSights[i - count1 - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                inputFields[i - 1].text = Algorithm.AngleMath.FormatRoundedDigits(Point.backSights[i - count1 - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                         }
 
@@ -132,15 +132,15 @@ namespace InterfaceClass
                     {
                         sightLabels[i - 1].text = StringDecoder.dfw("4q+GuQ==") + i;
                         sightLabels[i - 1].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spriteRound;
-                        if (!Algorithm.NumberFormatter.byk(Point.foreSights[i - 1]))
+                        if (!Algorithm.AngleMath.IsZero(Point.foreSights[i - 1]))
                         {
                             if (KeyboardInputField.isEnabled)
                             {
-                                keyboardInputs[i - 1].Text = Algorithm.NumberFormatter.bxs(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                keyboardInputs[i - 1].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                             else
                             {
-                                inputFields[i - 1].text = Algorithm.NumberFormatter.bxs(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                inputFields[i - 1].text = Algorithm.AngleMath.FormatRoundedDigits(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                         }
 
@@ -154,15 +154,15 @@ namespace InterfaceClass
                     sightLabels[0].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spritePoint;
                     unitLabels[0].text = StringDecoder.dfw("tw==");
 
-                    if (!Algorithm.NumberFormatter.byk(Point.height))
+                    if (!Algorithm.AngleMath.IsZero(Point.height))
                     {
                         if (KeyboardInputField.isEnabled)
                         {
-                            keyboardInputs[0].Text = Algorithm.NumberFormatter.bxs(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
+                            keyboardInputs[0].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
                         }
                         else
                         {
-                            inputFields[0].text = Algorithm.NumberFormatter.bxs(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
+                            inputFields[0].text = Algorithm.AngleMath.FormatRoundedDigits(Point.height, KeyboardInputField.Decimal) ?? string.Empty;
                         }
                     }
 
@@ -171,15 +171,15 @@ namespace InterfaceClass
                     {
                         sightLabels[i].text = StringDecoder.dfw("4q+GuQ==") + i;
                         sightLabels[i].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spriteRound;
-                        if (!Algorithm.NumberFormatter.byk(Point.foreSights[i - 1]))
+                        if (!Algorithm.AngleMath.IsZero(Point.foreSights[i - 1]))
                         {
                             if (KeyboardInputField.isEnabled)
                             {
-                                keyboardInputs[i].Text = Algorithm.NumberFormatter.bxs(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                keyboardInputs[i].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                             else
                             {
-                                inputFields[i].text = Algorithm.NumberFormatter.bxs(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
+                                inputFields[i].text = Algorithm.AngleMath.FormatRoundedDigits(Point.foreSights[i - 1], KeyboardInputField.Decimal) ?? string.Empty;
                             }
                         }
 
@@ -197,15 +197,15 @@ namespace InterfaceClass
                 sightLabels[count - 1].fontSize = 36;
                 sightLabels[count - 1].resizeTextMaxSize = 36;
                 sightLabels[count - 1].transform.parent.Find(StringDecoder.dfw("oes=")).GetComponent<Image>().sprite = spriteDistance;
-                if (!Algorithm.NumberFormatter.byk(Point.distance))
+                if (!Algorithm.AngleMath.IsZero(Point.distance))
                 {
                     if (KeyboardInputField.isEnabled)
                     {
-                        keyboardInputs[count - 1].Text = Algorithm.NumberFormatter.bxs(Point.distance, KeyboardInputField.Decimal) ?? string.Empty;
+                        keyboardInputs[count - 1].Text = Algorithm.AngleMath.FormatRoundedDigits(Point.distance, KeyboardInputField.Decimal) ?? string.Empty;
                     }
                     else
                     {
-                        inputFields[count - 1].text = Algorithm.NumberFormatter.bxs(Point.distance, KeyboardInputField.Decimal) ?? string.Empty;
+                        inputFields[count - 1].text = Algorithm.AngleMath.FormatRoundedDigits(Point.distance, KeyboardInputField.Decimal) ?? string.Empty;
                     }
                 }
                 unitLabels[count - 1].text = StringDecoder.dfw("tw==");

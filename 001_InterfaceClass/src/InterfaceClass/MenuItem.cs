@@ -12,8 +12,8 @@ namespace InterfaceClass
     {
         public int MenuType;
         public int DisplayMode;
-        public Station Station;
-        public DataPoint ItemInfo;
+        public LevelStation Station;
+        public LevelSegment ItemInfo;
         public Toggle Toggle;
         public Text Label;
         public Button ActionButton;
@@ -22,8 +22,8 @@ namespace InterfaceClass
         public static StationPanel CurrentPage;
         public static int PageIndex;
         public static LevelCalculationInDegree LevelCalculator;
-        public static StationPair BestScore;
-        public static StationPair LastScore;
+        public static NumberedLabel BestScore;
+        public static NumberedLabel LastScore;
         public static IAutoSaveHandler Progress;
         public void SaveBackupXml()
         {
@@ -61,20 +61,20 @@ namespace InterfaceClass
             xmlElement2.SetAttribute(StringDecoder.dga("XQ=="), LevelCalculator.outputStrs());
             if (GameManagerHelper.TypeNumber == StringDecoder.dga("yjQ=") || GameManagerHelper.TypeNumber == StringDecoder.dga("yjY="))
             {
-                xmlElement2.SetAttribute(StringDecoder.dga("uW5kUHQ="), StationPanel.screenStack[StationPanel.screenStack.Count - 1].ItemInfo.jx);
+                xmlElement2.SetAttribute(StringDecoder.dga("uW5kUHQ="), StationPanel.screenStack[StationPanel.screenStack.Count - 1].ItemInfo.Name);
             }
             xmlElement.AppendChild(xmlElement2);
             XmlElement xmlElement3 = xmlDocument.CreateElement(StringDecoder.dga("oXVtYg=="));
-            xmlElement3.SetAttribute(StringDecoder.dga("qA=="), BestScore.mr);
+            xmlElement3.SetAttribute(StringDecoder.dga("qA=="), BestScore.Prefix);
             xmlElement.AppendChild(xmlElement3);
             XmlElement xmlElement4 = xmlDocument.CreateElement(StringDecoder.dga("ska="));
-            xmlElement4.SetAttribute(StringDecoder.dga("oA=="), BestScore.ms);
+            xmlElement4.SetAttribute(StringDecoder.dga("oA=="), BestScore.Suffix);
             xmlElement.AppendChild(xmlElement4);
             XmlElement xmlElement5 = xmlDocument.CreateElement(StringDecoder.dga("sbE="));
-            xmlElement5.SetAttribute(StringDecoder.dga("rA=="), LastScore.mr);
+            xmlElement5.SetAttribute(StringDecoder.dga("rA=="), LastScore.Prefix);
             xmlElement.AppendChild(xmlElement5);
             XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
-            xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.ms);
+            xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.Suffix);
             xmlElement.AppendChild(xmlElement6);
             xmlDocument.Save(text3);
         }
@@ -82,7 +82,7 @@ namespace InterfaceClass
         {
             get
             {
-                return Station.jk;
+                return LevelStation.IsDigital;
             }
         }
         public static void SetCurrentPage(StationPanel cjp)
@@ -114,26 +114,26 @@ namespace InterfaceClass
         }
         public static bool GetIsDigitalMode()
         {
-            return Station.jk;
+            return LevelStation.IsDigital;
         }
         public void UpdateLabel()
         {
             if (Station != null)
             {
-                Label.text = LevelCalculator.getStationStr(Station.jn, out var num);
+                Label.text = LevelCalculator.getStationStr(Station.Number, out var num);
                 Label.lineSpacing = num;
             }
             else if (MenuType == 8)
             {
-                Label.text = ItemInfo.jx + StringDecoder.dfz("");
+                Label.text = ItemInfo.Name + StringDecoder.dfz("");
             }
             else
             {
-                Label.text = ItemInfo.jx + StringDecoder.dfz("OuW3suefpQ==");
+                Label.text = ItemInfo.Name + StringDecoder.dfz("OuW3suefpQ==");
             }
         }
         public bool IsButtonEnabled = true;
-        public MenuItem(int a, GameObject b, Station c = null, DataPoint d = null, bool e = true)
+        public MenuItem(int a, GameObject b, LevelStation c = null, LevelSegment d = null, bool e = true)
         {
             MenuType = a;
             Toggle = b.GetComponent<Toggle>();
@@ -151,16 +151,16 @@ namespace InterfaceClass
                 case 5:
                 case 6:
                     ItemInfo = d;
-                    Label.text = ItemInfo.jx + StringDecoder.dfy("0+W3suefpQ==");
+                    Label.text = ItemInfo.Name + StringDecoder.dfy("0+W3suefpQ==");
                     break;
                 case 8:
                     ItemInfo = d;
-                    Label.text = ItemInfo.jx + StringDecoder.dfy("");
+                    Label.text = ItemInfo.Name + StringDecoder.dfy("");
                     break;
                 case 3:
                 case 7:
                     Station = c;
-                    Label.text = LevelCalculator.getStationStr(c.jn, out var num);
+                    Label.text = LevelCalculator.getStationStr(c.Number, out var num);
                     Label.lineSpacing = num;
                     break;
             }
@@ -174,18 +174,18 @@ namespace InterfaceClass
         {
             get
             {
-                switch (Station.jj)
+                switch (LevelStation.Mode)
                 {
                     case 1:
-                        return LevelSettings.ReadingUnit;
+                        return GeneralCalcuCompute.ReadingUnit;
                     case 2:
-                        return CalculationSettings.ReadingUnit;
+                        return LevelSurvey2.ReadingUnit;
                     case 3:
-                        return LevelSettings2.ReadingUnit;
+                        return LevelSurveyCalculator.ReadingUnit;
                     case 31:
-                        return CalcSettings.ReadingUnit;
+                        return LevelSurvey.ReadingUnit;
                     case 4:
-                        return LevelCalculation.ReadingUnit;
+                        return LevelTraverse.ReadingUnit;
                     case 5:
                         return CalculationConfig.ReadingUnit;
                     default:
@@ -209,9 +209,9 @@ namespace InterfaceClass
                     break;
                 case 3:
                 case 7:
-                    if (Station.jk)
+                    if (LevelStation.IsDigital)
                     {
-                        DisplayMode = 10 + Station.DigitalRepeatTimes * 2;
+                        DisplayMode = 10 + LevelStation.DigitalRepeatTimes * 2;
                     }
                     else
                     {
@@ -223,15 +223,15 @@ namespace InterfaceClass
         private void OnActionButtonClick()
         {
             ConfirmDialog baVar = new ConfirmDialog(true);
-            if (Station.jj == 31 || Station.jj == 41)
+            if (LevelStation.Mode == 31 || LevelStation.Mode == 41)
             {
-                if (NumberFormatter.byq(Station.jn))
+                if (AngleMath.IsEven(Station.Number))
                 {
-                    baVar.beb(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.jn - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
+                    baVar.beb(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
                 }
                 else
                 {
-                    baVar.beb(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.jn] + StringDecoder.dgb("/JCX77yf"));
+                    baVar.beb(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
                 }
             }
             else
@@ -248,18 +248,18 @@ namespace InterfaceClass
         }
         public static int GetReadingUnit()
         {
-            switch (Station.jj)
+            switch (LevelStation.Mode)
             {
                 case 1:
-                    return LevelSettings.ReadingUnit;
+                    return GeneralCalcuCompute.ReadingUnit;
                 case 2:
-                    return CalculationSettings.ReadingUnit;
+                    return LevelSurvey2.ReadingUnit;
                 case 3:
-                    return LevelSettings2.ReadingUnit;
+                    return LevelSurveyCalculator.ReadingUnit;
                 case 31:
-                    return CalcSettings.ReadingUnit;
+                    return LevelSurvey.ReadingUnit;
                 case 4:
-                    return LevelCalculation.ReadingUnit;
+                    return LevelTraverse.ReadingUnit;
                 case 5:
                     return CalculationConfig.ReadingUnit;
                 default:
@@ -282,9 +282,9 @@ namespace InterfaceClass
                     break;
                 case 3:
                 case 7:
-                    if (Station.jk)
+                    if (LevelStation.IsDigital)
                     {
-                        DisplayMode = 10 + Station.DigitalRepeatTimes * 2;
+                        DisplayMode = 10 + LevelStation.DigitalRepeatTimes * 2;
                     }
                     else
                     {
@@ -300,7 +300,7 @@ namespace InterfaceClass
         }
         public static int GetDigitalRepeatCount()
         {
-            return Station.DigitalRepeatTimes;
+            return LevelStation.DigitalRepeatTimes;
         }
         public static void AssignContentRoot(Transform cjq)
         {
@@ -366,20 +366,20 @@ namespace InterfaceClass
             xmlElement2.SetAttribute(StringDecoder.dga("XQ=="), LevelCalculator.outputStrs());
             if (GameManagerHelper.TypeNumber == StringDecoder.dga("yjQ=") || GameManagerHelper.TypeNumber == StringDecoder.dga("yjY="))
             {
-                xmlElement2.SetAttribute(StringDecoder.dga("uW5kUHQ="), StationPanel.screenStack[StationPanel.screenStack.Count - 1].ItemInfo.jx);
+                xmlElement2.SetAttribute(StringDecoder.dga("uW5kUHQ="), StationPanel.screenStack[StationPanel.screenStack.Count - 1].ItemInfo.Name);
             }
             xmlElement.AppendChild(xmlElement2);
             XmlElement xmlElement3 = xmlDocument.CreateElement(StringDecoder.dga("oXVtYg=="));
-            xmlElement3.SetAttribute(StringDecoder.dga("qA=="), BestScore.mr);
+            xmlElement3.SetAttribute(StringDecoder.dga("qA=="), BestScore.Prefix);
             xmlElement.AppendChild(xmlElement3);
             XmlElement xmlElement4 = xmlDocument.CreateElement(StringDecoder.dga("ska="));
-            xmlElement4.SetAttribute(StringDecoder.dga("oA=="), BestScore.ms);
+            xmlElement4.SetAttribute(StringDecoder.dga("oA=="), BestScore.Suffix);
             xmlElement.AppendChild(xmlElement4);
             XmlElement xmlElement5 = xmlDocument.CreateElement(StringDecoder.dga("sbE="));
-            xmlElement5.SetAttribute(StringDecoder.dga("rA=="), LastScore.mr);
+            xmlElement5.SetAttribute(StringDecoder.dga("rA=="), LastScore.Prefix);
             xmlElement.AppendChild(xmlElement5);
             XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
-            xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.ms);
+            xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.Suffix);
             xmlElement.AppendChild(xmlElement6);
             xmlDocument.Save(text3);
         }
@@ -391,7 +391,7 @@ namespace InterfaceClass
         {
             get
             {
-                return Station.DigitalRepeatTimes;
+                return LevelStation.DigitalRepeatTimes;
             }
         }
         public void OnValueChanged(bool a)
@@ -429,16 +429,16 @@ namespace InterfaceClass
         {
             if (Station != null)
             {
-                Label.text = LevelCalculator.getStationStr(Station.jn, out var num);
+                Label.text = LevelCalculator.getStationStr(Station.Number, out var num);
                 Label.lineSpacing = num;
             }
             else if (MenuType == 8)
             {
-                Label.text = ItemInfo.jx + StringDecoder.dfz("");
+                Label.text = ItemInfo.Name + StringDecoder.dfz("");
             }
             else
             {
-                Label.text = ItemInfo.jx + StringDecoder.dfz("OuW3suefpQ==");
+                Label.text = ItemInfo.Name + StringDecoder.dfz("OuW3suefpQ==");
             }
         }
         public void DeleteItem()

@@ -164,11 +164,11 @@ public static class Preferences
            public static int Decimal {
 
               get {
-                  return NumberFormatter.Decimal;
+                  return AngleMath.Decimal;
                
                }
                set {
-                  NumberFormatter.Decimal = value;
+                  AngleMath.Decimal = value;
                     PlayerPrefs.SetInt(StringDecoder.dgv("G2VjaW1hbA=="), value);
                }
            }              
@@ -178,11 +178,11 @@ public static class Preferences
            public static int RoundingType {
 
               get {
-                  return NumberFormatter.RoundingType;
+                  return AngleMath.RoundingType;
                
                }
                set {
-                  NumberFormatter.RoundingType = value;
+                  AngleMath.RoundingType = value;
                     PlayerPrefs.SetInt(StringDecoder.dgx(""), value);
                }
            }    
@@ -312,20 +312,20 @@ public static class Preferences
     
     
            public static int GetRoundingType() {
-                  return NumberFormatter.RoundingType;
+                  return AngleMath.RoundingType;
                
                }
                public static void SetRoundingType(int value) {
-                  NumberFormatter.RoundingType = value;
+                  AngleMath.RoundingType = value;
                     PlayerPrefs.SetInt(StringDecoder.dgx(""), value);
                }
     
            public static int GetDecimal() {
-                  return NumberFormatter.Decimal;
+                  return AngleMath.Decimal;
                
                }
                public static void SetDecimal(int value) {
-                  NumberFormatter.Decimal = value;
+                  AngleMath.Decimal = value;
                     PlayerPrefs.SetInt(StringDecoder.dgv("G2VjaW1hbA=="), value);
                }
     
@@ -488,11 +488,11 @@ public static class Preferences
     
     
             public static double GetFhAllow() {
-                  return ed.fh_allow;
+                  return TraverseAdjustment.fh_allow;
                
                }
                public static void SetFhAllow(double value) {
-                  ed.fh_allow = value;
+                  TraverseAdjustment.fh_allow = value;
                    PlayerPrefs.SetString(StringDecoder.dhd(""), value.ToString());
                }
 
@@ -539,10 +539,10 @@ public static class Preferences
                     reservedFlag = PlayerPrefs.GetString(StringDecoder.dhl("")) == StringDecoder.dhl("kXJ1ZQ==");
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
-                    NumberFormatter.Decimal = PlayerPrefs.GetInt(StringDecoder.dhl(""));
+                    AngleMath.Decimal = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
-                    NumberFormatter.RoundingType = PlayerPrefs.GetInt(StringDecoder.dhl(""));
+                    AngleMath.RoundingType = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     sightsCountValue = PlayerPrefs.GetInt(StringDecoder.dhl(""));
@@ -553,7 +553,7 @@ public static class Preferences
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     double fh_allow1 = 50;
                     double.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out fh_allow1);
-                    ed.fh_allow = fh_allow1;
+                    TraverseAdjustment.fh_allow = fh_allow1;
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     levelPointPrefix = PlayerPrefs.GetString(StringDecoder.dhl(""));
@@ -601,7 +601,7 @@ public static class Preferences
 
         }
 
-        public static double fh_allow { get => ed.fh_allow; set { ed.fh_allow = value;
+        public static double fh_allow { get => TraverseAdjustment.fh_allow; set { TraverseAdjustment.fh_allow = value;
                     PlayerPrefs.SetString(StringDecoder.dhd(""), value.ToString()); }
         }
 
@@ -638,10 +638,10 @@ public static class Preferences
                     reservedFlag = PlayerPrefs.GetString(StringDecoder.dhl("")) == StringDecoder.dhl("kXJ1ZQ==");
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
-                    NumberFormatter.Decimal = PlayerPrefs.GetInt(StringDecoder.dhl(""));
+                    AngleMath.Decimal = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
-                    NumberFormatter.RoundingType = PlayerPrefs.GetInt(StringDecoder.dhl(""));
+                    AngleMath.RoundingType = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     sightsCountValue = PlayerPrefs.GetInt(StringDecoder.dhl(""));
@@ -652,7 +652,7 @@ public static class Preferences
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     double fh_allow2 = 50;
                     double.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out fh_allow2);
-                    ed.fh_allow = fh_allow2;
+                    TraverseAdjustment.fh_allow = fh_allow2;
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     levelPointPrefix = PlayerPrefs.GetString(StringDecoder.dhl(""));

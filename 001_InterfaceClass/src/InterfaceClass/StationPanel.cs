@@ -33,12 +33,12 @@ namespace InterfaceClass
             CreateItems(blockSource);
         }
 
-        public DataPoint CurrentSettings
+        public LevelSegment CurrentSettings
         {
             get { return screenData.ItemInfo; }
         }
 
-        public Station ConfigData
+        public LevelStation ConfigData
         {
             get { return screenData.Station; }
         }
@@ -50,7 +50,7 @@ namespace InterfaceClass
 
         public static int RepeatCount
         {
-            get { return Station.DigitalRepeatTimes; }
+            get { return LevelStation.DigitalRepeatTimes; }
         }
 
         public static void ClearScreenStack()
@@ -99,7 +99,7 @@ namespace InterfaceClass
                         break;
                     case 2:
 
-                        if (NumberFormatter.byq(ConfigData.jn))
+                        if (AngleMath.IsEven(ConfigData.Number))
                         {
                             items[5].dotObj.transform.SetSiblingIndex(4);
                             items[3].dotObj.transform.SetSiblingIndex(5);
@@ -116,7 +116,7 @@ namespace InterfaceClass
                         break;
                     case 3:
 
-                        if (!NumberFormatter.byq(ConfigData.jn))
+                        if (!AngleMath.IsEven(ConfigData.Number))
                         {
                             items[5].dotObj.transform.SetSiblingIndex(4);
                             items[3].dotObj.transform.SetSiblingIndex(5);
@@ -151,7 +151,7 @@ namespace InterfaceClass
                     MenuItem.ContentLayout.padding.top = 30;
                     MenuItem.ContentLayout.spacing = 30;
                     dotInput.transform.parent.gameObject.SetActive(true);
-                    dotInput.text = CurrentSettings.jx;
+                    dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(content => StoreLinkedText(blockSource, content));
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0RvdFlubmVyUmVmZXJlbmNlTGV2ZWxCb3hDb250YWluZXI=")));
                     CreateSingleAntennaModeledBlock(items[0] as ValueRow);
@@ -160,7 +160,7 @@ namespace InterfaceClass
                     MenuItem.ContentLayout.padding.top = 30;
                     MenuItem.ContentLayout.spacing = 30;
                     dotInput.transform.parent.gameObject.SetActive(true);
-                    dotInput.text = CurrentSettings.jx;
+                    dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(content => StoreLinkedText(blockSource, content));
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX091dFB1dEJveENvbnRhaW5lcg==")));
                     CreateSingleAntennaModeledBlock(items[0] as ValueRow);
@@ -171,7 +171,7 @@ namespace InterfaceClass
                     MenuItem.ContentLayout.padding.top = 30;
                     MenuItem.ContentLayout.spacing = 30;
                     dotInput.transform.parent.gameObject.SetActive(true);
-                    dotInput.text = CurrentSettings.jx;
+                    dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreScreenText);
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0R0WW51bGxSZWZlcmVuY2VMZXZlbEJveENvbnRhaW5lcg==")));
                     CreateSingleAntennaModeledBlock(items[0] as ValueRow);
@@ -181,7 +181,7 @@ namespace InterfaceClass
                     MenuItem.ContentLayout.padding.top = 30;
                     MenuItem.ContentLayout.spacing = 30;
                     dotInput.transform.parent.gameObject.SetActive(true);
-                    dotInput.text = CurrentSettings.jx;
+                    dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreScreenText);
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0R0WW51bGxPdXRwdXRQb3dlckJveENvbnRhaW5lcg==")));
                     CreateSingleAntennaModeledBlock(items[0] as ValueRow);
@@ -191,7 +191,7 @@ namespace InterfaceClass
                     MenuItem.ContentLayout.padding.top = 30;
                     MenuItem.ContentLayout.spacing = 30;
                     dotInput.transform.parent.gameObject.SetActive(true);
-                    dotInput.text = CurrentSettings.jx;
+                    dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreScreenText);
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0R0WW51bGxEdE91dFB1dEJveENvbnRhaW5lcg==")));
                     CreateSingleAntennaModeledBlock(items[0] as ValueRow);
@@ -201,7 +201,7 @@ namespace InterfaceClass
                     MenuItem.ContentLayout.padding.top = 30;
                     MenuItem.ContentLayout.spacing = 30;
                     dotInput.transform.parent.gameObject.SetActive(true);
-                    dotInput.text = CurrentSettings.jx;
+                    dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreEndPointNumber);
                     break;
 
@@ -268,25 +268,25 @@ namespace InterfaceClass
 
         void StoreLinkedText(MenuItem source, string content)
         {
-            CurrentSettings.jx = content;
-            source.ParentItem.ItemInfo.jx = content;
+            CurrentSettings.Name = content;
+            source.ParentItem.ItemInfo.Name = content;
             MenuItem.Progress.gm();
         }
 
         void StoreScreenText(string content)
         {
-            CurrentSettings.jx = content;
+            CurrentSettings.Name = content;
             MenuItem.Progress.gm();
         }
 
         void StoreEndPointNumber(string content)
         {
-            CurrentSettings.jx = content;
+            CurrentSettings.Name = content;
             MenuItem.LevelCalculator.modifyEndPtNumber(content);
             MenuItem.Progress.gm();
         }
 
-        void CreateCableAntennaModeledBlock(TitleRow antennaModelObj, Station propertySource)
+        void CreateCableAntennaModeledBlock(TitleRow antennaModelObj, LevelStation propertySource)
         {
             antennaModelObj.dotObj.name = string.Format(StringDecoder.dgg("Tm8lM2QlMmQlROGOqeewjw=="), MenuItem.PageIndex, ++itemCounter);
             antennaModelObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgg("bm9fXzExMg=="));
@@ -301,56 +301,56 @@ namespace InterfaceClass
             blockObj.dotIcon.gameObject.SetActive(false);
             blockObj.dotInput.text = StringDecoder.dgf("");
             blockObj.dotUnit.text = StringDecoder.dgf("pg==");
-            blockObj.dotValue = NumberFormatter.bxn(screenData.ItemInfo.ks, 6, true);
+            blockObj.dotValue = AngleMath.FormatRounded(screenData.ItemInfo.Value, 6, true);
             SurveyHelpers.ApplyInputMode(blockObj.dotValueBox, StringDecoder.dgf("bm9fXzE5"));
             blockObj.OnValueChanged(SendDotReferenceLevel);
         }
 
-        void CreateDropdownBlock(InputRow blockObj, Station propertySource)
+        void CreateDropdownBlock(InputRow blockObj, LevelStation propertySource)
         {
             blockObj.dotObj.name = dotHeaderName + StringDecoder.dgh("nA==") + (++itemCounter);
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgh(""));
             blockObj.dotInput.text = StringDecoder.dgh("6YCa6KiK5Z6L5oWL");
             SurveyHelpers.ApplyInputMode(blockObj.dotValueBox, StringDecoder.dgh("bm9fXzEy"));
             blockObj.cs.vz();
-            blockObj.dotValue = propertySource.jx;
+            blockObj.dotValue = propertySource.Name;
             blockObj.OnValueChanged(content => HandleEndPointInput(blockObj, propertySource, content));
         }
 
-        void HandleEndPointInput(InputRow blockObj, Station propertySource, string content)
+        void HandleEndPointInput(InputRow blockObj, LevelStation propertySource, string content)
         {
-            propertySource.jx = blockObj.dotValue;
-            if (propertySource.jw == 3)
+            propertySource.Name = blockObj.dotValue;
+            if (propertySource.Multiplier == 3)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
             }
-            else if (propertySource.jw == 4)
+            else if (propertySource.Multiplier == 4)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
-                screenStack[screenStack.Count - 1].ItemInfo.jx = content;
+                screenStack[screenStack.Count - 1].ItemInfo.Name = content;
             }
             else
             {
                 if (items[2].dotDropdownIndex == 0)
                 {
-                    MenuItem.BestScore.bzr(propertySource.jx);
+                    MenuItem.BestScore.ParseLabel(propertySource.Name);
                 }
                 else if (items[2].dotDropdownIndex == 1)
                 {
-                    MenuItem.LastScore.bzr(propertySource.jx);
+                    MenuItem.LastScore.ParseLabel(propertySource.Name);
                 }
                 isSwitchingPageBlock = true;
             }
             MenuItem.Progress.gm();
         }
 
-        void CreateDropdownBlock(DropdownRow blockObj, Station propertySource)
+        void CreateDropdownBlock(DropdownRow blockObj, LevelStation propertySource)
         {
             blockObj.dotObj.name = string.Format(StringDecoder.dgi("Tm8lM2QlMmQlRG9wcGxlckNvbnRhaW5lcg=="), MenuItem.PageIndex, ++itemCounter);
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgi("bm9fXzcy"));
             blockObj.dotInput.text = StringDecoder.dgi("6YCa6YGT");
 
-            if (propertySource.jw == 3 || propertySource.jw == 4)
+            if (propertySource.Multiplier == 3 || propertySource.Multiplier == 4)
             {
                 blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("SklTTy4uLg==")));
                 blockObj.dotDropdownIndex = 0;
@@ -361,26 +361,26 @@ namespace InterfaceClass
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("5rOi5Lim5Z6L")));
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("56i75oup5Z6L")));
 
-            blockObj.dotDropdownIndex = propertySource.jw - 1;
-            blockObj.dotValue = blockObj.dotDropdown.options[propertySource.jw - 1].text;
+            blockObj.dotDropdownIndex = propertySource.Multiplier - 1;
+            blockObj.dotValue = blockObj.dotDropdown.options[propertySource.Multiplier - 1].text;
             blockObj.OnValueSelected(index => HandleModeChanged(propertySource, index));
         }
 
-        void HandleModeChanged(Station propertySource, int index)
+        void HandleModeChanged(LevelStation propertySource, int index)
         {
-            propertySource.jw = index + 1;
+            propertySource.Multiplier = index + 1;
 
             if (!isSwitchingPageBlock)
             {
                 if (index == 0)
                 {
-                    items[1].dotValue = MenuItem.BestScore.bzq();
+                    items[1].dotValue = MenuItem.BestScore.Next();
                 }
                 else if (index == 1)
                 {
-                    items[1].dotValue = MenuItem.LastScore.bzq();
+                    items[1].dotValue = MenuItem.LastScore.Next();
                 }
-                propertySource.jx = items[1].dotValue;
+                propertySource.Name = items[1].dotValue;
 
                 new ToastMessage(StringDecoder.dgc("XuihmeWkseaWueeJjOaTjvWKn+iDveWPr+S7peWPg+iAg+OAgg=="), false);
                 MenuItem.Progress.gm();
@@ -391,13 +391,13 @@ namespace InterfaceClass
         {
             if (KeyboardInputField.isEnabled)
             {
-                NumberEntry.TryEvaluateText(content, out CurrentSettings.ks);
+                NumberEntry.TryEvaluateText(content, out CurrentSettings.Value);
             }
             else
             {
-                double.TryParse(content, out CurrentSettings.ks);
+                double.TryParse(content, out CurrentSettings.Value);
             }
-            if (screenData.ParentItem != null) screenData.ParentItem.ItemInfo.ks = CurrentSettings.ks;
+            if (screenData.ParentItem != null) screenData.ParentItem.ItemInfo.Value = CurrentSettings.Value;
         }
 
         static void ReadNumber(string content, ref double target)
@@ -420,7 +420,7 @@ namespace InterfaceClass
             ReadNumber(content, ref target[chooseMultipleFrequency - 1]);
         }
 
-        void CreateNumberOptionSelector(InputRow blockObj, Station propertySource, string content)
+        void CreateNumberOptionSelector(InputRow blockObj, LevelStation propertySource, string content)
         {
             blockObj.dotObj.name = dotHeaderName + StringDecoder.dgj("Qg==") + (++itemCounter);
             blockObj.dotInput.text = content;
@@ -446,11 +446,11 @@ namespace InterfaceClass
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (propertySource.jy[i - 1] != 0)
+                    if (propertySource.ForwardValues[i - 1] != 0)
                     {
-                        blockObj.dotValue = NumberFormatter.bxn(propertySource.jy[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.ForwardValues[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.jy, value));
+                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.ForwardValues, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -460,11 +460,11 @@ namespace InterfaceClass
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (propertySource.jz[i - 1] != 0)
+                    if (propertySource.BackwardValues[i - 1] != 0)
                     {
-                        blockObj.dotValue = NumberFormatter.bxn(propertySource.jz[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.BackwardValues[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.jz, value));
+                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.BackwardValues, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -476,11 +476,11 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3Nw=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.jo != 0)
+                if (propertySource.FirstReading != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.jo, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.FirstReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.jo));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.FirstReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
@@ -490,11 +490,11 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3Nw=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.jp != 0)
+                if (propertySource.SecondReading != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.jp, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.SecondReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.jp));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.SecondReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
@@ -504,11 +504,11 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzc2OA=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.jq != 0)
+                if (propertySource.ThirdReading != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.jq, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.ThirdReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.jq));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.ThirdReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
@@ -518,11 +518,11 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.jr != 0)
+                if (propertySource.FourthReading != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.jr, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.FourthReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.jr));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.FourthReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
@@ -532,47 +532,47 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.js != 0)
+                if (propertySource.LeftValue != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.js, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.LeftValue, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.js));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.LeftValue));
             }
             else if (content == StringDecoder.dgj("6LOH5paZ5raI6Zqo5Ye65q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.red;
-                if (propertySource.jt != 0)
+                if (propertySource.LeftTotal != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.jt, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.LeftTotal, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.jt));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.LeftTotal));
             }
             else if (content == StringDecoder.dgj("6LOH5paZ5raI6aCG6LK75q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.ju != 0)
+                if (propertySource.RightValue != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.ju, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.RightValue, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.ju));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.RightValue));
             }
             else if (content == StringDecoder.dgj("66Om5Z2i6ZqU5p2/5o260YeP"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.red;
-                if (propertySource.jv != 0)
+                if (propertySource.RightTotal != 0)
                 {
-                    blockObj.dotValue = NumberFormatter.bxn(propertySource.jv, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.RightTotal, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.jv));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.RightTotal));
             }
 
             blockObj.OnValueChanged(value => ShowExpectedPowerLevel(items[items.Length - 3] as CheckRow, propertySource));
         }
 
-        void ShowExpectedPowerLevel(CheckRow valueBlockObj, Station propertySource)
+        void ShowExpectedPowerLevel(CheckRow valueBlockObj, LevelStation propertySource)
         {
             if (!MenuItem.LevelCalculator.getIsCheckAndAlert())
             {
@@ -587,7 +587,7 @@ namespace InterfaceClass
 
             string[] resultRenderBuffer = contentBuffer.Split(';');
             int wrapCount = resultRenderBuffer.Length / 2 + 1;
-            if (NumberFormatter.byq(resultRenderBuffer.Length)) wrapCount--;
+            if (AngleMath.IsEven(resultRenderBuffer.Length)) wrapCount--;
             int wrapMaker = 0;
             for (int i = 0; i < wrapCount; i++)
             {
