@@ -11,9 +11,9 @@ namespace FormulaBaseLib
         public IOperator NextOperator { get; set; }
         public bool HasOperator(string Expression)
         {
-            // Requires a non-minus character before a minus, so a lone leading sign as in "-5" is
-            // not treated as subtraction.
-            return (Regex.IsMatch(Expression, @"\s*[^-]+-"));
+            // Requires a character other than a minus, * / % ^ or an exponent's e before a minus, so
+            // a sign as in "-5", "2*-3" or "1e-5" is not treated as subtraction.
+            return (Regex.IsMatch(Expression, @"\s*[^-*/%^eE]+-"));
         }
 
         public double Operate(string expression)
@@ -30,7 +30,7 @@ namespace FormulaBaseLib
             if(HasOperator(e))
             {
                 double result = 0;
-                string[] splitValues =!m? e.Split('-'):e.Substring(1,e.Length-1).Split('-');
+                string[] splitValues =!m? Regex.Split(e, @"(?<=[^-*/%^eE])-"):Regex.Split(e.Substring(1,e.Length-1), @"(?<=[^-*/%^eE])-");
                 if (m) splitValues[0] = "-" + splitValues[0];
                 result = NextOperator.Operate(splitValues[0]);
                 for (int i = 1; i < splitValues.Count(); i++)

@@ -58,17 +58,19 @@ namespace FormulaLib
                     {
                         var temp = para;
                         // A nested call in an argument is evaluated recursively and its text is
-                        // replaced in both func and s so the later Replace on s still finds func.
+                        // replaced in func, funString and s so the later Replace on s still finds func.
                         var ret = Evaluate(para);
                         func = func.Replace(para, ret.ToString());
+                        funString = funString.Replace(para, ret.ToString());
                         s = s.Replace(temp, ret.ToString());
                     }
                     if (expressionDetector.IsExpression(para))
                     {
                         var value = evalutor.Evaluate(para);
-                        funString = funString.Replace(para, value.ToString());
-                        // The flag is never reset between passes, so once set, later calls are
-                        // also rebuilt from funString.
+                        // Only the whole argument is replaced, so "2*3" inside "12*3" stays as it is.
+                        funString = Regex.Replace(funString, "(?<=^|,)" + Regex.Escape(para) + "(?=,|$)", value.ToString());
+                        // The flag is never reset between passes; later calls are then rebuilt from
+                        // their own funString, which holds their current arguments.
                         isFunctionArgFormula = true;
                     }
                 }
