@@ -8,5 +8,5 @@ namespace Algorithm
     /// <summary>
     /// Kinds of connection.
     /// </summary>
-    public enum ConnectionKind {GeneralBranch, Close,Connexio,ReturnBranch};
+    public enum ConnectionKind {BranchNumber, Close,Connexio,ReturnBranch};
 }
