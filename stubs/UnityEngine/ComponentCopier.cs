@@ -1,6 +1,7 @@
 // Part of the UnityEngine stand-in: what Instantiate copies from a component. Engine components copy all their
 // state, the app's own components their public fields (what the engine saves with a prefab). References into
-// the copied tree point at the copies; events start without listeners, lists are copied.
+// the copied tree point at the copies; events start without listeners, lists are copied. A new script's public
+// string, array and list fields start empty, not null, as the engine's serializer makes them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +24,21 @@ namespace UnityEngine
                     {
                         f.SetValue(to, Remap(value, map));
                     }
+                }
+            }
+        }
+
+        internal static void SetSerializedDefaults(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.GetValue(c) == null && f.FieldType == typeof(string))
+                {
+                    f.SetValue(c, "");
+                }
+                else if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                {
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
                 }
             }
         }

@@ -145,6 +145,7 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            ComponentCopier.SetSerializedDefaults(c);
             c.owner = this;
             components.Add(c);
             if (c is MonoBehaviour behaviour && InScene)

@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine.UI.Dropdown (its options), ScrollRect, Scrollbar and the vertical layout group.
-// Nothing is laid out or drawn here, so scrolling and dragging have nothing to move.
+// Stand-in for UnityEngine.UI.Dropdown (options and the chosen index; setting a new value fires onValueChanged),
+// ScrollRect, Scrollbar and the vertical layout group. Nothing is laid out or drawn here, so scrolling and
+// dragging have nothing to move.
 using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -17,7 +19,28 @@ namespace UnityEngine.UI
             public string text { get; set; }
         }
 
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        private int chosen;
+
         public List<OptionData> options { get; } = new List<OptionData>();
+
+        public DropdownEvent onValueChanged { get; } = new DropdownEvent();
+
+        public int value
+        {
+            get { return chosen; }
+            set
+            {
+                if (chosen != value)
+                {
+                    chosen = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
     }
 
     public class ScrollRect : MonoBehaviour
