@@ -1,0 +1,59 @@
+using System.Xml;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace InterfaceClass
+{
+    public class InputItem
+    //a row of a formula screen (GameManager73, 74): its node and unit text
+    {
+        public GameObject cl;   //row node
+        public Text fu;         //unit
+
+        public InputItem(GameObject obj)
+        {
+            cl = obj;
+            fu = obj.transform.Find("Unit").GetComponent<Text>();
+        }
+    }
+
+    public class InputField2 : InputItem
+    //an input row made by SceneBuilder.BuildMenu: caption, value and unit
+    {
+        private readonly Text label;
+        private readonly InputField input;
+
+        public InputField2(GameObject obj) : base(obj)
+        {
+            label = obj.transform.Find("Label").GetComponent<Text>();
+            input = obj.transform.Find("Input").GetComponent<InputField>();
+        }
+
+        public string ck   //value
+        {
+            get { return input.text; }
+            set { input.text = value; }
+        }
+
+        public void bjt(string text)   //caption
+        {
+            label.text = text;
+        }
+
+        public void bju()   //shows the unit
+        {
+            fu.gameObject.SetActive(true);
+        }
+
+        public void bkb(bool isShow)   //shows or hides the unit
+        {
+            fu.gameObject.SetActive(isShow);
+        }
+
+        public XmlNode bjw(XmlElement element)   //the value as the attribute LoadDataFile reads back
+        {
+            element.SetAttribute(Y2Label.dmFsdWU_Stdtk, ck);
+            return element;
+        }
+    }
+}
