@@ -13,13 +13,13 @@ namespace InterfaceClass
         /// </summary>
         public Text[] infoTexts;
         /// <summary>
-        /// The second label shows data.mk. SetDetailedInfo and SetInfoWithMultiplier show data.ml
+        /// The second label shows data.MeanDifference. SetDetailedInfo and SetInfoWithMultiplier show data.CorrectedDifference
         /// instead.
         /// </summary>
         public void SetFullInfo(LevelPoint point, LevelSection data)
         {
             infoTexts[0].text = point.id;
-            infoTexts[1].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+            infoTexts[1].text = AngleMath.FormatSignedValue(data.MeanDifference, false) + Preferences.UnitLabel;
             infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
@@ -33,7 +33,7 @@ namespace InterfaceClass
         public void SetDetailedInfo(LevelPoint point, LevelSection data)
         {
             infoTexts[0].text = point.id;
-            infoTexts[1].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+            infoTexts[1].text = AngleMath.FormatSignedValue(data.CorrectedDifference, false) + Preferences.UnitLabel;
             infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         public void SetBasicInfo(LevelPoint point)
@@ -54,7 +54,7 @@ namespace InterfaceClass
             switch (mode)
             {
                 case 0:
-                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
+                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.BackReadings);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
@@ -63,12 +63,12 @@ namespace InterfaceClass
                 case 3:
                 case 4:
                     this.infoTexts[2].text = "";
-                    this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.mi);
-                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+                    this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.ForeReadings);
+                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.MeanDifference, false) + Preferences.UnitLabel;
                     this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 2:
-                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
+                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.BackReadings);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = "";
@@ -82,7 +82,7 @@ namespace InterfaceClass
         public void SetInfoWithMultiplier(LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = point.id;
-            this.infoTexts[1].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+            this.infoTexts[1].text = AngleMath.FormatSignedValue(data.CorrectedDifference, false) + Preferences.UnitLabel;
             this.infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
@@ -132,7 +132,7 @@ namespace InterfaceClass
         public void SetInfoWithBase(LevelPoint point, LevelSection data)
         {
             this.infoTexts[0].text = point.id;
-            this.infoTexts[1].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+            this.infoTexts[1].text = AngleMath.FormatSignedValue(data.MeanDifference, false) + Preferences.UnitLabel;
             this.infoTexts[2].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
         }
         /// <summary>
@@ -146,7 +146,7 @@ namespace InterfaceClass
             switch (mode)
             {
                 case 0:
-                    infoTexts[2].text = FormatValues(data.mh);
+                    infoTexts[2].text = FormatValues(data.BackReadings);
                     infoTexts[3].text = "";
                     infoTexts[4].text = "";
                     infoTexts[5].text = "";
@@ -156,13 +156,13 @@ namespace InterfaceClass
                 case 3:
                 case 4:
                     infoTexts[2].text = "";
-                    infoTexts[3].text = FormatValues(data.mi);
-                    infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
-                    infoTexts[5].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+                    infoTexts[3].text = FormatValues(data.ForeReadings);
+                    infoTexts[4].text = AngleMath.FormatSignedValue(data.MeanDifference, false) + Preferences.UnitLabel;
+                    infoTexts[5].text = AngleMath.FormatSignedValue(data.CorrectedDifference, false) + Preferences.UnitLabel;
                     infoTexts[6].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     break;
                 case 2:
-                    infoTexts[2].text = FormatValues(data.mh);
+                    infoTexts[2].text = FormatValues(data.BackReadings);
                     infoTexts[3].text = "";
                     infoTexts[4].text = "";
                     infoTexts[5].text = "";
@@ -194,7 +194,7 @@ namespace InterfaceClass
             switch (mode)
             {
                 case 0:
-                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
+                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.BackReadings);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
@@ -203,12 +203,12 @@ namespace InterfaceClass
                 case 3:
                 case 4:
                     this.infoTexts[2].text = "";
-                    this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.mi);
-                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
+                    this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.ForeReadings);
+                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.MeanDifference, false) + Preferences.UnitLabel;
                     this.infoTexts[5].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 2:
-                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
+                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.BackReadings);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = "";
@@ -253,7 +253,7 @@ namespace InterfaceClass
             switch (mode)
             {
                 case 0:
-                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
+                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.BackReadings);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = "";
@@ -263,13 +263,13 @@ namespace InterfaceClass
                 case 3:
                 case 4:
                     this.infoTexts[2].text = "";
-                    this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.mi);
-                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.mk, false) + Preferences.UnitLabel;
-                    this.infoTexts[5].text = AngleMath.FormatSignedValue(data.ml, false) + Preferences.UnitLabel;
+                    this.infoTexts[3].text = LevelInfoPanel.FormatValues(data.ForeReadings);
+                    this.infoTexts[4].text = AngleMath.FormatSignedValue(data.MeanDifference, false) + Preferences.UnitLabel;
+                    this.infoTexts[5].text = AngleMath.FormatSignedValue(data.CorrectedDifference, false) + Preferences.UnitLabel;
                     this.infoTexts[6].text = AngleMath.FormatRoundedValue(point.height, false) + Preferences.UnitLabel;
                     return;
                 case 2:
-                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.mh);
+                    this.infoTexts[2].text = LevelInfoPanel.FormatValues(data.BackReadings);
                     this.infoTexts[3].text = "";
                     this.infoTexts[4].text = "";
                     this.infoTexts[5].text = "";
