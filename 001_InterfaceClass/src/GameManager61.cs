@@ -11,7 +11,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveOlItem, IAutoSaveHandler, ILevelSettingsHost
+public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveItem, IAutoSaveHandler, ILevelSettingsHost
 {
     private MessageDialog settingsDialog;
 
@@ -134,7 +134,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         new ToastMessage(StringDecoder.cel("JE4uQ30u5paH5Lu25omT5byA5oiQ5Yqf77yB"), false);
     }
 
-    public void SaveAutoRecord()
+    public void SaveRecordFile()
     {
         if (!Preferences.isAutoSaveInOL)
         {
@@ -315,7 +315,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         startItem.Toggle.isOn = true;
     }
 
-    public void GoBack()
+    public void OnBackClicked()
     {
         if (ScreenState == ScreenState.InputData)
         {
@@ -330,7 +330,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         ReadSettingsFromDialog();
         SaveSettings();
-        settingsDialog.bfl();
+        settingsDialog.close();
         SceneBuilder.ScrollView = GameObject.Find(StringDecoder.cew("")).GetComponent<ScrollRect>();
         RefreshAll();
     }
@@ -413,7 +413,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         mainButton.onClick.AddListener(new UnityAction(AddStation));
 
-        popItems = PopFactory.bdi(StringDecoder.cds("kW1scy8=") + levelId);
+        popItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cds("kW1scy8=") + levelId);
         popItems[0].setElement(Preferences.isShowUnit);
         popItems[0].addListener(new UnityAction<bool>(OnShowUnitChanged));//显示单位
 
@@ -483,9 +483,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog dialog = new ConfirmDialog(true);
-                dialog.bec(StringDecoder.cdx("LS3kupzmmK/kuIDkuKrliafop4oiQ5ZGY5omA5pyJ5YqR6IO95pyJ6KeC5a+f55WM6Z2i5ZKM5YeP5Zmq5L2392OY6Jedv0VkcGG5ThRA75/ijpBfhitZPYzUG+OFi1/jt4kDf+eLpzvYjMWW4YSV4Za74Y2HJOOCg9aSbjvZnMtIfd6L2KpW3oVR3qtk54Wn54m5CuW9k+eUte+8geKAnDbph4lBUlRJQ0xF4omk5pW055CG5pWw5o2u4oCdLS0="), StringDecoder.cdx("6YeH55So6Kej6ZSB5r+A5rS75Lya5ZGY+1NpVU3pvaxHx4U9gh3/wJI019+4k+r31FAA/4UhF2wMhFOQ+61JpP9bd9Qnym45Td9Tu4rVUTf/ies0kdcQXXvt9SPvW372ZfeTk9Sb1nX5sn2pM5BXCueLpzvYjMWW4YSV4Za74Y2HJOOFrNad"));
-                dialog.bek();
-                dialog.bel(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
+                dialog.setPromptContent(StringDecoder.cdx("LS3kupzmmK/kuIDkuKrliafop4oiQ5ZGY5omA5pyJ5YqR6IO95pyJ6KeC5a+f55WM6Z2i5ZKM5YeP5Zmq5L2392OY6Jedv0VkcGG5ThRA75/ijpBfhitZPYzUG+OFi1/jt4kDf+eLpzvYjMWW4YSV4Za74Y2HJOOCg9aSbjvZnMtIfd6L2KpW3oVR3qtk54Wn54m5CuW9k+eUte+8geKAnDbph4lBUlRJQ0xF4omk5pW055CG5pWw5o2u4oCdLS0="), StringDecoder.cdx("6YeH55So6Kej6ZSB5r+A5rS75Lya5ZGY+1NpVU3pvaxHx4U9gh3/wJI019+4k+r31FAA/4UhF2wMhFOQ+61JpP9bd9Qnym45Td9Tu4rVUTf/ies0kdcQXXvt9SPvW372ZfeTk9Sb1nX5sn2pM5BXCueLpzvYjMWW4YSV4Za74Y2HJOOFrNad"));
+                dialog.show();
+                dialog.addBtnListener(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
                 return;
             }
             GameObject.Find(StringDecoder.cdx("FcGdhcw==")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -586,9 +586,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog dialog = new ConfirmDialog(true);
-                dialog.bec(StringDecoder.ced(""), StringDecoder.ced(""));
-                dialog.bek();
-                dialog.bel(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
+                dialog.setPromptContent(StringDecoder.ced(""), StringDecoder.ced(""));
+                dialog.show();
+                dialog.addBtnListener(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
             }
             else
             {
@@ -673,11 +673,11 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void OpenInputDialog()
     {
         ConfirmDialog dialog = new ConfirmDialog(true);
-        dialog.bef(StringDecoder.cdv("JARkubgI5YCN6K+R"), StringDecoder.cdv("6K+35YiG5Yir6L6T5YWl5YmN5ryU6K6h5aW955qE6K6+572u77yB77yI5aSH5rOo77ya5Y+q6IO96L6T5YWl5pWw5a2X77yM5LiN6IO96L6T5YWl5raJ5Y+354K55ZG977yJ"), StringDecoder.cdv("Om0="));
-        dialog.bek();
-        InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
+        dialog.setInputContent(StringDecoder.cdv("JARkubgI5YCN6K+R"), StringDecoder.cdv("6K+35YiG5Yir6L6T5YWl5YmN5ryU6K6h5aW955qE6K6+572u77yB77yI5aSH5rOo77ya5Y+q6IO96L6T5YWl5pWw5a2X77yM5LiN6IO96L6T5YWl5raJ5Y+354K55ZG977yJ"), StringDecoder.cdv("Om0="));
+        dialog.show();
+        InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
         inputField.text = AngleMath.FormatRounded(level.PrecCorrectionSitevalue, 4, true);
-        dialog.bem(new UnityAction(() =>
+        dialog.addConfirmListener(new UnityAction(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
@@ -695,9 +695,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog dialog = new ConfirmDialog(true);
-                dialog.bec(StringDecoder.cec("LS3kupzmmK/kuIDkuKrliafop4oiQ5ZGY5omA5pyJ5YqR6IO95pyJ6KeC5a+f55WM6Z2i5ZKM5YeP5Zmq5L2392OY6Jedv0VkcGG5ThRA75/ijpBfhitZPYzUG+OFi1/jt4kDf+eLpzvYjMWW4YSV4Za74Y2HJOOCg9aSbjvZnMtIfd6L2KpW3oVR3qtk54Wn54m5CuW9k+eUte+8geKAnDbph4lBUlRJQ0xF4omk5pW055CG5pWw5o2u4oCdLS0="), StringDecoder.cec("6YeH55So6Kej6ZSB5r+A5rS75Lya5ZGY+1NpVU3pvaxHx4U9gh3/wJI019+4k+r31FAA/4UhF2wMhFOQ+61JpP9bd9Qnym45Td9Tu4rVUTf/ies0kdcQXXvt9SPvW372ZfeTk9Sb1nX5sn2pM5BXCueLpzvYjMWW4YSV4Za74Y2HJOOFrNad"));
-                dialog.bek();
-                dialog.bel(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
+                dialog.setPromptContent(StringDecoder.cec("LS3kupzmmK/kuIDkuKrliafop4oiQ5ZGY5omA5pyJ5YqR6IO95pyJ6KeC5a+f55WM6Z2i5ZKM5YeP5Zmq5L2392OY6Jedv0VkcGG5ThRA75/ijpBfhitZPYzUG+OFi1/jt4kDf+eLpzvYjMWW4YSV4Za74Y2HJOOCg9aSbjvZnMtIfd6L2KpW3oVR3qtk54Wn54m5CuW9k+eUte+8geKAnDbph4lBUlRJQ0xF4omk5pW055CG5pWw5o2u4oCdLS0="), StringDecoder.cec("6YeH55So6Kej6ZSB5r+A5rS75Lya5ZGY+1NpVU3pvaxHx4U9gh3/wJI019+4k+r31FAA/4UhF2wMhFOQ+61JpP9bd9Qnym45Td9Tu4rVUTf/ies0kdcQXXvt9SPvW372ZfeTk9Sb1nX5sn2pM5BXCueLpzvYjMWW4YSV4Za74Y2HJOOFrNad"));
+                dialog.show();
+                dialog.addBtnListener(new UnityAction(() => MainManager.mainManager.ShowContactPanelCheck()));
                 return;
             }
             GameObject.Find(StringDecoder.cec("FcGdhcw==")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -707,14 +707,14 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         GUIUtility.systemCopyBuffer = level.outputStrs();
 
         MessageDialog copyDialog = new MessageDialog(true);
-        copyDialog.br.lineSpacing = 1.5f;
-        copyDialog.bex(StringDecoder.cec("LOMH6KeC5a+f5pWw5o2u"), StringDecoder.cec("LS3kuIDplK7lpI3liLbliLDliarotLTph43orr6Is="), StringDecoder.cec("6K6+572uLR3liqDlhaU2NNaSbjvZnMtIfd6L2KDZygNKLfetW8X+KVjzrkgoyixZbhhJXljZB3aC7YjMWW4YSV4Za74Y2H5oiQ5Yqf"));
-        copyDialog.bfi(new UnityAction(() => copyDialog.bfl()));
-        copyDialog.bfj(new UnityAction(() =>
+        copyDialog.Label.lineSpacing = 1.5f;
+        copyDialog.setContent(StringDecoder.cec("LOMH6KeC5a+f5pWw5o2u"), StringDecoder.cec("LS3kuIDplK7lpI3liLbliLDliarotLTph43orr6Is="), StringDecoder.cec("6K6+572uLR3liqDlhaU2NNaSbjvZnMtIfd6L2KDZygNKLfetW8X+KVjzrkgoyixZbhhJXljZB3aC7YjMWW4YSV4Za74Y2H5oiQ5Yqf"));
+        copyDialog.addConfirmListener(new UnityAction(() => copyDialog.close()));
+        copyDialog.addCancelListener(new UnityAction(() =>
         {
             GUIUtility.systemCopyBuffer = StringDecoder.cdq("");
             new ToastMessage(StringDecoder.cdq(""), false);
-            copyDialog.bfl();
+            copyDialog.close();
         }));
 
         menuRoot.Find(StringDecoder.cec("")).gameObject.SetActive(false);
@@ -754,7 +754,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         nodeList[recordNumber - 1].Attributes[StringDecoder.cej("")].Value = MenuItem.LastScore.Suffix;
         document.Save(xmlPath);
 
-        SaveAutoRecord();
+        SaveRecordFile();
         MenuItem.ClearCurrent();
         StationPanel.ClearScreenStack();
     }
@@ -818,24 +818,24 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LoadSettings();
 
         settingsDialog = new MessageDialog(StringDecoder.cep(""), StringDecoder.cep(""), true);
-        SceneBuilder.ScrollView = settingsDialog.gd.GetComponentInParent<ScrollRect>();
-        settingsDialog.bfi(new UnityAction(ApplySettings));
-        settingsDialog.bfj(new UnityAction(() => Application.OpenURL(StringDecoder.cdp(""))));
+        SceneBuilder.ScrollView = settingsDialog.Content.GetComponentInParent<ScrollRect>();
+        settingsDialog.addConfirmListener(new UnityAction(ApplySettings));
+        settingsDialog.addCancelListener(new UnityAction(() => Application.OpenURL(StringDecoder.cdp(""))));
 
         settingItems = new SettingItem[13];
-        settingItems[0] = settingsDialog.bfb(StringDecoder.cep(""));
-        settingItems[1] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("l4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cep(""));
-        settingItems[2] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), null);
-        settingItems[3] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("l5ivfOWQpg=="), StringDecoder.cep("l6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
-        settingItems[4] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("mb6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
-        settingItems[5] = settingsDialog.bfa(StringDecoder.cep(""), StringDecoder.cep("apv4u5I="), StringDecoder.cep("HG0="));
-        settingItems[6] = settingsDialog.bfa(StringDecoder.cep(""), StringDecoder.cep("vKQ0red="), StringDecoder.cep("HG0="));
-        settingItems[7] = settingsDialog.bfa(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("l6yh"));
-        settingItems[8] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("HG18Y218bQ=="), StringDecoder.cep("l7O7lxjlvpfmlbDmjaY="));
-        settingItems[9] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("QS41Y218MWNt"), StringDecoder.cep("v5Ry4omkMS41fM6UcuKJpDMuMA=="));
-        settingItems[10] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("laGr"));
-        settingItems[11] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep("l5ivfOWQpg=="), StringDecoder.cep("OWM="));
-        settingItems[12] = settingsDialog.bfg(StringDecoder.cep(""), StringDecoder.cep(""), null);
+        settingItems[0] = settingsDialog.addTitle(StringDecoder.cep(""));
+        settingItems[1] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep("l4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cep(""));
+        settingItems[2] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep(""), null);
+        settingItems[3] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep("l5ivfOWQpg=="), StringDecoder.cep("l6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        settingItems[4] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("mb6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
+        settingItems[5] = settingsDialog.addInputField(StringDecoder.cep(""), StringDecoder.cep("apv4u5I="), StringDecoder.cep("HG0="));
+        settingItems[6] = settingsDialog.addInputField(StringDecoder.cep(""), StringDecoder.cep("vKQ0red="), StringDecoder.cep("HG0="));
+        settingItems[7] = settingsDialog.addInputField(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("l6yh"));
+        settingItems[8] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep("HG18Y218bQ=="), StringDecoder.cep("l7O7lxjlvpfmlbDmjaY="));
+        settingItems[9] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep("QS41Y218MWNt"), StringDecoder.cep("v5Ry4omkMS41fM6UcuKJpDMuMA=="));
+        settingItems[10] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep(""), StringDecoder.cep("laGr"));
+        settingItems[11] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep("l5ivfOWQpg=="), StringDecoder.cep("OWM="));
+        settingItems[12] = settingsDialog.addDropdown(StringDecoder.cep(""), StringDecoder.cep(""), null);
         settingsReady = false;
 
         if (GeneralCalcuCompute.isCaluclateMode)

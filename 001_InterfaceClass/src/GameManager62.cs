@@ -11,7 +11,7 @@ using InterfaceClass;
 using Algorithm;
 using ImageAdapt;
 
-public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveOlItem, IAutoSaveHandler, ILevelSettingsHost
+public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveItem, IAutoSaveHandler, ILevelSettingsHost
 {
     /// <summary>
     /// 设置窗口
@@ -163,7 +163,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         m_bt_EO.onClick.AddListener(AddStation);
 
-        _page15 = PopFactory.bdi(StringDecoder.cfa("uG1scy8=") + m_sCurFile);
+        _page15 = PopFactory.GetSettingPrefabContainer(StringDecoder.cfa("uG1scy8=") + m_sCurFile);
 
         _page15[0].setElement(Preferences.isShowUnit);
         _page15[0].addListener(OnShowUnitChanged);
@@ -217,7 +217,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         document.Save(url);
 
-        SaveSessionFile();
+        SaveRecordFile();
 
         MenuItem.ClearCurrent();
 
@@ -247,7 +247,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     }
 
     #region 窗口显示
-    public void OnBackPressed()
+    public void OnBackClicked()
     {
         if (CurrentOutputMode == ScreenState.InputData)
         {
@@ -302,9 +302,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog ad_t = new ConfirmDialog(true);
-                ad_t.bec(StringDecoder.cfe(""), StringDecoder.cfe(""));
-                ad_t.bek();
-                ad_t.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+                ad_t.setPromptContent(StringDecoder.cfe(""), StringDecoder.cfe(""));
+                ad_t.show();
+                ad_t.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
                 return;
             }
             GameObject.Find(StringDecoder.cfe("")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -368,11 +368,11 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void ShowRuleInput()
     {
         ConfirmDialog dialog = new ConfirmDialog(true);
-        dialog.bef(StringDecoder.cfd(""), StringDecoder.cfd(""), StringDecoder.cfd("cW0="));
-        dialog.bek();
-        InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
+        dialog.setInputContent(StringDecoder.cfd(""), StringDecoder.cfd(""), StringDecoder.cfd("cW0="));
+        dialog.show();
+        InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
         inputField.text = AngleMath.FormatRounded(calculate_03.PreCorrection, 4, true);
-        dialog.bem(() =>
+        dialog.addConfirmListener(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
@@ -596,9 +596,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog ad_t = new ConfirmDialog(true);
-                ad_t.bec(StringDecoder.cfk(""), StringDecoder.cfk(""));
-                ad_t.bek();
-                ad_t.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+                ad_t.setPromptContent(StringDecoder.cfk(""), StringDecoder.cfk(""));
+                ad_t.show();
+                ad_t.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
                 return;
             }
             GameObject.Find(StringDecoder.cfk("")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -608,14 +608,14 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         GUIUtility.systemCopyBuffer = calculate_03.outputStrs();
 
         MessageDialog resultDialog = new MessageDialog(true);
-        resultDialog.br.lineSpacing = 1.5f;
-        resultDialog.bex(StringDecoder.cfk(""), StringDecoder.cfk("MqGu5a6a"), StringDecoder.cfk(""));
-        resultDialog.bfi(() => resultDialog.bfl());
-        resultDialog.bfj(() =>
+        resultDialog.Label.lineSpacing = 1.5f;
+        resultDialog.setContent(StringDecoder.cfk(""), StringDecoder.cfk("MqGu5a6a"), StringDecoder.cfk(""));
+        resultDialog.addConfirmListener(() => resultDialog.close());
+        resultDialog.addCancelListener(() =>
         {
             GUIUtility.systemCopyBuffer = StringDecoder.cey("");
             new ToastMessage(StringDecoder.cey(""), false);
-            resultDialog.bfl();
+            resultDialog.close();
         });
 
         Tabin.Find(StringDecoder.cfk("")).gameObject.SetActive(false);
@@ -628,9 +628,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog ad_t = new ConfirmDialog(true);
-                ad_t.bec(StringDecoder.cfl(""), StringDecoder.cfl(""));
-                ad_t.bek();
-                ad_t.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+                ad_t.setPromptContent(StringDecoder.cfl(""), StringDecoder.cfl(""));
+                ad_t.show();
+                ad_t.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
             }
             else
             {
@@ -658,24 +658,24 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LoadSettingsFile();
 
         m_md_Settings = new MessageDialog(StringDecoder.cfx(""), StringDecoder.cfx(""), true);
-        SceneBuilder.ScrollView = m_md_Settings.gd.GetComponentInParent<ScrollRect>();
-        m_md_Settings.bfi(OnSettingsConfirmed);
-        m_md_Settings.bfj(() => Application.OpenURL(StringDecoder.cex("")));
+        SceneBuilder.ScrollView = m_md_Settings.Content.GetComponentInParent<ScrollRect>();
+        m_md_Settings.addConfirmListener(OnSettingsConfirmed);
+        m_md_Settings.addCancelListener(() => Application.OpenURL(StringDecoder.cex("")));
 
         m_aINs = new SettingItem[13];
-        m_aINs[0] = m_md_Settings.bfb(StringDecoder.cfx(""));
-        m_aINs[1] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx("L4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cfx(""));
-        m_aINs[2] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
-        m_aINs[3] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx("L6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
-        m_aINs[4] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("Ib6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
-        m_aINs[5] = m_md_Settings.bfa(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
-        m_aINs[6] = m_md_Settings.bfa(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
-        m_aINs[7] = m_md_Settings.bfa(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("L6yh"));
-        m_aINs[8] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx("pG18Y218bQ=="), StringDecoder.cfx(""));
-        m_aINs[9] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx("+S41Y218MWNt"), StringDecoder.cfx("B5Ry4omkMS41fM6UcuKJpDMuMA=="));
-        m_aINs[10] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx(""));
-        m_aINs[11] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx(""));
-        m_aINs[12] = m_md_Settings.bfg(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
+        m_aINs[0] = m_md_Settings.addTitle(StringDecoder.cfx(""));
+        m_aINs[1] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cfx(""));
+        m_aINs[2] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
+        m_aINs[3] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx("L6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        m_aINs[4] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("Ib6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
+        m_aINs[5] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
+        m_aINs[6] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
+        m_aINs[7] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("L6yh"));
+        m_aINs[8] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("pG18Y218bQ=="), StringDecoder.cfx(""));
+        m_aINs[9] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("+S41Y218MWNt"), StringDecoder.cfx("B5Ry4omkMS41fM6UcuKJpDMuMA=="));
+        m_aINs[10] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx(""));
+        m_aINs[11] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx(""));
+        m_aINs[12] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
 
         m_isSettingsReady = false;
 
@@ -802,7 +802,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         ApplySettings();
         SaveSettingsFile();
-        m_md_Settings.bfl();
+        m_md_Settings.close();
         SceneBuilder.ScrollView = GameObject.Find(StringDecoder.cge("")).GetComponent<ScrollRect>();
         RefreshAll();
     }
@@ -1301,7 +1301,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         document.Save(url);
     }
 
-    public void SaveSessionFile()
+    public void SaveRecordFile()
     {
         if (!Preferences.isAutoSaveInOL)
         {

@@ -10,7 +10,7 @@ using System;
 using CodeStage.AntiCheat.Storage;
 using ImageAdapt;
 
-public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveOlItem, IAutoSaveHandler, ILevelSettingsHost
+public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveItem, IAutoSaveHandler, ILevelSettingsHost
 {
     private MessageDialog settingsDialog;
     private SettingItem[] AndroidUniversalSettingsButtons;//所有设置界面项目按钮
@@ -138,7 +138,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         SceneBuilder.BuildMenu(StringDecoder.cgi("sW1scy8=") + _leveLMode, this);
         goBackToResultOutputTableBtn.onClick.AddListener(newAddStation);
 
-        PopContainerItems = PopFactory.bdi(StringDecoder.cgi("sW1scy8=") + _leveLMode);
+        PopContainerItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cgi("sW1scy8=") + _leveLMode);
         PopContainerItems[0].setElement(Preferences.isShowUnit);
         PopContainerItems[0].addListener(isPrintedInDirectionOfPerspective_toggled);
         PopContainerItems[1].setElement(Preferences.RoundingType - 1);
@@ -175,7 +175,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         SwitchMode(ScreenState.InputData);
     }
 
-    public void OnBackRequested()
+    public void OnBackClicked()
     {
         OnBackPressed();
     }
@@ -235,11 +235,11 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void OpenLevelValueDialog()
     {
         ConfirmDialog dialog = new ConfirmDialog(true);
-        dialog.bef(StringDecoder.cgl(""), StringDecoder.cgl(""), StringDecoder.cgl("8m0="));
-        dialog.bek();
-        InputField inputField = dialog.fz.transform.GetComponentInChildren<InputField>();
+        dialog.setInputContent(StringDecoder.cgl(""), StringDecoder.cgl(""), StringDecoder.cgl("8m0="));
+        dialog.show();
+        InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
         inputField.text = AngleMath.FormatRounded(readingRecord.PreCorrection, 4, true);
-        dialog.bem(delegate
+        dialog.addConfirmListener(delegate
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
@@ -276,9 +276,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog aw = new ConfirmDialog(true);
-                aw.bec("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
-                aw.bek();
-                aw.bel(delegate
+                aw.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                aw.show();
+                aw.addBtnListener(delegate
                 {
                     MainManager.mainManager.ShowContactPanelCheck();
                 });
@@ -289,17 +289,17 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         GUIUtility.systemCopyBuffer = ((LevelCalculationInDegree)readingRecord).outputStrs();
         MessageDialog resultDialog = new MessageDialog(true);
-        resultDialog.br.lineSpacing = 1.5f;
-        resultDialog.bex(StringDecoder.cgr(""), StringDecoder.cgr(""), StringDecoder.cgr(""));
-        resultDialog.bfi(delegate
+        resultDialog.Label.lineSpacing = 1.5f;
+        resultDialog.setContent(StringDecoder.cgr(""), StringDecoder.cgr(""), StringDecoder.cgr(""));
+        resultDialog.addConfirmListener(delegate
         {
-            resultDialog.bfl();
+            resultDialog.close();
         });
-        resultDialog.bfj(delegate
+        resultDialog.addCancelListener(delegate
         {
             GUIUtility.systemCopyBuffer = StringDecoder.cgg("");
             new ToastMessage(StringDecoder.cgg(""), false);
-            resultDialog.bfl();
+            resultDialog.close();
         });
         canvas.Find(StringDecoder.cgr("")).gameObject.SetActive(false);
     }
@@ -362,7 +362,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         ReadSettingsFromItems();
         SaveSettings();
-        settingsDialog.bfl();
+        settingsDialog.close();
         SceneBuilder.ScrollView = GameObject.Find(StringDecoder.chm("")).GetComponent<ScrollRect>();
         RefreshAll();
     }
@@ -672,9 +672,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog aw = new ConfirmDialog(true);
-                aw.bec("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
-                aw.bek();
-                aw.bel(delegate
+                aw.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                aw.show();
+                aw.addBtnListener(delegate
                 {
                     MainManager.mainManager.ShowContactPanelCheck();
                 });
@@ -907,9 +907,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             if (Preferences.isSeniorAccount)
             {
                 ConfirmDialog aw = new ConfirmDialog(true);
-                aw.bec("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
-                aw.bek();
-                aw.bel(delegate
+                aw.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                aw.show();
+                aw.addBtnListener(delegate
                 {
                     MainManager.mainManager.ShowContactPanelCheck();
                 });
@@ -970,7 +970,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlDocument.Save(savePath);
     }
 
-    public void AutoSaveLevel()
+    public void SaveRecordFile()
     {
         WriteAutoSave();
     }
@@ -1151,25 +1151,25 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         LoadSettings();
         settingsDialog = new MessageDialog(StringDecoder.chf(""), StringDecoder.chf("Driu5Yqp5paH5qGj"), true);
-        SceneBuilder.ScrollView = settingsDialog.gd.GetComponentInParent<ScrollRect>();
-        settingsDialog.bfi(ApplySettings);
-        settingsDialog.bfj(delegate
+        SceneBuilder.ScrollView = settingsDialog.Content.GetComponentInParent<ScrollRect>();
+        settingsDialog.addConfirmListener(ApplySettings);
+        settingsDialog.addCancelListener(delegate
         {
             Application.OpenURL(StringDecoder.cgf(""));
         });
         AndroidUniversalSettingsButtons = new SettingItem[12];
-        AndroidUniversalSettingsButtons[0] = settingsDialog.bfb(StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[1] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("DYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[2] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), null);
-        AndroidUniversalSettingsButtons[3] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("DaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
-        AndroidUniversalSettingsButtons[4] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[5] = settingsDialog.bfa(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
-        AndroidUniversalSettingsButtons[6] = settingsDialog.bfa(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
-        AndroidUniversalSettingsButtons[7] = settingsDialog.bfa(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("Dayh"));
-        AndroidUniversalSettingsButtons[8] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("hm18Y218bQ=="), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[9] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("JZRS4omkMS4w44CBzpRo4omkMS41fM6UUuKJpDIuMOOAgc6UaOKJpDMuMA=="));
-        AndroidUniversalSettingsButtons[10] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[11] = settingsDialog.bfg(StringDecoder.chf(""), StringDecoder.chf(""), null);
+        AndroidUniversalSettingsButtons[0] = settingsDialog.addTitle(StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[1] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[2] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), null);
+        AndroidUniversalSettingsButtons[3] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("DaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        AndroidUniversalSettingsButtons[4] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[5] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
+        AndroidUniversalSettingsButtons[6] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
+        AndroidUniversalSettingsButtons[7] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("Dayh"));
+        AndroidUniversalSettingsButtons[8] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("hm18Y218bQ=="), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[9] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("JZRS4omkMS4w44CBzpRo4omkMS41fM6UUuKJpDIuMOOAgc6UaOKJpDMuMA=="));
+        AndroidUniversalSettingsButtons[10] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
+        AndroidUniversalSettingsButtons[11] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), null);
         isCaluclateModeAmending = false;
         if (LevelSurveyCalculator.isCaluclateMode)
         {

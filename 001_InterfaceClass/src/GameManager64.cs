@@ -5,7 +5,7 @@ using Algorithm;
 using InterfaceClass;
 using UnityEngine;
 
-public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.ClickableItem, InterfaceClass.ActionMarker, InterfaceClass.ILevelDataProvider, InterfaceClass.ILevelOptionHost, InterfaceClass.ILevelResultHost, InterfaceClass.IDecimalSettings, InterfaceClass.AutoSaveOlItem, InterfaceClass.IAutoSaveHandler, InterfaceClass.ILevelSettingsHost
+public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.ClickableItem, InterfaceClass.ActionMarker, InterfaceClass.ILevelDataProvider, InterfaceClass.ILevelOptionHost, InterfaceClass.ILevelResultHost, InterfaceClass.IDecimalSettings, InterfaceClass.AutoSaveItem, InterfaceClass.IAutoSaveHandler, InterfaceClass.ILevelSettingsHost
 {
 	private InterfaceClass.MessageDialog settingsDialog;
 	private InterfaceClass.SettingItem[] settingItems;
@@ -140,7 +140,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.resultText = transform.Find(StringDecoder.chq("")).GetComponent<UnityEngine.UI.Text>();
 		InterfaceClass.SceneBuilder.BuildMenu(StringDecoder.chq("w21scy8=") + this.typeCode, this);
 		this.switchButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.AddStationPair));
-		this.popItems = InterfaceClass.PopFactory.bdi(StringDecoder.chq("w21scy8=") + this.typeCode);
+		this.popItems = InterfaceClass.PopFactory.GetSettingPrefabContainer(StringDecoder.chq("w21scy8=") + this.typeCode);
 		this.popItems[0].setElement(InterfaceClass.Preferences.isShowUnit);
 		this.popItems[0].addListener(new UnityEngine.Events.UnityAction<bool>(this.OnShowUnitChanged));
 		this.popItems[1].setElement(InterfaceClass.Preferences.RoundingType - 1);
@@ -181,7 +181,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		childNodes[count - 2].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.Prefix;
 		childNodes[count - 1].Attributes[StringDecoder.cii("")].Value = InterfaceClass.MenuItem.LastScore.Suffix;
 		xmlDocument.Save(text);
-		this.SaveSessionFile();
+		this.SaveRecordFile();
 		InterfaceClass.MenuItem.ClearCurrent();
 		InterfaceClass.StationPanel.ClearScreenStack();
 	}
@@ -309,22 +309,22 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	{
 		this.LoadSettings();
 		this.settingsDialog = new InterfaceClass.MessageDialog(StringDecoder.cio(""), StringDecoder.cio("vriu5Yqp5paH5qGj"), true);
-		InterfaceClass.SceneBuilder.ScrollView = this.settingsDialog.gd.GetComponentInParent<UnityEngine.UI.ScrollRect>();
-		this.settingsDialog.bfi(new UnityEngine.Events.UnityAction(this.OnSettingsConfirmed));
-		this.settingsDialog.bfj(() => UnityEngine.Application.OpenURL(StringDecoder.chn("")));
+		InterfaceClass.SceneBuilder.ScrollView = this.settingsDialog.Content.GetComponentInParent<UnityEngine.UI.ScrollRect>();
+		this.settingsDialog.addConfirmListener(new UnityEngine.Events.UnityAction(this.OnSettingsConfirmed));
+		this.settingsDialog.addCancelListener(() => UnityEngine.Application.OpenURL(StringDecoder.chn("")));
 		this.settingItems = new InterfaceClass.SettingItem[12];
-		this.settingItems[0] = this.settingsDialog.bfb(StringDecoder.cio(""));
-		this.settingItems[1] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("vYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cio(""));
-		this.settingItems[2] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), null);
-		this.settingItems[3] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("vZivfOWQpg=="), StringDecoder.cio("vaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
-		this.settingItems[4] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
-		this.settingItems[5] = this.settingsDialog.bfa(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("Nm0="));
-		this.settingItems[6] = this.settingsDialog.bfa(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("Nm0="));
-		this.settingItems[7] = this.settingsDialog.bfa(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("vayh"));
-		this.settingItems[8] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("Nm18Y218bQ=="), StringDecoder.cio(""));
-		this.settingItems[9] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio("vZiv"), StringDecoder.cio(""));
-		this.settingItems[10] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
-		this.settingItems[11] = this.settingsDialog.bfg(StringDecoder.cio(""), StringDecoder.cio(""), null);
+		this.settingItems[0] = this.settingsDialog.addTitle(StringDecoder.cio(""));
+		this.settingItems[1] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio("vYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cio(""));
+		this.settingItems[2] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio(""), null);
+		this.settingItems[3] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio("vZivfOWQpg=="), StringDecoder.cio("vaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+		this.settingItems[4] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
+		this.settingItems[5] = this.settingsDialog.addInputField(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("Nm0="));
+		this.settingItems[6] = this.settingsDialog.addInputField(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("Nm0="));
+		this.settingItems[7] = this.settingsDialog.addInputField(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio("vayh"));
+		this.settingItems[8] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio("Nm18Y218bQ=="), StringDecoder.cio(""));
+		this.settingItems[9] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio("vZiv"), StringDecoder.cio(""));
+		this.settingItems[10] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio(""), StringDecoder.cio(""));
+		this.settingItems[11] = this.settingsDialog.addDropdown(StringDecoder.cio(""), StringDecoder.cio(""), null);
 		this.settingsReady = false;
 		if (Algorithm.LevelSurvey.isCaluclateMode)
 		{
@@ -425,7 +425,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	{
 		this.ApplySettings();
 		this.SaveSettings();
-		this.settingsDialog.bfl();
+		this.settingsDialog.close();
 		InterfaceClass.SceneBuilder.ScrollView = UnityEngine.GameObject.Find(StringDecoder.ciu("")).GetComponent<UnityEngine.UI.ScrollRect>();
 		this.RefreshAll();
 	}
@@ -741,9 +741,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			if (InterfaceClass.Preferences.isSeniorAccount)
 			{
 				InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
-				dialog.bec(StringDecoder.chw(""), StringDecoder.chw(""));
-				dialog.bek();
-				dialog.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+				dialog.setPromptContent(StringDecoder.chw(""), StringDecoder.chw(""));
+				dialog.show();
+				dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
 				return;
 			}
 			UnityEngine.GameObject.Find(StringDecoder.chw("")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -791,11 +791,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	public void OpenValueDialog()
 	{
 		InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
-		dialog.bef(StringDecoder.chu(""), StringDecoder.chu(""), StringDecoder.chu("6W0="));
-		dialog.bek();
-		UnityEngine.UI.InputField inputField = dialog.fz.transform.GetComponentInChildren<UnityEngine.UI.InputField>();
+		dialog.setInputContent(StringDecoder.chu(""), StringDecoder.chu(""), StringDecoder.chu("6W0="));
+		dialog.show();
+		UnityEngine.UI.InputField inputField = dialog.Root.transform.GetComponentInChildren<UnityEngine.UI.InputField>();
 		inputField.text = Algorithm.AngleMath.FormatRounded(this.calculator.PreCorrection, 4, true);
-		dialog.bem(() =>
+		dialog.addConfirmListener(() =>
 		{
 			double value = 0.0;
 			double.TryParse(inputField.text, out value);
@@ -908,9 +908,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			if (InterfaceClass.Preferences.isSeniorAccount)
 			{
 				InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
-				dialog.bec(StringDecoder.cib(""), StringDecoder.cib(""));
-				dialog.bek();
-				dialog.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+				dialog.setPromptContent(StringDecoder.cib(""), StringDecoder.cib(""));
+				dialog.show();
+				dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
 				return;
 			}
 			UnityEngine.GameObject.Find(StringDecoder.cib("")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -925,14 +925,14 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			UnityEngine.GUIUtility.systemCopyBuffer = this.savedData;
 		}
 		InterfaceClass.MessageDialog shareBox = new InterfaceClass.MessageDialog(true);
-		shareBox.br.lineSpacing = 1.5f;
-		shareBox.bex(StringDecoder.cib(""), StringDecoder.cib("ZKGu5a6a"), StringDecoder.cib(""));
-		shareBox.bfi(() => shareBox.bfl());
-		shareBox.bfj(() =>
+		shareBox.Label.lineSpacing = 1.5f;
+		shareBox.setContent(StringDecoder.cib(""), StringDecoder.cib("ZKGu5a6a"), StringDecoder.cib(""));
+		shareBox.addConfirmListener(() => shareBox.close());
+		shareBox.addCancelListener(() =>
 		{
 			UnityEngine.GUIUtility.systemCopyBuffer = StringDecoder.cho("");
 			new InterfaceClass.ToastMessage(StringDecoder.cho(""), false);
-			shareBox.bfl();
+			shareBox.close();
 		});
 		transform.Find(StringDecoder.cib("")).gameObject.SetActive(false);
 	}
@@ -944,9 +944,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			if (InterfaceClass.Preferences.isSeniorAccount)
 			{
 				InterfaceClass.ConfirmDialog dialog = new InterfaceClass.ConfirmDialog(true);
-				dialog.bec(StringDecoder.cic(""), StringDecoder.cic(""));
-				dialog.bek();
-				dialog.bel(() => MainManager.mainManager.ShowContactPanelCheck());
+				dialog.setPromptContent(StringDecoder.cic(""), StringDecoder.cic(""));
+				dialog.show();
+				dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
 			}
 			else
 			{
@@ -1032,7 +1032,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		new InterfaceClass.ToastMessage(StringDecoder.cij(""), false);
 	}
 
-	public void SaveSessionFile()
+	public void SaveRecordFile()
 	{
 		if (!InterfaceClass.Preferences.isAutoSaveInOL)
 		{

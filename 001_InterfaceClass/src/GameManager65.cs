@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Algorithm;
 using ImageAdapt;
 
-public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveOlItem, IAutoSaveHandler, ILevelSettingsHost
+public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveItem, IAutoSaveHandler, ILevelSettingsHost
 {
     //--------temporary prefab variate-------------------
     private MessageDialog settingsDialog;

@@ -33,7 +33,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         items[0].bjt(Y2Label.mEroOWFezLIg_IGqtW);
         GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform.Find(StringDecoder.cmc("IWFiZWw=")).GetComponent<Text>().text = Y2Label.mEroOWFezLIg_IGqtW;
         LoadDataFile(Preferences.lastMessage);
-        UiItems = PopFactory.bdi(StringDecoder.cmc("NW1scy8=") + nodeName);
+        UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmc("NW1scy8=") + nodeName);
         UiItems[0].setElement(Preferences.isShowUnit);
         UiItems[0].addListener(OnUnitValueChanged);
         UiItems[1].setElement(Preferences.Decimal + "");
@@ -137,7 +137,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
 
     }
 
-    public void OnConfirmClicked()
+    public void OnBackClicked()
     {
         if(calculateState == ScreenState.InputData)
         {

@@ -27,7 +27,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         items[2].bju();
         ((object)items[2] as InterfaceClass.InputItem).fu.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
         LoadDataFile(Preferences.lastMessage);
-        UiItems = PopFactory.bdi(StringDecoder.cmk("KW1scy8=") + nodeName);
+        UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmk("KW1scy8=") + nodeName);
         UiItems[0].setElement(Preferences.isShowUnit);
         UiItems[0].addListener(OnUnitValueChanged);
         UiItems[1].setElement(Preferences.Decimal + "");
@@ -70,7 +70,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         }
     }
 
-    public void GoToNextScene()
+    public void OnBackClicked()
     {
         MainManager.nodeID = StringDecoder.cml("OTQ=");
         SceneManager.LoadScene(Y2Label.iaaZTiUS_sToxE);

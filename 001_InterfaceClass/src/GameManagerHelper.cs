@@ -49,7 +49,7 @@ public class GameManagerHelper : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape) && this.clickableItem != null)
 		{
-			this.clickableItem.be();
+			this.clickableItem.OnBackClicked();
 		}
 	}
 
@@ -65,7 +65,7 @@ public class GameManagerHelper : MonoBehaviour
 	{
 		if (paused && this.autoSaveItem != null && InterfaceClass.Preferences.isAutoSave)
 		{
-			this.autoSaveItem.cb();
+			this.autoSaveItem.SaveRecordFile();
 		}
 	}
 
@@ -96,7 +96,7 @@ public class GameManagerHelper : MonoBehaviour
 	{
 		if (GameManagerHelper.isMonitorRightSlide && this.IsRightSwipe() && this.clickableItem != null)
 		{
-			this.clickableItem.be();
+			this.clickableItem.OnBackClicked();
 		}
 	}
 

@@ -132,9 +132,9 @@ public class HistoryBuffer
 		string text = editText;
 		if (savedIndex != -1)
 		{
+			text = entries[savedIndex];
 			if (savedEntry != entries[savedIndex])
 			{
-				text = entries[savedIndex];
 				entries[savedIndex] = savedEntry;
 			}
 		}

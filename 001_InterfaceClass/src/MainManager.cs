@@ -94,7 +94,7 @@ public class MainManager : MonoBehaviour {
         fileItem.transform.Find(StringDecoder.cnv("OHRu")).GetComponent<Button>().onClick.AddListener(CloseFilePanel);
         helpItem.transform.Find(StringDecoder.cnv("OHRu")).GetComponent<Button>().onClick.AddListener(CloseHelpPanel);
         LoadMainMenu();
-        menuElementBase = PopFactory.bdi(StringDecoder.cnv("1AwZ667t/7})L7Bb"));
+        menuElementBase = PopFactory.GetSettingPrefabContainer(StringDecoder.cnv("1AwZ667t/7})L7Bb"));
         menuElementBase[0].addListener(ShowAboutDialog);
         menuElementBase[1].addListener(ShowRecommendPanel);
         menuElementBase[2].addListener(ShowContactItems);
@@ -130,17 +130,17 @@ public class MainManager : MonoBehaviour {
         if (Preferences.isAgreePrivacyPolicy) { return; }
 
         MessageDialog privacyDialog = new MessageDialog(StringDecoder.cph(""), StringDecoder.cph(""), true);
-        privacyDialog.bfb(StringDecoder.cph("5bCa5q+N5Yiw5pyA5ZCO"));
+        privacyDialog.addTitle(StringDecoder.cph("5bCa5q+N5Yiw5pyA5ZCO"));
         privacyDialog.bfe(StringDecoder.cph("55Sx5LqO5Yqo5L+d5a2Y5Li05pe25pWw5o2u6ZyA6KaB77yM6K+45L+h5Y+36ZyA6KaB5L2/55So6K+j5Yqf6IO977yM5oiR5Lus5bCG6K+35rGC5omT5byA6IGU572R5p2D6ZmQ2ZyA6KaB44CCCuivt+WKoOi9veaVmeiCsuWFrOWRiueahOWGheWuue+8jOeCueWHu+KAnOWKoOi9veaVmeiCsuWFrOWRiuKAneaJk+W8gOS7peWNj+WKqeKAnOaVmeiCsuiht+abtOWFrOWRiuKAneOAggrlpoLmnpzmgqjkuI3lkIzmhI8iLOeCueWHu+KAnOWPlua2iOKAne+8jOaCqOWwhuaXoOazleS9v+eUqOaIkeS7rOeahOaJk+W8gOaooeW8j+OAguimgee+jui+vuWIsOi/meS4quebrueahO+8jOaCqOmcgOimgeWFiOeCueWHu+KAnOWtpuS5oOaooeW8j+KAneiuvue9ruS4u+mimOWQju+8jOivt+ivu+mAieaJk+W8gOa8lOekuuOAgeaVmeWtpuinhumikeS7peWPiuiuvue9ruWVhuW6l+WPguiAg+i1hOa6kOWtpuS5oOOAgmFwcOmcgOimgeWIpOaWreaJk+W8gOeUqOa1t+aXtuaBoueahOaWueW8j+WligrmvJTnpLrlkozorr7nva7lpb3nm7TmjqXlnKjns7vnu5/orr7nva7ph4zop4bog5votYTmupDlrabkuaDmqKHlvI/vvIzkuI3nlKjpgIDlh7rmianlsZXnqIvluo/nvZHpobXljbPlj6/kvb/nlKjlupTnlKh+"));
         privacyDialog.bfc(StringDecoder.cph("55Sx5LqO5Yqo5L+d5a2Y5Li05pe25pWw5o2u6ZyA6KaBfgo=")).ci.onClick.AddListener(() => { Application.OpenURL(StringDecoder.cnk("")); });
-        privacyDialog.bfi(() => {
+        privacyDialog.addConfirmListener(() => {
             Preferences.isAgreePrivacyPolicy = true;
-            privacyDialog.bfl();
+            privacyDialog.close();
             StartCoroutine(CheckForUpdate());
         });
-        privacyDialog.bfj(() => {
+        privacyDialog.addCancelListener(() => {
             Preferences.isAgreePrivacyPolicy = true;
-            privacyDialog.bfl();
+            privacyDialog.close();
         });
     }
 
@@ -153,9 +153,9 @@ public class MainManager : MonoBehaviour {
         currentDialog.br.fontSize = 40;
         currentDialog.bed(StringDecoder.cpk(""), StringDecoder.cpk("3o+WIOa2iA=="), StringDecoder.cpk("5aSN5Yi2"));
         Toggle hideToggle = currentDialog.bej(StringDecoder.cpk("dOaMiemUruWkjeWItg=="));
-        currentDialog.ben();
-        currentDialog.bel(CloseCurrentDialog);
-        currentDialog.bem(() => {
+        currentDialog.SetopenOrDelete();
+        currentDialog.addBtnListener(CloseCurrentDialog);
+        currentDialog.addConfirmListener(() => {
             GUIUtility.systemCopyBuffer = StringDecoder.cnn("W0NvcHnms6jlhoxd");
             new ToastMessage(StringDecoder.cnn(""), false);
         });
@@ -164,7 +164,7 @@ public class MainManager : MonoBehaviour {
     }
 
     void CloseCurrentDialog() {
-        currentDialog.beo();
+        currentDialog.Close();
     }
 
     void OpenSearchPanel() {
@@ -225,9 +225,9 @@ public class MainManager : MonoBehaviour {
         menuItem.SetActive(false);
         fileItem.SetActive(false);
         currentDialog = new ConfirmDialog(true);
-        currentDialog.beb(StringDecoder.cog("Ps+Jl6fT/3RepVL3"));
-        currentDialog.bek();
-        currentDialog.bem(QuitApplication);
+        currentDialog.Settitle(StringDecoder.cog("Ps+Jl6fT/3RepVL3"));
+        currentDialog.show();
+        currentDialog.addConfirmListener(QuitApplication);
     }
 
     void QuitApplication() {
@@ -279,8 +279,8 @@ public class MainManager : MonoBehaviour {
     void ShowAboutDialog() {
         menuItem.SetActive(false);
         currentDialog = new ConfirmDialog(true);
-        currentDialog.bec(StringDecoder.com("Cp2Vlw==") + Application.version + StringDecoder.com("5oKo5bey5oGi5aSN6LSt5Lmw5LqGPC9zaXplPgrmiJHku6zlsIbnu6fnu63ku6XkuJPkuJrlkozor5rmhI/kuLrmgqjmnI3liqHvvIEK5Lmf5Y+v5Lul5YaN5qyh5omT6LWP77yM6K+35oiR5Lus5LiA5p2vMTLlhYPnmoTlkpbllaHlk6Z+"), StringDecoder.com(""));
-        currentDialog.bel(OpenDefaultLink);
+        currentDialog.setPromptContent(StringDecoder.com("Cp2Vlw==") + Application.version + StringDecoder.com("5oKo5bey5oGi5aSN6LSt5Lmw5LqGPC9zaXplPgrmiJHku6zlsIbnu6fnu63ku6XkuJPkuJrlkozor5rmhI/kuLrmgqjmnI3liqHvvIEK5Lmf5Y+v5Lul5YaN5qyh5omT6LWP77yM6K+35oiR5Lus5LiA5p2vMTLlhYPnmoTlkpbllaHlk6Z+"), StringDecoder.com(""));
+        currentDialog.addBtnListener(OpenDefaultLink);
         Analytics.bby(StringDecoder.com("k7WFvd/+laCx76eN"));
     }
 
@@ -381,7 +381,7 @@ public class MainManager : MonoBehaviour {
                     if (!DateTime.TryParse(PlayerPrefs.GetString(StringDecoder.cnt("emF0ZVRpbWU=")), out aTime)) { aTime = DateTime.Now; }
                     if ((DateTime.Now - aTime).TotalDays > 7d) {
                         MessageDialog updateDialog = new MessageDialog(StringDecoder.cnt(""), StringDecoder.cnt(""), true);
-                        updateDialog.bfb(StringDecoder.cnt("4rAy6ao0qsUdy1woZqFWViw="));
+                        updateDialog.addTitle(StringDecoder.cnt("4rAy6ao0qsUdy1woZqFWViw="));
                         string[] column = configArr[3].Split('|');
                         string upgradedMsg = "";
                         foreach (string row in column) {
@@ -390,16 +390,16 @@ public class MainManager : MonoBehaviour {
                             } else { upgradedMsg += StringDecoder.cnt("NA=="); }
                         }
                         updateDialog.bfe(StringDecoder.cnt("5pyJ5paw54mI5pys                     5Y+35Y+Y5pu05pel5b+XICkiIn5uIuB0YTA2OBJsoHQ8g0vdsVi0PSw7bCDQRrQTNFGcJUFWwZJbObjoOOlNqJ2ut4IN3EpU7W4VRKI2mk0Rd+Jrx8cey22QST3pY0=") + configArr[1] + StringDecoder.cnt("IkcAkvZMCA0Y7ctQkfly9/bEsp/cxxZZqtd026KSKu6lvsKvE0UQm0qP2P2H+oz7Cw==") + upgradedMsg);
-                        updateDialog.bfi(() => {
+                        updateDialog.addConfirmListener(() => {
                             PlayerPrefs.SetString(StringDecoder.cnr("fWF0ZVRpbWU="), DateTime.Now.ToString());
-                            updateDialog.bfl();
+                            updateDialog.close();
                         });
-                        updateDialog.bfj(() => {
+                        updateDialog.addCancelListener(() => {
                             PlayerPrefs.SetString(StringDecoder.cns("XWF0ZVRpbWU="), DateTime.Now.ToString());
                             string url = "";
                             if (configArr[4].Length < 2) { url = StringDecoder.cns("ESo/onmcDqLTde0b2AXVnKaytW0EGG3fslk1r4R14Kc="); } else { url = configArr[4]; }
                             Application.OpenURL(url);
-                            updateDialog.bfl();
+                            updateDialog.close();
                         });
                     }
                 }
@@ -827,11 +827,11 @@ public class MainManager : MonoBehaviour {
             currentDialog.br.fontSize = 40;
             currentDialog.bed(StringDecoder.cot("78OCGttAzDfdTNx+v/s+9RyESWCgXj6Cs7Bg8Zk06/v3750IpyOJr5DTh8mAybzD4YzXqyd+Xvl+o6sk/zSz8BU7UF35jPBRvH7ZOvc4MeTjp+wS9KxA04uaphw5/UxEmfILyv2rLedtMu2lVAgDqpjtmwzJrkmN77O8L2RS3jtulA=="), StringDecoder.cot("Q4+WIOa2iA=="), StringDecoder.cot("QaGuIOWumg=="));
             Toggle backupToggle = currentDialog.bej(StringDecoder.cot("78OCGttAzDfdTNx+v/s+9RxAxHGBZD7bnol0wtw69po3sw=="));
-            currentDialog.bel(() => {
+            currentDialog.addBtnListener(() => {
                 Preferences.isDataBackup = false;
                 new ToastMessage(StringDecoder.cni("DIeq5Yqo5L+d5a2Y5Yqf6IO95bey5omT5byACuawtOWHhuOAgeaOp+WItua1i+mHj+WwhuWCqOWtmOS4tOaXtuaVsOaNrg=="), false);
             });
-            currentDialog.bem(() => {
+            currentDialog.addConfirmListener(() => {
                 if (backupToggle.isOn) {
                     Preferences.isDataBackup = true;
                     new ToastMessage(StringDecoder.cno("YYeq5Yqo5L+d5a2Y5ZKM5pWw5o2u5aSH5Lu95Yqf6IO95bey5omT5byACuawtOWHhuOAgeaOp+WItua1i+mHj+WwhuWCqOWtmOS4tOaXtuaVsOaNrg=="), false);
@@ -868,9 +868,9 @@ public class MainManager : MonoBehaviour {
         if (Preferences.isSeniorAccount && IsAccountValidityConfirmed()) {
             GameObject.Find(StringDecoder.cor("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().ConnectSocket();
             currentDialog = new ConfirmDialog(true);
-            currentDialog.bec(StringDecoder.cor("eP9cOgKsb4tdolW0ToHZQm+Cpuk6qWEW"), StringDecoder.cor("edKPbTlyLYlkU2etuj3mjyR"));
-            currentDialog.bel(() => { GameObject.Find(StringDecoder.cne("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().BeginPurchase(); });
-            currentDialog.bem(() => { GameObject.Find(StringDecoder.cnf("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().CloseSocket(); });
+            currentDialog.setPromptContent(StringDecoder.cor("eP9cOgKsb4tdolW0ToHZQm+Cpuk6qWEW"), StringDecoder.cor("edKPbTlyLYlkU2etuj3mjyR"));
+            currentDialog.addBtnListener(() => { GameObject.Find(StringDecoder.cne("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().BeginPurchase(); });
+            currentDialog.addConfirmListener(() => { GameObject.Find(StringDecoder.cnf("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().CloseSocket(); });
             return;
         }
         GameObject.Find(StringDecoder.cor("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -882,9 +882,9 @@ public class MainManager : MonoBehaviour {
         if (Preferences.isSeniorAccount && IsAccountValidityConfirmed()) {
             GameObject.Find(StringDecoder.cos("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().ConnectSocket();
             currentDialog = new ConfirmDialog(true);
-            currentDialog.bec(StringDecoder.cos("VHNpemU9NTY+5oKo5bey5oGi5aSN6LSt5Lmw5LqGPC9zaXplPgrmiJHku6zlsIbnu6fnu63ku6XkuJPkuJrlkozor5rmhI/kuLrmgqjmnI3liqHvvIEK5Lmf5Y+v5Lul5YaN5qyh5omT6LWP77yM6K+35oiR5Zad5LiA5p2vMTLlhYPnmoTlkpbllaHlk6Z+"), StringDecoder.cos("jYaN5qyh5omT6LWP"));
-            currentDialog.bel(() => { GameObject.Find(StringDecoder.cng("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().BeginPurchase(); });
-            currentDialog.bem(() => { GameObject.Find(StringDecoder.cnh("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().CloseSocket(); });
+            currentDialog.setPromptContent(StringDecoder.cos("VHNpemU9NTY+5oKo5bey5oGi5aSN6LSt5Lmw5LqGPC9zaXplPgrmiJHku6zlsIbnu6fnu63ku6XkuJPkuJrlkozor5rmhI/kuLrmgqjmnI3liqHvvIEK5Lmf5Y+v5Lul5YaN5qyh5omT6LWP77yM6K+35oiR5Zad5LiA5p2vMTLlhYPnmoTlkpbllaHlk6Z+"), StringDecoder.cos("jYaN5qyh5omT6LWP"));
+            currentDialog.addBtnListener(() => { GameObject.Find(StringDecoder.cng("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().BeginPurchase(); });
+            currentDialog.addConfirmListener(() => { GameObject.Find(StringDecoder.cnh("JWFpbk1hbmFnZXI=")).GetComponent<MusicManager>().CloseSocket(); });
             return;
         }
         ShowCopyKeyDialog();
@@ -895,17 +895,17 @@ public class MainManager : MonoBehaviour {
         ConfirmDialog dialog = new ConfirmDialog(false);
         dialog.bed(StringDecoder.cpf("") + Preferences.AccountToken + StringDecoder.cpf(""), StringDecoder.cpf("hKSN5Yi2"), StringDecoder.cpf("hqGu5a6a"));
         InputField passwordInput = dialog.beg("", StringDecoder.cpf("5beh67+q9I+Y8ViA8W+06hGf5y8u9uMs2Jn2"));
-        dialog.ben();
-        dialog.bel(() => {
+        dialog.SetopenOrDelete();
+        dialog.addBtnListener(() => {
             GUIUtility.systemCopyBuffer = StringDecoder.cnj("gw==") + Preferences.AccountToken + StringDecoder.cnj("ow==");
             new ToastMessage(StringDecoder.cnj(""), false);
         });
-        dialog.bem(() => {
+        dialog.addConfirmListener(() => {
             if (passwordInput.text != "") {
                 if (ObscuredPrefs.HasKey(StringDecoder.cnp(""))) {
                     DateTime lockTime;
                     if (!DateTime.TryParse(ObscuredPrefs.GetString(StringDecoder.cnp(""), ""), out lockTime) || !((DateTime.Now - lockTime).TotalDays > 3d)) {
-                        dialog.beo();
+                        dialog.Close();
                         new ToastMessage(StringDecoder.cnp(""), true);
                         return;
                     }
@@ -923,7 +923,7 @@ public class MainManager : MonoBehaviour {
                     }
                 }
             }
-            dialog.beo();
+            dialog.Close();
         });
     }
 

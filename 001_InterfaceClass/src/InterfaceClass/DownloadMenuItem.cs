@@ -76,12 +76,12 @@ namespace InterfaceClass
             dialog.SetopenOrDelete();        
             GameObject panel = GameObject.Find(StringDecoder.das(""));
             panel.SetActive(false);
-            dialog.SetYesClick(() =>        //设置弹窗上的按钮点击事件以及点击之后的内容
+            dialog.addBtnListener(() =>        //设置弹窗上的按钮点击事件以及点击之后的内容
             {
                 panel.SetActive(true);
                 dialog.Close();
             });
-            dialog.SetNoClick(() =>
+            dialog.addConfirmListener(() =>
             {
                 panel.SetActive(true);
                 string path = Application.persistentDataPath + StringDecoder.dan("") + LocalFileName;

@@ -227,20 +227,20 @@ namespace InterfaceClass
             {
                 if (AngleMath.IsEven(Station.Number))
                 {
-                    baVar.beb(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
+                    baVar.Settitle(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
                 }
                 else
                 {
-                    baVar.beb(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
+                    baVar.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
                 }
             }
             else
             {
-                baVar.beb(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
+                baVar.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
             }
-            baVar.bek();
+            baVar.show();
             ILevelSettingsHost component = GameObject.Find(StringDecoder.dgb("8ZCP6ZSkfvqNjvKU")).GetComponent<ILevelSettingsHost>();
-            baVar.bem(component.bq);
+            baVar.addConfirmListener(component.bq);
         }
         public static void SetContentRoot(Transform a)
         {

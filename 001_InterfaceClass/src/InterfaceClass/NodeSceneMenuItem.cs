@@ -50,12 +50,12 @@ namespace InterfaceClass
             dialog.SetopenOrDelete();
             GameObject panel = GameObject.Find(StringDecoder.dax(""));
             panel.SetActive(false);
-            dialog.SetYesClick(() =>    //设置弹窗按钮点击
+            dialog.addBtnListener(() =>    //设置弹窗按钮点击
             {
                 panel.SetActive(true);
                 dialog.Close();
             });
-            dialog.SetNoClick(() =>
+            dialog.addConfirmListener(() =>
             {
                 panel.SetActive(true);
                 string path = Application.persistentDataPath + StringDecoder.dat("") + LocalFileName;

@@ -245,10 +245,10 @@ namespace InterfaceClass
 		private void OnActionClicked()
 		{
 			ConfirmDialog dialog = new ConfirmDialog(true);
-			dialog.beb(StringDecoder.dfv(""));
-			dialog.bek();
+			dialog.Settitle(StringDecoder.dfv(""));
+			dialog.show();
 			ILevelSettingsHost host = GameObject.Find(StringDecoder.dfv("")).GetComponent<ILevelSettingsHost>();
-			dialog.bem(new UnityAction(host.bq));
+			dialog.addConfirmListener(new UnityAction(host.bq));
 		}
 		public int PointKind;
 		public int SightSlotCount;
