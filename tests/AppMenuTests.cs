@@ -80,7 +80,8 @@ namespace Tests
             try
             {
                 Click(Dialog("MessageDialog").Find("ConfirmButton"));    // agreeing starts the check, 2 s later
-                for (int frame = 0; frame < 1000 && EngineLoop.HasPendingWork; frame++)
+                DateTime giveUp = DateTime.Now.AddSeconds(20);    // the request runs in the background
+                while (EngineLoop.HasPendingWork && DateTime.Now < giveUp)
                 {
                     EngineLoop.RunFrame();
                 }
