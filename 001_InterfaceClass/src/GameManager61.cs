@@ -353,7 +353,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         new ToastMessage(StringDecoder.cdy("5Y2V5L2N5bey55+l5L+u5pS5"), false);
     }
 
-    private void setHierarchy()
+    public void setHierarchy()
     {
         CurrentPage.setHierarchy();
     }
@@ -472,7 +472,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         GeneralCalcuCompute.DigitalRepeatTimes = repeatTimes;
         LevelStation.DigitalRepeatTimes = repeatTimes;
 
-        foreach (Station station in level.GeneralStations)
+        foreach (LevelStation station in level.GeneralStations)
             station.ResizeRepeatData();
     }
 
@@ -574,7 +574,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         GameObject.Find(StringDecoder.ceb("hWFudmFz")).transform.Find(StringDecoder.ceb("")).gameObject.SetActive(false);
     }
 
-    public void ScheduleDelayedRefresh()
+    public void ScheduleRefresh()
     {
         Invoke(StringDecoder.cee(""), 0.05f);
     }
@@ -609,44 +609,44 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ReadSettingsFromDialog()
     {
-        if (settingItems[1].ev == 0)
+        if (settingItems[1].SelectedIndex == 0)
             GeneralCalcuCompute.isCaluclateMode = false;
         else
             GeneralCalcuCompute.isCaluclateMode = true;
-        GeneralCalcuCompute.Type = settingItems[2].ev + 1;
-        if (settingItems[3].ev == 0)
+        GeneralCalcuCompute.Type = settingItems[2].SelectedIndex + 1;
+        if (settingItems[3].SelectedIndex == 0)
             GeneralCalcuCompute.IsCheckAndAlert = true;
         else
             GeneralCalcuCompute.IsCheckAndAlert = false;
 
-        GeneralCalcuCompute.LevelType = settingItems[4].ev + 1;
+        GeneralCalcuCompute.LevelType = settingItems[4].SelectedIndex + 1;
 
         double ruleK = 0d;
-        double.TryParse(settingItems[5].ck, out ruleK);
+        double.TryParse(settingItems[5].Text, out ruleK);
         GeneralCalcuCompute.BackRuleK = ruleK;
-        double.TryParse(settingItems[6].ck, out ruleK);
+        double.TryParse(settingItems[6].Text, out ruleK);
         GeneralCalcuCompute.ForeRuleK = ruleK;
         int repeatTimes;
-        int.TryParse(settingItems[7].ck, out repeatTimes);
+        int.TryParse(settingItems[7].Text, out repeatTimes);
         if (repeatTimes <= 0 || repeatTimes >= 6)
         {
             repeatTimes = 1;
         }
         GeneralCalcuCompute.DigitalRepeatTimes = repeatTimes;
-        GeneralCalcuCompute.ReadingUnit = settingItems[8].ev + 1;
-        if (settingItems[9].ev == 0)
+        GeneralCalcuCompute.ReadingUnit = settingItems[8].SelectedIndex + 1;
+        if (settingItems[9].SelectedIndex == 0)
             GeneralCalcuCompute.Is1CmRule = false;
         else
             GeneralCalcuCompute.Is1CmRule = true;
 
-        GeneralCalcuCompute.Landforms = settingItems[10].ev + 1;
+        GeneralCalcuCompute.Landforms = settingItems[10].SelectedIndex + 1;
 
-        if (settingItems[11].ev == 0)
+        if (settingItems[11].SelectedIndex == 0)
             GeneralCalcuCompute.IsDoubleSetLevel = true;
         else
             GeneralCalcuCompute.IsDoubleSetLevel = false;
 
-        if (settingItems[12].ev == 0)
+        if (settingItems[12].SelectedIndex == 0)
             GeneralCalcuCompute.IsStationNumsAdjust = true;
         else
             GeneralCalcuCompute.IsStationNumsAdjust = false;
@@ -661,7 +661,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void RefreshStations()
     {
         foreach (MenuItem item in stationItems)
-            item.bor();
+            item.UpdateLabel();
     }
 
     private void RefreshAll()
@@ -840,116 +840,116 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         if (GeneralCalcuCompute.isCaluclateMode)
         {
-            settingItems[1].ev = 1;
-            settingItems[1].ck = StringDecoder.cep("");
+            settingItems[1].SelectedIndex = 1;
+            settingItems[1].Text = StringDecoder.cep("");
         }
         else
         {
-            settingItems[1].ev = 0;
-            settingItems[1].ck = StringDecoder.cep("");
+            settingItems[1].SelectedIndex = 0;
+            settingItems[1].Text = StringDecoder.cep("");
         }
-        OnCalculateModeChanged(settingItems[1].ev);
+        OnCalculateModeChanged(settingItems[1].SelectedIndex);
 
         if (GeneralCalcuCompute.Type == 1)
         {
-            settingItems[2].ev = 0;
-            settingItems[2].ck = StringDecoder.cep("");
+            settingItems[2].SelectedIndex = 0;
+            settingItems[2].Text = StringDecoder.cep("");
         }
         else
         {
-            settingItems[2].ev = 1;
-            settingItems[2].ck = StringDecoder.cep("");
+            settingItems[2].SelectedIndex = 1;
+            settingItems[2].Text = StringDecoder.cep("");
         }
 
         if (GeneralCalcuCompute.IsCheckAndAlert)
         {
-            settingItems[3].ev = 0;
-            settingItems[3].ck = StringDecoder.cep("l5iv");
+            settingItems[3].SelectedIndex = 0;
+            settingItems[3].Text = StringDecoder.cep("l5iv");
         }
         else
         {
-            settingItems[3].ev = 1;
-            settingItems[3].ck = StringDecoder.cep("lJCm");
+            settingItems[3].SelectedIndex = 1;
+            settingItems[3].Text = StringDecoder.cep("lJCm");
         }
 
         switch (GeneralCalcuCompute.LevelType)
         {
             case 1:
-                settingItems[4].ev = 0;
-                settingItems[4].ck = StringDecoder.cep("NVMwNQ==");
+                settingItems[4].SelectedIndex = 0;
+                settingItems[4].Text = StringDecoder.cep("NVMwNQ==");
                 break;
             case 2:
-                settingItems[4].ev = 1;
-                settingItems[4].ck = StringDecoder.cep("5Y2B");
+                settingItems[4].SelectedIndex = 1;
+                settingItems[4].Text = StringDecoder.cep("5Y2B");
                 break;
         }
-        OnLevelTypeChanged(settingItems[4].ev);
-        settingItems[5].ck = "" + GeneralCalcuCompute.BackRuleK;
-        settingItems[6].ck = "" + GeneralCalcuCompute.ForeRuleK;
-        settingItems[7].ck = "" + GeneralCalcuCompute.DigitalRepeatTimes;
+        OnLevelTypeChanged(settingItems[4].SelectedIndex);
+        settingItems[5].Text = "" + GeneralCalcuCompute.BackRuleK;
+        settingItems[6].Text = "" + GeneralCalcuCompute.ForeRuleK;
+        settingItems[7].Text = "" + GeneralCalcuCompute.DigitalRepeatTimes;
         switch (GeneralCalcuCompute.ReadingUnit)
         {
             case 1:
-                settingItems[8].ev = 0;
-                settingItems[8].ck = StringDecoder.cep("HG0=");
+                settingItems[8].SelectedIndex = 0;
+                settingItems[8].Text = StringDecoder.cep("HG0=");
                 break;
             case 2:
-                settingItems[8].ev = 1;
-                settingItems[8].ck = StringDecoder.cep("Em0=");
+                settingItems[8].SelectedIndex = 1;
+                settingItems[8].Text = StringDecoder.cep("Em0=");
                 break;
             case 3:
-                settingItems[8].ev = 2;
-                settingItems[8].ck = StringDecoder.cep("FW0=");
+                settingItems[8].SelectedIndex = 2;
+                settingItems[8].Text = StringDecoder.cep("FW0=");
                 break;
         }
         if (GeneralCalcuCompute.Is1CmRule)
         {
-            settingItems[9].ev = 1;
-            settingItems[9].ck = StringDecoder.cep("QGNt");
+            settingItems[9].SelectedIndex = 1;
+            settingItems[9].Text = StringDecoder.cep("QGNt");
         }
         else
         {
-            settingItems[9].ev = 0;
-            settingItems[9].ck = StringDecoder.cep("QS41Y20=");
+            settingItems[9].SelectedIndex = 0;
+            settingItems[9].Text = StringDecoder.cep("QS41Y20=");
         }
 
         if (GeneralCalcuCompute.Landforms == 1)
         {
-            settingItems[10].ev = 0;
-            settingItems[10].ck = StringDecoder.cep("");
+            settingItems[10].SelectedIndex = 0;
+            settingItems[10].Text = StringDecoder.cep("");
         }
         else
         {
-            settingItems[10].ev = 1;
-            settingItems[10].ck = StringDecoder.cep("lLGx5Yy6");
+            settingItems[10].SelectedIndex = 1;
+            settingItems[10].Text = StringDecoder.cep("lLGx5Yy6");
         }
 
         if (GeneralCalcuCompute.IsDoubleSetLevel)
         {
-            settingItems[11].ev = 0;
-            settingItems[11].ck = StringDecoder.cep("l5iv");
+            settingItems[11].SelectedIndex = 0;
+            settingItems[11].Text = StringDecoder.cep("l5iv");
         }
         else
         {
-            settingItems[11].ev = 1;
-            settingItems[11].ck = StringDecoder.cep("lJCm");
+            settingItems[11].SelectedIndex = 1;
+            settingItems[11].Text = StringDecoder.cep("lJCm");
         }
 
         if (GeneralCalcuCompute.IsStationNumsAdjust)
         {
-            settingItems[12].ev = 0;
-            settingItems[12].ck = StringDecoder.cep("l6y3");
+            settingItems[12].SelectedIndex = 0;
+            settingItems[12].Text = StringDecoder.cep("l6y3");
         }
         else
         {
-            settingItems[12].ev = 1;
-            settingItems[12].ck = StringDecoder.cep("l7Sm");
+            settingItems[12].SelectedIndex = 1;
+            settingItems[12].Text = StringDecoder.cep("l7Sm");
         }
 
-        settingItems[1].bgl(new UnityAction<int>(OnCalculateModeChanged));
-        settingItems[2].bgl(new UnityAction<int>(OnRouteTypeChanged));
-        settingItems[4].bgl(new UnityAction<int>(OnLevelTypeChanged));
-        settingItems[7].bgm(new UnityAction<string>(OnDigitalRepeatTimesChanged));
+        settingItems[1].addIndexListener(new UnityAction<int>(OnCalculateModeChanged));
+        settingItems[2].addIndexListener(new UnityAction<int>(OnRouteTypeChanged));
+        settingItems[4].addIndexListener(new UnityAction<int>(OnLevelTypeChanged));
+        settingItems[7].addTextListener(new UnityAction<string>(OnDigitalRepeatTimesChanged));
 
         settingsReady = true;
     }
@@ -1001,7 +1001,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         new ToastMessage(StringDecoder.cen("JE4uQ30u5paH5Lu25omT5byA5oiQ5Yqf77yB"), false);
     }
 
-    public void RemoveCurrentStation()
+    public void RemoveSelectedStation()
     {
         int index = 0;
         foreach (MenuItem item in stationItems)
@@ -1022,7 +1022,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         stationItems.RemoveAt(index);
         for (int i = index; i < StationCount; i++)
         {
-            stationItems[i].bor();
+            stationItems[i].UpdateLabel();
         }
     }
 
@@ -1120,19 +1120,19 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         GeneralCalcuCompute.LevelType = value + 1;
         if (GeneralCalcuCompute.IsDigitalLevel)
         {
-            settingItems[5].bgi(false);
-            settingItems[6].bgi(false);
-            settingItems[9].bgi(false);
-            settingItems[7].bgi(true);
-            foreach (Station station in level.GeneralStations)
+            settingItems[5].setInteractable(false);
+            settingItems[6].setInteractable(false);
+            settingItems[9].setInteractable(false);
+            settingItems[7].setInteractable(true);
+            foreach (LevelStation station in level.GeneralStations)
                 station.ResizeRepeatData();
         }
         else
         {
-            settingItems[5].bgi(true);
-            settingItems[6].bgi(true);
-            settingItems[9].bgi(true);
-            settingItems[7].bgi(false);
+            settingItems[5].setInteractable(true);
+            settingItems[6].setInteractable(true);
+            settingItems[9].setInteractable(true);
+            settingItems[7].setInteractable(false);
         }
     }
 
@@ -1141,11 +1141,11 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (value == 1)
         {
             GeneralCalcuCompute.isCaluclateMode = true;
-            settingItems[7].bgi(false);
-            settingItems[11].ev = 0;
-            settingItems[11].ck = StringDecoder.ces("l6y3");
+            settingItems[7].setInteractable(false);
+            settingItems[11].SelectedIndex = 0;
+            settingItems[11].Text = StringDecoder.ces("l6y3");
 
-            settingItems[11].bgi(false);
+            settingItems[11].setInteractable(false);
 
             if (settingsReady)
             {
@@ -1155,9 +1155,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         else
         {
             GeneralCalcuCompute.isCaluclateMode = false;
-            settingItems[11].bgi(true);
+            settingItems[11].setInteractable(true);
             if (level.getIsDigitalLevel())
-                settingItems[7].bgi(true);
+                settingItems[7].setInteractable(true);
         }
     }
 
@@ -1178,7 +1178,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             RectTransform rootRect = stationRoot as RectTransform;
             rootRect.position = new Vector3(rootRect.position.x - 160f * StationCount, rootRect.position.y, rootRect.position.z);
         }
-        stationItems[StationCount - 2].bor();
+        stationItems[StationCount - 2].UpdateLabel();
     }
 
     private void LoadSettings()

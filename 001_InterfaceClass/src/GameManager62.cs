@@ -442,7 +442,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
     }
 
-    public void RemoveSelectedStationAlt()
+    public void RemoveSelectedStation()
     {
         int index = 0;
 
@@ -468,7 +468,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         for (int p = index; p < ItemCount; p++)
         {
-            m_iv_Ctrl[p].bor();
+            m_iv_Ctrl[p].UpdateLabel();
         }
     }
     #endregion
@@ -490,7 +490,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             rt.position = new Vector3(rt.position.x - 160f * ItemCount, rt.position.y, rt.position.z);
         }
 
-        m_iv_Ctrl[ItemCount - 2].bor();
+        m_iv_Ctrl[ItemCount - 2].UpdateLabel();
     }
 
     public GameObject CreateLevelItem()
@@ -518,7 +518,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         foreach (MenuItem item in m_iv_Ctrl)
         {
-            item.bor();
+            item.UpdateLabel();
         }
     }
 
@@ -528,12 +528,12 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         ShowSharedPanel();
     }
 
-    public void InvokeRefreshDelayed()
+    public void ScheduleRefresh()
     {
         Invoke(StringDecoder.cfm(""), 0.05f);
     }
 
-    private void setHierarchy()
+    public void setHierarchy()
     {
         CurrentPanel.setHierarchy();
     }
@@ -681,119 +681,119 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         if (LevelSurvey2.isCaluclateMode)
         {
-            m_aINs[1].ev = 1;
-            m_aINs[1].ck = StringDecoder.cfx("");
+            m_aINs[1].SelectedIndex = 1;
+            m_aINs[1].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[1].ev = 0;
-            m_aINs[1].ck = StringDecoder.cfx("");
+            m_aINs[1].SelectedIndex = 0;
+            m_aINs[1].Text = StringDecoder.cfx("");
         }
-        OnCalculateModeChanged(m_aINs[1].ev);
+        OnCalculateModeChanged(m_aINs[1].SelectedIndex);
 
         if (LevelSurvey2.Type == 1)
         {
-            m_aINs[2].ev = 0;
-            m_aINs[2].ck = StringDecoder.cfx("");
+            m_aINs[2].SelectedIndex = 0;
+            m_aINs[2].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[2].ev = 1;
-            m_aINs[2].ck = StringDecoder.cfx("");
+            m_aINs[2].SelectedIndex = 1;
+            m_aINs[2].Text = StringDecoder.cfx("");
         }
 
         if (LevelSurvey2.IsCheckAndAlert)
         {
-            m_aINs[3].ev = 0;
-            m_aINs[3].ck = StringDecoder.cfx("L5iv");
+            m_aINs[3].SelectedIndex = 0;
+            m_aINs[3].Text = StringDecoder.cfx("L5iv");
         }
         else
         {
-            m_aINs[3].ev = 1;
-            m_aINs[3].ck = StringDecoder.cfx("LJCm");
+            m_aINs[3].SelectedIndex = 1;
+            m_aINs[3].Text = StringDecoder.cfx("LJCm");
         }
 
         switch (LevelSurvey2.LevelType)
         {
             case 1:
-                m_aINs[4].ev = 0;
-                m_aINs[4].ck = StringDecoder.cfx("jVMx");
+                m_aINs[4].SelectedIndex = 0;
+                m_aINs[4].Text = StringDecoder.cfx("jVMx");
                 break;
             case 2:
-                m_aINs[4].ev = 1;
-                m_aINs[4].ck = StringDecoder.cfx("");
+                m_aINs[4].SelectedIndex = 1;
+                m_aINs[4].Text = StringDecoder.cfx("");
                 break;
         }
-        OnLevelTypeChanged(m_aINs[4].ev);
+        OnLevelTypeChanged(m_aINs[4].SelectedIndex);
 
-        m_aINs[5].ck = Convert.ToString(LevelSurvey2.BackRuleK);
-        m_aINs[6].ck = Convert.ToString(LevelSurvey2.ForeRuleK);
-        m_aINs[7].ck = Convert.ToString(LevelSurvey2.DigitalRepeatTimes);
+        m_aINs[5].Text = Convert.ToString(LevelSurvey2.BackRuleK);
+        m_aINs[6].Text = Convert.ToString(LevelSurvey2.ForeRuleK);
+        m_aINs[7].Text = Convert.ToString(LevelSurvey2.DigitalRepeatTimes);
 
         switch (LevelSurvey2.ReadingUnit)
         {
             case 1:
-                m_aINs[8].ev = 0;
-                m_aINs[8].ck = StringDecoder.cfx("pG0=");
+                m_aINs[8].SelectedIndex = 0;
+                m_aINs[8].Text = StringDecoder.cfx("pG0=");
                 break;
             case 2:
-                m_aINs[8].ev = 1;
-                m_aINs[8].ck = StringDecoder.cfx("qm0=");
+                m_aINs[8].SelectedIndex = 1;
+                m_aINs[8].Text = StringDecoder.cfx("qm0=");
                 break;
             case 3:
-                m_aINs[8].ev = 2;
-                m_aINs[8].ck = StringDecoder.cfx("rW0=");
+                m_aINs[8].SelectedIndex = 2;
+                m_aINs[8].Text = StringDecoder.cfx("rW0=");
                 break;
         }
 
         if (LevelSurvey2.Is1CmRule)
         {
-            m_aINs[9].ev = 1;
-            m_aINs[9].ck = StringDecoder.cfx("+GNt");
+            m_aINs[9].SelectedIndex = 1;
+            m_aINs[9].Text = StringDecoder.cfx("+GNt");
         }
         else
         {
-            m_aINs[9].ev = 0;
-            m_aINs[9].ck = StringDecoder.cfx("+S41Y20=");
+            m_aINs[9].SelectedIndex = 0;
+            m_aINs[9].Text = StringDecoder.cfx("+S41Y20=");
         }
 
         if (LevelSurvey2.Landforms == 1)
         {
-            m_aINs[10].ev = 0;
-            m_aINs[10].ck = StringDecoder.cfx("");
+            m_aINs[10].SelectedIndex = 0;
+            m_aINs[10].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[10].ev = 1;
-            m_aINs[10].ck = StringDecoder.cfx("LLGx5Yy6");
+            m_aINs[10].SelectedIndex = 1;
+            m_aINs[10].Text = StringDecoder.cfx("LLGx5Yy6");
         }
 
         if (LevelSurvey2.IsDoubleSetLevel)
         {
-            m_aINs[11].ev = 0;
-            m_aINs[11].ck = StringDecoder.cfx("L5iv");
+            m_aINs[11].SelectedIndex = 0;
+            m_aINs[11].Text = StringDecoder.cfx("L5iv");
         }
         else
         {
-            m_aINs[11].ev = 1;
-            m_aINs[11].ck = StringDecoder.cfx("LJCm");
+            m_aINs[11].SelectedIndex = 1;
+            m_aINs[11].Text = StringDecoder.cfx("LJCm");
         }
 
         if (LevelSurvey2.IsStationNumsAdjust)
         {
-            m_aINs[12].ev = 0;
-            m_aINs[12].ck = StringDecoder.cfx("");
+            m_aINs[12].SelectedIndex = 0;
+            m_aINs[12].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[12].ev = 1;
-            m_aINs[12].ck = StringDecoder.cfx("");
+            m_aINs[12].SelectedIndex = 1;
+            m_aINs[12].Text = StringDecoder.cfx("");
         }
 
-        m_aINs[1].bgl(OnCalculateModeChanged);
-        m_aINs[2].bgl(OnRouteTypeChanged);
-        m_aINs[4].bgl(OnLevelTypeChanged);
-        m_aINs[7].bgm(OnRepeatTimesChanged);
+        m_aINs[1].addIndexListener(OnCalculateModeChanged);
+        m_aINs[2].addIndexListener(OnRouteTypeChanged);
+        m_aINs[4].addIndexListener(OnLevelTypeChanged);
+        m_aINs[7].addTextListener(OnRepeatTimesChanged);
 
         m_isSettingsReady = true;
     }
@@ -809,7 +809,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ApplySettings()
     {
-        if (m_aINs[1].ev == 0)
+        if (m_aINs[1].SelectedIndex == 0)
         {
             LevelSurvey2.isCaluclateMode = false;
         }
@@ -818,9 +818,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.isCaluclateMode = true;
         }
 
-        LevelSurvey2.Type = m_aINs[2].ev + 1;
+        LevelSurvey2.Type = m_aINs[2].SelectedIndex + 1;
 
-        if (m_aINs[3].ev == 0)
+        if (m_aINs[3].SelectedIndex == 0)
         {
             LevelSurvey2.IsCheckAndAlert = true;
         }
@@ -829,25 +829,25 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.IsCheckAndAlert = false;
         }
 
-        LevelSurvey2.LevelType = m_aINs[4].ev + 1;
+        LevelSurvey2.LevelType = m_aINs[4].SelectedIndex + 1;
 
         double value = 0d;
-        double.TryParse(m_aINs[5].ck, out value);
+        double.TryParse(m_aINs[5].Text, out value);
         LevelSurvey2.BackRuleK = value;
-        double.TryParse(m_aINs[6].ck, out value);
+        double.TryParse(m_aINs[6].Text, out value);
         LevelSurvey2.ForeRuleK = value;
 
         int t;
-        int.TryParse(m_aINs[7].ck, out t);
+        int.TryParse(m_aINs[7].Text, out t);
         if (t <= 0 || t >= 6)
         {
             t = 1;
         }
         LevelSurvey2.DigitalRepeatTimes = t;
 
-        LevelSurvey2.ReadingUnit = m_aINs[8].ev + 1;
+        LevelSurvey2.ReadingUnit = m_aINs[8].SelectedIndex + 1;
 
-        if (m_aINs[9].ev == 0)
+        if (m_aINs[9].SelectedIndex == 0)
         {
             LevelSurvey2.Is1CmRule = false;
         }
@@ -856,9 +856,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.Is1CmRule = true;
         }
 
-        LevelSurvey2.Landforms = m_aINs[10].ev + 1;
+        LevelSurvey2.Landforms = m_aINs[10].SelectedIndex + 1;
 
-        if (m_aINs[11].ev == 0)
+        if (m_aINs[11].SelectedIndex == 0)
         {
             LevelSurvey2.IsDoubleSetLevel = true;
         }
@@ -867,7 +867,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.IsDoubleSetLevel = false;
         }
 
-        if (m_aINs[12].ev == 0)
+        if (m_aINs[12].SelectedIndex == 0)
         {
             LevelSurvey2.IsStationNumsAdjust = true;
         }
@@ -889,10 +889,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (mode == 1)
         {
             LevelSurvey2.isCaluclateMode = true;
-            m_aINs[7].bgi(false);
-            m_aINs[11].ev = 0;
-            m_aINs[11].ck = StringDecoder.cga("");
-            m_aINs[11].bgi(false);
+            m_aINs[7].setInteractable(false);
+            m_aINs[11].SelectedIndex = 0;
+            m_aINs[11].Text = StringDecoder.cga("");
+            m_aINs[11].setInteractable(false);
             if (m_isSettingsReady)
             {
                 new ToastMessage(StringDecoder.cga(""), false);
@@ -901,10 +901,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         else
         {
             LevelSurvey2.isCaluclateMode = false;
-            m_aINs[11].bgi(true);
+            m_aINs[11].setInteractable(true);
             if (calculate_03.getIsDigitalLevel())
             {
-                m_aINs[7].bgi(true);
+                m_aINs[7].setInteractable(true);
             }
         }
     }
@@ -940,21 +940,21 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelSurvey2.LevelType = index + 1;
         if (LevelSurvey2.IsDigital)
         {
-            m_aINs[5].bgi(false);
-            m_aINs[6].bgi(false);
-            m_aINs[9].bgi(false);
-            m_aINs[7].bgi(true);
-            foreach (Station station in calculate_03.Stations)
+            m_aINs[5].setInteractable(false);
+            m_aINs[6].setInteractable(false);
+            m_aINs[9].setInteractable(false);
+            m_aINs[7].setInteractable(true);
+            foreach (LevelStation station in calculate_03.Stations)
             {
                 station.ResizeRepeatData();
             }
         }
         else
         {
-            m_aINs[5].bgi(true);
-            m_aINs[6].bgi(true);
-            m_aINs[9].bgi(true);
-            m_aINs[7].bgi(false);
+            m_aINs[5].setInteractable(true);
+            m_aINs[6].setInteractable(true);
+            m_aINs[9].setInteractable(true);
+            m_aINs[7].setInteractable(false);
         }
     }
 
@@ -969,7 +969,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         LevelSurvey2.DigitalRepeatTimes = times;
         LevelStation.DigitalRepeatTimes = times;
-        foreach (Station station in calculate_03.Stations)
+        foreach (LevelStation station in calculate_03.Stations)
         {
             station.ResizeRepeatData();
         }

@@ -424,10 +424,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (value == 1)
         {
             LevelSurveyCalculator.isCaluclateMode = true;
-            AndroidUniversalSettingsButtons[7].bgi(false);
-            AndroidUniversalSettingsButtons[11].ev = 0;
-            AndroidUniversalSettingsButtons[11].ck = StringDecoder.chi("");
-            AndroidUniversalSettingsButtons[11].bgi(false);
+            AndroidUniversalSettingsButtons[7].setInteractable(false);
+            AndroidUniversalSettingsButtons[11].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[11].Text = StringDecoder.chi("");
+            AndroidUniversalSettingsButtons[11].setInteractable(false);
             if (isCaluclateModeAmending)
             {
                 new ToastMessage(StringDecoder.chi(""), false);
@@ -436,10 +436,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         else
         {
             LevelSurveyCalculator.isCaluclateMode = false;
-            AndroidUniversalSettingsButtons[11].bgi(true);
+            AndroidUniversalSettingsButtons[11].setInteractable(true);
             if (((LevelCalculationInDegree)readingRecord).getIsDigitalLevel())
             {
-                AndroidUniversalSettingsButtons[7].bgi(true);
+                AndroidUniversalSettingsButtons[7].setInteractable(true);
             }
         }
     }
@@ -526,7 +526,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             RectTransform rt = smallOrBigOrinputAreaParentTransform as RectTransform;
             rt.position = new Vector3(rt.position.x - 160f * rowIndex, rt.position.y, rt.position.z);
         }
-        dynamicRowNumberContainer[rowIndex - 2].bor();
+        dynamicRowNumberContainer[rowIndex - 2].UpdateLabel();
     }
 
     public void EnableHierarchy()
@@ -605,7 +605,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         LevelSurveyCalculator.DigitalRepeatTimes = repeatTime;
         LevelStation.DigitalRepeatTimes = repeatTime;
-        foreach (Station station in readingRecord.Stations)
+        foreach (LevelStation station in readingRecord.Stations)
         {
             station.ResizeRepeatData();
         }
@@ -760,7 +760,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dynamicRowNumberContainer.RemoveAt(index);
         for (var i = index; i < rowIndex; i++)
         {
-            dynamicRowNumberContainer[i].bor();
+            dynamicRowNumberContainer[i].UpdateLabel();
         }
     }
 
@@ -824,19 +824,19 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelSurveyCalculator.LevelType = value + 1;
         if (LevelSurveyCalculator.IsDigitalLevel)
         {
-            AndroidUniversalSettingsButtons[5].bgi(false);
-            AndroidUniversalSettingsButtons[6].bgi(false);
-            AndroidUniversalSettingsButtons[7].bgi(true);
-            foreach (Station station in readingRecord.Stations)
+            AndroidUniversalSettingsButtons[5].setInteractable(false);
+            AndroidUniversalSettingsButtons[6].setInteractable(false);
+            AndroidUniversalSettingsButtons[7].setInteractable(true);
+            foreach (LevelStation station in readingRecord.Stations)
             {
                 station.ResizeRepeatData();
             }
         }
         else
         {
-            AndroidUniversalSettingsButtons[5].bgi(true);
-            AndroidUniversalSettingsButtons[6].bgi(true);
-            AndroidUniversalSettingsButtons[7].bgi(false);
+            AndroidUniversalSettingsButtons[5].setInteractable(true);
+            AndroidUniversalSettingsButtons[6].setInteractable(true);
+            AndroidUniversalSettingsButtons[7].setInteractable(false);
         }
     }
 
@@ -1060,7 +1060,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ReadSettingsFromItems()
     {
-        if (AndroidUniversalSettingsButtons[1].ev == 0)
+        if (AndroidUniversalSettingsButtons[1].SelectedIndex == 0)
         {
             LevelSurveyCalculator.isCaluclateMode = false;
         }
@@ -1068,8 +1068,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelSurveyCalculator.isCaluclateMode = true;
         }
-        LevelSurveyCalculator.Type = AndroidUniversalSettingsButtons[2].ev + 1;
-        if (AndroidUniversalSettingsButtons[3].ev == 0)
+        LevelSurveyCalculator.Type = AndroidUniversalSettingsButtons[2].SelectedIndex + 1;
+        if (AndroidUniversalSettingsButtons[3].SelectedIndex == 0)
         {
             LevelSurveyCalculator.IsCheckAndAlert = true;
         }
@@ -1077,21 +1077,21 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelSurveyCalculator.IsCheckAndAlert = false;
         }
-        LevelSurveyCalculator.LevelType = AndroidUniversalSettingsButtons[4].ev + 1;
+        LevelSurveyCalculator.LevelType = AndroidUniversalSettingsButtons[4].SelectedIndex + 1;
         double localK = 0d;
-        double.TryParse(AndroidUniversalSettingsButtons[5].ck, out localK);
+        double.TryParse(AndroidUniversalSettingsButtons[5].Text, out localK);
         LevelSurveyCalculator.BackRuleK = localK;
-        double.TryParse(AndroidUniversalSettingsButtons[6].ck, out localK);
+        double.TryParse(AndroidUniversalSettingsButtons[6].Text, out localK);
         LevelSurveyCalculator.ForeRuleK = localK;
         int repeatTime;
-        int.TryParse(AndroidUniversalSettingsButtons[7].ck, out repeatTime);
+        int.TryParse(AndroidUniversalSettingsButtons[7].Text, out repeatTime);
         if (repeatTime <= 0 || repeatTime >= 6)
         {
             repeatTime = 1;
         }
         LevelSurveyCalculator.DigitalRepeatTimes = repeatTime;
-        LevelSurveyCalculator.ReadingUnit = AndroidUniversalSettingsButtons[8].ev + 1;
-        if (AndroidUniversalSettingsButtons[9].ev == 0)
+        LevelSurveyCalculator.ReadingUnit = AndroidUniversalSettingsButtons[8].SelectedIndex + 1;
+        if (AndroidUniversalSettingsButtons[9].SelectedIndex == 0)
         {
             LevelSurveyCalculator.IsOpticalMicrometer = true;
         }
@@ -1099,8 +1099,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelSurveyCalculator.IsOpticalMicrometer = false;
         }
-        LevelSurveyCalculator.Landforms = AndroidUniversalSettingsButtons[10].ev + 1;
-        if (AndroidUniversalSettingsButtons[11].ev == 0)
+        LevelSurveyCalculator.Landforms = AndroidUniversalSettingsButtons[10].SelectedIndex + 1;
+        if (AndroidUniversalSettingsButtons[11].SelectedIndex == 0)
         {
             LevelSurveyCalculator.IsStationNumsAdjust = true;
         }
@@ -1173,107 +1173,107 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         isCaluclateModeAmending = false;
         if (LevelSurveyCalculator.isCaluclateMode)
         {
-            AndroidUniversalSettingsButtons[1].ev = 1;
-            AndroidUniversalSettingsButtons[1].ck = StringDecoder.chf("");
+            AndroidUniversalSettingsButtons[1].SelectedIndex = 1;
+            AndroidUniversalSettingsButtons[1].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[1].ev = 0;
-            AndroidUniversalSettingsButtons[1].ck = StringDecoder.chf("DYmL6JaE5qih5byP");
+            AndroidUniversalSettingsButtons[1].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[1].Text = StringDecoder.chf("DYmL6JaE5qih5byP");
         }
-        outputData_toggled(AndroidUniversalSettingsButtons[1].ev);
+        outputData_toggled(AndroidUniversalSettingsButtons[1].SelectedIndex);
         if (LevelSurveyCalculator.Type == 1)
         {
-            AndroidUniversalSettingsButtons[2].ev = 0;
-            AndroidUniversalSettingsButtons[2].ck = StringDecoder.chf("");
+            AndroidUniversalSettingsButtons[2].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[2].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[2].ev = 1;
-            AndroidUniversalSettingsButtons[2].ck = StringDecoder.chf("");
+            AndroidUniversalSettingsButtons[2].SelectedIndex = 1;
+            AndroidUniversalSettingsButtons[2].Text = StringDecoder.chf("");
         }
         if (LevelSurveyCalculator.IsCheckAndAlert)
         {
-            AndroidUniversalSettingsButtons[3].ev = 0;
-            AndroidUniversalSettingsButtons[3].ck = StringDecoder.chf("DZiv");
+            AndroidUniversalSettingsButtons[3].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[3].Text = StringDecoder.chf("DZiv");
         }
         else
         {
-            AndroidUniversalSettingsButtons[3].ev = 1;
-            AndroidUniversalSettingsButtons[3].ck = StringDecoder.chf("DpCm");
+            AndroidUniversalSettingsButtons[3].SelectedIndex = 1;
+            AndroidUniversalSettingsButtons[3].Text = StringDecoder.chf("DpCm");
         }
         switch (LevelSurveyCalculator.LevelType)
         {
             case 1:
-                AndroidUniversalSettingsButtons[4].ev = 0;
-                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("r1Mz");
+                AndroidUniversalSettingsButtons[4].SelectedIndex = 0;
+                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("r1Mz");
                 break;
             case 2:
-                AndroidUniversalSettingsButtons[4].ev = 1;
-                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("");
+                AndroidUniversalSettingsButtons[4].SelectedIndex = 1;
+                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("");
                 break;
             case 3:
-                AndroidUniversalSettingsButtons[4].ev = 2;
-                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("r1Mx");
+                AndroidUniversalSettingsButtons[4].SelectedIndex = 2;
+                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("r1Mx");
                 break;
             case 4:
-                AndroidUniversalSettingsButtons[4].ev = 3;
-                AndroidUniversalSettingsButtons[4].ck = StringDecoder.chf("");
+                AndroidUniversalSettingsButtons[4].SelectedIndex = 3;
+                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("");
                 break;
         }
-        levelType_dropdownvalueChanged(AndroidUniversalSettingsButtons[4].ev);
-        AndroidUniversalSettingsButtons[5].ck = LevelSurveyCalculator.BackRuleK + "";
-        AndroidUniversalSettingsButtons[6].ck = LevelSurveyCalculator.ForeRuleK + "";
-        AndroidUniversalSettingsButtons[7].ck = LevelSurveyCalculator.DigitalRepeatTimes + "";
+        levelType_dropdownvalueChanged(AndroidUniversalSettingsButtons[4].SelectedIndex);
+        AndroidUniversalSettingsButtons[5].Text = LevelSurveyCalculator.BackRuleK + "";
+        AndroidUniversalSettingsButtons[6].Text = LevelSurveyCalculator.ForeRuleK + "";
+        AndroidUniversalSettingsButtons[7].Text = LevelSurveyCalculator.DigitalRepeatTimes + "";
         switch (LevelSurveyCalculator.ReadingUnit)
         {
             case 1:
-                AndroidUniversalSettingsButtons[8].ev = 0;
-                AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("hm0=");
+                AndroidUniversalSettingsButtons[8].SelectedIndex = 0;
+                AndroidUniversalSettingsButtons[8].Text = StringDecoder.chf("hm0=");
                 break;
             case 2:
-                AndroidUniversalSettingsButtons[8].ev = 1;
-                AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("iG0=");
+                AndroidUniversalSettingsButtons[8].SelectedIndex = 1;
+                AndroidUniversalSettingsButtons[8].Text = StringDecoder.chf("iG0=");
                 break;
             case 3:
-                AndroidUniversalSettingsButtons[8].ev = 2;
-                AndroidUniversalSettingsButtons[8].ck = StringDecoder.chf("j20=");
+                AndroidUniversalSettingsButtons[8].SelectedIndex = 2;
+                AndroidUniversalSettingsButtons[8].Text = StringDecoder.chf("j20=");
                 break;
         }
         if (LevelSurveyCalculator.IsOpticalMicrometer)
         {
-            AndroidUniversalSettingsButtons[9].ev = 0;
-            AndroidUniversalSettingsButtons[9].ck = StringDecoder.chf("DZiv");
+            AndroidUniversalSettingsButtons[9].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[9].Text = StringDecoder.chf("DZiv");
         }
         else
         {
-            AndroidUniversalSettingsButtons[9].ev = 1;
-            AndroidUniversalSettingsButtons[9].ck = StringDecoder.chf("DpCm");
+            AndroidUniversalSettingsButtons[9].SelectedIndex = 1;
+            AndroidUniversalSettingsButtons[9].Text = StringDecoder.chf("DpCm");
         }
         if (LevelSurveyCalculator.Landforms == 1)
         {
-            AndroidUniversalSettingsButtons[10].ev = 0;
-            AndroidUniversalSettingsButtons[10].ck = StringDecoder.chf("");
+            AndroidUniversalSettingsButtons[10].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[10].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[10].ev = 1;
-            AndroidUniversalSettingsButtons[10].ck = StringDecoder.chf("DrGx5Yy6");
+            AndroidUniversalSettingsButtons[10].SelectedIndex = 1;
+            AndroidUniversalSettingsButtons[10].Text = StringDecoder.chf("DrGx5Yy6");
         }
         if (LevelSurveyCalculator.IsStationNumsAdjust)
         {
-            AndroidUniversalSettingsButtons[11].ev = 0;
-            AndroidUniversalSettingsButtons[11].ck = StringDecoder.chf("");
+            AndroidUniversalSettingsButtons[11].SelectedIndex = 0;
+            AndroidUniversalSettingsButtons[11].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[11].ev = 1;
-            AndroidUniversalSettingsButtons[11].ck = StringDecoder.chf("");
+            AndroidUniversalSettingsButtons[11].SelectedIndex = 1;
+            AndroidUniversalSettingsButtons[11].Text = StringDecoder.chf("");
         }
-        AndroidUniversalSettingsButtons[1].bgl(outputData_toggled);
-        AndroidUniversalSettingsButtons[2].bgl(measurementType_dropdownvalueChanged);
-        AndroidUniversalSettingsButtons[4].bgl(levelType_dropdownvalueChanged);
-        AndroidUniversalSettingsButtons[7].bgm(readingTimes_Changed);
+        AndroidUniversalSettingsButtons[1].addIndexListener(outputData_toggled);
+        AndroidUniversalSettingsButtons[2].addIndexListener(measurementType_dropdownvalueChanged);
+        AndroidUniversalSettingsButtons[4].addIndexListener(levelType_dropdownvalueChanged);
+        AndroidUniversalSettingsButtons[7].addTextListener(readingTimes_Changed);
         isCaluclateModeAmending = true;
     }
 
@@ -1281,7 +1281,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         foreach (MenuItem dr in dynamicRowNumberContainer)
         {
-            dr.bor();
+            dr.UpdateLabel();
         }
     }
 
@@ -1300,7 +1300,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         new ToastMessage(StringDecoder.cgn(""), false);
     }
 
-    private void setHierarchy()
+    public void setHierarchy()
     {
         CurrentPanel.setHierarchy();
     }

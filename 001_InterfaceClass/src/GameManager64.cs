@@ -191,10 +191,10 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		if (a == 1)
 		{
 			Algorithm.LevelSurvey.isCaluclateMode = true;
-			this.settingItems[7].bgi(false);
-			this.settingItems[11].ev = 0;
-			this.settingItems[11].ck = StringDecoder.cir("");
-			this.settingItems[11].bgi(false);
+			this.settingItems[7].setInteractable(false);
+			this.settingItems[11].SelectedIndex = 0;
+			this.settingItems[11].Text = StringDecoder.cir("");
+			this.settingItems[11].setInteractable(false);
 			if (this.settingsReady)
 			{
 				new InterfaceClass.ToastMessage(StringDecoder.cir(""), false);
@@ -203,10 +203,10 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		else
 		{
 			Algorithm.LevelSurvey.isCaluclateMode = false;
-			this.settingItems[11].bgi(true);
+			this.settingItems[11].setInteractable(true);
 			if (this.calculator.getIsDigitalLevel())
 			{
-				this.settingItems[7].bgi(true);
+				this.settingItems[7].setInteractable(true);
 			}
 		}
 	}
@@ -216,19 +216,19 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		Algorithm.LevelSurvey.LevelType = a + 1;
 		if (Algorithm.LevelSurvey.IsCompoundLevelType())
 		{
-			this.settingItems[5].bgi(false);
-			this.settingItems[6].bgi(false);
-			this.settingItems[7].bgi(true);
-			foreach (Algorithm.Station current in this.calculator.Stations)
+			this.settingItems[5].setInteractable(false);
+			this.settingItems[6].setInteractable(false);
+			this.settingItems[7].setInteractable(true);
+			foreach (Algorithm.LevelStation current in this.calculator.Stations)
 			{
 				current.ResizeRepeatData();
 			}
 		}
 		else
 		{
-			this.settingItems[5].bgi(true);
-			this.settingItems[6].bgi(true);
-			this.settingItems[7].bgi(false);
+			this.settingItems[5].setInteractable(true);
+			this.settingItems[6].setInteractable(true);
+			this.settingItems[7].setInteractable(false);
 		}
 	}
 
@@ -243,7 +243,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		}
 		Algorithm.LevelSurvey.DigitalRepeatTimes = num;
 		Algorithm.LevelStation.DigitalRepeatTimes = num;
-		foreach (Algorithm.Station current in this.calculator.Stations)
+		foreach (Algorithm.LevelStation current in this.calculator.Stations)
 		{
 			current.ResizeRepeatData();
 		}
@@ -251,7 +251,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 
 	private void ApplySettings()
 	{
-		if (this.settingItems[1].ev == 0)
+		if (this.settingItems[1].SelectedIndex == 0)
 		{
 			Algorithm.LevelSurvey.isCaluclateMode = false;
 		}
@@ -259,8 +259,8 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			Algorithm.LevelSurvey.isCaluclateMode = true;
 		}
-		Algorithm.LevelSurvey.Type = this.settingItems[2].ev + 1;
-		if (this.settingItems[3].ev == 0)
+		Algorithm.LevelSurvey.Type = this.settingItems[2].SelectedIndex + 1;
+		if (this.settingItems[3].SelectedIndex == 0)
 		{
 			Algorithm.LevelSurvey.IsCheckAndAlert = true;
 		}
@@ -268,21 +268,21 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			Algorithm.LevelSurvey.IsCheckAndAlert = false;
 		}
-		Algorithm.LevelSurvey.LevelType = this.settingItems[4].ev + 1;
+		Algorithm.LevelSurvey.LevelType = this.settingItems[4].SelectedIndex + 1;
 		double num = 0.0;
-		double.TryParse(this.settingItems[5].ck, out num);
+		double.TryParse(this.settingItems[5].Text, out num);
 		Algorithm.LevelSurvey.BackRuleK = num;
-		double.TryParse(this.settingItems[6].ck, out num);
+		double.TryParse(this.settingItems[6].Text, out num);
 		Algorithm.LevelSurvey.ForeRuleK = num;
 		int num2;
-		int.TryParse(this.settingItems[7].ck, out num2);
+		int.TryParse(this.settingItems[7].Text, out num2);
 		if (num2 <= 0 || num2 >= 6)
 		{
 			num2 = 1;
 		}
 		Algorithm.LevelSurvey.DigitalRepeatTimes = num2;
-		Algorithm.LevelSurvey.ReadingUnit = this.settingItems[8].ev + 1;
-		if (this.settingItems[9].ev == 0)
+		Algorithm.LevelSurvey.ReadingUnit = this.settingItems[8].SelectedIndex + 1;
+		if (this.settingItems[9].SelectedIndex == 0)
 		{
 			Algorithm.LevelSurvey.IsOpticalMicrometer = true;
 		}
@@ -290,8 +290,8 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		{
 			Algorithm.LevelSurvey.IsOpticalMicrometer = false;
 		}
-		Algorithm.LevelSurvey.Landforms = this.settingItems[10].ev + 1;
-		if (this.settingItems[11].ev == 0)
+		Algorithm.LevelSurvey.Landforms = this.settingItems[10].SelectedIndex + 1;
+		if (this.settingItems[11].SelectedIndex == 0)
 		{
 			Algorithm.LevelSurvey.IsStationNumsAdjust = true;
 		}
@@ -328,96 +328,96 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.settingsReady = false;
 		if (Algorithm.LevelSurvey.isCaluclateMode)
 		{
-			this.settingItems[1].ev = 1;
-			this.settingItems[1].ck = StringDecoder.cio("");
+			this.settingItems[1].SelectedIndex = 1;
+			this.settingItems[1].Text = StringDecoder.cio("");
 		}
 		else
 		{
-			this.settingItems[1].ev = 0;
-			this.settingItems[1].ck = StringDecoder.cio("vYmL6JaE5qih5byP");
+			this.settingItems[1].SelectedIndex = 0;
+			this.settingItems[1].Text = StringDecoder.cio("vYmL6JaE5qih5byP");
 		}
-		this.OnCalcModeChanged(this.settingItems[1].ev);
+		this.OnCalcModeChanged(this.settingItems[1].SelectedIndex);
 		if (Algorithm.LevelSurvey.Type == 1)
 		{
-			this.settingItems[2].ev = 0;
-			this.settingItems[2].ck = StringDecoder.cio("");
+			this.settingItems[2].SelectedIndex = 0;
+			this.settingItems[2].Text = StringDecoder.cio("");
 		}
 		if (Algorithm.LevelSurvey.IsCheckAndAlert)
 		{
-			this.settingItems[3].ev = 0;
-			this.settingItems[3].ck = StringDecoder.cio("vZiv");
+			this.settingItems[3].SelectedIndex = 0;
+			this.settingItems[3].Text = StringDecoder.cio("vZiv");
 		}
 		else
 		{
-			this.settingItems[3].ev = 1;
-			this.settingItems[3].ck = StringDecoder.cio("vpCm");
+			this.settingItems[3].SelectedIndex = 1;
+			this.settingItems[3].Text = StringDecoder.cio("vpCm");
 		}
 		switch (Algorithm.LevelSurvey.LevelType)
 		{
 		case 1:
-			this.settingItems[4].ev = 0;
-			this.settingItems[4].ck = StringDecoder.cio("H1Mz");
+			this.settingItems[4].SelectedIndex = 0;
+			this.settingItems[4].Text = StringDecoder.cio("H1Mz");
 			break;
 		case 2:
-			this.settingItems[4].ev = 1;
-			this.settingItems[4].ck = StringDecoder.cio("");
+			this.settingItems[4].SelectedIndex = 1;
+			this.settingItems[4].Text = StringDecoder.cio("");
 			break;
 		case 3:
-			this.settingItems[4].ev = 2;
-			this.settingItems[4].ck = StringDecoder.cio("H1Mx");
+			this.settingItems[4].SelectedIndex = 2;
+			this.settingItems[4].Text = StringDecoder.cio("H1Mx");
 			break;
 		case 4:
-			this.settingItems[4].ev = 3;
-			this.settingItems[4].ck = StringDecoder.cio("");
+			this.settingItems[4].SelectedIndex = 3;
+			this.settingItems[4].Text = StringDecoder.cio("");
 			break;
 		}
-		this.OnLevelTypeChanged(this.settingItems[4].ev);
-		this.settingItems[5].ck = string.Concat(Algorithm.LevelSurvey.BackRuleK);
-		this.settingItems[6].ck = string.Concat(Algorithm.LevelSurvey.ForeRuleK);
-		this.settingItems[7].ck = string.Concat(Algorithm.LevelSurvey.DigitalRepeatTimes);
+		this.OnLevelTypeChanged(this.settingItems[4].SelectedIndex);
+		this.settingItems[5].Text = string.Concat(Algorithm.LevelSurvey.BackRuleK);
+		this.settingItems[6].Text = string.Concat(Algorithm.LevelSurvey.ForeRuleK);
+		this.settingItems[7].Text = string.Concat(Algorithm.LevelSurvey.DigitalRepeatTimes);
 		switch (Algorithm.LevelSurvey.ReadingUnit)
 		{
 		case 1:
-			this.settingItems[8].ev = 0;
-			this.settingItems[8].ck = StringDecoder.cio("Nm0=");
+			this.settingItems[8].SelectedIndex = 0;
+			this.settingItems[8].Text = StringDecoder.cio("Nm0=");
 			break;
 		case 2:
-			this.settingItems[8].ev = 1;
-			this.settingItems[8].ck = StringDecoder.cio("OG0=");
+			this.settingItems[8].SelectedIndex = 1;
+			this.settingItems[8].Text = StringDecoder.cio("OG0=");
 			break;
 		case 3:
-			this.settingItems[8].ev = 2;
-			this.settingItems[8].ck = StringDecoder.cio("P20=");
+			this.settingItems[8].SelectedIndex = 2;
+			this.settingItems[8].Text = StringDecoder.cio("P20=");
 			break;
 		}
 		if (Algorithm.LevelSurvey.IsOpticalMicrometer)
 		{
-			this.settingItems[9].ev = 0;
-			this.settingItems[9].ck = StringDecoder.cio("vZiv");
+			this.settingItems[9].SelectedIndex = 0;
+			this.settingItems[9].Text = StringDecoder.cio("vZiv");
 		}
 		if (Algorithm.LevelSurvey.Landforms == 1)
 		{
-			this.settingItems[10].ev = 0;
-			this.settingItems[10].ck = StringDecoder.cio("");
+			this.settingItems[10].SelectedIndex = 0;
+			this.settingItems[10].Text = StringDecoder.cio("");
 		}
 		else
 		{
-			this.settingItems[10].ev = 1;
-			this.settingItems[10].ck = StringDecoder.cio("vrGx5Yy6");
+			this.settingItems[10].SelectedIndex = 1;
+			this.settingItems[10].Text = StringDecoder.cio("vrGx5Yy6");
 		}
 		if (Algorithm.LevelSurvey.IsStationNumsAdjust)
 		{
-			this.settingItems[11].ev = 0;
-			this.settingItems[11].ck = StringDecoder.cio("");
+			this.settingItems[11].SelectedIndex = 0;
+			this.settingItems[11].Text = StringDecoder.cio("");
 		}
 		else
 		{
-			this.settingItems[11].ev = 1;
-			this.settingItems[11].ck = StringDecoder.cio("");
+			this.settingItems[11].SelectedIndex = 1;
+			this.settingItems[11].Text = StringDecoder.cio("");
 		}
-		this.settingItems[1].bgl(new UnityEngine.Events.UnityAction<int>(this.OnCalcModeChanged));
-		this.settingItems[4].bgl(new UnityEngine.Events.UnityAction<int>(this.OnLevelTypeChanged));
-		this.settingItems[7].bgm(new UnityEngine.Events.UnityAction<string>(this.OnRepeatTimesChanged));
+		this.settingItems[1].addIndexListener(new UnityEngine.Events.UnityAction<int>(this.OnCalcModeChanged));
+		this.settingItems[4].addIndexListener(new UnityEngine.Events.UnityAction<int>(this.OnLevelTypeChanged));
+		this.settingItems[7].addTextListener(new UnityEngine.Events.UnityAction<string>(this.OnRepeatTimesChanged));
 		this.settingsReady = true;
 	}
 
@@ -608,7 +608,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	{
 		foreach (InterfaceClass.MenuItem current in this.Items)
 		{
-			current.bor();
+			current.UpdateLabel();
 		}
 	}
 
@@ -705,6 +705,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 				text.text = text.text + this.resultLines[i] + StringDecoder.cie("ew==");
 			}
 		}
+	}
+
+	public void setHierarchy()
+	{
+		this.CurrentPanel.setHierarchy();
 	}
 
 	private void HideInputContent()
@@ -804,7 +809,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		});
 	}
 
-	public void RemoveStation()
+	public void RemoveSelectedStation()
 	{
 		int num = 0;
 		int num2;
@@ -842,8 +847,8 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 	private void AddStationPair()
 	{
 		string text = InterfaceClass.MenuItem.BestScore.Next();
-		Algorithm.Station item = new Algorithm.Station(text + StringDecoder.chv("bo+z"), 0, 1);
-		Algorithm.Station item2 = new Algorithm.Station(text + StringDecoder.chv("brem"), 0, 1);
+		Algorithm.LevelStation item = new Algorithm.LevelStation(text + StringDecoder.chv("bo+z"), 0, 1);
+		Algorithm.LevelStation item2 = new Algorithm.LevelStation(text + StringDecoder.chv("brem"), 0, 1);
 		this.calculator.addNewStation(item, item2);
 		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(3, this.CreateStationItem(), item, null, true);
 		this.Items.Insert(this.StationCount - 3, menuItem);
@@ -857,8 +862,8 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			UnityEngine.RectTransform rectTransform = this.stationContent as UnityEngine.RectTransform;
 			rectTransform.position = new UnityEngine.Vector3(rectTransform.position.x - 160f * this.StationCount, rectTransform.position.y, rectTransform.position.z);
 		}
-		this.Items[this.StationCount - 3].bor();
-		this.Items[this.StationCount - 2].bor();
+		this.Items[this.StationCount - 3].UpdateLabel();
+		this.Items[this.StationCount - 2].UpdateLabel();
 	}
 
 	private void OnShowUnitChanged(bool a)
@@ -1163,13 +1168,13 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.calculator.StartPoint = new Algorithm.LevelSegment(StringDecoder.cin("fk0uQQ=="), 0.0);
 		this.calculator.EndPoint = this.calculator.StartPoint;
 		string text = InterfaceClass.MenuItem.BestScore.Next();
-		Algorithm.Station item = new Algorithm.Station(text + StringDecoder.cin("2Y+z"), 1, 1);
+		Algorithm.LevelStation item = new Algorithm.LevelStation(text + StringDecoder.cin("2Y+z"), 1, 1);
 		this.calculator.Stations.Add(item);
-		Algorithm.Station item2 = new Algorithm.Station(text + StringDecoder.cin("2bem"), 2, 1);
+		Algorithm.LevelStation item2 = new Algorithm.LevelStation(text + StringDecoder.cin("2bem"), 2, 1);
 		this.calculator.Stations.Add(item2);
-		Algorithm.Station item3 = new Algorithm.Station(StringDecoder.cin("cVQ="), 3, 4);
+		Algorithm.LevelStation item3 = new Algorithm.LevelStation(StringDecoder.cin("cVQ="), 3, 4);
 		this.calculator.Stations.Add(item3);
-		Algorithm.Station item4 = new Algorithm.Station(StringDecoder.cin("cVQ="), 4, 4);
+		Algorithm.LevelStation item4 = new Algorithm.LevelStation(StringDecoder.cin("cVQ="), 4, 4);
 		this.calculator.Stations.Add(item4);
 		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
 		this.Items.Add(menuItem);

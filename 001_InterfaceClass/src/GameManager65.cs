@@ -297,7 +297,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             RectTransform oneTrans = verticalTrans as RectTransform;
             oneTrans.position = new Vector3(oneTrans.position.x - 160f * stationAmounts, oneTrans.position.y, oneTrans.position.z);
         }
-        stationList[stationAmounts - 2].setContent();
+        stationList[stationAmounts - 2].UpdateLabel();
     }
 
     public void RemoveSelectedStation()
@@ -319,7 +319,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         stationList[i].RemoveToggle();
         stationList.RemoveAt(i);
         for (int j = i; j < stationAmounts; j++)
-            stationList[j].setContent();
+            stationList[j].UpdateLabel();
     }
 
     void smallResultOutput()
@@ -700,7 +700,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         LevelTraverse.DigitalRepeatTimes = temp;
         LevelStation.DigitalRepeatTimes = temp;
-        foreach (Station ds in calculationStation.Stations)
+        foreach (LevelStation ds in calculationStation.Stations)
         {
             ds.ResizeRepeatData();
         }
@@ -714,7 +714,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             settingItems[5].setInteractable(false);
             settingItems[6].setInteractable(false);
             settingItems[7].setInteractable(true);
-            foreach (Station ds in calculationStation.Stations)
+            foreach (LevelStation ds in calculationStation.Stations)
             {
                 ds.ResizeRepeatData();
             }
@@ -809,7 +809,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         foreach (MenuItem item in stationList)
         {
-            item.setContent();
+            item.UpdateLabel();
         }
     }
 
@@ -823,7 +823,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         Invoke(StringDecoder.DecodeRefreshText(""), 0.05f);
     }
 
-    private void setHierarchy()
+    public void setHierarchy()
     {
         currentPanel.setHierarchy();
     }

@@ -93,8 +93,8 @@ namespace InterfaceClass
         {
             ApplyDisplayMode();
             SetPage(new StationPanel(DisplayMode, this, ContentRoot));
-            Progress.fp();
-            KeyboardManager.keyboardManager.xs();
+            Progress.setHierarchy();
+            KeyboardManager.keyboardManager.createSelectedTransforms();
         }
         public static VerticalLayoutGroup ContentLayout
         {
@@ -240,7 +240,7 @@ namespace InterfaceClass
             }
             baVar.show();
             ILevelSettingsHost component = GameObject.Find(StringDecoder.dgb("8ZCP6ZSkfvqNjvKU")).GetComponent<ILevelSettingsHost>();
-            baVar.addConfirmListener(component.bq);
+            baVar.addConfirmListener(component.RemoveSelectedStation);
         }
         public static void SetContentRoot(Transform a)
         {
@@ -422,8 +422,8 @@ namespace InterfaceClass
         {
             ApplyDisplayMode();
             SetPage(new StationPanel(DisplayMode, this, ContentRoot));
-            Progress.fp();
-            KeyboardManager.keyboardManager.xs();
+            Progress.setHierarchy();
+            KeyboardManager.keyboardManager.createSelectedTransforms();
         }
         public void RefreshLabel()
         {

@@ -248,7 +248,7 @@ namespace InterfaceClass
 			dialog.Settitle(StringDecoder.dfv(""));
 			dialog.show();
 			ILevelSettingsHost host = GameObject.Find(StringDecoder.dfv("")).GetComponent<ILevelSettingsHost>();
-			dialog.addConfirmListener(new UnityAction(host.bq));
+			dialog.addConfirmListener(new UnityAction(host.RemoveSelectedStation));
 		}
 		public int PointKind;
 		public int SightSlotCount;

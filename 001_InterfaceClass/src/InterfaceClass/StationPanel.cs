@@ -270,20 +270,20 @@ namespace InterfaceClass
         {
             CurrentSettings.Name = content;
             source.ParentItem.ItemInfo.Name = content;
-            MenuItem.Progress.gm();
+            MenuItem.Progress.ScheduleRefresh();
         }
 
         void StoreScreenText(string content)
         {
             CurrentSettings.Name = content;
-            MenuItem.Progress.gm();
+            MenuItem.Progress.ScheduleRefresh();
         }
 
         void StoreEndPointNumber(string content)
         {
             CurrentSettings.Name = content;
             MenuItem.LevelCalculator.modifyEndPtNumber(content);
-            MenuItem.Progress.gm();
+            MenuItem.Progress.ScheduleRefresh();
         }
 
         void CreateCableAntennaModeledBlock(TitleRow antennaModelObj, LevelStation propertySource)
@@ -341,7 +341,7 @@ namespace InterfaceClass
                 }
                 isSwitchingPageBlock = true;
             }
-            MenuItem.Progress.gm();
+            MenuItem.Progress.ScheduleRefresh();
         }
 
         void CreateDropdownBlock(DropdownRow blockObj, LevelStation propertySource)
@@ -383,7 +383,7 @@ namespace InterfaceClass
                 propertySource.Name = items[1].dotValue;
 
                 new ToastMessage(StringDecoder.dgc("XuihmeWkseaWueeJjOaTjvWKn+iDveWPr+S7peWPg+iAg+OAgg=="), false);
-                MenuItem.Progress.gm();
+                MenuItem.Progress.ScheduleRefresh();
             }
         }
 
