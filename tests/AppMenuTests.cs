@@ -181,7 +181,7 @@ namespace Tests
             Assert.Same(kept, CoordinateClipboard.GetPoint());
             Assert.Equal("1.5_2_3" + StringDecoder.can("k4Cz"), GUIUtility.systemCopyBuffer);
             CoordinateClipboard.SetLastPoint(new Point3D(4, 5, 6));
-            Assert.Equal("1.5_2_3" + StringDecoder.can("k4Cz"), kept.ToString());    // a point's text is its own
+            Assert.Equal("4_5_6" + StringDecoder.can("k4Cz"), GUIUtility.systemCopyBuffer);
             CoordinateClipboard.Coordinate = new Coordinate(10.25, -3);
             Assert.Equal("(10.25,-3)", GUIUtility.systemCopyBuffer);
             Assert.Equal(10.25, CoordinateClipboard.GetCoordinate().x);

@@ -37,26 +37,26 @@ public class Point3D
 		string text = "";
 		if (InterfaceClass.Preferences.DistanceFlag)
 		{
-			if (this.Y == 0.0 && this.Z == 0.0)
+			if (CoordinateClipboard.Point.Y == 0.0 && CoordinateClipboard.Point.Z == 0.0)
 			{
-				text = Algorithm.AngleMath.FormatRoundedDefault(this.X);
+				text = Algorithm.AngleMath.FormatRoundedDefault(CoordinateClipboard.Point.X);
 			}
 			else
 			{
 				text = string.Concat(new object[]
 				{
-					this.X,
+					CoordinateClipboard.Point.X,
 					"_",
-					this.Y,
+					CoordinateClipboard.Point.Y,
 					"_",
-					this.Z,
+					CoordinateClipboard.Point.Z,
 					StringDecoder.can("k4Cz")
 				});
 			}
 		}
 		else
 		{
-			text = Algorithm.AngleMath.FormatDmsValue(this.X, this.Y, this.Z, true);
+			text = Algorithm.AngleMath.FormatDmsValue(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
 		}
 		return text;
 	}
