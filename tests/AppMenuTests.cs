@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Algorithm;
 using CodeStage.AntiCheat.Storage;
@@ -144,32 +145,42 @@ namespace Tests
                 history.SubmitEntry();
             }
             history.MovePrevious();
-            history.ReplaceCurrent("bx");
+            history.ReplaceCurrent("bx");    // typed key by key
+            history.ReplaceCurrent("bxy");
             history.SubmitEntry();
-            Assert.Equal("a$b$bx$$", history.ToString());
+            Assert.Equal("a$b$bxy$$", history.ToString());
             history.MovePrevious();
-            history.ReplaceCurrent("bx");    // recalled and submitted unchanged: stays the newest
+            history.ReplaceCurrent("bxy");    // recalled and submitted unchanged: stays the newest
             history.SubmitEntry();
-            Assert.Equal("a$b$bx$$", history.ToString());
+            Assert.Equal("a$b$bxy$$", history.ToString());
         }
 
         [Fact]
         public void NumberEntryBuildsNumbersKeyByKey()
         {
-            NumberEntry entry = new NumberEntry();
-            foreach (char key in "12.5s5")
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");    // the keypad's point stays the decimal point
+            try
             {
-                entry.PressKey(key);
+                NumberEntry entry = new NumberEntry();
+                foreach (char key in "12.5s5")
+                {
+                    entry.PressKey(key);
+                }
+                Assert.Equal("12.5", entry.PressKey('.'));    // one decimal point only
+                Assert.True(entry.TryGetValue(out double value));
+                Assert.Equal(12.5, value);
+                Assert.True(NumberEntry.TryEvaluateText("-3/4E2", out value));
+                Assert.Equal(-75.0, value);
+                Assert.True(NumberEntry.TryEvaluateText("1.5/0.5", out value));
+                Assert.Equal(3.0, value);
+                Assert.False(NumberEntry.TryEvaluateText("1/", out value));
+                Assert.Equal(1E-08, value);
             }
-            Assert.Equal("12.5", entry.PressKey('.'));    // one decimal point only
-            Assert.True(entry.TryGetValue(out double value));
-            Assert.Equal(12.5, value);
-            Assert.True(NumberEntry.TryEvaluateText("-3/4E2", out value));
-            Assert.Equal(-75.0, value);
-            Assert.True(NumberEntry.TryEvaluateText("1.5/0.5", out value));
-            Assert.Equal(3.0, value);
-            Assert.False(NumberEntry.TryEvaluateText("1/", out value));
-            Assert.Equal(1E-08, value);
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -182,6 +193,7 @@ namespace Tests
             Assert.Equal("1.5_2_3" + StringDecoder.can("k4Cz"), GUIUtility.systemCopyBuffer);
             CoordinateClipboard.SetLastPoint(new Point3D(4, 5, 6));
             Assert.Equal("4_5_6" + StringDecoder.can("k4Cz"), GUIUtility.systemCopyBuffer);
+            Assert.Equal("7_8_9" + StringDecoder.can("k4Cz"), new Point3D(7, 8, 9).ToString());    // its own point, not the clipboard's
             CoordinateClipboard.Coordinate = new Coordinate(10.25, -3);
             Assert.Equal("(10.25,-3)", GUIUtility.systemCopyBuffer);
             Assert.Equal(10.25, CoordinateClipboard.GetCoordinate().x);

@@ -120,9 +120,12 @@ public class HistoryBuffer
 				return;
 			}
 			// The original is kept so SubmitEntry can restore it and store the edited text as a
-			// new entry.
-			savedEntry = (string)entries[position].Clone();
-			savedIndex = position;
+			// new entry; a further edit of the same entry keeps the first original.
+			if (savedIndex != position)
+			{
+				savedEntry = (string)entries[position].Clone();
+				savedIndex = position;
+			}
 			entries[position] = entry;
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 public class NumberEntry
 {
@@ -94,7 +95,7 @@ public class NumberEntry
 					hasDecimalPoint = true;
 				}
 			}
-			else if (isFraction && !hasDoubleDecimal)
+			else if (isFraction && !hasDoubleDecimal && Text.IndexOf('.') < Text.IndexOf('/'))
 			{
 				Text += key;
 				hasDoubleDecimal = true;
@@ -145,7 +146,7 @@ public class NumberEntry
 					});
 					if (array2.Length == 2)
 					{
-						value = double.Parse(array2[0]) / double.Parse(array2[1]) * Math.Pow(10.0, double.Parse(array[1]));
+						value = double.Parse(array2[0], CultureInfo.InvariantCulture) / double.Parse(array2[1], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(array[1], CultureInfo.InvariantCulture));
 					}
 					else
 					{
@@ -153,12 +154,12 @@ public class NumberEntry
 						{
 							'/'
 						});
-						value = double.Parse(array[0]) * Math.Pow(10.0, double.Parse(array3[0])) / double.Parse(array3[1]);
+						value = double.Parse(array[0], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(array3[0], CultureInfo.InvariantCulture)) / double.Parse(array3[1], CultureInfo.InvariantCulture);
 					}
 				}
 				else
 				{
-					value = double.Parse(array[0]) * Math.Pow(10.0, double.Parse(array[1]));
+					value = double.Parse(array[0], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(array[1], CultureInfo.InvariantCulture));
 				}
 			}
 			else if (isFraction)
@@ -167,11 +168,11 @@ public class NumberEntry
 				{
 					'/'
 				});
-				value = double.Parse(array4[0]) / double.Parse(array4[1]);
+				value = double.Parse(array4[0], CultureInfo.InvariantCulture) / double.Parse(array4[1], CultureInfo.InvariantCulture);
 			}
 			else
 			{
-				value = double.Parse(Text);
+				value = double.Parse(Text, CultureInfo.InvariantCulture);
 			}
 		}
 		catch (Exception)
@@ -266,7 +267,7 @@ public class NumberEntry
 			return true;
 		}
 		double value2;
-		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, out value2))
+		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value2))
 		{
 			if (KeyboardManager.keyboardManager.currentInput.bv && value2 < 0.0)
 			{

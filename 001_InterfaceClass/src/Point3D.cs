@@ -8,26 +8,26 @@ public class Point3D
 		string text = "";
 		if (InterfaceClass.Preferences.DistanceFlag)
 		{
-			if (CoordinateClipboard.Point.Y == 0.0 && CoordinateClipboard.Point.Z == 0.0)
+			if (Y == 0.0 && Z == 0.0)
 			{
-				text = Algorithm.AngleMath.FormatRoundedDefault(CoordinateClipboard.Point.X);
+				text = Algorithm.AngleMath.FormatRoundedDefault(X);
 			}
 			else
 			{
 				text = string.Concat(new object[]
 				{
-					CoordinateClipboard.Point.X,
+					X,
 					"_",
-					CoordinateClipboard.Point.Y,
+					Y,
 					"_",
-					CoordinateClipboard.Point.Z,
+					Z,
 					StringDecoder.can("k4Cz")
 				});
 			}
 		}
 		else
 		{
-			text = Algorithm.AngleMath.FormatDmsValue(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
+			text = Algorithm.AngleMath.FormatDmsValue(X, Y, Z, true);
 		}
 		return text;
 	}
@@ -37,26 +37,26 @@ public class Point3D
 		string text = "";
 		if (InterfaceClass.Preferences.DistanceFlag)
 		{
-			if (CoordinateClipboard.Point.Y == 0.0 && CoordinateClipboard.Point.Z == 0.0)
+			if (Y == 0.0 && Z == 0.0)
 			{
-				text = Algorithm.AngleMath.FormatRoundedDefault(CoordinateClipboard.Point.X);
+				text = Algorithm.AngleMath.FormatRoundedDefault(X);
 			}
 			else
 			{
 				text = string.Concat(new object[]
 				{
-					CoordinateClipboard.Point.X,
+					X,
 					"_",
-					CoordinateClipboard.Point.Y,
+					Y,
 					"_",
-					CoordinateClipboard.Point.Z,
+					Z,
 					StringDecoder.can("k4Cz")
 				});
 			}
 		}
 		else
 		{
-			text = Algorithm.AngleMath.FormatDmsValue(CoordinateClipboard.Point.X, CoordinateClipboard.Point.Y, CoordinateClipboard.Point.Z, true);
+			text = Algorithm.AngleMath.FormatDmsValue(X, Y, Z, true);
 		}
 		return text;
 	}

@@ -355,7 +355,7 @@ namespace InterfaceClass
             }
 
             // 输入距离
-            if (PointKind != LevelTypes.DifferenceHeight && IsInputDistance)
+            if ((PointKind == LevelTypes.OneSight || PointKind == LevelTypes.TwoSight) && IsInputDistance)
             {
                 double result1 = 0;
                 if (KeyboardInputField.isEnabled)
@@ -490,7 +490,7 @@ namespace InterfaceClass
             }
 
             // 输入距离
-            if (PointKind != LevelTypes.DifferenceHeight && IsInputDistance)
+            if ((PointKind == LevelTypes.OneSight || PointKind == LevelTypes.TwoSight) && IsInputDistance)
             {
                 double result1 = 0;
                 if (KeyboardInputField.isEnabled)

@@ -552,7 +552,7 @@ public static class Preferences
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     double fh_allow1 = 50;
-                    double.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out fh_allow1);
+                    if (!double.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out fh_allow1)) fh_allow1 = 50;
                     TraverseAdjustment.fh_allow = fh_allow1;
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
@@ -560,7 +560,7 @@ public static class Preferences
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     int i = 0;
-                    int.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out i);
+                    i = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                     observeOrderValue = i;
                 }
                 if (!ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl(""))) {
@@ -651,7 +651,7 @@ public static class Preferences
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     double fh_allow2 = 50;
-                    double.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out fh_allow2);
+                    if (!double.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out fh_allow2)) fh_allow2 = 50;
                     TraverseAdjustment.fh_allow = fh_allow2;
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
@@ -659,7 +659,7 @@ public static class Preferences
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
                     int j = 0;
-                    int.TryParse(PlayerPrefs.GetString(StringDecoder.dhl("")), out j);
+                    j = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                     observeOrderValue = j;
                 }
                 if (!ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl(""))) {
