@@ -46,5 +46,20 @@ namespace Tests
             Assert.Equal("cm", m.Groups["unit"].Value);
             Assert.Equal("(a|b)", new RegexBuilder("a").Or("b").Value());
         }
+
+        [Fact]
+        public void OperatorPatternsLeaveOutDecimalPointAndComma()
+        {
+            Assert.DoesNotMatch(RegexModel.MathematicalOperatorPattern(), "1.5,2");
+            Assert.Matches(RegexModel.Only(RegexModel.NonMathematicalOperatorPattern()), ".");
+            Assert.DoesNotMatch(RegexModel.Only(RegexModel.SimpleExpressionPattern()), "1,5");
+            Assert.Matches(RegexModel.Only(RegexModel.SimpleExpressionPattern()), "1.5*2-3");
+        }
+
+        [Fact]
+        public void CombineOfThreeJoinsAdjacentPairs()
+        {
+            Assert.Matches(RegexModel.Only(RegexModel.Combine("n", "a", "b", "c")), "bc");
+        }
     }
 }

@@ -56,10 +56,10 @@ namespace RegexModeling
         //don't more than three patterns
         public static string Combine(string name, string p1, string p2, string p3)
         {
-            // Alternatives are single patterns and pairs, with no three-piece concatenation, so
-            // "abc" matches only as far as one of p1, p2, p3.
+            // Alternatives are single patterns, then joined pairs, with no three-piece concatenation;
+            // the singles are tried first, so a pair is taken where a later constraint needs it.
             return Create(name, Or(p1, p2, p3,
-                                   Or(p1, p2), Or(p1, p3), Or(p2, p3)));
+                                   p1 + p2, p1 + p3, p2 + p3));
         }
 
 
@@ -348,7 +348,7 @@ namespace RegexModeling
 
         public static string MathematicalOperatorPattern()
         {
-            return @"[+-/*//\\\\/%/^]";
+            return @"[+\-/*//\\\\/%/^]";
         }
 
         public static string MathematicalOperatorPattern(string name)
@@ -359,7 +359,7 @@ namespace RegexModeling
  
         public static string NonMathematicalOperatorPattern()
         {
-            return @"[^+-/*//\\\\/%/^]";
+            return @"[^+\-/*//\\\\/%/^]";
         }
 
         public static string NonMathematicalOperatorPattern(string name)
