@@ -61,5 +61,14 @@ namespace Tests
         {
             Assert.Matches(RegexModel.Only(RegexModel.Combine("n", "a", "b", "c")), "bc");
         }
+
+        [Fact]
+        public void ContentWithoutPartnerIsEmpty()
+        {
+            var tags = new TagMatching(new MatchingString());
+            Assert.Equal("", tags.GetMatchingContent("x<b>y", 1));
+            Assert.Equal("", tags.GetMatchingContent("ab", 0));
+            Assert.Equal("", new BracketMatching(new MatchingChar()).GetContent("f(a", 1));
+        }
     }
 }

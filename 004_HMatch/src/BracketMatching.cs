@@ -46,6 +46,7 @@ namespace HMatch
         public string GetContent(string str, int CurrentIndex)
         {
             int endIndex = GetMatchingIndex(str, CurrentIndex);
+            if (endIndex == -1) return "";
             // Works in both directions: for "a(bc)" from index 1, the partner is 4, giving "bc"
             // between them.
             return str.Substring(Math.Min(endIndex, CurrentIndex) + 1, Math.Abs(endIndex - CurrentIndex) - 1);

@@ -18,6 +18,7 @@ namespace HMatch
 			string tag = matchingStr_.ExtractTag (str, CurrentIndex);
 			string match = matchingStr_.GetMatchingTag (tag);
 			int endIndex = GetMatchingIndex (str, CurrentIndex);
+			if (endIndex == -1) return "";
 
 			// Backward matches begin at the opening tag, so its length is skipped before the
 			// content.
