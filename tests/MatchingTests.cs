@@ -46,5 +46,29 @@ namespace Tests
             Assert.Equal("cm", m.Groups["unit"].Value);
             Assert.Equal("(a|b)", new RegexBuilder("a").Or("b").Value());
         }
+
+        [Fact]
+        public void OperatorPatternsLeaveOutDecimalPointAndComma()
+        {
+            Assert.DoesNotMatch(RegexModel.MathematicalOperatorPattern(), "1.5,2");
+            Assert.Matches(RegexModel.Only(RegexModel.NonMathematicalOperatorPattern()), ".");
+            Assert.DoesNotMatch(RegexModel.Only(RegexModel.SimpleExpressionPattern()), "1,5");
+            Assert.Matches(RegexModel.Only(RegexModel.SimpleExpressionPattern()), "1.5*2-3");
+        }
+
+        [Fact]
+        public void CombineOfThreeJoinsAdjacentPairs()
+        {
+            Assert.Matches(RegexModel.Only(RegexModel.Combine("n", "a", "b", "c")), "bc");
+        }
+
+        [Fact]
+        public void ContentWithoutPartnerIsEmpty()
+        {
+            var tags = new TagMatching(new MatchingString());
+            Assert.Equal("", tags.GetMatchingContent("x<b>y", 1));
+            Assert.Equal("", tags.GetMatchingContent("ab", 0));
+            Assert.Equal("", new BracketMatching(new MatchingChar()).GetContent("f(a", 1));
+        }
     }
 }
