@@ -1010,9 +1010,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
             ++index;
         }
-        if (index < 0)
+        if (index < 1 || index >= StationCount - 1)
         {
-            index = 0;
+            return;
         }
 
         stationItems[index].Toggle.isOn = false;

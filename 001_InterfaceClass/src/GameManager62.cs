@@ -454,6 +454,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             }
             index++;
         }
+        if (index < 1 || index >= ItemCount - 1)
+        {
+            return;
+        }
 
         //跳转上一个//
         m_iv_Ctrl[index].Toggle.isOn = false;

@@ -748,9 +748,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             }
             index++;
         }
-        if (index < 0)
+        if (index < 1 || index >= rowIndex - 1)
         {
-            index = 0;
+            return;
         }
 
         dynamicRowNumberContainer[index].Toggle.isOn = false;

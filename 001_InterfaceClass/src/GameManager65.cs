@@ -309,8 +309,8 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
             i++;
         }
-        if (i < 0)
-            i = 0;
+        if (i < 1 || i >= stationAmounts - 1)
+            return;
 
         stationList[i].Toggle.isOn = false;
         stationList[i - 1].Toggle.isOn = true;
