@@ -1176,7 +1176,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (StationCount > 5)
         {
             RectTransform rootRect = stationRoot as RectTransform;
-            rootRect.position = new Vector3(rootRect.position.x - 160f * StationCount, rootRect.position.y, rootRect.position.z);
+            rootRect.position = new Vector3(rootRect.position.x - 160f, rootRect.position.y, rootRect.position.z);
         }
         stationItems[StationCount - 2].UpdateLabel();
     }

@@ -491,7 +491,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (ItemCount > 5)
         {
             RectTransform rt = m_ts_TranslateAll as RectTransform;
-            rt.position = new Vector3(rt.position.x - 160f * ItemCount, rt.position.y, rt.position.z);
+            rt.position = new Vector3(rt.position.x - 160f, rt.position.y, rt.position.z);
         }
 
         m_iv_Ctrl[ItemCount - 2].UpdateLabel();

@@ -524,7 +524,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (rowIndex > 5)
         {
             RectTransform rt = smallOrBigOrinputAreaParentTransform as RectTransform;
-            rt.position = new Vector3(rt.position.x - 160f * rowIndex, rt.position.y, rt.position.z);
+            rt.position = new Vector3(rt.position.x - 160f, rt.position.y, rt.position.z);
         }
         dynamicRowNumberContainer[rowIndex - 2].UpdateLabel();
     }

@@ -295,7 +295,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (stationAmounts > 5)
         {
             RectTransform oneTrans = verticalTrans as RectTransform;
-            oneTrans.position = new Vector3(oneTrans.position.x - 160f * stationAmounts, oneTrans.position.y, oneTrans.position.z);
+            oneTrans.position = new Vector3(oneTrans.position.x - 160f, oneTrans.position.y, oneTrans.position.z);
         }
         stationList[stationAmounts - 2].UpdateLabel();
     }
