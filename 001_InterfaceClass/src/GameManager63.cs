@@ -856,6 +856,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlNodeList[cnlength - 3].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.Suffix;
         xmlNodeList[cnlength - 2].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.Prefix;
         xmlNodeList[cnlength - 1].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.Suffix;
+        xmlDocument.Save(savePath);
         WriteAutoSave();
         MenuItem.ClearCurrent();
         StationPanel.ClearScreenStack();

@@ -1170,6 +1170,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         nodeList[index - 3].Attributes["DataStyle"].Value = MenuItem.BestScore.Suffix;
         nodeList[index - 2].Attributes["DataStyle"].Value = MenuItem.LastScore.Prefix;
         nodeList[index - 1].Attributes["DataStyle"].Value = MenuItem.LastScore.Suffix;
+        xmlDoc.Save(fileUrl);
 
         SaveRecordFile();//自动保存
         MenuItem.ClearCurrent();
