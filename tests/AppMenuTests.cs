@@ -69,6 +69,18 @@ namespace Tests
         }
 
         [Fact]
+        public void DecliningThePrivacyPolicyIsNotTakenAsConsent()
+        {
+            Preferences.isAgreePrivacyPolicy = false;
+            StartMenu();
+            Click(Dialog("MessageDialog").Find("CancelButton"));
+            Assert.Null(Dialog("MessageDialog"));
+            Assert.False(Preferences.isAgreePrivacyPolicy);
+            StartMenu();
+            Assert.NotNull(Dialog("MessageDialog"));    // asked again at the next start
+        }
+
+        [Fact]
         public void UpdateCheckFailsQuietlyWithoutANetwork()
         {
             Preferences.isAgreePrivacyPolicy = false;

@@ -139,7 +139,7 @@ public class MainManager : MonoBehaviour {
             StartCoroutine(CheckForUpdate());
         });
         privacyDialog.addCancelListener(() => {
-            Preferences.isAgreePrivacyPolicy = true;
+            Preferences.isAgreePrivacyPolicy = false;
             privacyDialog.close();
         });
     }
