@@ -378,7 +378,7 @@ public class MainManager : MonoBehaviour {
                 if (int.TryParse(configArr[2], out updateInterval)) { PlayerPrefs.SetInt(StringDecoder.cnt("6ZWu7YSYOp+L9AlRxTVBG7BwRA"), updateInterval); }
                 if (IsAppNewVersion(configArr[1])) {
                     DateTime aTime;
-                    if (!DateTime.TryParse(PlayerPrefs.GetString(StringDecoder.cnt("emF0ZVRpbWU=")), out aTime)) { aTime = DateTime.Now; }
+                    if (!DateTime.TryParse(PlayerPrefs.GetString(StringDecoder.cnt("emF0ZVRpbWU=")), out aTime)) { aTime = DateTime.MinValue; }
                     if ((DateTime.Now - aTime).TotalDays > 7d) {
                         MessageDialog updateDialog = new MessageDialog(StringDecoder.cnt(""), StringDecoder.cnt(""), true);
                         updateDialog.addTitle(StringDecoder.cnt("4rAy6ao0qsUdy1woZqFWViw="));
