@@ -24,7 +24,7 @@ public class GameManagerHelper : MonoBehaviour
 
 	private float edgeDivisor = 10f;
 
-	private float maxVerticalOffset = (float)Screen.height / 8f;
+	private float maxVerticalOffset;
 
 	private float quickSwipeTime = 0.1f;
 
@@ -38,6 +38,7 @@ public class GameManagerHelper : MonoBehaviour
 
 	private void Awake()
 	{
+		this.maxVerticalOffset = (float)Screen.height / 8f;
 		Component component = base.gameObject.AddComponent(Type.GetType(GameManagerHelper.ScriptName));
 		this.autoSaveItem = (component as InterfaceClass.AutoSaveItem);
 		this.clickableItem = (component as InterfaceClass.ClickableItem);

@@ -51,7 +51,7 @@ public class MainManager : MonoBehaviour {
     private static int failedPasswordCount = 0;
     readonly ObscuredString secureValue = StringDecoder.cpl("5a2Y5Zyo");
     private float sWidth = 10f;
-    private float sHeight = Screen.height / 8f;
+    private float sHeight;
     float touchTime = 0.1f;
 
     public int ItemCount { get { return items.Length; } }
@@ -66,6 +66,7 @@ public class MainManager : MonoBehaviour {
 
     void Awake() {
         mainManager = this;
+        sHeight = Screen.height / 8f;
         isResourceContent = false;
         itemAImage = SurveyHelpers.LoadPlainSprite(StringDecoder.cnu("/246QIye52HV66A4"));
         itemBImage = SurveyHelpers.LoadPlainSprite(StringDecoder.cnu("/246QURJ8YyXqeC5"));
