@@ -1010,9 +1010,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
             ++index;
         }
-        if (index < 0)
+        if (index < 1 || index >= StationCount - 1)
         {
-            index = 0;
+            return;
         }
 
         stationItems[index].Toggle.isOn = false;
@@ -1176,7 +1176,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (StationCount > 5)
         {
             RectTransform rootRect = stationRoot as RectTransform;
-            rootRect.position = new Vector3(rootRect.position.x - 160f * StationCount, rootRect.position.y, rootRect.position.z);
+            rootRect.position = new Vector3(rootRect.position.x - 160f, rootRect.position.y, rootRect.position.z);
         }
         stationItems[StationCount - 2].UpdateLabel();
     }

@@ -524,7 +524,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (rowIndex > 5)
         {
             RectTransform rt = smallOrBigOrinputAreaParentTransform as RectTransform;
-            rt.position = new Vector3(rt.position.x - 160f * rowIndex, rt.position.y, rt.position.z);
+            rt.position = new Vector3(rt.position.x - 160f, rt.position.y, rt.position.z);
         }
         dynamicRowNumberContainer[rowIndex - 2].UpdateLabel();
     }
@@ -748,9 +748,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             }
             index++;
         }
-        if (index < 0)
+        if (index < 1 || index >= rowIndex - 1)
         {
-            index = 0;
+            return;
         }
 
         dynamicRowNumberContainer[index].Toggle.isOn = false;
@@ -856,6 +856,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlNodeList[cnlength - 3].Attributes[StringDecoder.cgz("")].Value = MenuItem.BestScore.Suffix;
         xmlNodeList[cnlength - 2].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.Prefix;
         xmlNodeList[cnlength - 1].Attributes[StringDecoder.cgz("")].Value = MenuItem.LastScore.Suffix;
+        xmlDocument.Save(savePath);
         WriteAutoSave();
         MenuItem.ClearCurrent();
         StationPanel.ClearScreenStack();

@@ -295,7 +295,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (stationAmounts > 5)
         {
             RectTransform oneTrans = verticalTrans as RectTransform;
-            oneTrans.position = new Vector3(oneTrans.position.x - 160f * stationAmounts, oneTrans.position.y, oneTrans.position.z);
+            oneTrans.position = new Vector3(oneTrans.position.x - 160f, oneTrans.position.y, oneTrans.position.z);
         }
         stationList[stationAmounts - 2].UpdateLabel();
     }
@@ -309,8 +309,8 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 break;
             i++;
         }
-        if (i < 0)
-            i = 0;
+        if (i < 1 || i >= stationAmounts - 1)
+            return;
 
         stationList[i].Toggle.isOn = false;
         stationList[i - 1].Toggle.isOn = true;
@@ -1170,6 +1170,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         nodeList[index - 3].Attributes["DataStyle"].Value = MenuItem.BestScore.Suffix;
         nodeList[index - 2].Attributes["DataStyle"].Value = MenuItem.LastScore.Prefix;
         nodeList[index - 1].Attributes["DataStyle"].Value = MenuItem.LastScore.Suffix;
+        xmlDoc.Save(fileUrl);
 
         SaveRecordFile();//自动保存
         MenuItem.ClearCurrent();

@@ -51,7 +51,7 @@ public class MainManager : MonoBehaviour {
     private static int failedPasswordCount = 0;
     readonly ObscuredString secureValue = StringDecoder.cpl("5a2Y5Zyo");
     private float sWidth = 10f;
-    private float sHeight = Screen.height / 8f;
+    private float sHeight;
     float touchTime = 0.1f;
 
     public int ItemCount { get { return items.Length; } }
@@ -66,6 +66,7 @@ public class MainManager : MonoBehaviour {
 
     void Awake() {
         mainManager = this;
+        sHeight = Screen.height / 8f;
         isResourceContent = false;
         itemAImage = SurveyHelpers.LoadPlainSprite(StringDecoder.cnu("/246QIye52HV66A4"));
         itemBImage = SurveyHelpers.LoadPlainSprite(StringDecoder.cnu("/246QURJ8YyXqeC5"));
@@ -139,7 +140,7 @@ public class MainManager : MonoBehaviour {
             StartCoroutine(CheckForUpdate());
         });
         privacyDialog.addCancelListener(() => {
-            Preferences.isAgreePrivacyPolicy = true;
+            Preferences.isAgreePrivacyPolicy = false;
             privacyDialog.close();
         });
     }
@@ -378,7 +379,7 @@ public class MainManager : MonoBehaviour {
                 if (int.TryParse(configArr[2], out updateInterval)) { PlayerPrefs.SetInt(StringDecoder.cnt("6ZWu7YSYOp+L9AlRxTVBG7BwRA"), updateInterval); }
                 if (IsAppNewVersion(configArr[1])) {
                     DateTime aTime;
-                    if (!DateTime.TryParse(PlayerPrefs.GetString(StringDecoder.cnt("emF0ZVRpbWU=")), out aTime)) { aTime = DateTime.Now; }
+                    if (!DateTime.TryParse(PlayerPrefs.GetString(StringDecoder.cnt("emF0ZVRpbWU=")), out aTime)) { aTime = DateTime.MinValue; }
                     if ((DateTime.Now - aTime).TotalDays > 7d) {
                         MessageDialog updateDialog = new MessageDialog(StringDecoder.cnt(""), StringDecoder.cnt(""), true);
                         updateDialog.addTitle(StringDecoder.cnt("4rAy6ao0qsUdy1woZqFWViw="));
