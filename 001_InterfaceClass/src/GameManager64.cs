@@ -821,6 +821,10 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			}
 			num++;
 		}
+		if (num < 1 || num + (Algorithm.AngleMath.IsEven(num) ? 0 : 1) >= this.StationCount)
+		{
+			return;
+		}
 		if (Algorithm.AngleMath.IsEven(num))
 		{
 			num2 = num - 1;
@@ -860,7 +864,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		if (this.StationCount > 5)
 		{
 			UnityEngine.RectTransform rectTransform = this.stationContent as UnityEngine.RectTransform;
-			rectTransform.position = new UnityEngine.Vector3(rectTransform.position.x - 160f * this.StationCount, rectTransform.position.y, rectTransform.position.z);
+			rectTransform.position = new UnityEngine.Vector3(rectTransform.position.x - 160f * 2, rectTransform.position.y, rectTransform.position.z);
 		}
 		this.Items[this.StationCount - 3].UpdateLabel();
 		this.Items[this.StationCount - 2].UpdateLabel();
