@@ -57,6 +57,7 @@ namespace Tests
             var simple = new SimpleFormulaValidator();
             Assert.True(simple.Validate("1+2*3/4-1.5"));
             Assert.False(simple.Validate("2**3"));
+            Assert.Empty(container.Resolve<IParenthesesExtractor>().Extract("1+2"));
         }
     }
 }

@@ -23,7 +23,7 @@ namespace FormulaLib
             // IsExtractable first.
             if (validator.Validate(s))
             {
-                for (int i = startIndex; i < s.Length; i++)
+                for (int i = startIndex; startIndex != -1 && i < s.Length; i++)
                 {
                     int beginIndex = s.IndexOf('(', i);
                     int endIndex = matcingIndexFinder.GetMatchingIndex(s, beginIndex);
