@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using FormulaLib;
 using FormulaLib.Classes;
@@ -58,6 +60,21 @@ namespace Tests
             Assert.True(simple.Validate("1+2*3/4-1.5"));
             Assert.False(simple.Validate("2**3"));
             Assert.Empty(container.Resolve<IParenthesesExtractor>().Extract("1+2"));
+        }
+
+        // A sign after leading spaces is peeled once; a minus in an exponent belongs to the number.
+        [Theory]
+        [InlineData(" -5", -5)]
+        [InlineData("1e-5", 1e-5)]
+        [InlineData("-1e-5", -1e-5)]
+        public void UnaryOperatorReadsSignedNumbers(string s, double expected)
+        {
+            var type = typeof(FormulaEvaluator).Assembly.GetType("FormulaLib.Types.UnarrayOperator");
+            var op = Activator.CreateInstance(type);
+            Assert.Equal(expected, type.GetMethod("Evaluate", new[] { typeof(string) }).Invoke(op, new object[] { s }));
+            Func<string, double> evaluator = x => double.Parse(x, CultureInfo.InvariantCulture);
+            Func<string, bool> validator = x => x.All(c => char.IsDigit(c) || c == 'e' || c == '-');
+            Assert.Equal(expected, type.GetMethods().Single(m => m.GetParameters().Length == 3).Invoke(op, new object[] { s, evaluator, validator }));
         }
     }
 }

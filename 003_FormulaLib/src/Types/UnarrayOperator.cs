@@ -30,7 +30,7 @@ namespace FormulaLib.Types
             if (s.TrimStart().FirstOrDefault() == '-')
             {
                 // Each stripped '-' flips the sign, so "--5" gives 5.
-                return this.Evaluate(s.Substring(1, s.Length - 1), Evaluator, Validator) * -1;
+                return this.Evaluate(s.TrimStart().Substring(1), Evaluator, Validator) * -1;
             }
             // -1 doubles as a failure value and cannot be told apart from a real -1.
             return -1;
@@ -40,11 +40,11 @@ namespace FormulaLib.Types
 
         public double Evaluate(string s)
         {
-            if (!s.Contains("-") && chrValidator.ContainsOnly(s, $"0123456789.eE"))
+            if (!Regex.IsMatch(s, "(?<![eE])-") && chrValidator.ContainsOnly(s, $"0123456789.eE-"))
                 return Convert.ToDouble(s);
             if (s.TrimStart().FirstOrDefault() == '-')
             {
-                return this.Evaluate(s.Substring(1, s.Length - 1)) * -1;
+                return this.Evaluate(s.TrimStart().Substring(1)) * -1;
             }
             return -1;
         }
