@@ -62,6 +62,18 @@ namespace Tests
             Assert.Empty(container.Resolve<IParenthesesExtractor>().Extract("1+2"));
         }
 
+        // Under a comma-decimal culture the point still reads as the decimal point, also in values written back.
+        [Fact]
+        public void EvaluatesDecimalsUnderCommaCulture()
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            var evaluator = new FormulaEvaluator();
+            Assert.Equal(2.5, evaluator.Evaluate("1.5+1"));
+            Assert.Equal(5, evaluator.Evaluate("(1.5+1)*2"));
+            Assert.Equal(2, evaluator.Evaluate("4^0.5"));
+            Assert.Equal(2, evaluator.Evaluate("Pow(2,-1)*4"));
+        }
+
         // A sign after leading spaces is peeled once; a minus in an exponent belongs to the number.
         [Theory]
         [InlineData(" -5", -5)]

@@ -33,7 +33,7 @@ namespace FormulaBaseLib
                         // Exponents are converted directly rather than sent down the chain, so
                         // anything after the first caret must be a plain number or conversion
                         // throws.
-                        result = System.Math.Pow(result, System.Convert.ToDouble(splitValues[i]));
+                        result = System.Math.Pow(result, System.Convert.ToDouble(splitValues[i], System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
                 return result;

@@ -1,5 +1,6 @@
 using RegexModeling;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace FormulaBaseLib
@@ -16,7 +17,7 @@ namespace FormulaBaseLib
             string pattern = RegexModel.Only(RegexModel.DecimapOrExpPattern());
             if (Regex.IsMatch(s, pattern))
             {
-                return Convert.ToDouble(s);
+                return Convert.ToDouble(s, CultureInfo.InvariantCulture);
             }
             return -1;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using FormulaBaseLib;
 using ScriptingBaseLib;
@@ -60,15 +61,15 @@ namespace FormulaLib
                         // A nested call in an argument is evaluated recursively and its text is
                         // replaced in func, funString and s so the later Replace on s still finds func.
                         var ret = Evaluate(para);
-                        func = func.Replace(para, ret.ToString());
-                        funString = funString.Replace(para, ret.ToString());
-                        s = s.Replace(temp, ret.ToString());
+                        func = func.Replace(para, ret.ToString(CultureInfo.InvariantCulture));
+                        funString = funString.Replace(para, ret.ToString(CultureInfo.InvariantCulture));
+                        s = s.Replace(temp, ret.ToString(CultureInfo.InvariantCulture));
                     }
                     if (expressionDetector.IsExpression(para))
                     {
                         var value = evalutor.Evaluate(para);
                         // Only the whole argument is replaced, so "2*3" inside "12*3" stays as it is.
-                        funString = Regex.Replace(funString, "(?<=^|,)" + Regex.Escape(para) + "(?=,|$)", value.ToString());
+                        funString = Regex.Replace(funString, "(?<=^|,)" + Regex.Escape(para) + "(?=,|$)", Convert.ToString(value, CultureInfo.InvariantCulture));
                         // The flag is never reset between passes; later calls are then rebuilt from
                         // their own funString, which holds their current arguments.
                         isFunctionArgFormula = true;
@@ -81,7 +82,7 @@ namespace FormulaLib
                 var value2 = functionCalller.Call(uncalcFun);
                 // String.Replace swaps every occurrence, so identical calls elsewhere in s are
                 // replaced in the same pass.
-                s = s.Replace(func, value2.ToString()).Replace(" ", ""); 
+                s = s.Replace(func, Convert.ToString(value2, CultureInfo.InvariantCulture)).Replace(" ", ""); 
             }
             var isExtractable = extractor.IsExtractable(s);
 
@@ -91,7 +92,7 @@ namespace FormulaLib
                 // Each top-level group is evaluated recursively and substituted, e.g. "(2+3)*4"
                 // becomes "5*4".
                 foreach (var innerExp in innerExps)
-                    s = s.Replace($"({innerExp})", Evaluate(innerExp).ToString()).Replace(" ","");
+                    s = s.Replace($"({innerExp})", Evaluate(innerExp).ToString(CultureInfo.InvariantCulture)).Replace(" ","");
                 // The recursion ends once no '(' remains or the parentheses fail validation.
                 var ret = Evaluate(s);
 

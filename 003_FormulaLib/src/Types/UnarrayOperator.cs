@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using FormulaBaseLib;
@@ -41,7 +42,7 @@ namespace FormulaLib.Types
         public double Evaluate(string s)
         {
             if (!Regex.IsMatch(s, "(?<![eE])-") && chrValidator.ContainsOnly(s, $"0123456789.eE-"))
-                return Convert.ToDouble(s);
+                return Convert.ToDouble(s, CultureInfo.InvariantCulture);
             if (s.TrimStart().FirstOrDefault() == '-')
             {
                 return this.Evaluate(s.TrimStart().Substring(1)) * -1;
