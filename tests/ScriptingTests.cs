@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using FormulaLib;
@@ -32,6 +33,22 @@ namespace Tests
             var types = await loader.LoadFormAssemblyAsync(typeof(RegexBuilder).Assembly.Location);
             Assert.Contains(types, t => t.FullName == "RegexModeling.RegexBuilder");
             Assert.Equal(types.Count(), loader.LoadedTypes.Count);
+        }
+
+        [Fact]
+        public async Task LoadsTypesFromEveryFileAndSkipsNonAssemblies()
+        {
+            var loader = new TypeLoader();
+            var types = await loader.LoadFormAssembliesAsync(typeof(RegexBuilder).Assembly.Location, typeof(FormulaEvaluator).Assembly.Location);
+            Assert.Contains(types, t => t.FullName == "RegexModeling.RegexBuilder");
+            Assert.Contains(types, t => t.FullName == "FormulaLib.FormulaEvaluator");
+
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            File.Copy(typeof(RegexBuilder).Assembly.Location, Path.Combine(dir, "RegexModeling.dll"));
+            File.WriteAllText(Path.Combine(dir, "native.dll"), "not an assembly");
+            types = await loader.LoadAllFromDirectoriesAsync(dir);
+            Directory.Delete(dir, true);
+            Assert.Contains(types, t => t.FullName == "RegexModeling.RegexBuilder");
         }
 
         [Fact]

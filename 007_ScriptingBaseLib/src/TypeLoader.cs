@@ -28,18 +28,17 @@ namespace ScriptingBaseLib
         }
 
         /// <summary>
-        /// Returns only the types of the last file in names, while LoadedTypes gets the types of
-        /// every file; an empty names array ends in an exception at the final ToList because t
-        /// stays null.
+        /// Returns the types of every file in names and merges them into LoadedTypes; an empty
+        /// names array gives an empty list.
         /// </summary>
         private IEnumerable<Type> LoadFormAssemblyNames(params string[] names)
         {
-            ICollection<Type> t = null;
+            List<Type> t = new List<Type>();
             foreach (var item in names)
             {
                  // Assembly.LoadFile needs an absolute path and throws if the file is missing or
                  // is not a .NET assembly.
-                 t =  Assembly.LoadFile(item).GetTypes();
+                 t.AddRange(Assembly.LoadFile(item).GetTypes());
                  // Contains on a List is a linear scan, so deduplication costs grow with the
                  // number of types already loaded.
                  t.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
@@ -79,7 +78,8 @@ namespace ScriptingBaseLib
 
         /// <summary>
         /// Paths that are not existing directories are skipped silently; every *.dll below the
-        /// rest, including subfolders, is loaded.
+        /// rest, including subfolders, is loaded, and one that fails to load (a native DLL, a
+        /// missing dependency) is skipped.
         /// </summary>
         public async Task<IEnumerable<Type>> LoadAllFromDirectoriesAsync(params string[] Paths)
         {
@@ -89,7 +89,8 @@ namespace ScriptingBaseLib
                 var p = Paths.ToList().Where(x => Directory.Exists(x)).ToList().
                                             SelectMany(y => Directory.GetFiles(y, "*.dll", SearchOption.AllDirectories).
                                                                         Select(q => Path.GetFullPath(q))).
-                                                                        SelectMany(file => Assembly.LoadFile(file).GetTypes()).
+                                                                        SelectMany(file => { try { return Assembly.LoadFile(file).GetTypes(); }
+                                                                                             catch (Exception e) when (e is BadImageFormatException || e is FileLoadException || e is ReflectionTypeLoadException) { return Type.EmptyTypes; } }).
                                                                         ToList();
                 p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
                 return p.ToList();
