@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using FormulaLib;
 using RegexModeling;
 using ScriptingBaseLib;
+using ScriptingBaseLib.Types;
 using Unity;
 using Xunit;
 
@@ -49,6 +50,15 @@ namespace Tests
             types = await loader.LoadAllFromDirectoriesAsync(dir);
             Directory.Delete(dir, true);
             Assert.Contains(types, t => t.FullName == "RegexModeling.RegexBuilder");
+        }
+
+        [Fact]
+        public void CastsTypesOutsideTheTable()
+        {
+            var checker = new TypeCastingChecker();
+            Assert.True(checker.CanCastTo(typeof(string), typeof(string)));
+            Assert.True(checker.CanCastTo(typeof(decimal), typeof(double)));
+            Assert.False(checker.CanCastTo(typeof(DateTime), typeof(double)));
         }
 
         [Fact]

@@ -31,7 +31,10 @@ namespace ScriptingBaseLib.Types
             {
                try
                {
-                    Convert.ChangeType(t1, t2);
+                    // A value of t1 is converted, its default for a value type; a reference type casts
+                    // only to a type it derives from or implements.
+                    if (!t1.IsValueType) return t2.IsAssignableFrom(t1);
+                    Convert.ChangeType(Activator.CreateInstance(t1), t2);
                }
 
                catch(Exception)
