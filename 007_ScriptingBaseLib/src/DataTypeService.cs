@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using RegexModeling;
 
@@ -18,16 +19,16 @@ namespace ScriptingBaseLib
         string intPattern = RegexModel.Only(RegexModel.IniPattern());
         /// <summary>
         /// Checks run in a fixed order, so int is tried before the wider number pattern and "3"
-        /// becomes int, not double.
+        /// becomes int, not double; a whole number beyond the int range becomes double.
         /// </summary>
         public object ConvertToDetectedType(string data)
         {
             if (string.IsNullOrEmpty(data))
                 return null;
-            else if (Regex.IsMatch(data, intPattern))
+            else if (Regex.IsMatch(data, intPattern) && int.TryParse(data, out _))
                 return Convert.ToInt32(data);
             else if (Regex.IsMatch(data, numericPattern))
-                return Convert.ToDouble(data);
+                return Convert.ToDouble(data, CultureInfo.InvariantCulture);
             else if (Regex.IsMatch(data, datePattern))
                 return Convert.ToDateTime(data);
             else if (Regex.IsMatch(data, timePattern))
@@ -85,7 +86,7 @@ namespace ScriptingBaseLib
         {
             if (string.IsNullOrEmpty(data))
                 return typeof(void);
-            else if (Regex.IsMatch(data, intPattern))
+            else if (Regex.IsMatch(data, intPattern) && int.TryParse(data, out _))
                 return typeof(int);
             else if (Regex.IsMatch(data, numericPattern))
                 return typeof(double);
@@ -174,7 +175,7 @@ namespace ScriptingBaseLib
             string intPattern = RegexModel.Only(RegexModel.IniPattern());
             if (string.IsNullOrEmpty(data))
                 return sDataType.Void;
-            else if (Regex.IsMatch(data, intPattern))
+            else if (Regex.IsMatch(data, intPattern) && int.TryParse(data, out _))
                 return sDataType.Int;
             else if (Regex.IsMatch(data, numericPattern))
                 return sDataType.Double;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ScriptingBaseLib
 {
@@ -6,7 +7,7 @@ namespace ScriptingBaseLib
     {
        public object Evaluate(string str)
         {
-            return Convert.ToDouble( str);
+            return Convert.ToDouble( str, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -83,7 +84,7 @@ namespace ScriptingBaseLib
                     else parameters = strParamaters.Select(x => valueEvaluator.Evaluate(x)).ToArray();
                     // Types are detected again from the converted values' text, so 3 gives Int and
                     // 3.5 gives Double.
-                    var signature = signatureBuilder.Build(funcName, parameters.ToList().Select(x => x.ToString()));
+                    var signature = signatureBuilder.Build(funcName, parameters.ToList().Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)));
                     // FirstOrDefault may return null when nothing matches, which then throws
                     // inside the try block.
                     var method = methodFinder.Find(signature,Types, flag).FirstOrDefault();
@@ -99,7 +100,7 @@ namespace ScriptingBaseLib
                 }
             }
             else if (Regex.IsMatch(strCall, valuePattern))
-                return Convert.ToDouble(strCall);
+                return Convert.ToDouble(strCall, CultureInfo.InvariantCulture);
 
             return null;
            }
