@@ -16,7 +16,7 @@ namespace FormulaExample
                 Console.Error.WriteLine("usage: FormulaExample \"<formula>\"");
                 return 1;
             }
-            // The library parses and prints numbers in the current culture; invariant keeps '.' decimal.
+            // The library reads '.' as the decimal point; the result is printed the same way.
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Console.WriteLine(new FormulaEvaluator().Evaluate(string.Join("", args)));
             return 0;
