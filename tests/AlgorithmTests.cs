@@ -79,6 +79,26 @@ namespace Tests
             AssertLine(calc.Misclosure, calc.AdjustedPoints, false);
         }
 
+        // Calculate mode keeps the sight distances of the last measuring run and adjusts by them.
+        [Fact]
+        public void LevelSurvey2CalculateModeAdjustsByDistance()
+        {
+            var calc = new LevelSurvey2();
+            LevelSurvey2.Type = 2; LevelSurvey2.LevelType = 1; LevelSurvey2.ReadingUnit = 1;
+            LevelSurvey2.isCaluclateMode = false; LevelSurvey2.IsDoubleSetLevel = false;
+            LevelSurvey2.IsStationNumsAdjust = false; LevelSurvey2.Landforms = 1;
+            calc.setInitialParas();
+            calc.StartPoint = new LevelSegment("A", 10.000);
+            calc.EndPoint = new LevelSegment("C", 10.450);
+            Record(calc, calc.Stations);
+            var lines = new List<string>();
+            calc.calculate(ref lines, false);
+            LevelSurvey2.isCaluclateMode = true;
+            calc.calculate(ref lines, false);
+            LevelSurvey2.isCaluclateMode = false;
+            AssertLine(calc.Misclosure, calc.AdjustedPoints, true);
+        }
+
         [Fact]
         public void LevelSurveyCalculatorAdjustsByStations()
         {

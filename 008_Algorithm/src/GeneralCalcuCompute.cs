@@ -490,7 +490,7 @@ namespace Algorithm
             {
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 segmentStationCount++;
-                segmentDistance += observatuonDiffSumArr / 1000.0;
+                segmentDistance += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);
@@ -1052,7 +1052,7 @@ namespace Algorithm
             {
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 segmentStationCount++;
-                segmentDistance += diffSumInbt_ft / 1000.0;
+                segmentDistance += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);

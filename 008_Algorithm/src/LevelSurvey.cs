@@ -502,7 +502,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1001,7 +1001,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1298,7 +1298,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1708,7 +1708,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);

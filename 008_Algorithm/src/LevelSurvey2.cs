@@ -513,7 +513,7 @@ namespace Algorithm
             {
                 segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 segmentStationCount++;
-                segmentDistance += sightSum / 1000;
+                segmentDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
@@ -875,7 +875,7 @@ namespace Algorithm
             {
                 segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 segmentStationCount++;
-                segmentDistance += sightSum / 1000;
+                segmentDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);

@@ -422,7 +422,7 @@ namespace Algorithm
             {
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 this.segmentStations++;
-                this.segmentDistance += num3 / 1000.0;
+                this.segmentDistance += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
@@ -630,7 +630,7 @@ namespace Algorithm
             {
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 this.segmentStations++;
-                this.segmentDistance += num3 / 1000.0;
+                this.segmentDistance += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
@@ -855,7 +855,7 @@ namespace Algorithm
             {
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondPrecision);
                 this.segmentStations++;
-                this.segmentDistance += num3 / 1000.0;
+                this.segmentDistance += p0.StationHeight / 1000.0;
                 if (p0.Multiplier == 2 || p0.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(p0.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
@@ -1452,7 +1452,7 @@ namespace Algorithm
             {
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 this.segmentStations++;
-                this.segmentDistance += num3 / 1000.0;
+                this.segmentDistance += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);

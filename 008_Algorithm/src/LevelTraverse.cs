@@ -371,7 +371,7 @@ namespace Algorithm
             {
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 segmentStationCount++;
-                segmentDistanceSum += L0_ / 1000.0;
+                segmentDistanceSum += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
@@ -607,7 +607,7 @@ namespace Algorithm
             {
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 segmentStationCount++;
-                segmentDistanceSum += L0_ / 1000.0;
+                segmentDistanceSum += station.StationHeight / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
