@@ -322,6 +322,10 @@ namespace Tests
             Assert.Equal(2, MatrixRank.ComputeRank(m));
             Assert.Equal(1, MatrixRank.ComputeRankOfArray(new[] { new double[] { 1, 2 }, new double[] { 2, 4 } }));
             Assert.Equal(2, MatrixRank.ComputeRankCopy(new[] { new double[] { 0, 1, 1 }, new double[] { 1, 0, 1 }, new double[] { 1, 1, 2 } }));
+            // Row 3 = row 1 + 1.5 * row 2: elimination leaves a rounding residue that is no pivot.
+            var decimals = new[] { new double[] { 0.6, 0.3, 0.1 }, new double[] { 0.2, 0.1, 0.1 }, new double[] { 0.9, 0.45, 0.25 } };
+            Assert.Equal(2, MatrixRank.ComputeRankOfArray(decimals));
+            Assert.Equal(2, MatrixRank.ComputeRankCopy(decimals));
         }
 
         [Fact]

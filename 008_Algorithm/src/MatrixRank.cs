@@ -26,7 +26,8 @@ namespace Algorithm
 
         /// <summary>
         /// A matrix counts as echelon when each row's leading zero count is strictly greater than
-        /// the row above, or the row is all zeros. Row 0's length is used as the width, so rows are
+        /// the row above, or the row is all zeros. Values within 0.00001 of zero count as zeros here,
+        /// as in the other leading-zero counts. Row 0's length is used as the width, so rows are
         /// assumed to share one length.
         /// </summary>
         private static bool IsEchelon(double[][] matrix)
@@ -36,7 +37,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[i].Length; j++)
                 {
-                    if (matrix[i][j] == 0)
+                    if (Math.Abs(matrix[i][j]) <= 0.00001)
                         zeroNum[i]++;
                     else
                         break;
@@ -63,7 +64,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[i].Length; j++)
                 {
-                    if (matrix[i][j] == 0)
+                    if (Math.Abs(matrix[i][j]) <= 0.00001)
                         zeronum[i]++;
                     else
                         break;
@@ -74,7 +75,7 @@ namespace Algorithm
                 if (zeronum[i] == zeronum[i-1] && zeronum[i]!=matrix[0].Length)
                 {
                     // t1 is the upper row's pivot. It cannot be zero, because zeronum points at
-                    // the first non-zero entry.
+                    // the first entry larger than 0.00001 in size.
                     double t1 = matrix[i - 1][zeronum[i - 1]];
                     double t2 = matrix[i][zeronum[i]];
                     // The eliminated entry is set to exact zero instead of computed, so rounding
@@ -146,7 +147,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[i].Length; j++)
                 {
-                    if (matrix[i][j] == 0)
+                    if (Math.Abs(matrix[i][j]) <= 0.00001)
                         zeroNum[i]++;
                     else
                         break;
@@ -216,8 +217,8 @@ namespace Algorithm
                 EliminateStep(matrix);
                 SortRows(matrix);
             }
-            // Cleanup runs only after elimination, so the echelon test itself still uses exact
-            // comparison with zero.
+            // The leading-zero counts already take values within 0.00001 as zero; the cleanup then
+            // clears them so that the row count sees them as zero too.
             ClearNearZero(matrix);
             int end = CountNonZeroRows(matrix);
             return end;
