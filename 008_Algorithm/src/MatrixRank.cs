@@ -138,7 +138,7 @@ namespace Algorithm
 
         /// <summary>
         /// Orders rows by leading zero count, so rows with more leading zeros sink down. The counts
-        /// are taken once, before any swap.
+        /// are taken once, before any swap, and move with their rows.
         /// </summary>
         private static void SortRows(double[][] matrix)
         {
@@ -163,6 +163,9 @@ namespace Algorithm
                         double[] k = matrix[i];
                         matrix[i] = matrix[j];
                         matrix[j] = k;
+                        int count = zeroNum[i];
+                        zeroNum[i] = zeroNum[j];
+                        zeroNum[j] = count;
                     }
                 }
             }
