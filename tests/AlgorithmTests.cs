@@ -99,6 +99,50 @@ namespace Tests
             AssertLine(calc.Misclosure, calc.AdjustedPoints, true);
         }
 
+        // A digital-level station: sights in mm, both rod readings within the rules.
+        static LevelStation Digital(double backSight, double foreSight)
+        {
+            LevelStation.IsDigital = true;
+            var s = new LevelStation("B", 1, 3) { ForwardValues = new[] { backSight }, BackwardValues = new[] { foreSight } };
+            s.LeftValue = s.LeftTotal = 1500; s.RightValue = s.RightTotal = 1400;
+            return s;
+        }
+
+        // The minimum sight length holds for each sight, the shorter one too.
+        [Theory]
+        [InlineData(4500, 5000, true)]
+        [InlineData(3500, 4500, false)]
+        public void GeneralCalcuComputeChecksMinimumSight(double backSight, double foreSight, bool valid)
+        {
+            var calc = new GeneralCalcuCompute();
+            GeneralCalcuCompute.LevelType = 2; GeneralCalcuCompute.ReadingUnit = 1;
+            GeneralCalcuCompute.isCaluclateMode = false; GeneralCalcuCompute.IsDoubleSetLevel = false;
+            calc.setInitialParas();
+            calc.Start = new LevelSegment("A", 10.000);
+            string summary = "";
+            var clues = new List<string>();
+            Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref clues));
+            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref clues));
+            GeneralCalcuCompute.LevelType = 1; LevelStation.IsDigital = false;
+        }
+
+        [Theory]
+        [InlineData(3500, 4000, true)]
+        [InlineData(2500, 3500, false)]
+        public void LevelSurvey2ChecksMinimumSight(double backSight, double foreSight, bool valid)
+        {
+            var calc = new LevelSurvey2();
+            LevelSurvey2.LevelType = 2; LevelSurvey2.ReadingUnit = 1;
+            LevelSurvey2.isCaluclateMode = false; LevelSurvey2.IsDoubleSetLevel = false;
+            calc.setInitialParas();
+            calc.StartPoint = new LevelSegment("A", 10.000);
+            string summary = "";
+            var details = new List<string>();
+            Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref details));
+            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref details));
+            LevelSurvey2.LevelType = 1; LevelStation.IsDigital = false;
+        }
+
         [Fact]
         public void LevelSurveyCalculatorAdjustsByStations()
         {

@@ -204,10 +204,11 @@ namespace Algorithm
                 if (IsDigitalLevel)
                 {
                     bool distflag = true;
-                    if (observationDiffMaxValue >= MinSightLengthRule)
+                    double observationDiffMinValue = Math.Min(observatuonDiffLowLight, observatuonDiffBlackLight);
+                    if (observationDiffMinValue >= MinSightLengthRule)
                     {
                         distflag = true;
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) +
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) +
                             Resource1.and_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) +
                             StringDecoder.DecryptWithKey266("Kjs="));
                     }
@@ -215,8 +216,8 @@ namespace Algorithm
                     {
                         observationCheckResult = false;
                         distflag = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Ku+8nA==") + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) + StringDecoder.DecryptWithKey266("Ku+8nA==") + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
                     if (observationDiffMaxValue <= MaxSightLengthRule)
@@ -749,18 +750,19 @@ namespace Algorithm
                 if (IsDigitalLevel)
                 {
                     bool distflag = true;
-                    if (diffMaxInbt_ft >= MinSightLengthRule)
+                    double diffMinInbt_ft = Math.Min(diffInbt, diffInft);
+                    if (diffMinInbt_ft >= MinSightLengthRule)
                     {
                         distflag = true;
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1)
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
                         ts = false;
                         distflag = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
                     if (diffMaxInbt_ft <= MaxSightLengthRule)

@@ -241,17 +241,18 @@ namespace Algorithm
                 if (IsDigital)
                 {
                     bool minimumMet = true;
-                    if (maxSight >= MinSightDistance)
+                    double minSight = System.Math.Min(firstSight, secondSight);
+                    if (minSight >= MinSightDistance)
                     {
                         minimumMet = true;
-                        details.Add(StringDecoder.DecryptWithKey378("") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey378("jTs="));
+                        details.Add(StringDecoder.DecryptWithKey378("") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey378("jTs="));
                     }
                     else
                     {
                         passed = false;
                         minimumMet = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("jD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey378("jTs="));
-                        message = StringDecoder.DecryptWithKey378("") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey378("je+8nA==") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey378("jTs=");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("jD0=") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey378("jTs="));
+                        message = StringDecoder.DecryptWithKey378("") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey378("je+8nA==") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey378("jTs=");
                         details.Add(ValueMath.WrapString(message));
                     }
                     if (maxSight <= MaxSightDistance)
@@ -561,19 +562,20 @@ namespace Algorithm
                 if (IsDigital)
                 {
                     bool minimumMet = true;
-                    if (maxSight >= MinSightDistance)
+                    double minSight = System.Math.Min(firstSight, secondSight);
+                    if (minSight >= MinSightDistance)
                     {
                         minimumMet = true;
-                        details.Add(StringDecoder.DecryptWithKey112("") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey112("AOKJpQ==") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey112("ADs="));
+                        details.Add(StringDecoder.DecryptWithKey112("") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey112("AOKJpQ==") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey112("ADs="));
                     }
                     else
                     {
                         passed = false;
 
                         minimumMet = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("AT0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey112("ADs="));
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("AT0=") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey112("ADs="));
 
-                        message = StringDecoder.DecryptWithKey112("") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey112("AO+8nA==") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey112("ADs=");
+                        message = StringDecoder.DecryptWithKey112("") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey112("AO+8nA==") + AngleMath.FormatRounded(MinSightDistance, 1, true) + StringDecoder.DecryptWithKey112("ADs=");
                         details.Add(ValueMath.WrapString(message));
                     }
                     if (maxSight <= MaxSightDistance)
