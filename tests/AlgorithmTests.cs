@@ -251,6 +251,17 @@ namespace Tests
             Assert.Equal(100.20375, adjustment.Points[2].height, 9);
         }
 
+        // Two readings each way; the check holds on the fore readings as on the back ones.
+        [Theory]
+        [InlineData(1496, true)]
+        [InlineData(1510, false)]
+        public void LevelSectionChecksBothReadings(double secondFore, bool valid)
+        {
+            var section = new LevelSection(new double[] { 1600, 1602 }, new[] { 1494, secondFore });
+            Assert.Equal(valid, section.IsWithinTolerance());
+            Assert.Equal(valid, section.CheckTolerance());
+        }
+
         [Fact]
         public void CorrectionsCalculate()
         {

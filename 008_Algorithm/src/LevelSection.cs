@@ -53,7 +53,8 @@ namespace Algorithm
         /// </summary>
         public bool IsWithinTolerance()
         {
-            if (Math.Abs(this.BackReadings[0] - this.BackReadings[1]) <= TraverseAdjustment.Tolerance )
+            if (Math.Abs(this.BackReadings[0] - this.BackReadings[1]) <= TraverseAdjustment.Tolerance
+                && Math.Abs(this.ForeReadings[0] - this.ForeReadings[1]) <= TraverseAdjustment.Tolerance)
             {
                 return true;
             }
@@ -65,7 +66,8 @@ namespace Algorithm
         /// </summary>
         public bool CheckTolerance()
         {
-            if (Math.Abs(this.BackReadings[0] - this.BackReadings[1]) <= TraverseAdjustment.Tolerance)
+            if (Math.Abs(this.BackReadings[0] - this.BackReadings[1]) <= TraverseAdjustment.Tolerance
+                && Math.Abs(this.ForeReadings[0] - this.ForeReadings[1]) <= TraverseAdjustment.Tolerance)
             {
                 return true;
             }
