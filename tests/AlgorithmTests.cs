@@ -318,8 +318,9 @@ namespace Tests
             Assert.Equal(Math.PI / 2, Geometry.ChordSegmentArea(2, 1), 12); // a half disc
             var square = new[] { new Coordinate(0, 0), new Coordinate(2, 0), new Coordinate(2, 2), new Coordinate(0, 2) };
             Assert.Equal(4, Geometry.PolygonArea(square), 12);
-            Array.Reverse(square);
-            Assert.Equal(-4, Geometry.PolygonArea(square), 12);
+            Array.Reverse(square); // clockwise
+            Assert.Equal(4, Geometry.PolygonArea(square), 12);
+            Assert.Equal(4, Geometry.PolygonAreaFromPoints(square), 12);
             Assert.False(Geometry.IsValidTriangle(1, 2, 3));
         }
 

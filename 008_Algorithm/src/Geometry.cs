@@ -50,7 +50,7 @@ namespace Algorithm
 					sum += points[i].x * points[i + 1].y - points[i + 1].x * points[i].y;
 				}
 			}
-			return sum / 2d;
+			return Math.Abs( sum ) / 2d;
 		}
 		public static double EllipseAreaFromAxes ( double semiAxisA, double semiAxisB )
 		{
@@ -71,7 +71,7 @@ namespace Algorithm
 					sum += points[i].x * points[i + 1].y - points[i + 1].x * points[i].y;
 				}
 			}
-			return sum / 2d;
+			return Math.Abs( sum ) / 2d;
 		}
 		public static double SectorAreaByRadius ( double radius, double angle )
 		{
