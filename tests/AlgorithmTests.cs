@@ -295,6 +295,13 @@ namespace Tests
             Assert.Equal(new[] { 30, 30, 30 }, AngleMath.DegreesToDms(30.508333333));
             Assert.Equal(new[] { 11, 0, 0 }, AngleMath.DegreesToDms(10.99999));
             Assert.Equal(new[] { 0, -30, 0 }, AngleMath.DegreesToDms(-0.5));
+            double seconds; // under one arcminute the sign goes on the seconds, the printed ones too
+            Assert.Equal(new[] { 0, 0, -30 }, AngleMath.DegreesToDmsWithSeconds(-30.5 / 3600, out seconds));
+            Assert.Equal(-30.5, seconds, 9);
+            Assert.Equal(new[] { 0, 0, -30 }, AngleMath.DecimalToDms(-30.5 / 3600, out seconds));
+            Assert.Equal(-30.5, seconds, 9);
+            Assert.Equal(new[] { 0, -30, 0 }, AngleMath.DegreesToDmsWithSeconds(-0.5, out seconds));
+            Assert.Equal(0, seconds, 9);
             Assert.Equal(Math.PI, AngleMath.DmsToRadians(180, 0, 0), 12);
             Assert.Equal(90, AngleMath.RadiansToDegrees(Math.PI / 2), 12);
             Assert.Equal(330, AngleMath.NormalizeDegrees(-30), 12);

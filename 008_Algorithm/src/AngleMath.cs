@@ -177,9 +177,9 @@ namespace Algorithm
                 parts[0]++;
                 parts[1] = 0;
             }
-            // The sign goes on the first nonzero part only. For example, -0.5° becomes {0, -30,
-            // 0}. DmsToDecimal reads the sign back by the same rule, so the two functions must
-            // keep matching.
+            // The sign goes on the first nonzero part only, and the seconds out value takes it with
+            // the seconds. For example, -0.5° becomes {0, -30, 0}. DmsToDecimal reads the sign back
+            // by the same rule, so the two functions must keep matching.
             if (negative)
             {
                 if (parts[0] != 0)
@@ -187,7 +187,10 @@ namespace Algorithm
                 else if (parts[1] != 0)
                     parts[1] *= -1;
                 else
+                {
                     parts[2] *= -1;
+                    seconds = -seconds;
+                }
             }
             return parts;
         }
@@ -230,7 +233,10 @@ namespace Algorithm
                 else if (parts[1] != 0)
                     parts[1] *= -1;
                 else
+                {
                     parts[2] *= -1;
+                    seconds = -seconds;
+                }
             }
             return parts;
         }
