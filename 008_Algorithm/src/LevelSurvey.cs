@@ -1346,7 +1346,7 @@ namespace Algorithm {
         }
 
         public virtual void ResetTolerances() {
-            if (Type == 1) TotalDistanceLimit = 100;
+            if (Type == 1) TotalDistanceLimit = 100; else TotalDistanceLimit = 100;
             if (Landforms == 2)
                 TotalDistanceLimit *= 1.5;
 
@@ -1377,7 +1377,7 @@ namespace Algorithm {
         }
 
         public override void setInitialParas() {
-            if (Type == 1) TotalDistanceLimit = 100;
+            if (Type == 1) TotalDistanceLimit = 100; else TotalDistanceLimit = 100;
             if (Landforms == 2)
                 TotalDistanceLimit *= 1.5;
 
