@@ -207,6 +207,7 @@ namespace Algorithm
         public void SumDistances()
         {
             int count = this.Points.Length;
+            this.TotalDistance = 0;
             for (int i = 0; i < count - 1; i++)
             {
                 this.Sections[i].SectionDistance = this.Points[i].distance;
