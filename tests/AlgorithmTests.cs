@@ -79,6 +79,70 @@ namespace Tests
             AssertLine(calc.Misclosure, calc.AdjustedPoints, false);
         }
 
+        // Calculate mode keeps the sight distances of the last measuring run and adjusts by them.
+        [Fact]
+        public void LevelSurvey2CalculateModeAdjustsByDistance()
+        {
+            var calc = new LevelSurvey2();
+            LevelSurvey2.Type = 2; LevelSurvey2.LevelType = 1; LevelSurvey2.ReadingUnit = 1;
+            LevelSurvey2.isCaluclateMode = false; LevelSurvey2.IsDoubleSetLevel = false;
+            LevelSurvey2.IsStationNumsAdjust = false; LevelSurvey2.Landforms = 1;
+            calc.setInitialParas();
+            calc.StartPoint = new LevelSegment("A", 10.000);
+            calc.EndPoint = new LevelSegment("C", 10.450);
+            Record(calc, calc.Stations);
+            var lines = new List<string>();
+            calc.calculate(ref lines, false);
+            LevelSurvey2.isCaluclateMode = true;
+            calc.calculate(ref lines, false);
+            LevelSurvey2.isCaluclateMode = false;
+            AssertLine(calc.Misclosure, calc.AdjustedPoints, true);
+        }
+
+        // A digital-level station: sights in mm, both rod readings within the rules.
+        static LevelStation Digital(double backSight, double foreSight)
+        {
+            LevelStation.IsDigital = true;
+            var s = new LevelStation("B", 1, 3) { ForwardValues = new[] { backSight }, BackwardValues = new[] { foreSight } };
+            s.LeftValue = s.LeftTotal = 1500; s.RightValue = s.RightTotal = 1400;
+            return s;
+        }
+
+        // The minimum sight length holds for each sight, the shorter one too.
+        [Theory]
+        [InlineData(4500, 5000, true)]
+        [InlineData(3500, 4500, false)]
+        public void GeneralCalcuComputeChecksMinimumSight(double backSight, double foreSight, bool valid)
+        {
+            var calc = new GeneralCalcuCompute();
+            GeneralCalcuCompute.LevelType = 2; GeneralCalcuCompute.ReadingUnit = 1;
+            GeneralCalcuCompute.isCaluclateMode = false; GeneralCalcuCompute.IsDoubleSetLevel = false;
+            calc.setInitialParas();
+            calc.Start = new LevelSegment("A", 10.000);
+            string summary = "";
+            var clues = new List<string>();
+            Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref clues));
+            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref clues));
+            GeneralCalcuCompute.LevelType = 1; LevelStation.IsDigital = false;
+        }
+
+        [Theory]
+        [InlineData(3500, 4000, true)]
+        [InlineData(2500, 3500, false)]
+        public void LevelSurvey2ChecksMinimumSight(double backSight, double foreSight, bool valid)
+        {
+            var calc = new LevelSurvey2();
+            LevelSurvey2.LevelType = 2; LevelSurvey2.ReadingUnit = 1;
+            LevelSurvey2.isCaluclateMode = false; LevelSurvey2.IsDoubleSetLevel = false;
+            calc.setInitialParas();
+            calc.StartPoint = new LevelSegment("A", 10.000);
+            string summary = "";
+            var details = new List<string>();
+            Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref details));
+            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref details));
+            LevelSurvey2.LevelType = 1; LevelStation.IsDigital = false;
+        }
+
         [Fact]
         public void LevelSurveyCalculatorAdjustsByStations()
         {
@@ -187,6 +251,17 @@ namespace Tests
             Assert.Equal(100.20375, adjustment.Points[2].height, 9);
         }
 
+        // Two readings each way; the check holds on the fore readings as on the back ones.
+        [Theory]
+        [InlineData(1496, true)]
+        [InlineData(1510, false)]
+        public void LevelSectionChecksBothReadings(double secondFore, bool valid)
+        {
+            var section = new LevelSection(new double[] { 1600, 1602 }, new[] { 1494, secondFore });
+            Assert.Equal(valid, section.IsWithinTolerance());
+            Assert.Equal(valid, section.CheckTolerance());
+        }
+
         [Fact]
         public void CorrectionsCalculate()
         {
@@ -220,6 +295,13 @@ namespace Tests
             Assert.Equal(new[] { 30, 30, 30 }, AngleMath.DegreesToDms(30.508333333));
             Assert.Equal(new[] { 11, 0, 0 }, AngleMath.DegreesToDms(10.99999));
             Assert.Equal(new[] { 0, -30, 0 }, AngleMath.DegreesToDms(-0.5));
+            double seconds; // under one arcminute the sign goes on the seconds, the printed ones too
+            Assert.Equal(new[] { 0, 0, -30 }, AngleMath.DegreesToDmsWithSeconds(-30.5 / 3600, out seconds));
+            Assert.Equal(-30.5, seconds, 9);
+            Assert.Equal(new[] { 0, 0, -30 }, AngleMath.DecimalToDms(-30.5 / 3600, out seconds));
+            Assert.Equal(-30.5, seconds, 9);
+            Assert.Equal(new[] { 0, -30, 0 }, AngleMath.DegreesToDmsWithSeconds(-0.5, out seconds));
+            Assert.Equal(0, seconds, 9);
             Assert.Equal(Math.PI, AngleMath.DmsToRadians(180, 0, 0), 12);
             Assert.Equal(90, AngleMath.RadiansToDegrees(Math.PI / 2), 12);
             Assert.Equal(330, AngleMath.NormalizeDegrees(-30), 12);
@@ -243,8 +325,9 @@ namespace Tests
             Assert.Equal(Math.PI / 2, Geometry.ChordSegmentArea(2, 1), 12); // a half disc
             var square = new[] { new Coordinate(0, 0), new Coordinate(2, 0), new Coordinate(2, 2), new Coordinate(0, 2) };
             Assert.Equal(4, Geometry.PolygonArea(square), 12);
-            Array.Reverse(square);
-            Assert.Equal(-4, Geometry.PolygonArea(square), 12);
+            Array.Reverse(square); // clockwise
+            Assert.Equal(4, Geometry.PolygonArea(square), 12);
+            Assert.Equal(4, Geometry.PolygonAreaFromPoints(square), 12);
             Assert.False(Geometry.IsValidTriangle(1, 2, 3));
         }
 
@@ -302,6 +385,10 @@ namespace Tests
             Assert.Equal(2, MatrixRank.ComputeRank(m));
             Assert.Equal(1, MatrixRank.ComputeRankOfArray(new[] { new double[] { 1, 2 }, new double[] { 2, 4 } }));
             Assert.Equal(2, MatrixRank.ComputeRankCopy(new[] { new double[] { 0, 1, 1 }, new double[] { 1, 0, 1 }, new double[] { 1, 1, 2 } }));
+            // Row 3 = row 1 + 1.5 * row 2: elimination leaves a rounding residue that is no pivot.
+            var decimals = new[] { new double[] { 0.6, 0.3, 0.1 }, new double[] { 0.2, 0.1, 0.1 }, new double[] { 0.9, 0.45, 0.25 } };
+            Assert.Equal(2, MatrixRank.ComputeRankOfArray(decimals));
+            Assert.Equal(2, MatrixRank.ComputeRankCopy(decimals));
         }
 
         [Fact]

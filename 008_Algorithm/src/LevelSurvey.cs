@@ -502,7 +502,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1001,7 +1001,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1298,7 +1298,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1346,7 +1346,7 @@ namespace Algorithm {
         }
 
         public virtual void ResetTolerances() {
-            if (Type == 1) TotalDistanceLimit = 100;
+            if (Type == 1) TotalDistanceLimit = 100; else TotalDistanceLimit = 100;
             if (Landforms == 2)
                 TotalDistanceLimit *= 1.5;
 
@@ -1377,7 +1377,7 @@ namespace Algorithm {
         }
 
         public override void setInitialParas() {
-            if (Type == 1) TotalDistanceLimit = 100;
+            if (Type == 1) TotalDistanceLimit = 100; else TotalDistanceLimit = 100;
             if (Landforms == 2)
                 TotalDistanceLimit *= 1.5;
 
@@ -1708,7 +1708,7 @@ namespace Algorithm {
             if (this.Sections != null) {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 sectionStationCount++;
-                sectionDistance += d2 / 1000;
+                sectionDistance += station.StationHeight / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
