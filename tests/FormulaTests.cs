@@ -66,12 +66,20 @@ namespace Tests
         [Fact]
         public void EvaluatesDecimalsUnderCommaCulture()
         {
+            CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            var evaluator = new FormulaEvaluator();
-            Assert.Equal(2.5, evaluator.Evaluate("1.5+1"));
-            Assert.Equal(5, evaluator.Evaluate("(1.5+1)*2"));
-            Assert.Equal(2, evaluator.Evaluate("4^0.5"));
-            Assert.Equal(2, evaluator.Evaluate("Pow(2,-1)*4"));
+            try
+            {
+                var evaluator = new FormulaEvaluator();
+                Assert.Equal(2.5, evaluator.Evaluate("1.5+1"));
+                Assert.Equal(5, evaluator.Evaluate("(1.5+1)*2"));
+                Assert.Equal(2, evaluator.Evaluate("4^0.5"));
+                Assert.Equal(2, evaluator.Evaluate("Pow(2,-1)*4"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         // A sign after leading spaces is peeled once; a minus in an exponent belongs to the number.
