@@ -37,7 +37,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[i].Length; j++)
                 {
-                    if (Math.Abs(matrix[i][j]) <= 0.00001)
+                    if (IsNearZero(matrix[i][j]))
                         zeroNum[i]++;
                     else
                         break;
@@ -64,7 +64,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[i].Length; j++)
                 {
-                    if (Math.Abs(matrix[i][j]) <= 0.00001)
+                    if (IsNearZero(matrix[i][j]))
                         zeronum[i]++;
                     else
                         break;
@@ -147,7 +147,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[i].Length; j++)
                 {
-                    if (Math.Abs(matrix[i][j]) <= 0.00001)
+                    if (IsNearZero(matrix[i][j]))
                         zeroNum[i]++;
                     else
                         break;
@@ -171,6 +171,11 @@ namespace Algorithm
             }
         }
 
+        private static bool IsNearZero(double value)
+        {
+            return Math.Abs(value) <= 0.00001;
+        }
+
         /// <summary>
         /// Values within 0.00001 of zero become 0, so residues from elimination are not counted as
         /// non-zero rows.
@@ -181,7 +186,7 @@ namespace Algorithm
             {
                 for (int j = 0; j < matrix[0].Length; j++)
                 {
-                    if (Math.Abs(matrix[i][j]) <= 0.00001)
+                    if (IsNearZero(matrix[i][j]))
                     {
                         matrix[i][j] = 0;
                     }
