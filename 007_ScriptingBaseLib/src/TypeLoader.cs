@@ -38,10 +38,11 @@ namespace ScriptingBaseLib
             {
                  // Assembly.LoadFile needs an absolute path and throws if the file is missing or
                  // is not a .NET assembly.
-                 t.AddRange(Assembly.LoadFile(item).GetTypes());
+                 Type[] types = Assembly.LoadFile(item).GetTypes();
+                 t.AddRange(types);
                  // Contains on a List is a linear scan, so deduplication costs grow with the
                  // number of types already loaded.
-                 t.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                 types.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
             }
             return t.ToList();
         }
