@@ -1,4 +1,4 @@
-// The app's start: does the engine's part for 001_InterfaceClass and no more. It loads a scene (MainManager,
+// The app's start: does the engine's part for InterfaceClass and no more. It loads a scene (MainManager,
 // the menu; a GameManagerNN calculation screen through GameManagerHelper; or any script of the app by type
 // name), runs frames until nothing is pending, then reads commands from the input:
 //   tree | click <target> | type <target> <text> | escape | quit

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Resources: loads files under 001_InterfaceClass/Resources by path without
+// Stand-in for the engine's Resources: loads files under InterfaceClass/Resources by path without
 // extension (.xml, .txt, .bytes as TextAsset; .png, .jpg as Texture2D). A prefab that isn't there (prefabs are
 // not written) is a blank GameObject outside the scene, for Instantiate to copy.
 using System;
@@ -77,9 +77,9 @@ namespace UnityEngine
             {
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    if (Directory.Exists(Path.Combine(d.FullName, "001_InterfaceClass")))
+                    if (Directory.Exists(Path.Combine(d.FullName, "InterfaceClass", "Resources")))
                     {
-                        return Path.Combine(d.FullName, "001_InterfaceClass", "Resources");
+                        return Path.Combine(d.FullName, "InterfaceClass", "Resources");
                     }
                 }
             }
