@@ -1,4 +1,3 @@
-using ScriptingBaseLib;
 using System.Text.RegularExpressions;
 
 namespace FormulaBaseLib
@@ -15,21 +14,19 @@ namespace FormulaBaseLib
         IOperator Divide = new Divide();
         IOperator Mod = new Mod();
         IOperator Exp = new Exp() { NextOperator = new DefaultOperator() };
-        IUnarrayOperator op = new UnarrayOperator();
+        IUnarrayOperator unarrayOperator = new UnarrayOperator();
         public object Evaluate(string expression)
         {
             // Whitespace must go before sign collapsing, or "+ -" would survive as two signs.
             expression=Regex.Replace(expression, @"\s", "");
-            expression=op.Resolve(expression);
+            expression=unarrayOperator.Resolve(expression);
             // Links are rewired on every call; changing this order changes operator precedence.
             Mod.NextOperator = Exp;
             Divide.NextOperator = Mod;
             Multiply.NextOperator = Divide;
             Substract.NextOperator = Multiply;
             Add.NextOperator = Substract;
-            double v = new double();
-            v=Add.Operate(expression);
-            return v;
+            return Add.Operate(expression);
         }
     }
 }

@@ -26,12 +26,12 @@ namespace FormulaBaseLib
            
             // A leading minus is cut off before splitting and restored onto the first piece, so
             // "-5-2" splits into "-5" and "2".
-            bool m = e[0] == '-';
+            bool leadingMinus = e[0] == '-';
             if(HasOperator(e))
             {
                 double result = 0;
-                string[] splitValues =!m? Regex.Split(e, @"(?<=[^-*/%^eE])-"):Regex.Split(e.Substring(1,e.Length-1), @"(?<=[^-*/%^eE])-");
-                if (m) splitValues[0] = "-" + splitValues[0];
+                string[] splitValues =!leadingMinus? Regex.Split(e, @"(?<=[^-*/%^eE])-"):Regex.Split(e.Substring(1,e.Length-1), @"(?<=[^-*/%^eE])-");
+                if (leadingMinus) splitValues[0] = "-" + splitValues[0];
                 result = NextOperator.Operate(splitValues[0]);
                 for (int i = 1; i < splitValues.Count(); i++)
                     result -= NextOperator.Operate(splitValues[i]);

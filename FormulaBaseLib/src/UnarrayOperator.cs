@@ -12,18 +12,18 @@ namespace FormulaBaseLib
         public string Resolve(string s)
         {
             // Runs longer than twenty signs match in parts and are reduced over several passes.
-            bool v = Regex.IsMatch(s,@"[+-]{2,20}");
-            if(v)
+            bool hasSignRun = Regex.IsMatch(s,@"[+-]{2,20}");
+            if(hasSignRun)
             {
             do
                 {
                     string pattern = @"[+-]{2,20}";
                     Match m = Regex.Match(s, pattern);
-                    string ss = m.Value;
-                    int CountNegativeNumber = ss.ToArray().ToList().Count(x => x == '-');
+                    string signRun = m.Value;
+                    int CountNegativeNumber = signRun.ToArray().ToList().Count(x => x == '-');
                     string replace = CountNegativeNumber % 2 == 0 ? "+" : "-";
                     // Replace rewrites every occurrence of the same run at once.
-                    s = s.Replace(ss, replace);
+                    s = s.Replace(signRun, replace);
                 }
                 while(Regex.IsMatch(s,@"[+-]{2,20}"));
             }
