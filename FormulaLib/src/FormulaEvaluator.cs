@@ -20,9 +20,7 @@ namespace FormulaLib
 
         public double Evaluate(string s)
         {
-            // The explicit double cast is needed because the IValueEvaluator view of the resolved
-            // evaluator returns object.
-            return (double)evaluator.Evaluate(s);
+            return evaluator.Evaluate(s);
         }
         object IValueEvaluator.Evaluate(string str)
         {

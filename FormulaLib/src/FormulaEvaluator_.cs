@@ -40,7 +40,6 @@ namespace FormulaLib
        
         public double Evaluate(string s)
         {
-            var isFunction = FunctionDetector.HasFunction(s);
             var funString = "";
             var isFunctionArgFormula = false;
 
@@ -57,13 +56,12 @@ namespace FormulaLib
                 {
                     if (FunctionDetector.HasFunction(para))
                     {
-                        var temp = para;
                         // A nested call in an argument is evaluated recursively and its text is
                         // replaced in func, funString and s so the later Replace on s still finds func.
                         var ret = Evaluate(para);
                         func = func.Replace(para, ret.ToString(CultureInfo.InvariantCulture));
                         funString = funString.Replace(para, ret.ToString(CultureInfo.InvariantCulture));
-                        s = s.Replace(temp, ret.ToString(CultureInfo.InvariantCulture));
+                        s = s.Replace(para, ret.ToString(CultureInfo.InvariantCulture));
                     }
                     if (expressionDetector.IsExpression(para))
                     {
@@ -94,9 +92,7 @@ namespace FormulaLib
                 foreach (var innerExp in innerExps)
                     s = s.Replace($"({innerExp})", Evaluate(innerExp).ToString(CultureInfo.InvariantCulture)).Replace(" ","");
                 // The recursion ends once no '(' remains or the parentheses fail validation.
-                var ret = Evaluate(s);
-
-                return ret;
+                return Evaluate(s);
             }
 
             return (double)evalutor.Evaluate(s);
@@ -104,7 +100,7 @@ namespace FormulaLib
 
         object IValueEvaluator.Evaluate(string str)
         {
-            return (double)this.Evaluate(str);
+            return this.Evaluate(str);
         }
     }
 }

@@ -12,13 +12,13 @@ namespace FormulaLib.Classes
     /// </summary>
     public class SimpleFormulaValidator : ISimpleFormulaValidator
     {
-        string d = RegexModel.DecimalOrFractionOrExp();
-        string d1 = "";
-        string d2 = "";
+        string numberPattern = RegexModel.DecimalOrFractionOrExp();
+        string singleNumberPattern = "";
+        string signedChainPattern = "";
         public SimpleFormulaValidator()
         {
-            d1 = RegexModel.Only(d);
-            d2 = $"^({d}{"[+-]"})+{d}$";
+            singleNumberPattern = RegexModel.Only(numberPattern);
+            signedChainPattern = $"^({numberPattern}{"[+-]"})+{numberPattern}$";
            
         }
         public bool Validate(string exp)
@@ -26,7 +26,7 @@ namespace FormulaLib.Classes
             // An empty piece, as in "2**3", must match the number patterns or the check fails.
             var steps = exp.Split('/', '*', '^', '%');
             return steps.All(x =>
-            Regex.IsMatch(x, RegexModel.Or(d1, d2))) ;
+            Regex.IsMatch(x, RegexModel.Or(singleNumberPattern, signedChainPattern))) ;
         }
     }
 }

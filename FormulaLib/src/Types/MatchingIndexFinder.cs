@@ -9,8 +9,8 @@ namespace FormulaLib.Types
     /// </summary>
     class MatchingIndexFinder : IMatchingIndexFinder
     {
-        char p1 = '(';
-        char p2 = ')';
+        char openParenthesis = '(';
+        char closeParenthesis = ')';
         public int GetMatchingIndex(string s, int index)
         {
             var stack = new Stack<char>();
@@ -20,9 +20,9 @@ namespace FormulaLib.Types
                 return -1;
             for (int i = index; i < s.Length; i++)
             {
-                if (s[i] == p1)
+                if (s[i] == openParenthesis)
                     stack.Push(s[i]);
-                if (s[i] == p2 && stack.Count() > 0)
+                if (s[i] == closeParenthesis && stack.Count() > 0)
                     stack.Pop();
                 // Skipping the start index means a non-'(' start returns the next index.
                 if (i != index && stack.Count() == 0)

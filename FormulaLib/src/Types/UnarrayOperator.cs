@@ -54,16 +54,15 @@ namespace FormulaLib.Types
         {
             // Collapses the first run of 2 to 20 sign characters; an odd count of '-' gives "-",
             // e.g. "+--" becomes "+".
-            var NowCond = Regex.IsMatch(s, "[+-]{2,20}");
-            if (NowCond)
+            var hasSignRun = Regex.IsMatch(s, "[+-]{2,20}");
+            if (hasSignRun)
             {
                 var value = Regex.Match(s, "[+-]{2,20}").Value;
-                var v = value.ToArray().ToList().Count(x => x == '-');
-                var sign = v % 2 == 0 ? "+" : "-";
+                var minusCount = value.ToArray().ToList().Count(x => x == '-');
+                var sign = minusCount % 2 == 0 ? "+" : "-";
                 // Replace also changes identical runs elsewhere in s, but different later runs
                 // stay as they are.
-                s = s.Replace(value, sign);
-                return s;
+                return s.Replace(value, sign);
             }
             return s;
 
