@@ -5,8 +5,8 @@ namespace HMatch
 	public class MatchingString : IMatchingString
 	{
 		IMatchingChar matchingChar = new MatchingChar ();
-		string r1 = @"<(?<name>\w+)>";
-		string r2 = @"</(?<name>\w+)>";
+		string openingTagPattern = @"<(?<name>\w+)>";
+		string closingTagPattern = @"</(?<name>\w+)>";
 
 		/// <summary>
 		/// A single character is treated as a bracket; otherwise "&lt;b&gt;" maps to "&lt;/b&gt;"
@@ -17,13 +17,13 @@ namespace HMatch
 			if (tag.Length == 1)
 				return matchingChar.GetMatchingChar (tag [0]).ToString ();
 			
-			Match m1 = Regex.Match (tag, r1);
-			Match m2 = Regex.Match (tag, r2);
+			Match openingMatch = Regex.Match (tag, openingTagPattern);
+			Match closingMatch = Regex.Match (tag, closingTagPattern);
 
-			if (m1.Success)
-				return string.Format ("</{0}>", m1.Groups ["name"].Value);
-			else if (m2.Success)
-				return string.Format ("<{0}>", m2.Groups ["name"].Value);
+			if (openingMatch.Success)
+				return string.Format ("</{0}>", openingMatch.Groups ["name"].Value);
+			else if (closingMatch.Success)
+				return string.Format ("<{0}>", closingMatch.Groups ["name"].Value);
 			else
 				return "";
 		}
@@ -33,9 +33,9 @@ namespace HMatch
 			if (tag.Length == 1)
 				return matchingChar.GetMatchingDir (tag [0]);
 
-			if (Regex.IsMatch (tag, r1))
+			if (Regex.IsMatch (tag, openingTagPattern))
 				return MatchingDirection.forword;
-			else if (Regex.IsMatch (tag, r2))
+			else if (Regex.IsMatch (tag, closingTagPattern))
 				return MatchingDirection.backword;
 
 			else
