@@ -21,20 +21,20 @@ namespace RegexModeling
         {
             // An empty sequence joins to an empty string, giving (?<name>()) which matches the
             // empty string.
-            string temp = string.Join("|", Patterns.ToArray<string>());
-            return Create(name, "(" + temp + ")");
+            string alternatives = string.Join("|", Patterns.ToArray<string>());
+            return Create(name, "(" + alternatives + ")");
         }
 
         public static string Or(params string[] patterns)
         {
             // The outer parentheses keep the alternation from spreading into text concatenated
             // around the result.
-            StringBuilder t = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
 
-            t.Append("(");
-            t.Append(string.Join("|", patterns));
-            t.Append(")");
-            return t.ToString();
+            builder.Append("(");
+            builder.Append(string.Join("|", patterns));
+            builder.Append(")");
+            return builder.ToString();
         }
 
         //this always means There are two pattern(i.e p1,p2),first is the significant part ,second may not exist, but it may exit
@@ -82,13 +82,13 @@ namespace RegexModeling
 
         public static string And(params string[] patterns)
         {
-            StringBuilder t = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
 
-            t.Append("(");
+            builder.Append("(");
             // Concatenates in argument order inside one unnamed group; no arguments gives ().
-            t.Append(string.Join("", patterns));
-            t.Append(")");
-            return t.ToString();
+            builder.Append(string.Join("", patterns));
+            builder.Append(")");
+            return builder.ToString();
         }
 
 
@@ -103,8 +103,8 @@ namespace RegexModeling
         {
 
             StringBuilder followedPattern = new StringBuilder();
-            foreach (string t in PatternsFollowed)
-                followedPattern.AppendFormat("(?={0})", t);
+            foreach (string follower in PatternsFollowed)
+                followedPattern.AppendFormat("(?={0})", follower);
             // Each follower becomes its own lookahead at the same position, so all of them must
             // match after Pattern, not one after another.
             return string.Format("{0}{1}", Pattern, followedPattern.ToString());
@@ -122,8 +122,8 @@ namespace RegexModeling
         {
 
             StringBuilder followedPattern = new StringBuilder();
-            foreach (string t in PatternsFollowed)
-                followedPattern.AppendFormat("(?!{0})", t);
+            foreach (string follower in PatternsFollowed)
+                followedPattern.AppendFormat("(?!{0})", follower);
             // Each follower is tested separately at the same position; Pattern fails if any one of
             // them matches there.
             return string.Format("{0}{1}", Pattern, followedPattern.ToString());
@@ -139,8 +139,8 @@ namespace RegexModeling
         public static string LookBehind(string Pattern, params string[] PatternsPrecced)
         {
             StringBuilder PrecceedPattern = new StringBuilder();
-            foreach (string T in PatternsPrecced)
-                PrecceedPattern.AppendFormat("(?<={0})", T);
+            foreach (string preceding in PatternsPrecced)
+                PrecceedPattern.AppendFormat("(?<={0})", preceding);
             // Format index 1 puts the lookbehinds ahead of Pattern, so every preceding pattern
             // must end where Pattern begins.
             return string.Format("{1}{0}", Pattern, PrecceedPattern.ToString());
@@ -156,8 +156,8 @@ namespace RegexModeling
         public static string NagetiveLookBehind(string Pattern, params string[] PatternsPrecceded)
         {
             StringBuilder Preceeded = new StringBuilder();
-            foreach (string T in PatternsPrecceded)
-                Preceeded.AppendFormat("(?<!{0})", T);
+            foreach (string preceding in PatternsPrecceded)
+                Preceeded.AppendFormat("(?<!{0})", preceding);
             return string.Format("{1}{0}", Pattern, Preceeded.ToString());
         }
 
