@@ -38,8 +38,7 @@ namespace ScriptingBaseLib
             if (!str.Contains(replacer))
                 return str;
             else{
-                string newStr= Regex.Replace(str, replacer, ",");
-                return newStr;
+                return Regex.Replace(str, replacer, ",");
             }
         }
 

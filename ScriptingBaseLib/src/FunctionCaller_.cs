@@ -14,16 +14,16 @@ namespace ScriptingBaseLib
     /// </summary>
     class FunctionCaller_ : IFunctionCaller
     {
-        Type t_;
+        Type targetType;
         /// <summary>
-        /// Setting t also adds the type to Types, so earlier types still take part in method
+        /// Setting TargetType also adds the type to Types, so earlier types still take part in method
         /// lookup.
         /// </summary>
-        public Type t {
-                       get { return t_; }
+        public Type TargetType {
+                       get { return targetType; }
                       set {
                             Types.Add(value);
-                            t_ = value; } }
+                            targetType = value; } }
 
         IMethodSignatureBuilder signatureBuilder;
         IMethodSignatureMatcher methodSignatureMatcher;
@@ -59,9 +59,9 @@ namespace ScriptingBaseLib
             this.signatureBuilder = signatureBuilder;
             this.methodSignatureMatcher = methodSignatureMatcher;
             this.methodFinder = methodFinder;
-            t_ = typeof(Math);
+            targetType = typeof(Math);
             Types = new List<Type>();
-            Types.Add(t_); 
+            Types.Add(targetType); 
             dataTypeService = dataTypeDetector;
         }
         public object Call(string strCall)
@@ -89,8 +89,7 @@ namespace ScriptingBaseLib
                     // inside the try block.
                     var method = methodFinder.Find(signature,Types, flag).FirstOrDefault();
                     parameters = CastParameters(method,parameters);
-                    var result = method.Invoke(t, parameters);
-                    return result;
+                    return method.Invoke(TargetType, parameters);
                 }
                 catch (Exception ex)
                 {

@@ -4,25 +4,24 @@ namespace ScriptingBaseLib
     public class IdentifierDetector : IIdentifierDetector
     {
         /// <summary>
-        /// pattern1 is unanchored and finds an identifier anywhere; pattern accepts only a whole
+        /// identifierPattern is unanchored and finds an identifier anywhere; wholeIdentifierPattern accepts only a whole
         /// string that is one identifier.
         /// </summary>
-        string pattern1 = @"_*[a-zA-Z]\w*";
-        string pattern = @"^_*[a-zA-Z]\w*$";
+        string identifierPattern = @"_*[a-zA-Z]\w*";
+        string wholeIdentifierPattern = @"^_*[a-zA-Z]\w*$";
         public string GetFirstValidIdentifier(string str)
         {
-         string p=   Regex.Match(str, pattern1).Value;
-            return p;
+            return Regex.Match(str, identifierPattern).Value;
         }
 
         public string GetRegexPattern()
         {
-            return pattern1;
+            return identifierPattern;
         }
 
         public bool IsValidIdentifer(string str)
         {
-            return Regex.IsMatch(str, pattern); 
+            return Regex.IsMatch(str, wholeIdentifierPattern); 
         }
     }
 }

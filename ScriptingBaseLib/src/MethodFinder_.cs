@@ -18,19 +18,19 @@ namespace ScriptingBaseLib
         /// </summary>
         public IEnumerable<MethodInfo> Find(MethodSignature signature, Type t, BindingFlags Flags)
         {
-            var ps = t.GetMethods(Flags);
-            var m = ps.ToList().Where(x => signnatureMatcher.Match(signature, x).IsMatched);
-            return m.ToList();
+            var methods = t.GetMethods(Flags);
+            var matches = methods.ToList().Where(x => signnatureMatcher.Match(signature, x).IsMatched);
+            return matches.ToList();
         }
 
         public IEnumerable<MethodInfo> Find(MethodSignature signature, IEnumerable<Type> types, BindingFlags Flags)
         {
             // Methods from all given types are pooled, so the order of types decides which match
             // comes first.
-            IEnumerable<MethodInfo> ps = types.ToList().SelectMany(x => x.GetMethods(Flags));
+            IEnumerable<MethodInfo> methods = types.ToList().SelectMany(x => x.GetMethods(Flags));
             
-            var m = ps.ToList().Where(x => signnatureMatcher.Match(signature, x).IsMatched);
-            return m.ToList();
+            var matches = methods.ToList().Where(x => signnatureMatcher.Match(signature, x).IsMatched);
+            return matches.ToList();
         }
     }
 }

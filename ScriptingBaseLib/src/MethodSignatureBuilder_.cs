@@ -15,12 +15,11 @@ namespace ScriptingBaseLib
         }
         public MethodSignature Build(string MethodName, IEnumerable<string> parametres)
         {
-            MethodSignature methodSignature = new MethodSignature()
+            return new MethodSignature()
             {
                 Name = MethodName,
                 ParameterTypes = parametres.ToList().Select(x => dataTypeDetector.DetectFromData(x))
             };
-            return methodSignature;
         }
     }
 }

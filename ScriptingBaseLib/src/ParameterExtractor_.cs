@@ -12,10 +12,10 @@ namespace ScriptingBaseLib
     {
         private IBracketMatching bracketMatching { get; set; }
         private IComaReplacerInsideBracket comaReplacer { get; set; }
-        public ParameterExtractor_(IBracketMatching bracketMatching, IComaReplacerInsideBracket c)
+        public ParameterExtractor_(IBracketMatching bracketMatching, IComaReplacerInsideBracket comaReplacer)
         {
             this.bracketMatching = bracketMatching;
-            this.comaReplacer = c;
+            this.comaReplacer = comaReplacer;
         }
         public IEnumerable<string> Extract(string FuncCallStr)
         {

@@ -23,8 +23,7 @@ namespace ScriptingBaseLib
         /// </summary>
         public async Task<IEnumerable<Type>> FindFormAssembliesAsync(params string[] assembliyNames)
         {
-            var t = await Task.Run(() => LoadFormAssemblyNames(assembliyNames));
-            return t;
+            return await Task.Run(() => LoadFormAssemblyNames(assembliyNames));
         }
 
         /// <summary>
@@ -33,18 +32,18 @@ namespace ScriptingBaseLib
         /// </summary>
         private IEnumerable<Type> LoadFormAssemblyNames(params string[] names)
         {
-            List<Type> t = new List<Type>();
+            List<Type> allTypes = new List<Type>();
             foreach (var item in names)
             {
                  // Assembly.LoadFile needs an absolute path and throws if the file is missing or
                  // is not a .NET assembly.
                  Type[] types = Assembly.LoadFile(item).GetTypes();
-                 t.AddRange(types);
+                 allTypes.AddRange(types);
                  // Contains on a List is a linear scan, so deduplication costs grow with the
                  // number of types already loaded.
                  types.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
             }
-            return t.ToList();
+            return allTypes.ToList();
         }
 
         /// <summary>
@@ -53,13 +52,12 @@ namespace ScriptingBaseLib
         /// </summary>
         public async Task<IEnumerable<Type>> LoadFormAssemblyAsync(string AssemblyName)
         {
-            var t = await Task.Run(() =>
+            return await Task.Run(() =>
             {
-                var p = Assembly.LoadFile(AssemblyName).GetTypes();
-                p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
-                return p;
+                var types = Assembly.LoadFile(AssemblyName).GetTypes();
+                types.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                return types;
             });
-            return t;
         }
 
 
@@ -68,13 +66,12 @@ namespace ScriptingBaseLib
         /// </summary>
         public async Task<IEnumerable<Type>> LoadFormExcecutingAssemblyAsync()
         {
-            var t = await Task.Run(() =>
+            return await Task.Run(() =>
             {
-                 var p = Assembly.GetExecutingAssembly().GetTypes();
-                 p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
-                 return p;
+                 var types = Assembly.GetExecutingAssembly().GetTypes();
+                 types.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                 return types;
             });
-            return t;
         }
 
         /// <summary>
@@ -84,25 +81,23 @@ namespace ScriptingBaseLib
         /// </summary>
         public async Task<IEnumerable<Type>> LoadAllFromDirectoriesAsync(params string[] Paths)
         {
-            var t = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 // GetFullPath is applied because Assembly.LoadFile rejects relative paths.
-                var p = Paths.ToList().Where(x => Directory.Exists(x)).ToList().
+                var types = Paths.ToList().Where(x => Directory.Exists(x)).ToList().
                                             SelectMany(y => Directory.GetFiles(y, "*.dll", SearchOption.AllDirectories).
                                                                         Select(q => Path.GetFullPath(q))).
                                                                         SelectMany(file => { try { return Assembly.LoadFile(file).GetTypes(); }
                                                                                              catch (Exception e) when (e is BadImageFormatException || e is FileLoadException || e is ReflectionTypeLoadException) { return Type.EmptyTypes; } }).
                                                                         ToList();
-                p.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
-                return p.ToList();
+                types.ToList().ForEach(x => { if (!LoadedTypes.Contains(x)) LoadedTypes.Add(x); });
+                return types.ToList();
             });
-            return t;
         }
 
         public async Task<IEnumerable<Type>> LoadFormAssembliesAsync(params string[] assembliyNames)
         {
-            var t = await Task.Run(() => LoadFormAssemblyNames(assembliyNames));
-            return t;
+            return await Task.Run(() => LoadFormAssemblyNames(assembliyNames));
         }
     }
 }

@@ -5,8 +5,8 @@ namespace ScriptingBaseLib.Types
   public interface ITypeCastingChecker
     {
         /// <summary>
-        /// Whether a value of t1 may be converted to t2.
+        /// Whether a value of sourceType may be converted to targetType.
         /// </summary>
-        bool CanCastTo(Type t1 , Type t2);
+        bool CanCastTo(Type sourceType , Type targetType);
     }
 }

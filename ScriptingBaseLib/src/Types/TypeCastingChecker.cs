@@ -22,19 +22,19 @@ namespace ScriptingBaseLib.Types
         }
 
 
-        public bool CanCastTo( Type t1 , Type t2)
+        public bool CanCastTo( Type sourceType , Type targetType)
         {
 
-            if (ValidForConversion.Keys.Contains(t1))
-                return ValidForConversion[t1].Contains(t2);
+            if (ValidForConversion.Keys.Contains(sourceType))
+                return ValidForConversion[sourceType].Contains(targetType);
             else
             {
                try
                {
-                    // A value of t1 is converted, its default for a value type; a reference type casts
+                    // A value of sourceType is converted, its default for a value type; a reference type casts
                     // only to a type it derives from or implements.
-                    if (!t1.IsValueType) return t2.IsAssignableFrom(t1);
-                    Convert.ChangeType(Activator.CreateInstance(t1), t2);
+                    if (!sourceType.IsValueType) return targetType.IsAssignableFrom(sourceType);
+                    Convert.ChangeType(Activator.CreateInstance(sourceType), targetType);
                }
 
                catch(Exception)
