@@ -21,9 +21,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     /// <summary>
     /// 输入项
     /// </summary>
-    private SettingItem[] m_aINs;
+    private SettingItem[] m_aSettingItems;
 
-    private PopContainerItem[] _page15;
+    private PopContainerItem[] m_aPopItems;
 
     private Text m_tx_Result;
 
@@ -32,7 +32,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private bool m_isStationReset;
 
     //平差类//
-    private LevelSurvey2 calculate_03;
+    private LevelSurvey2 m_calculator;
 
     /// <summary>
     /// 最后输出结果
@@ -50,7 +50,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private ScreenState m_ePage;
 
     //存储一些工具
-    private Sprite[] Tool_Mg;
+    private Sprite[] m_aModeSprites;
 
     private string m_sExtraInfo;
 
@@ -61,9 +61,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     /// <summary>
     /// 输入数据
     /// </summary>
-    private RectTransform m_rt_ID;
-    private RectTransform m_rt_RG;
-    private RectTransform m_rt_DS;
+    private RectTransform m_rt_InputData;
+    private RectTransform m_rt_HeightTable;
+    private RectTransform m_rt_DetailTable;
     /// <summary>
     /// 滑动控制的界面
     /// </summary>
@@ -71,7 +71,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     /// <summary>
     /// 输入数据按钮
     /// </summary>
-    private Button m_bt_ID;
+    private Button m_bt_InputData;
     /// <summary>
     /// 输出按钮
     /// </summary>
@@ -81,7 +81,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     /// </summary>
     private Image m_im_IO;
 
-    private List<MenuItem> m_iv_Ctrl;
+    private List<MenuItem> m_stationItems;
 
     public ScreenState CurrentOutputMode
     {
@@ -118,7 +118,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private int ItemCount
     {
-        get { return m_iv_Ctrl.Count; }
+        get { return m_stationItems.Count; }
     }
 
     private StationPanel CurrentPanel
@@ -129,53 +129,53 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     void Start()
     {
         Umeng.Analytics.bby(StringDecoder.cfa("1jI="));
-        m_iv_Ctrl = new List<MenuItem>();
+        m_stationItems = new List<MenuItem>();
         MenuItem.PageIndex = 0;
         m_sCurFile = StringDecoder.cfa("1jI=");
-        Tool_Mg = new Sprite[3];
+        m_aModeSprites = new Sprite[3];
         //输入数据
-        Tool_Mg[0] = SurveyHelpers.LoadPlainSprite("input");
+        m_aModeSprites[0] = SurveyHelpers.LoadPlainSprite("input");
         //出入
-        Tool_Mg[1] = SurveyHelpers.LoadPlainSprite("cu");
+        m_aModeSprites[1] = SurveyHelpers.LoadPlainSprite("cu");
         //详细
-        Tool_Mg[2] = SurveyHelpers.LoadPlainSprite("details");
+        m_aModeSprites[2] = SurveyHelpers.LoadPlainSprite("details");
 
         MenuItem.Progress = this;
-        Transform _TEO = GameObject.Find("EO").transform;
+        Transform root = GameObject.Find("EO").transform;
 
-        m_sr = _TEO.Find("Contents").GetComponent<ScrollRect>();
-        m_sb = _TEO.Find("ScrollBar").GetComponent<Scrollbar>();
-        m_rt_ID = _TEO.Find("Input_data").transform as RectTransform;
-        m_rt_RG = _TEO.Find("height_differences_table").transform as RectTransform;
-        m_rt_DS = _TEO.Find("detailed_adjustment_table").transform as RectTransform;
-        MenuItem.SetContentRoot(m_rt_ID);
+        m_sr = root.Find("Contents").GetComponent<ScrollRect>();
+        m_sb = root.Find("ScrollBar").GetComponent<Scrollbar>();
+        m_rt_InputData = root.Find("Input_data").transform as RectTransform;
+        m_rt_HeightTable = root.Find("height_differences_table").transform as RectTransform;
+        m_rt_DetailTable = root.Find("detailed_adjustment_table").transform as RectTransform;
+        MenuItem.SetContentRoot(m_rt_InputData);
 
-        m_ts_TranslateAll = _TEO.Find("Translate_all");
+        m_ts_TranslateAll = root.Find("Translate_all");
 
         //button按钮//
-        m_bt_ID = _TEO.Find("Input_data_button").GetComponent<Button>();
-        m_bt_EO = _TEO.Find("Show_Console_Button").GetComponent<Button>();
+        m_bt_InputData = root.Find("Input_data_button").GetComponent<Button>();
+        m_bt_EO = root.Find("Show_Console_Button").GetComponent<Button>();
 
-        m_im_IO = _TEO.Find("Input_or_output_image").GetComponent<Image>();
-        m_tx_Result = _TEO.Find(StringDecoder.cfa("")).GetComponent<Text>();
+        m_im_IO = root.Find("Input_or_output_image").GetComponent<Image>();
+        m_tx_Result = root.Find(StringDecoder.cfa("")).GetComponent<Text>();
 
         SceneBuilder.BuildMenu(StringDecoder.cfa("uG1scy8=") + m_sCurFile, this);
 
         m_bt_EO.onClick.AddListener(AddStation);
 
-        _page15 = PopFactory.GetSettingPrefabContainer(StringDecoder.cfa("uG1scy8=") + m_sCurFile);
+        m_aPopItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cfa("uG1scy8=") + m_sCurFile);
 
-        _page15[0].setElement(Preferences.isShowUnit);
-        _page15[0].addListener(OnShowUnitChanged);
-        _page15[1].setElement(Preferences.RoundingType - 1);
-        _page15[1].addListener(OnRoundingChanged);
-        _page15[2].setElement(Preferences.observeOrder);
-        _page15[2].addListener(OnObserveOrderChanged);
-        _page15[3].addListener(OnSettingsClicked);
-        _page15[4].addListener(OnCopyResultClicked);
-        _page15[5].setElement(Preferences.isAutoSaveInOL);
-        _page15[5].addListener(OnAutoSaveChanged);
-        _page15[6].addListener(GameObject.Find("GameManagerHelper").GetComponent<GameManagerHelper>().ClearFileList);
+        m_aPopItems[0].setElement(Preferences.isShowUnit);
+        m_aPopItems[0].addListener(OnShowUnitChanged);
+        m_aPopItems[1].setElement(Preferences.RoundingType - 1);
+        m_aPopItems[1].addListener(OnRoundingChanged);
+        m_aPopItems[2].setElement(Preferences.observeOrder);
+        m_aPopItems[2].addListener(OnObserveOrderChanged);
+        m_aPopItems[3].addListener(OnSettingsClicked);
+        m_aPopItems[4].addListener(OnCopyResultClicked);
+        m_aPopItems[5].setElement(Preferences.isAutoSaveInOL);
+        m_aPopItems[5].addListener(OnAutoSaveChanged);
+        m_aPopItems[6].addListener(GameObject.Find("GameManagerHelper").GetComponent<GameManagerHelper>().ClearFileList);
 
         GameManagerHelper.isMonitorRightSlide = false;
 
@@ -208,12 +208,12 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         XmlNodeList documentSteps = document.SelectSingleNode(StringDecoder.cfr("")).ChildNodes;
 
-        int uxkumxvg = documentSteps.Count;
+        int count = documentSteps.Count;
 
-        documentSteps[uxkumxvg - 4].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.Prefix;
-        documentSteps[uxkumxvg - 3].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.Suffix;
-        documentSteps[uxkumxvg - 2].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.Prefix;
-        documentSteps[uxkumxvg - 1].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.Suffix;
+        documentSteps[count - 4].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.Prefix;
+        documentSteps[count - 3].Attributes[StringDecoder.cfr("")].Value = MenuItem.BestScore.Suffix;
+        documentSteps[count - 2].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.Prefix;
+        documentSteps[count - 1].Attributes[StringDecoder.cfr("")].Value = MenuItem.LastScore.Suffix;
 
         document.Save(url);
 
@@ -267,22 +267,22 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 ResetStationFlags();
                 ClearHeightTable();
                 ClearDetailTable();
-                m_rt_ID.gameObject.SetActive(true);
-                m_im_IO.sprite = Tool_Mg[0];
+                m_rt_InputData.gameObject.SetActive(true);
+                m_im_IO.sprite = m_aModeSprites[0];
                 m_bt_EO.onClick.RemoveAllListeners();
                 m_bt_EO.onClick.AddListener(AddStation);
-                m_bt_ID.gameObject.SetActive(true);
+                m_bt_InputData.gameObject.SetActive(true);
                 m_tx_Result.gameObject.SetActive(false);
                 //不能左右移动//
                 m_sr.horizontal = false;
                 m_sr.horizontalScrollbar = null;
-                m_sr.content = m_rt_ID;
+                m_sr.content = m_rt_InputData;
                 m_sb.gameObject.SetActive(false);
                 m_ts_TranslateAll.parent.gameObject.SetActive(true);
-                m_iv_Ctrl[0].Toggle.isOn = true;
+                m_stationItems[0].Toggle.isOn = true;
                 break;
             case ScreenState.SmallResultOutput:
-                m_bt_ID.gameObject.SetActive(false);
+                m_bt_InputData.gameObject.SetActive(false);
                 m_tx_Result.gameObject.SetActive(true);
                 m_ts_TranslateAll.parent.gameObject.SetActive(false);
                 CurrentPanel.screenData.Toggle.isOn = false;
@@ -301,10 +301,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog ad_t = new ConfirmDialog(true);
-                ad_t.setPromptContent(StringDecoder.cfe(""), StringDecoder.cfe(""));
-                ad_t.show();
-                ad_t.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent(StringDecoder.cfe(""), StringDecoder.cfe(""));
+                dialog.show();
+                dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
                 return;
             }
             GameObject.Find(StringDecoder.cfe("")).GetComponent<MusicManager>().ShowRechargeDialog();
@@ -312,18 +312,18 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
 
         CurrentOutputMode = ScreenState.BigResultOutput;
-        m_im_IO.sprite = Tool_Mg[2];
+        m_im_IO.sprite = m_aModeSprites[2];
         m_bt_EO.onClick.RemoveAllListeners();
         m_bt_EO.onClick.AddListener(ShowHeightResult);
         m_sb.gameObject.SetActive(true);
         ClearInputPanel();
         ClearHeightTable();
-        m_rt_DS.gameObject.SetActive(true);
+        m_rt_DetailTable.gameObject.SetActive(true);
         m_sr.horizontal = true;
         m_sr.horizontalScrollbar = m_sb;
-        m_sr.content = m_rt_DS;
+        m_sr.content = m_rt_DetailTable;
 
-        string[] lines = calculate_03.ConsoleDetailedAdjustmentTable();
+        string[] lines = m_calculator.ConsoleDetailedAdjustmentTable();
         for (int p = 0; p < lines.Length; p++)
         {
             LevelInfoPanel panel = new LevelInfoPanel(CreateDetailItem(), 7);
@@ -333,18 +333,18 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     public void ShowHeightResult()
     {
-        m_im_IO.sprite = Tool_Mg[1];
+        m_im_IO.sprite = m_aModeSprites[1];
         m_bt_EO.onClick.RemoveAllListeners();
         m_bt_EO.onClick.AddListener(ShowBigResultPanel);
         m_sb.gameObject.SetActive(false);
         ClearInputPanel();
         ClearDetailTable();
-        m_rt_RG.gameObject.SetActive(true);
+        m_rt_HeightTable.gameObject.SetActive(true);
         m_sr.horizontal = false;
         m_sr.horizontalScrollbar = null;
-        m_sr.content = m_rt_RG;
+        m_sr.content = m_rt_HeightTable;
 
-        string[] lines = calculate_03.ConsoleHeightTable();
+        string[] lines = m_calculator.ConsoleHeightTable();
         for (int p = 0; p < lines.Length; p++)
         {
             LevelInfoPanel panel = new LevelInfoPanel(CreateHeightItemAlt(), 3);
@@ -355,7 +355,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void ShowDetailEntry()
     {
         GameObject item = Instantiate((GameObject)Resources.Load(StringDecoder.cfc("")));
-        item.transform.SetParent(m_rt_DS, false);
+        item.transform.SetParent(m_rt_DetailTable, false);
         item.transform.Find(StringDecoder.cfc("omFiZWwx")).GetComponent<Text>().text = StringDecoder.cfc("CYK55Y+3");
         item.transform.Find(StringDecoder.cfc("omFiZWwy")).GetComponent<Text>().text = StringDecoder.cfc("CLWL56uZ5pWw");
         item.transform.Find(StringDecoder.cfc("omFiZWwz")).GetComponent<Text>().text = StringDecoder.cfc("Bred56a7Cmtt");
@@ -371,12 +371,12 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.setInputContent(StringDecoder.cfd(""), StringDecoder.cfd(""), StringDecoder.cfd("cW0="));
         dialog.show();
         InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
-        inputField.text = AngleMath.FormatRounded(calculate_03.PreCorrection, 4, true);
+        inputField.text = AngleMath.FormatRounded(m_calculator.PreCorrection, 4, true);
         dialog.addConfirmListener(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            calculate_03.PreCorrection = value;
+            m_calculator.PreCorrection = value;
             Calculate();
         });
     }
@@ -406,20 +406,20 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     #region 重置与删除
     private void ClearHeightTable()
     {
-        for (int m = 1; m < m_rt_RG.childCount; m++)
+        for (int m = 1; m < m_rt_HeightTable.childCount; m++)
         {
-            Destroy(m_rt_RG.GetChild(m).gameObject);
+            Destroy(m_rt_HeightTable.GetChild(m).gameObject);
         }
-        m_rt_RG.gameObject.SetActive(false);
+        m_rt_HeightTable.gameObject.SetActive(false);
     }
 
     private void ClearDetailTable()
     {
-        for (int m = 1; m < m_rt_DS.childCount; m++)
+        for (int m = 1; m < m_rt_DetailTable.childCount; m++)
         {
-            Destroy(m_rt_DS.GetChild(m).gameObject);
+            Destroy(m_rt_DetailTable.GetChild(m).gameObject);
         }
-        m_rt_DS.gameObject.SetActive(false);
+        m_rt_DetailTable.gameObject.SetActive(false);
     }
 
     private void ClearInputPanel()
@@ -428,16 +428,16 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             CurrentPanel.ClearChildren();
         }
-        m_rt_ID.gameObject.SetActive(false);
+        m_rt_InputData.gameObject.SetActive(false);
     }
 
     private void ResetStationFlags()
     {
         if (m_isStationReset)
         {
-            for (int m = 0; m < calculate_03.StationCount - 1; m++)
+            for (int m = 0; m < m_calculator.StationCount - 1; m++)
             {
-                calculate_03.Stations[m].Multiplier = 1;
+                m_calculator.Stations[m].Multiplier = 1;
             }
         }
     }
@@ -446,7 +446,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         int index = 0;
 
-        foreach (MenuItem item in m_iv_Ctrl)
+        foreach (MenuItem item in m_stationItems)
         {
             if (item.Toggle.isOn)
             {
@@ -460,19 +460,19 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
 
         //跳转上一个//
-        m_iv_Ctrl[index].Toggle.isOn = false;
-        m_iv_Ctrl[index - 1].Toggle.isOn = true;
+        m_stationItems[index].Toggle.isOn = false;
+        m_stationItems[index - 1].Toggle.isOn = true;
 
-        calculate_03.removeStation(m_iv_Ctrl[index].Station.Number);
+        m_calculator.removeStation(m_stationItems[index].Station.Number);
 
-        m_iv_Ctrl[index].RemoveToggle();
+        m_stationItems[index].RemoveToggle();
 
         //删除一个控件，排序后续的//
-        m_iv_Ctrl.RemoveAt(index);
+        m_stationItems.RemoveAt(index);
 
         for (int p = index; p < ItemCount; p++)
         {
-            m_iv_Ctrl[p].UpdateLabel();
+            m_stationItems[p].UpdateLabel();
         }
     }
     #endregion
@@ -481,10 +481,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void AddStation()
     {
         LevelStation station = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
-        calculate_03.addNewStation(station, (LevelStation)null);
+        m_calculator.addNewStation(station, null);
 
         MenuItem item = new MenuItem(3, CreateLevelItem(), station, null, true);
-        m_iv_Ctrl.Insert(ItemCount - 2, item);
+        m_stationItems.Insert(ItemCount - 2, item);
         item.Toggle.transform.SetSiblingIndex(ItemCount - 3);
         item.Toggle.isOn = true;
 
@@ -494,7 +494,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             rt.position = new Vector3(rt.position.x - 160f, rt.position.y, rt.position.z);
         }
 
-        m_iv_Ctrl[ItemCount - 2].UpdateLabel();
+        m_stationItems[ItemCount - 2].UpdateLabel();
     }
 
     public GameObject CreateLevelItem()
@@ -507,20 +507,20 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public GameObject CreateHeightItemAlt()
     {
         GameObject item = Instantiate((GameObject)Resources.Load(StringDecoder.cfp("")));
-        item.transform.SetParent(m_rt_RG, false);
+        item.transform.SetParent(m_rt_HeightTable, false);
         return item;
     }
 
     public GameObject CreateDetailItem()
     {
         GameObject item = Instantiate((GameObject)Resources.Load(StringDecoder.cfq("")));
-        item.transform.SetParent(m_rt_DS, false);
+        item.transform.SetParent(m_rt_DetailTable, false);
         return item;
     }
 
     public void RefreshItemsInPlace()
     {
-        foreach (MenuItem item in m_iv_Ctrl)
+        foreach (MenuItem item in m_stationItems)
         {
             item.UpdateLabel();
         }
@@ -545,8 +545,8 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void Calculate()
     {
         out_strs = new List<string>();
-        m_isStationReset = calculate_03.AreStationsUnmarked();
-        calculate_03.calculate(ref out_strs, false);
+        m_isStationReset = m_calculator.AreStationsUnmarked();
+        m_calculator.calculate(ref out_strs, false);
         SwitchScreen(ScreenState.SmallResultOutput);
     }
     #endregion
@@ -592,24 +592,24 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void OnCopyResultClicked()
     {
-        Transform Tabin = GameObject.Find(StringDecoder.cfk("lmFudmFz")).transform;
+        Transform canvas = GameObject.Find(StringDecoder.cfk("lmFudmFz")).transform;
 
         if (GetLicenseState() != StringDecoder.cfk("oXJ1ZQ=="))
         {
-            Tabin.Find(StringDecoder.cfk("")).gameObject.SetActive(false);
+            canvas.Find(StringDecoder.cfk("")).gameObject.SetActive(false);
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog ad_t = new ConfirmDialog(true);
-                ad_t.setPromptContent(StringDecoder.cfk(""), StringDecoder.cfk(""));
-                ad_t.show();
-                ad_t.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent(StringDecoder.cfk(""), StringDecoder.cfk(""));
+                dialog.show();
+                dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
                 return;
             }
             GameObject.Find(StringDecoder.cfk("")).GetComponent<MusicManager>().ShowRechargeDialog();
             return;
         }
 
-        GUIUtility.systemCopyBuffer = calculate_03.outputStrs();
+        GUIUtility.systemCopyBuffer = m_calculator.outputStrs();
 
         MessageDialog resultDialog = new MessageDialog(true);
         resultDialog.Label.lineSpacing = 1.5f;
@@ -622,7 +622,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             resultDialog.close();
         });
 
-        Tabin.Find(StringDecoder.cfk("")).gameObject.SetActive(false);
+        canvas.Find(StringDecoder.cfk("")).gameObject.SetActive(false);
     }
 
     private void OnAutoSaveChanged(bool a)
@@ -631,19 +631,19 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog ad_t = new ConfirmDialog(true);
-                ad_t.setPromptContent(StringDecoder.cfl(""), StringDecoder.cfl(""));
-                ad_t.show();
-                ad_t.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent(StringDecoder.cfl(""), StringDecoder.cfl(""));
+                dialog.show();
+                dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
             }
             else
             {
                 GameObject.Find(StringDecoder.cfl("")).GetComponent<MusicManager>().ShowRechargeDialog();
             }
-            _page15[5].removeAllListeners();
-            _page15[5].setElement(false);
+            m_aPopItems[5].removeAllListeners();
+            m_aPopItems[5].setElement(false);
             GameObject.Find(StringDecoder.cfl("02FudmFz")).transform.Find(StringDecoder.cfl("")).gameObject.SetActive(false);
-            _page15[5].addListener(OnAutoSaveChanged);
+            m_aPopItems[5].addListener(OnAutoSaveChanged);
             return;
         }
 
@@ -666,138 +666,138 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         m_md_Settings.addConfirmListener(OnSettingsConfirmed);
         m_md_Settings.addCancelListener(() => Application.OpenURL(StringDecoder.cex("")));
 
-        m_aINs = new SettingItem[13];
-        m_aINs[0] = m_md_Settings.addTitle(StringDecoder.cfx(""));
-        m_aINs[1] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cfx(""));
-        m_aINs[2] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
-        m_aINs[3] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx("L6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
-        m_aINs[4] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("Ib6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
-        m_aINs[5] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
-        m_aINs[6] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
-        m_aINs[7] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("L6yh"));
-        m_aINs[8] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("pG18Y218bQ=="), StringDecoder.cfx(""));
-        m_aINs[9] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("+S41Y218MWNt"), StringDecoder.cfx("B5Ry4omkMS41fM6UcuKJpDMuMA=="));
-        m_aINs[10] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx(""));
-        m_aINs[11] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx(""));
-        m_aINs[12] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
+        m_aSettingItems = new SettingItem[13];
+        m_aSettingItems[0] = m_md_Settings.addTitle(StringDecoder.cfx(""));
+        m_aSettingItems[1] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L4mL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.cfx(""));
+        m_aSettingItems[2] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
+        m_aSettingItems[3] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx("L6OA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        m_aSettingItems[4] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("Ib6T5YWl5LiK5LiL5Lid6K+75pWwfOebtOaOpei+k+WFpei3neemuw=="));
+        m_aSettingItems[5] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
+        m_aSettingItems[6] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("pG0="));
+        m_aSettingItems[7] = m_md_Settings.addInputField(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx("L6yh"));
+        m_aSettingItems[8] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("pG18Y218bQ=="), StringDecoder.cfx(""));
+        m_aSettingItems[9] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("+S41Y218MWNt"), StringDecoder.cfx("B5Ry4omkMS41fM6UcuKJpDMuMA=="));
+        m_aSettingItems[10] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), StringDecoder.cfx(""));
+        m_aSettingItems[11] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx("L5ivfOWQpg=="), StringDecoder.cfx(""));
+        m_aSettingItems[12] = m_md_Settings.addDropdown(StringDecoder.cfx(""), StringDecoder.cfx(""), null);
 
         m_isSettingsReady = false;
 
         if (LevelSurvey2.isCaluclateMode)
         {
-            m_aINs[1].SelectedIndex = 1;
-            m_aINs[1].Text = StringDecoder.cfx("");
+            m_aSettingItems[1].SelectedIndex = 1;
+            m_aSettingItems[1].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[1].SelectedIndex = 0;
-            m_aINs[1].Text = StringDecoder.cfx("");
+            m_aSettingItems[1].SelectedIndex = 0;
+            m_aSettingItems[1].Text = StringDecoder.cfx("");
         }
-        OnCalculateModeChanged(m_aINs[1].SelectedIndex);
+        OnCalculateModeChanged(m_aSettingItems[1].SelectedIndex);
 
         if (LevelSurvey2.Type == 1)
         {
-            m_aINs[2].SelectedIndex = 0;
-            m_aINs[2].Text = StringDecoder.cfx("");
+            m_aSettingItems[2].SelectedIndex = 0;
+            m_aSettingItems[2].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[2].SelectedIndex = 1;
-            m_aINs[2].Text = StringDecoder.cfx("");
+            m_aSettingItems[2].SelectedIndex = 1;
+            m_aSettingItems[2].Text = StringDecoder.cfx("");
         }
 
         if (LevelSurvey2.IsCheckAndAlert)
         {
-            m_aINs[3].SelectedIndex = 0;
-            m_aINs[3].Text = StringDecoder.cfx("L5iv");
+            m_aSettingItems[3].SelectedIndex = 0;
+            m_aSettingItems[3].Text = StringDecoder.cfx("L5iv");
         }
         else
         {
-            m_aINs[3].SelectedIndex = 1;
-            m_aINs[3].Text = StringDecoder.cfx("LJCm");
+            m_aSettingItems[3].SelectedIndex = 1;
+            m_aSettingItems[3].Text = StringDecoder.cfx("LJCm");
         }
 
         switch (LevelSurvey2.LevelType)
         {
             case 1:
-                m_aINs[4].SelectedIndex = 0;
-                m_aINs[4].Text = StringDecoder.cfx("jVMx");
+                m_aSettingItems[4].SelectedIndex = 0;
+                m_aSettingItems[4].Text = StringDecoder.cfx("jVMx");
                 break;
             case 2:
-                m_aINs[4].SelectedIndex = 1;
-                m_aINs[4].Text = StringDecoder.cfx("");
+                m_aSettingItems[4].SelectedIndex = 1;
+                m_aSettingItems[4].Text = StringDecoder.cfx("");
                 break;
         }
-        OnLevelTypeChanged(m_aINs[4].SelectedIndex);
+        OnLevelTypeChanged(m_aSettingItems[4].SelectedIndex);
 
-        m_aINs[5].Text = Convert.ToString(LevelSurvey2.BackRuleK);
-        m_aINs[6].Text = Convert.ToString(LevelSurvey2.ForeRuleK);
-        m_aINs[7].Text = Convert.ToString(LevelSurvey2.DigitalRepeatTimes);
+        m_aSettingItems[5].Text = Convert.ToString(LevelSurvey2.BackRuleK);
+        m_aSettingItems[6].Text = Convert.ToString(LevelSurvey2.ForeRuleK);
+        m_aSettingItems[7].Text = Convert.ToString(LevelSurvey2.DigitalRepeatTimes);
 
         switch (LevelSurvey2.ReadingUnit)
         {
             case 1:
-                m_aINs[8].SelectedIndex = 0;
-                m_aINs[8].Text = StringDecoder.cfx("pG0=");
+                m_aSettingItems[8].SelectedIndex = 0;
+                m_aSettingItems[8].Text = StringDecoder.cfx("pG0=");
                 break;
             case 2:
-                m_aINs[8].SelectedIndex = 1;
-                m_aINs[8].Text = StringDecoder.cfx("qm0=");
+                m_aSettingItems[8].SelectedIndex = 1;
+                m_aSettingItems[8].Text = StringDecoder.cfx("qm0=");
                 break;
             case 3:
-                m_aINs[8].SelectedIndex = 2;
-                m_aINs[8].Text = StringDecoder.cfx("rW0=");
+                m_aSettingItems[8].SelectedIndex = 2;
+                m_aSettingItems[8].Text = StringDecoder.cfx("rW0=");
                 break;
         }
 
         if (LevelSurvey2.Is1CmRule)
         {
-            m_aINs[9].SelectedIndex = 1;
-            m_aINs[9].Text = StringDecoder.cfx("+GNt");
+            m_aSettingItems[9].SelectedIndex = 1;
+            m_aSettingItems[9].Text = StringDecoder.cfx("+GNt");
         }
         else
         {
-            m_aINs[9].SelectedIndex = 0;
-            m_aINs[9].Text = StringDecoder.cfx("+S41Y20=");
+            m_aSettingItems[9].SelectedIndex = 0;
+            m_aSettingItems[9].Text = StringDecoder.cfx("+S41Y20=");
         }
 
         if (LevelSurvey2.Landforms == 1)
         {
-            m_aINs[10].SelectedIndex = 0;
-            m_aINs[10].Text = StringDecoder.cfx("");
+            m_aSettingItems[10].SelectedIndex = 0;
+            m_aSettingItems[10].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[10].SelectedIndex = 1;
-            m_aINs[10].Text = StringDecoder.cfx("LLGx5Yy6");
+            m_aSettingItems[10].SelectedIndex = 1;
+            m_aSettingItems[10].Text = StringDecoder.cfx("LLGx5Yy6");
         }
 
         if (LevelSurvey2.IsDoubleSetLevel)
         {
-            m_aINs[11].SelectedIndex = 0;
-            m_aINs[11].Text = StringDecoder.cfx("L5iv");
+            m_aSettingItems[11].SelectedIndex = 0;
+            m_aSettingItems[11].Text = StringDecoder.cfx("L5iv");
         }
         else
         {
-            m_aINs[11].SelectedIndex = 1;
-            m_aINs[11].Text = StringDecoder.cfx("LJCm");
+            m_aSettingItems[11].SelectedIndex = 1;
+            m_aSettingItems[11].Text = StringDecoder.cfx("LJCm");
         }
 
         if (LevelSurvey2.IsStationNumsAdjust)
         {
-            m_aINs[12].SelectedIndex = 0;
-            m_aINs[12].Text = StringDecoder.cfx("");
+            m_aSettingItems[12].SelectedIndex = 0;
+            m_aSettingItems[12].Text = StringDecoder.cfx("");
         }
         else
         {
-            m_aINs[12].SelectedIndex = 1;
-            m_aINs[12].Text = StringDecoder.cfx("");
+            m_aSettingItems[12].SelectedIndex = 1;
+            m_aSettingItems[12].Text = StringDecoder.cfx("");
         }
 
-        m_aINs[1].addIndexListener(OnCalculateModeChanged);
-        m_aINs[2].addIndexListener(OnRouteTypeChanged);
-        m_aINs[4].addIndexListener(OnLevelTypeChanged);
-        m_aINs[7].addTextListener(OnRepeatTimesChanged);
+        m_aSettingItems[1].addIndexListener(OnCalculateModeChanged);
+        m_aSettingItems[2].addIndexListener(OnRouteTypeChanged);
+        m_aSettingItems[4].addIndexListener(OnLevelTypeChanged);
+        m_aSettingItems[7].addTextListener(OnRepeatTimesChanged);
 
         m_isSettingsReady = true;
     }
@@ -813,7 +813,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ApplySettings()
     {
-        if (m_aINs[1].SelectedIndex == 0)
+        if (m_aSettingItems[1].SelectedIndex == 0)
         {
             LevelSurvey2.isCaluclateMode = false;
         }
@@ -822,9 +822,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.isCaluclateMode = true;
         }
 
-        LevelSurvey2.Type = m_aINs[2].SelectedIndex + 1;
+        LevelSurvey2.Type = m_aSettingItems[2].SelectedIndex + 1;
 
-        if (m_aINs[3].SelectedIndex == 0)
+        if (m_aSettingItems[3].SelectedIndex == 0)
         {
             LevelSurvey2.IsCheckAndAlert = true;
         }
@@ -833,25 +833,25 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.IsCheckAndAlert = false;
         }
 
-        LevelSurvey2.LevelType = m_aINs[4].SelectedIndex + 1;
+        LevelSurvey2.LevelType = m_aSettingItems[4].SelectedIndex + 1;
 
         double value = 0d;
-        double.TryParse(m_aINs[5].Text, out value);
+        double.TryParse(m_aSettingItems[5].Text, out value);
         LevelSurvey2.BackRuleK = value;
-        double.TryParse(m_aINs[6].Text, out value);
+        double.TryParse(m_aSettingItems[6].Text, out value);
         LevelSurvey2.ForeRuleK = value;
 
         int t;
-        int.TryParse(m_aINs[7].Text, out t);
+        int.TryParse(m_aSettingItems[7].Text, out t);
         if (t <= 0 || t >= 6)
         {
             t = 1;
         }
         LevelSurvey2.DigitalRepeatTimes = t;
 
-        LevelSurvey2.ReadingUnit = m_aINs[8].SelectedIndex + 1;
+        LevelSurvey2.ReadingUnit = m_aSettingItems[8].SelectedIndex + 1;
 
-        if (m_aINs[9].SelectedIndex == 0)
+        if (m_aSettingItems[9].SelectedIndex == 0)
         {
             LevelSurvey2.Is1CmRule = false;
         }
@@ -860,9 +860,9 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.Is1CmRule = true;
         }
 
-        LevelSurvey2.Landforms = m_aINs[10].SelectedIndex + 1;
+        LevelSurvey2.Landforms = m_aSettingItems[10].SelectedIndex + 1;
 
-        if (m_aINs[11].SelectedIndex == 0)
+        if (m_aSettingItems[11].SelectedIndex == 0)
         {
             LevelSurvey2.IsDoubleSetLevel = true;
         }
@@ -871,7 +871,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelSurvey2.IsDoubleSetLevel = false;
         }
 
-        if (m_aINs[12].SelectedIndex == 0)
+        if (m_aSettingItems[12].SelectedIndex == 0)
         {
             LevelSurvey2.IsStationNumsAdjust = true;
         }
@@ -885,7 +885,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelStation.DigitalRepeatTimes = LevelSurvey2.DigitalRepeatTimes;
         LevelStation.IsSimplified = LevelSurvey2.IsDoubleSetLevel;
 
-        calculate_03.setInitialParas();
+        m_calculator.setInitialParas();
     }
 
     private void OnCalculateModeChanged(int mode)
@@ -893,10 +893,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (mode == 1)
         {
             LevelSurvey2.isCaluclateMode = true;
-            m_aINs[7].setInteractable(false);
-            m_aINs[11].SelectedIndex = 0;
-            m_aINs[11].Text = StringDecoder.cga("");
-            m_aINs[11].setInteractable(false);
+            m_aSettingItems[7].setInteractable(false);
+            m_aSettingItems[11].SelectedIndex = 0;
+            m_aSettingItems[11].Text = StringDecoder.cga("");
+            m_aSettingItems[11].setInteractable(false);
             if (m_isSettingsReady)
             {
                 new ToastMessage(StringDecoder.cga(""), false);
@@ -905,10 +905,10 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         else
         {
             LevelSurvey2.isCaluclateMode = false;
-            m_aINs[11].setInteractable(true);
-            if (calculate_03.getIsDigitalLevel())
+            m_aSettingItems[11].setInteractable(true);
+            if (m_calculator.getIsDigitalLevel())
             {
-                m_aINs[7].setInteractable(true);
+                m_aSettingItems[7].setInteractable(true);
             }
         }
     }
@@ -917,26 +917,26 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (index == 0)
         {
-            m_iv_Ctrl[0].MenuType = 1;
-            m_iv_Ctrl[ItemCount - 1].MenuType = 2;
-            m_iv_Ctrl[ItemCount - 1].ParentItem = m_iv_Ctrl[0];
-            m_iv_Ctrl[0].ParentItem = m_iv_Ctrl[ItemCount - 1];
-            m_iv_Ctrl[ItemCount - 1].ItemInfo.Value = m_iv_Ctrl[0].ItemInfo.Value;
-            m_iv_Ctrl[ItemCount - 1].ItemInfo.Name = m_iv_Ctrl[0].ItemInfo.Name;
+            m_stationItems[0].MenuType = 1;
+            m_stationItems[ItemCount - 1].MenuType = 2;
+            m_stationItems[ItemCount - 1].ParentItem = m_stationItems[0];
+            m_stationItems[0].ParentItem = m_stationItems[ItemCount - 1];
+            m_stationItems[ItemCount - 1].ItemInfo.Value = m_stationItems[0].ItemInfo.Value;
+            m_stationItems[ItemCount - 1].ItemInfo.Name = m_stationItems[0].ItemInfo.Name;
             return;
         }
 
-        m_iv_Ctrl[0].MenuType = 4;
-        m_iv_Ctrl[ItemCount - 1].MenuType = 5;
-        m_iv_Ctrl[ItemCount - 1].ParentItem = null;
-        m_iv_Ctrl[0].ParentItem = null;
+        m_stationItems[0].MenuType = 4;
+        m_stationItems[ItemCount - 1].MenuType = 5;
+        m_stationItems[ItemCount - 1].ParentItem = null;
+        m_stationItems[0].ParentItem = null;
 
-        if (m_iv_Ctrl[0].ItemInfo.Name == StringDecoder.cgb("ek0uQg=="))
+        if (m_stationItems[0].ItemInfo.Name == StringDecoder.cgb("ek0uQg=="))
         {
-            m_iv_Ctrl[ItemCount - 1].ItemInfo.Name = StringDecoder.cgb("ek0uQQ==");
+            m_stationItems[ItemCount - 1].ItemInfo.Name = StringDecoder.cgb("ek0uQQ==");
             return;
         }
-        m_iv_Ctrl[ItemCount - 1].ItemInfo.Name = StringDecoder.cgb("ek0uQg==");
+        m_stationItems[ItemCount - 1].ItemInfo.Name = StringDecoder.cgb("ek0uQg==");
     }
 
     private void OnLevelTypeChanged(int index)
@@ -944,21 +944,21 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelSurvey2.LevelType = index + 1;
         if (LevelSurvey2.IsDigital)
         {
-            m_aINs[5].setInteractable(false);
-            m_aINs[6].setInteractable(false);
-            m_aINs[9].setInteractable(false);
-            m_aINs[7].setInteractable(true);
-            foreach (LevelStation station in calculate_03.Stations)
+            m_aSettingItems[5].setInteractable(false);
+            m_aSettingItems[6].setInteractable(false);
+            m_aSettingItems[9].setInteractable(false);
+            m_aSettingItems[7].setInteractable(true);
+            foreach (LevelStation station in m_calculator.Stations)
             {
                 station.ResizeRepeatData();
             }
         }
         else
         {
-            m_aINs[5].setInteractable(true);
-            m_aINs[6].setInteractable(true);
-            m_aINs[9].setInteractable(true);
-            m_aINs[7].setInteractable(false);
+            m_aSettingItems[5].setInteractable(true);
+            m_aSettingItems[6].setInteractable(true);
+            m_aSettingItems[9].setInteractable(true);
+            m_aSettingItems[7].setInteractable(false);
         }
     }
 
@@ -973,7 +973,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         LevelSurvey2.DigitalRepeatTimes = times;
         LevelStation.DigitalRepeatTimes = times;
-        foreach (LevelStation station in calculate_03.Stations)
+        foreach (LevelStation station in m_calculator.Stations)
         {
             station.ResizeRepeatData();
         }
@@ -983,36 +983,36 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     #region LoadingFile相关
     public void CreateDefaultSession()
     {
-        calculate_03 = new LevelSurvey2();
+        m_calculator = new LevelSurvey2();
 
-        MenuItem.LevelCalculator = calculate_03;
+        MenuItem.LevelCalculator = m_calculator;
 
         OpenSettingsDialog();
 
-        calculate_03.StartPoint = new LevelSegment(StringDecoder.cfw("wE0uQQ=="), 0d);
+        m_calculator.StartPoint = new LevelSegment(StringDecoder.cfw("wE0uQQ=="), 0d);
 
         if (LevelSurvey2.Type == 1)
         {
-            calculate_03.EndPoint = new LevelSegment(StringDecoder.cfw("wE0uQQ=="), 0d);
+            m_calculator.EndPoint = new LevelSegment(StringDecoder.cfw("wE0uQQ=="), 0d);
         }
         else
         {
-            calculate_03.EndPoint = new LevelSegment(StringDecoder.cfw(""), 0d);
+            m_calculator.EndPoint = new LevelSegment(StringDecoder.cfw(""), 0d);
         }
 
         LevelStation first = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
-        calculate_03.Stations.Add(first);
-        LevelStation second = new LevelStation(calculate_03.EndPoint.Name, 2, 3);
-        calculate_03.Stations.Add(second);
+        m_calculator.Stations.Add(first);
+        LevelStation second = new LevelStation(m_calculator.EndPoint.Name, 2, 3);
+        m_calculator.Stations.Add(second);
 
-        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.StartPoint, false);
-        m_iv_Ctrl.Add(begin);
+        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, m_calculator.StartPoint, false);
+        m_stationItems.Add(begin);
         MenuItem firstItem = new MenuItem(3, CreateLevelItem(), first, null, false);
-        m_iv_Ctrl.Add(firstItem);
+        m_stationItems.Add(firstItem);
         MenuItem secondItem = new MenuItem(3, CreateLevelItem(), second, null, false);
-        m_iv_Ctrl.Add(secondItem);
-        MenuItem end = new MenuItem(LevelSurvey2.Type == 1 ? 2 : 5, CreateLevelItem(), null, calculate_03.EndPoint, false);
-        m_iv_Ctrl.Add(end);
+        m_stationItems.Add(secondItem);
+        MenuItem end = new MenuItem(LevelSurvey2.Type == 1 ? 2 : 5, CreateLevelItem(), null, m_calculator.EndPoint, false);
+        m_stationItems.Add(end);
 
         if (LevelSurvey2.Type == 1)
         {
@@ -1032,45 +1032,45 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         doc.Load(url);
 
-        XmlNodeList n1 = doc.SelectSingleNode(StringDecoder.cfv("R2F2ZUZpbGU=")).ChildNodes;
+        XmlNodeList nodes = doc.SelectSingleNode(StringDecoder.cfv("R2F2ZUZpbGU=")).ChildNodes;
 
-        calculate_03 = new LevelSurvey2(n1[0].Attributes[StringDecoder.cfv("")].Value);
+        m_calculator = new LevelSurvey2(nodes[0].Attributes[StringDecoder.cfv("")].Value);
 
-        MenuItem.LevelCalculator = calculate_03;
+        MenuItem.LevelCalculator = m_calculator;
 
-        MenuItem.BestScore = new NumberedLabel(n1[1].Attributes[StringDecoder.cfv("")].Value, n1[2].Attributes[StringDecoder.cfv("")].Value);
+        MenuItem.BestScore = new NumberedLabel(nodes[1].Attributes[StringDecoder.cfv("")].Value, nodes[2].Attributes[StringDecoder.cfv("")].Value);
 
-        MenuItem.LastScore = new NumberedLabel(n1[3].Attributes[StringDecoder.cfv("")].Value, n1[4].Attributes[StringDecoder.cfv("")].Value);
+        MenuItem.LastScore = new NumberedLabel(nodes[3].Attributes[StringDecoder.cfv("")].Value, nodes[4].Attributes[StringDecoder.cfv("")].Value);
 
         SaveSettingsFile();
 
-        m_iv_Ctrl = new List<MenuItem>();
+        m_stationItems = new List<MenuItem>();
 
-        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.StartPoint, false);
-        m_iv_Ctrl.Add(begin);
+        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, m_calculator.StartPoint, false);
+        m_stationItems.Add(begin);
 
-        for (int p = 0; p < calculate_03.StationCount; p++)
+        for (int p = 0; p < m_calculator.StationCount; p++)
         {
             bool editable = true;
-            if (p == 0 || p == calculate_03.StationCount - 1)
+            if (p == 0 || p == m_calculator.StationCount - 1)
             {
                 editable = false;
             }
-            MenuItem item = new MenuItem(3, CreateLevelItem(), calculate_03.Stations[p], null, editable);
-            m_iv_Ctrl.Add(item);
+            MenuItem item = new MenuItem(3, CreateLevelItem(), m_calculator.Stations[p], null, editable);
+            m_stationItems.Add(item);
         }
 
         if (LevelSurvey2.Type == 1)
         {
-            MenuItem end = new MenuItem(2, CreateLevelItem(), null, calculate_03.EndPoint, false);
-            m_iv_Ctrl.Add(end);
+            MenuItem end = new MenuItem(2, CreateLevelItem(), null, m_calculator.EndPoint, false);
+            m_stationItems.Add(end);
             begin.ParentItem = end;
             end.ParentItem = begin;
         }
         else
         {
-            MenuItem end = new MenuItem(5, CreateLevelItem(), null, calculate_03.EndPoint, false);
-            m_iv_Ctrl.Add(end);
+            MenuItem end = new MenuItem(5, CreateLevelItem(), null, m_calculator.EndPoint, false);
+            m_stationItems.Add(end);
         }
 
         begin.Toggle.isOn = true;
@@ -1078,59 +1078,59 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         new ToastMessage(StringDecoder.cfv(""), false);
     }
 
-    public void LoadLevelsByName(string tt)
+    public void LoadLevelsByName(string fileName)
     {
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
 
-        string url = Application.persistentDataPath + StringDecoder.cft("") + tt;
+        string url = Application.persistentDataPath + StringDecoder.cft("") + fileName;
 
         if (Preferences.lastMessage.Contains(StringDecoder.cft("wg==") + GameManagerHelper.TypeNumber))
         {
-            url = Application.persistentDataPath + StringDecoder.cft("") + GameManagerHelper.TypeNumber + StringDecoder.cft("uw==") + tt;
+            url = Application.persistentDataPath + StringDecoder.cft("") + GameManagerHelper.TypeNumber + StringDecoder.cft("uw==") + fileName;
         }
 
         doc.Load(url);
 
-        XmlNodeList n1 = doc.SelectSingleNode(StringDecoder.cft("x2F2ZUZpbGU=")).ChildNodes;
+        XmlNodeList nodes = doc.SelectSingleNode(StringDecoder.cft("x2F2ZUZpbGU=")).ChildNodes;
 
-        calculate_03 = new LevelSurvey2(n1[0].Attributes[StringDecoder.cft("")].Value);
+        m_calculator = new LevelSurvey2(nodes[0].Attributes[StringDecoder.cft("")].Value);
 
-        MenuItem.LevelCalculator = calculate_03;
+        MenuItem.LevelCalculator = m_calculator;
 
-        MenuItem.BestScore = new NumberedLabel(n1[1].Attributes[StringDecoder.cft("")].Value, n1[2].Attributes[StringDecoder.cft("")].Value);
+        MenuItem.BestScore = new NumberedLabel(nodes[1].Attributes[StringDecoder.cft("")].Value, nodes[2].Attributes[StringDecoder.cft("")].Value);
 
-        MenuItem.LastScore = new NumberedLabel(n1[3].Attributes[StringDecoder.cft("")].Value, n1[4].Attributes[StringDecoder.cft("")].Value);
+        MenuItem.LastScore = new NumberedLabel(nodes[3].Attributes[StringDecoder.cft("")].Value, nodes[4].Attributes[StringDecoder.cft("")].Value);
 
         SaveSettingsFile();
 
-        m_iv_Ctrl = new List<MenuItem>();
+        m_stationItems = new List<MenuItem>();
 
-        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, calculate_03.StartPoint, false);
-        m_iv_Ctrl.Add(begin);
+        MenuItem begin = new MenuItem(LevelSurvey2.Type == 1 ? 1 : 4, CreateLevelItem(), null, m_calculator.StartPoint, false);
+        m_stationItems.Add(begin);
 
-        for (int p = 0; p < calculate_03.StationCount; p++)
+        for (int p = 0; p < m_calculator.StationCount; p++)
         {
             bool editable = true;
-            if (p == 0 || p == calculate_03.StationCount - 1)
+            if (p == 0 || p == m_calculator.StationCount - 1)
             {
                 editable = false;
             }
-            MenuItem item = new MenuItem(3, CreateLevelItem(), calculate_03.Stations[p], null, editable);
-            m_iv_Ctrl.Add(item);
+            MenuItem item = new MenuItem(3, CreateLevelItem(), m_calculator.Stations[p], null, editable);
+            m_stationItems.Add(item);
         }
 
         if (LevelSurvey2.Type == 1)
         {
-            MenuItem end = new MenuItem(2, CreateLevelItem(), null, calculate_03.EndPoint, false);
-            m_iv_Ctrl.Add(end);
+            MenuItem end = new MenuItem(2, CreateLevelItem(), null, m_calculator.EndPoint, false);
+            m_stationItems.Add(end);
             begin.ParentItem = end;
             end.ParentItem = begin;
         }
         else
         {
-            MenuItem end = new MenuItem(5, CreateLevelItem(), null, calculate_03.EndPoint, false);
-            m_iv_Ctrl.Add(end);
+            MenuItem end = new MenuItem(5, CreateLevelItem(), null, m_calculator.EndPoint, false);
+            m_stationItems.Add(end);
         }
 
         begin.Toggle.isOn = true;
@@ -1147,11 +1147,11 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         if (!File.Exists(url))
         {
-            if ((object)MenuItem.BestScore == null)
+            if (MenuItem.BestScore == null)
             {
                 MenuItem.BestScore = new NumberedLabel(StringDecoder.cfz("nFA="), "");
             }
-            if ((object)MenuItem.LastScore == null)
+            if (MenuItem.LastScore == null)
             {
                 MenuItem.LastScore = new NumberedLabel(StringDecoder.cfz("ik0="), "");
             }
@@ -1162,23 +1162,23 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             doc.Load(url);
 
-            XmlNodeList s = doc.SelectSingleNode(StringDecoder.cfz("")).ChildNodes;
+            XmlNodeList nodes = doc.SelectSingleNode(StringDecoder.cfz("")).ChildNodes;
 
-            LevelSurvey2.IsDoubleSetLevel = s[0].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            LevelSurvey2.IsCheckAndAlert = s[1].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            LevelSurvey2.Type = int.Parse(s[2].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.IsStationNumsAdjust = s[3].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            LevelSurvey2.LevelType = int.Parse(s[4].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.BackRuleK = double.Parse(s[5].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.ForeRuleK = double.Parse(s[6].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.Is1CmRule = s[7].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
-            LevelSurvey2.Landforms = int.Parse(s[8].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.ReadingUnit = int.Parse(s[9].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.DigitalRepeatTimes = int.Parse(s[10].Attributes[StringDecoder.cfz("")].Value);
-            LevelSurvey2.isCaluclateMode = s[11].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.IsDoubleSetLevel = nodes[0].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.IsCheckAndAlert = nodes[1].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.Type = int.Parse(nodes[2].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.IsStationNumsAdjust = nodes[3].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.LevelType = int.Parse(nodes[4].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.BackRuleK = double.Parse(nodes[5].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.ForeRuleK = double.Parse(nodes[6].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.Is1CmRule = nodes[7].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
+            LevelSurvey2.Landforms = int.Parse(nodes[8].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.ReadingUnit = int.Parse(nodes[9].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.DigitalRepeatTimes = int.Parse(nodes[10].Attributes[StringDecoder.cfz("")].Value);
+            LevelSurvey2.isCaluclateMode = nodes[11].Attributes[StringDecoder.cfz("")].Value == StringDecoder.cfz("nHJ1ZQ==");
 
-            string name = s[12].Attributes[StringDecoder.cfz("")].Value;
-            string height = s[13].Attributes[StringDecoder.cfz("")].Value;
+            string name = nodes[12].Attributes[StringDecoder.cfz("")].Value;
+            string height = nodes[13].Attributes[StringDecoder.cfz("")].Value;
             if (name == "" && height == "")
             {
                 MenuItem.BestScore = new NumberedLabel(StringDecoder.cfz("nFA="), "");
@@ -1188,8 +1188,8 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 MenuItem.BestScore = new NumberedLabel(name, height);
             }
 
-            name = s[14].Attributes[StringDecoder.cfz("")].Value;
-            height = s[15].Attributes[StringDecoder.cfz("")].Value;
+            name = nodes[14].Attributes[StringDecoder.cfz("")].Value;
+            height = nodes[15].Attributes[StringDecoder.cfz("")].Value;
             if (name == "" && height == "")
             {
                 MenuItem.LastScore = new NumberedLabel(StringDecoder.cfz("ik0="), "");
@@ -1207,11 +1207,11 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         catch (Exception e)
         {
             File.Delete(url);
-            if ((object)MenuItem.BestScore == null)
+            if (MenuItem.BestScore == null)
             {
                 MenuItem.BestScore = new NumberedLabel(StringDecoder.cfz("nFA="), "");
             }
-            if ((object)MenuItem.LastScore == null)
+            if (MenuItem.LastScore == null)
             {
                 MenuItem.LastScore = new NumberedLabel(StringDecoder.cfz("ik0="), "");
             }
@@ -1316,13 +1316,13 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         string time = DateTime.Now.ToFileTime().ToString();
 
-        string ser = Application.persistentDataPath + StringDecoder.cfu("vUF1dG8=");
+        string dir = Application.persistentDataPath + StringDecoder.cfu("vUF1dG8=");
 
-        string url = ser + StringDecoder.cfu("vQ==") + m_sCurFile + ".xml";
+        string url = dir + StringDecoder.cfu("vQ==") + m_sCurFile + ".xml";
 
-        if (!Directory.Exists(ser))
+        if (!Directory.Exists(dir))
         {
-            Directory.CreateDirectory(ser);
+            Directory.CreateDirectory(dir);
         }
 
         XmlElement xmlinfo = doc.CreateElement(StringDecoder.cfu("wWF2ZUZpbGU="));
@@ -1340,7 +1340,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         doc.AppendChild(xmlinfo);
 
         XmlElement input_conclude = doc.CreateElement(StringDecoder.cfu(""));
-        input_conclude.SetAttribute(StringDecoder.cfu(""), calculate_03.outputStrs());
+        input_conclude.SetAttribute(StringDecoder.cfu(""), m_calculator.outputStrs());
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfu(""));
@@ -1387,7 +1387,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         doc.AppendChild(xmlinfo);
 
         XmlElement input_conclude = doc.CreateElement(StringDecoder.cfs(""));
-        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), calculate_03.outputStrs());
+        input_conclude.SetAttribute(StringDecoder.cfs("emFsdWU="), m_calculator.outputStrs());
         xmlinfo.AppendChild(input_conclude);
 
         input_conclude = doc.CreateElement(StringDecoder.cfs(""));
