@@ -57,11 +57,11 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
 
     void initItems()
     {
-        SeaLevelDrift dengyingma = new SeaLevelDrift();
-        items[0].ck = dengyingma.Depth.ToString();
-        items[1].ck = dengyingma.LatitudeDegrees.ToString();
-        items[2].ck = dengyingma.LatitudeMinutes.ToString();
-        items[3].ck = dengyingma.Gradient.ToString();
+        SeaLevelDrift defaults = new SeaLevelDrift();
+        items[0].ck = defaults.Depth.ToString();
+        items[1].ck = defaults.LatitudeDegrees.ToString();
+        items[2].ck = defaults.LatitudeMinutes.ToString();
+        items[3].ck = defaults.Gradient.ToString();
     }
 
     private void OnUnitValueChanged(bool isShow)
@@ -96,36 +96,36 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     public void CalculateAndDisplay()
     {
         bool inputState = true;
-        double voltage;
-        if (!double.TryParse(items[0].ck, out voltage))
+        double depth;
+        if (!double.TryParse(items[0].ck, out depth))
         {
-            voltage = 0;
+            depth = 0;
             inputState = false;
         }
-        double current;
-        if (!double.TryParse(items[1].ck, out current))
+        double latitudeDegrees;
+        if (!double.TryParse(items[1].ck, out latitudeDegrees))
         {
-            current = 0;
+            latitudeDegrees = 0;
             inputState = false;
         }
-        double chargeCurrent;
-        if (!double.TryParse(items[2].ck, out chargeCurrent))
+        double latitudeMinutes;
+        if (!double.TryParse(items[2].ck, out latitudeMinutes))
         {
-            chargeCurrent = 0;
+            latitudeMinutes = 0;
             inputState = false;
         }
-        double chargeVoltage;
+        double gradient;
 
-        if (!double.TryParse(items[3].ck, out chargeVoltage))
+        if (!double.TryParse(items[3].ck, out gradient))
         {
-            chargeVoltage = 0;
+            gradient = 0;
             inputState = false;
         }
         if (!inputState)
         {
             new ToastMessage(Y2Label.oPlOmgPzZmpn_EiLwo,false);
         }
-        calculateModel = new SeaLevelDrift(voltage, current, chargeCurrent, chargeVoltage);
+        calculateModel = new SeaLevelDrift(depth, latitudeDegrees, latitudeMinutes, gradient);
         calculateModel.calculation();
         string str = SurveyHelpers.JoinItems(calculateModel.simpleResultOutput());
         this.showText.text = "";

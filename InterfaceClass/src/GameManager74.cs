@@ -25,7 +25,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         items = SceneBuilder.BuildMenu(StringDecoder.cmk("KW1scy8=") + nodeName, this);
         items[1].bjt(Y2Label.vdzxThMcc_ZZNws);
         items[2].bju();
-        ((object)items[2] as InterfaceClass.InputItem).fu.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
+        (items[2] as InterfaceClass.InputItem).fu.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
         LoadDataFile(Preferences.lastMessage);
         UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmk("KW1scy8=") + nodeName);
         UiItems[0].setElement(Preferences.isShowUnit);
@@ -36,11 +36,11 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
 
     void initItems()
     {
-        ThicknessLoad RDLAL = new ThicknessLoad();
-        items[0].ck = RDLAL.TopLevel.ToString();
-        items[1].ck = RDLAL.BottomLevel.ToString();
-        items[2].ck = RDLAL.Coefficient.ToString();
-        items[3].ck = RDLAL.Span.ToString();
+        ThicknessLoad defaults = new ThicknessLoad();
+        items[0].ck = defaults.TopLevel.ToString();
+        items[1].ck = defaults.BottomLevel.ToString();
+        items[2].ck = defaults.Coefficient.ToString();
+        items[3].ck = defaults.Span.ToString();
     }
     private void OnUnitValueChanged(bool isShow)
     {
@@ -100,37 +100,37 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     public void CalculateAndDisplay()
     {
         bool inputState = true;
-        double huaE;
-        if (!double.TryParse(items[0].ck, out huaE))
+        double topLevel;
+        if (!double.TryParse(items[0].ck, out topLevel))
         {
-            huaE = 0;
+            topLevel = 0;
             inputState = false;
         }
-        double time;
-        if (!double.TryParse(items[1].ck, out time))
+        double bottomLevel;
+        if (!double.TryParse(items[1].ck, out bottomLevel))
         {
-            time = 0;
+            bottomLevel = 0;
             inputState = false;
         }
 
-        double electricitySpec;
-        if (!double.TryParse(items[2].ck, out electricitySpec))
+        double coefficient;
+        if (!double.TryParse(items[2].ck, out coefficient))
         {
-            electricitySpec = 0;
+            coefficient = 0;
             inputState = false;
         }
-        double huagan;
+        double span;
 
-        if (!double.TryParse(items[3].ck, out huagan))
+        if (!double.TryParse(items[3].ck, out span))
         {
-            huagan = 0;
+            span = 0;
             inputState = false;
         }
         if (!inputState)
         {
             new ToastMessage(Y2Label.oPlOmgPzZmpn_EiLwo,false);
         }
-        var calculate = new ThicknessLoad(huaE, time, electricitySpec, huagan);
+        var calculate = new ThicknessLoad(topLevel, bottomLevel, coefficient, span);
         calculate.calculation();
         string str = SurveyHelpers.JoinItems(calculate.simpleResultOutput());
         this.showText.text = "";
@@ -180,9 +180,9 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         foreach (var t in items)
         {
-            foreach (var oT in t.cl.GetComponentsInChildren<LabelCtrl>())
+            foreach (var label in t.cl.GetComponentsInChildren<LabelCtrl>())
             {
-                oT.FadeAndHide();
+                label.FadeAndHide();
             }
         }
 
