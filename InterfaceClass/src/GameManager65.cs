@@ -18,10 +18,10 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private Text smallResultText;
 
     //-----------------------------------------
-    bool isOnAccFinished;
+    bool settingsReady;
     bool isMulDistribution;//多测段
-    LevelTraverse calculationStation;
-    List<string> bsLists;
+    LevelTraverse calculator;
+    List<string> resultLines;
     string fileName = "";
     ScreenState status;
     Sprite[] sprites;
@@ -113,7 +113,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         settingPrefs = PopFactory.GetSettingPrefabContainer(StringDecoder.DecodeStartText("z21scy8=") + fileName);
         settingPrefs[0].setElement(Preferences.isShowUnit);
-        settingPrefs[0].addListener(OnUnityChangeEvent);
+        settingPrefs[0].addListener(OnShowUnitChangeEvent);
 
         settingPrefs[1].setElement(Preferences.RoundingType - 1);
         settingPrefs[1].addListener(OnRoundChangeEvent);
@@ -139,7 +139,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     }
 
     //------------关键方法---------
-    void instantiateSomething()
+    void LoadSettingsFile()
     {
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
@@ -169,20 +169,20 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             LevelTraverse.ReadingUnit = int.Parse(nodeList[9].Attributes["DataStyle"].Value);
             LevelTraverse.DigitalRepeatTimes = int.Parse(nodeList[10].Attributes["DataStyle"].Value);
             LevelTraverse.isCaluclateMode = nodeList[11].Attributes["DataStyle"].Value == StringDecoder.DecodeSettingsLoadText("4nJ1ZQ==");
-            string col_mrStr = nodeList[12].Attributes["DataStyle"].Value;
-            string mr_ms_Str = nodeList[13].Attributes["DataStyle"].Value;
+            string prefix = nodeList[12].Attributes["DataStyle"].Value;
+            string suffix = nodeList[13].Attributes["DataStyle"].Value;
 
-            if (col_mrStr == "" && mr_ms_Str == "")
+            if (prefix == "" && suffix == "")
                 MenuItem.BestScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("4lA="), "");
             else
-                MenuItem.BestScore = new NumberedLabel(col_mrStr, mr_ms_Str);
+                MenuItem.BestScore = new NumberedLabel(prefix, suffix);
 
-            col_mrStr = nodeList[14].Attributes["DataStyle"].Value;
-            mr_ms_Str = nodeList[15].Attributes["DataStyle"].Value;
-            if (col_mrStr == "" && mr_ms_Str == "")
+            prefix = nodeList[14].Attributes["DataStyle"].Value;
+            suffix = nodeList[15].Attributes["DataStyle"].Value;
+            if (prefix == "" && suffix == "")
                 MenuItem.LastScore = new NumberedLabel(StringDecoder.DecodeSettingsLoadText("9E0="), "");
             else
-                MenuItem.LastScore = new NumberedLabel(col_mrStr, mr_ms_Str);
+                MenuItem.LastScore = new NumberedLabel(prefix, suffix);
 
             LevelStation.Mode = 4;
             LevelStation.IsDigital = LevelTraverse.IsDigitalMode;
@@ -199,7 +199,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
     }
 
-    void instantiateTopTable()
+    void SaveSettingsFile()
     {
         XmlDocument xmlDoc = new XmlDocument();
         string fileUrl = Application.persistentDataPath + StringDecoder.DecodeSettingsSaveText("") + fileName + StringDecoder.DecodeSettingsSaveText("");
@@ -210,73 +210,73 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             System.IO.Directory.CreateDirectory(filePath);
         }
 
-        XmlElement xeA = xmlDoc.CreateElement("Worksheet");
-        xmlDoc.AppendChild(xeA);
-        XmlElement xeA1;
+        XmlElement root = xmlDoc.CreateElement("Worksheet");
+        xmlDoc.AppendChild(root);
+        XmlElement element;
 
-        xeA1 = xmlDoc.CreateElement("IsRecordMode");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.IsRecordMode.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("IsRecordMode");
+        element.SetAttribute("DataStyle", LevelTraverse.IsRecordMode.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("IsCheckAndAlert");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.IsCheckAndAlert.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("IsCheckAndAlert");
+        element.SetAttribute("DataStyle", LevelTraverse.IsCheckAndAlert.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("Type");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.Type.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("Type");
+        element.SetAttribute("DataStyle", LevelTraverse.Type.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("IsStationNumsAdjust");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.IsStationNumsAdjust.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("IsStationNumsAdjust");
+        element.SetAttribute("DataStyle", LevelTraverse.IsStationNumsAdjust.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("LevelType");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.LevelType.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("LevelType");
+        element.SetAttribute("DataStyle", LevelTraverse.LevelType.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("BackRuleK");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.BackRuleK.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("BackRuleK");
+        element.SetAttribute("DataStyle", LevelTraverse.BackRuleK.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("ForeRuleK");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.ForeRuleK.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("ForeRuleK");
+        element.SetAttribute("DataStyle", LevelTraverse.ForeRuleK.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("IsOpticalMicrometer");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.IsOpticalMicrometer.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("IsOpticalMicrometer");
+        element.SetAttribute("DataStyle", LevelTraverse.IsOpticalMicrometer.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("Landforms");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.Landforms.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("Landforms");
+        element.SetAttribute("DataStyle", LevelTraverse.Landforms.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("ReadingUnit");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.ReadingUnit.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("ReadingUnit");
+        element.SetAttribute("DataStyle", LevelTraverse.ReadingUnit.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("DigitalRepeatTimes");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.DigitalRepeatTimes.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("DigitalRepeatTimes");
+        element.SetAttribute("DataStyle", LevelTraverse.DigitalRepeatTimes.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("isCaluclateMode");
-        xeA1.SetAttribute("DataStyle", LevelTraverse.isCaluclateMode.ToString());
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("isCaluclateMode");
+        element.SetAttribute("DataStyle", LevelTraverse.isCaluclateMode.ToString());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("StartName");
-        xeA1.SetAttribute("DataStyle", MenuItem.BestScore.Prefix);
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("StartName");
+        element.SetAttribute("DataStyle", MenuItem.BestScore.Prefix);
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("StartMRName");
-        xeA1.SetAttribute("DataStyle", MenuItem.BestScore.Suffix);
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("StartMRName");
+        element.SetAttribute("DataStyle", MenuItem.BestScore.Suffix);
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("EndName");
-        xeA1.SetAttribute("DataStyle", MenuItem.LastScore.Prefix);
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("EndName");
+        element.SetAttribute("DataStyle", MenuItem.LastScore.Prefix);
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("EndMRName");
-        xeA1.SetAttribute("DataStyle", MenuItem.LastScore.Suffix);
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("EndMRName");
+        element.SetAttribute("DataStyle", MenuItem.LastScore.Suffix);
+        root.AppendChild(element);
         xmlDoc.Save(fileUrl);
     }
 
@@ -286,7 +286,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void onAddStationEvent()
     {
         LevelStation newStation = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
-        calculationStation.addNewStation(newStation, null);
+        calculator.addNewStation(newStation, null);
         MenuItem stationContainer = new MenuItem(3, InstantiateStationItem(), newStation, null, true);
         stationList.Insert(stationAmounts - 2, stationContainer);
         stationContainer.Toggle.transform.SetSiblingIndex(stationAmounts - 3);
@@ -314,7 +314,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         stationList[i].Toggle.isOn = false;
         stationList[i - 1].Toggle.isOn = true;
-        calculationStation.removeStation(stationList[i].Station.Number);
+        calculator.removeStation(stationList[i].Station.Number);
 
         stationList[i].RemoveToggle();
         stationList.RemoveAt(i);
@@ -325,24 +325,24 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     void smallResultOutput()
     {
         smallResultText.text = "";
-        for (int i = 0; i < bsLists.Count; i++)
+        for (int i = 0; i < resultLines.Count; i++)
         {
-            if (i == bsLists.Count - 1)
+            if (i == resultLines.Count - 1)
             {
-                smallResultText.text += bsLists[i];
+                smallResultText.text += resultLines[i];
             }
             else
             {
-                smallResultText.text += bsLists[i] + StringDecoder.DecodeSmallResultText("GQ==");
+                smallResultText.text += resultLines[i] + StringDecoder.DecodeSmallResultText("GQ==");
             }
         }
     }
 
     void statisticsOnGenerateCalculatation()
     {
-        bsLists = new List<string>();
-        isMulDistribution = calculationStation.AllStationsNormal();
-        calculationStation.calculate(ref bsLists, false);
+        resultLines = new List<string>();
+        isMulDistribution = calculator.AllStationsNormal();
+        calculator.calculate(ref resultLines, false);
         statusChangementImpact(ScreenState.SmallResultOutput);
     }
 
@@ -373,12 +373,12 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         bigResultTrans.gameObject.SetActive(false);
     }
 
-    private void noMopSHR()
+    private void ResetStationFlags()
     {
         if (isMulDistribution)
         {
-            for (int i = 0; i < calculationStation.StationCount - 1; i++)
-                calculationStation.Stations[i].Multiplier = 1;
+            for (int i = 0; i < calculator.StationCount - 1; i++)
+                calculator.Stations[i].Multiplier = 1;
         }
     }
 
@@ -388,7 +388,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         switch (this.status)
         {
             case ScreenState.InputData:
-                noMopSHR();
+                ResetStationFlags();
                 clearAllResultShow();
                 clearAllBigResultShow();
                 inputTrans.gameObject.SetActive(true);
@@ -442,7 +442,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         scrollRect.horizontal = false;
         scrollRect.horizontalScrollbar = null;
         scrollRect.content = resultTrans;
-        string[] temArr = calculationStation.ConsoleHeightTable();
+        string[] temArr = calculator.ConsoleHeightTable();
         for (int i = 0, Length = temArr.Length; i < Length; i++)
         {
             LevelInfoPanel temp = new LevelInfoPanel(InstantiateResultItem(), 3);
@@ -456,10 +456,10 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog cpw = new ConfirmDialog(true);
-                cpw.setPromptContent("试用版", "测试感觉怎么样啊");
-                cpw.show();
-                cpw.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent("试用版", "测试感觉怎么样啊");
+                dialog.show();
+                dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
                 return;
             }
             GameObject.Find("MainManager").GetComponent<MusicManager>().ShowRechargeDialog();
@@ -478,7 +478,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         scrollRect.horizontal = true;
         scrollRect.horizontalScrollbar = scrollbar;
         scrollRect.content = bigResultTrans;
-        string[] temArr = calculationStation.ConsoleDetailedAdjustmentTable();
+        string[] temArr = calculator.ConsoleDetailedAdjustmentTable();
         for (int i = 0, Length = temArr.Length; i < Length; i++)
         {
             LevelInfoPanel temp = new LevelInfoPanel(InstantiateDetailRow(), 7);
@@ -505,12 +505,12 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.setInputContent(StringDecoder.DecodeInputDialogText(""), StringDecoder.DecodeInputDialogText(""), StringDecoder.DecodeInputDialogText("PG0="));
         dialog.show();
         InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
-        inputField.text = AngleMath.FormatRounded(calculationStation.PreCorrection, 4, true);
+        inputField.text = AngleMath.FormatRounded(calculator.PreCorrection, 4, true);
         dialog.addConfirmListener(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            calculationStation.PreCorrection = value;
+            calculator.PreCorrection = value;
             statisticsOnGenerateCalculatation();
         });
     }
@@ -539,7 +539,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     void BuildSettingsDialog()
     {
-        instantiateSomething();
+        LoadSettingsFile();
         settingsDialog = new MessageDialog(StringDecoder.DecodeSettingsText(""), StringDecoder.DecodeSettingsText("ebiu5Yqp5paH5qGj"), true);
         SceneBuilder.ScrollView = settingsDialog.Content.GetComponentInParent<ScrollRect>();
         settingsDialog.addConfirmListener(OnSettingsConfirmEvent);
@@ -557,7 +557,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         settingItems[9] = settingsDialog.addDropdown(StringDecoder.DecodeSettingsText(""), StringDecoder.DecodeSettingsText("epivfOWQpg=="), StringDecoder.DecodeSettingsText("UpRo4omkNS4wfM6UaOKJpDUuMA=="));
         settingItems[10] = settingsDialog.addDropdown(StringDecoder.DecodeSettingsText(""), StringDecoder.DecodeSettingsText("ebmz5Y6ffOWxseWMug=="), StringDecoder.DecodeSettingsText(""));
         settingItems[11] = settingsDialog.addDropdown(StringDecoder.DecodeSettingsText(""), StringDecoder.DecodeSettingsText(""), null);
-        isOnAccFinished = false;
+        settingsReady = false;
 
         if (LevelTraverse.isCaluclateMode)
         {
@@ -661,19 +661,19 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         settingItems[4].addIndexListener(onLevelChangeEvent);
         settingItems[7].addTextListener(DigitalRepeatEvent);
         settingItems[9].Root.SetActive(false);
-        isOnAccFinished = true;
+        settingsReady = true;
     }
 
-    private void OnCalculateModeChangeEvent(int a)
+    private void OnCalculateModeChangeEvent(int mode)
     {
-        if (a == 1)
+        if (mode == 1)
         {
             LevelTraverse.isCaluclateMode = true;
             settingItems[7].setInteractable(false);
             settingItems[11].SelectedIndex = 0;
             settingItems[11].Text = StringDecoder.DecodeModeText("");
             settingItems[11].setInteractable(false);
-            if (isOnAccFinished)
+            if (settingsReady)
             {
                 new ToastMessage(StringDecoder.DecodeModeText(""), false);
             }
@@ -682,17 +682,17 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelTraverse.isCaluclateMode = false;
             settingItems[11].setInteractable(true);
-            if (calculationStation.getIsDigitalLevel())
+            if (calculator.getIsDigitalLevel())
             {
                 settingItems[7].setInteractable(true);
             }
         }
     }
 
-    private void DigitalRepeatEvent(string a)
+    private void DigitalRepeatEvent(string text)
     {
         int temp = 0;
-        int.TryParse(a, out temp);
+        int.TryParse(text, out temp);
         if (!(temp > 0 && temp < 6))
         {
             temp = 1;
@@ -700,23 +700,23 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         LevelTraverse.DigitalRepeatTimes = temp;
         LevelStation.DigitalRepeatTimes = temp;
-        foreach (LevelStation ds in calculationStation.Stations)
+        foreach (LevelStation station in calculator.Stations)
         {
-            ds.ResizeRepeatData();
+            station.ResizeRepeatData();
         }
     }
 
-    private void onLevelChangeEvent(int a)
+    private void onLevelChangeEvent(int index)
     {
-        LevelTraverse.LevelType = a + 1;
+        LevelTraverse.LevelType = index + 1;
         if (LevelTraverse.IsDigitalMode)
         {
             settingItems[5].setInteractable(false);
             settingItems[6].setInteractable(false);
             settingItems[7].setInteractable(true);
-            foreach (LevelStation ds in calculationStation.Stations)
+            foreach (LevelStation station in calculator.Stations)
             {
-                ds.ResizeRepeatData();
+                station.ResizeRepeatData();
             }
         }
         else
@@ -787,13 +787,13 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelStation.Mode = 4;
         LevelStation.IsDigital = LevelTraverse.IsDigitalMode;
         LevelStation.DigitalRepeatTimes = LevelTraverse.DigitalRepeatTimes;
-        calculationStation.setInitialParas();
+        calculator.setInitialParas();
     }
 
     private void OnSettingsConfirmEvent()
     {
         applySettings();
-        instantiateTopTable();
+        SaveSettingsFile();
         settingsDialog.close();
         SceneBuilder.ScrollView = GameObject.Find(StringDecoder.DecodeScrollText("")).GetComponent<ScrollRect>();
         refreshStations();
@@ -829,9 +829,9 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     }
 
     //===============static摘要==============
-    void OnUnityChangeEvent(bool a)
+    void OnShowUnitChangeEvent(bool isShow)
     {
-        Preferences.isShowUnit = a;
+        Preferences.isShowUnit = isShow;
 
         if (status == ScreenState.InputData)
             currentPanel.ApplyUnitVisibility();
@@ -874,16 +874,16 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             canvasTransform.Find(StringDecoder.DecodeCopyResultText("")).gameObject.SetActive(false);
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog cpw = new ConfirmDialog(true);
-                cpw.setPromptContent(StringDecoder.DecodeCopyResultText(""), StringDecoder.DecodeCopyResultText(""));
-                cpw.show();
-                cpw.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent(StringDecoder.DecodeCopyResultText(""), StringDecoder.DecodeCopyResultText(""));
+                dialog.show();
+                dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
                 return;
             }
             GameObject.Find(StringDecoder.DecodeCopyResultText("")).GetComponent<MusicManager>().ShowRechargeDialog();
             return;
         }
-        GUIUtility.systemCopyBuffer = calculationStation.outputStrs();
+        GUIUtility.systemCopyBuffer = calculator.outputStrs();
         MessageDialog resultDialog = new MessageDialog(true);
         resultDialog.Label.lineSpacing = 1.5f;
         resultDialog.setContent(StringDecoder.DecodeCopyResultText(""), StringDecoder.DecodeCopyResultText("sKGu5a6a"), StringDecoder.DecodeCopyResultText(""));
@@ -903,10 +903,10 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog cpw = new ConfirmDialog(true);
-                cpw.setPromptContent(StringDecoder.DecodeAutoSaveText(""), StringDecoder.DecodeAutoSaveText(""));
-                cpw.show();
-                cpw.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent(StringDecoder.DecodeAutoSaveText(""), StringDecoder.DecodeAutoSaveText(""));
+                dialog.show();
+                dialog.addBtnListener(() => MainManager.mainManager.ShowContactPanelCheck());
             }
             else
             {
@@ -963,30 +963,30 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (!System.IO.Directory.Exists(fileUrl))
             System.IO.Directory.CreateDirectory(fileUrl);
 
-        XmlElement xeA = xmlDoc.CreateElement(StringDecoder.DecodeRecordSaveText("bWF2ZUZpbGU="));
-        xeA.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZQ=="), fileName);
-        xeA.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZVN0cg=="), title);
-        xeA.SetAttribute(StringDecoder.DecodeRecordSaveText("bXByaXRlU3Ry"), doubleTitle);
-        xeA.SetAttribute(StringDecoder.DecodeRecordSaveText("emF0ZQ=="), systemDateTime);
-        xeA.SetAttribute("ArriveTitle", StringDecoder.DecodeRecordSaveText(""));
-        xmlDoc.AppendChild(xeA);
+        XmlElement root = xmlDoc.CreateElement(StringDecoder.DecodeRecordSaveText("bWF2ZUZpbGU="));
+        root.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZQ=="), fileName);
+        root.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZVN0cg=="), title);
+        root.SetAttribute(StringDecoder.DecodeRecordSaveText("bXByaXRlU3Ry"), doubleTitle);
+        root.SetAttribute(StringDecoder.DecodeRecordSaveText("emF0ZQ=="), systemDateTime);
+        root.SetAttribute("ArriveTitle", StringDecoder.DecodeRecordSaveText(""));
+        xmlDoc.AppendChild(root);
 
-        XmlElement xeA1 = xmlDoc.CreateElement("Result");
-        xeA1.SetAttribute("Value", calculationStation.outputStrs());
-        xeA.AppendChild(xeA1);
+        XmlElement element = xmlDoc.CreateElement("Result");
+        element.SetAttribute("Value", calculator.outputStrs());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement("StartName");
-        xeA1.SetAttribute("Value", MenuItem.BestScore.Prefix);
-        xeA.AppendChild(xeA1);
-        xeA1 = xmlDoc.CreateElement("StartMRName");
-        xeA1.SetAttribute("Value", MenuItem.BestScore.Suffix);
-        xeA.AppendChild(xeA1);
-        xeA1 = xmlDoc.CreateElement("EndName");
-        xeA1.SetAttribute("Value", MenuItem.LastScore.Prefix);
-        xeA.AppendChild(xeA1);
-        xeA1 = xmlDoc.CreateElement("EndMRName");
-        xeA1.SetAttribute("Value", MenuItem.LastScore.Suffix);
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement("StartName");
+        element.SetAttribute("Value", MenuItem.BestScore.Prefix);
+        root.AppendChild(element);
+        element = xmlDoc.CreateElement("StartMRName");
+        element.SetAttribute("Value", MenuItem.BestScore.Suffix);
+        root.AppendChild(element);
+        element = xmlDoc.CreateElement("EndName");
+        element.SetAttribute("Value", MenuItem.LastScore.Prefix);
+        root.AppendChild(element);
+        element = xmlDoc.CreateElement("EndMRName");
+        element.SetAttribute("Value", MenuItem.LastScore.Suffix);
+        root.AppendChild(element);
 
         xmlDoc.Save(fullFileName);
     }
@@ -997,31 +997,31 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         string systemDateTime = System.DateTime.Now.ToFileTime().ToString();
         string fullFileName = Application.persistentDataPath + StringDecoder.DecodeExportText("") + fileName + StringDecoder.DecodeExportText("IA==") + systemDateTime + StringDecoder.DecodeExportText("");
 
-        XmlElement xeA = xmlDoc.CreateElement(StringDecoder.DecodeExportText("XWF2ZUZpbGU="));
-        xeA.SetAttribute(StringDecoder.DecodeExportText(""), value);
-        xeA.SetAttribute(StringDecoder.DecodeExportText(""), fileName);
-        xeA.SetAttribute(StringDecoder.DecodeExportText(""), title);
-        xeA.SetAttribute(StringDecoder.DecodeExportText("XXByaXRlU3Ry"), doubleTitle);
-        xeA.SetAttribute(StringDecoder.DecodeExportText("SmF0ZQ=="), systemDateTime);
-        xeA.SetAttribute(StringDecoder.DecodeExportText(""), StringDecoder.DecodeExportText(""));
-        xmlDoc.AppendChild(xeA);
+        XmlElement root = xmlDoc.CreateElement(StringDecoder.DecodeExportText("XWF2ZUZpbGU="));
+        root.SetAttribute(StringDecoder.DecodeExportText(""), value);
+        root.SetAttribute(StringDecoder.DecodeExportText(""), fileName);
+        root.SetAttribute(StringDecoder.DecodeExportText(""), title);
+        root.SetAttribute(StringDecoder.DecodeExportText("XXByaXRlU3Ry"), doubleTitle);
+        root.SetAttribute(StringDecoder.DecodeExportText("SmF0ZQ=="), systemDateTime);
+        root.SetAttribute(StringDecoder.DecodeExportText(""), StringDecoder.DecodeExportText(""));
+        xmlDoc.AppendChild(root);
 
-        XmlElement xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), calculationStation.outputStrs());
-        xeA.AppendChild(xeA1);
+        XmlElement element = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
+        element.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), calculator.outputStrs());
+        root.AppendChild(element);
 
-        xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.Prefix);
-        xeA.AppendChild(xeA1);
-        xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.Suffix);
-        xeA.AppendChild(xeA1);
-        xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.Prefix);
-        xeA.AppendChild(xeA1);
-        xeA1 = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
-        xeA1.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.Suffix);
-        xeA.AppendChild(xeA1);
+        element = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
+        element.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.Prefix);
+        root.AppendChild(element);
+        element = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
+        element.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.BestScore.Suffix);
+        root.AppendChild(element);
+        element = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
+        element.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.Prefix);
+        root.AppendChild(element);
+        element = xmlDoc.CreateElement(StringDecoder.DecodeExportText(""));
+        element.SetAttribute(StringDecoder.DecodeExportText("WGFsdWU="), MenuItem.LastScore.Suffix);
+        root.AppendChild(element);
 
         xmlDoc.Save(fullFileName);
         new ToastMessage(StringDecoder.DecodeExportText(""), false);
@@ -1039,39 +1039,39 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlNodeList nodeList = xmlDoc.SelectSingleNode(StringDecoder.DecodeRecordText("22F2ZUZpbGU=")).ChildNodes;
 
         #region  initialize all data container
-        calculationStation = new LevelTraverse(nodeList[0].Attributes["Value"].Value);
-        MenuItem.LevelCalculator = calculationStation;
+        calculator = new LevelTraverse(nodeList[0].Attributes["Value"].Value);
+        MenuItem.LevelCalculator = calculator;
         MenuItem.BestScore = new NumberedLabel(nodeList[1].Attributes["Value"].Value, nodeList[2].Attributes["Value"].Value);
         MenuItem.LastScore = new NumberedLabel(nodeList[3].Attributes["Value"].Value, nodeList[4].Attributes["Value"].Value);
-        instantiateTopTable();
+        SaveSettingsFile();
 
         stationList = new List<MenuItem>();
-        MenuItem uiCalculationStation = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
-        stationList.Add(uiCalculationStation);
+        MenuItem beginItem = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculator.StartPoint, false);
+        stationList.Add(beginItem);
 
-        for (int i = 0; i < calculationStation.StationCount; i++)
+        for (int i = 0; i < calculator.StationCount; i++)
         {
-            bool iscome_and_back = true;
-            if (i == 0 || i == calculationStation.StationCount - 1)
-                iscome_and_back = false;
+            bool editable = true;
+            if (i == 0 || i == calculator.StationCount - 1)
+                editable = false;
 
-            MenuItem uiStation = new MenuItem(3, InstantiateStationItem(), calculationStation.Stations[i], null, iscome_and_back);
-            stationList.Add(uiStation);
+            MenuItem item = new MenuItem(3, InstantiateStationItem(), calculator.Stations[i], null, editable);
+            stationList.Add(item);
         }
 
         if (LevelTraverse.Type == 1)
         {
-            MenuItem uiDistributionCalculateStation = new MenuItem(2, InstantiateStationItem(), null, calculationStation.EndPoint, false);
-            stationList.Add(uiDistributionCalculateStation);
-            uiCalculationStation.ParentItem = uiDistributionCalculateStation;
-            uiDistributionCalculateStation.ParentItem = uiCalculationStation;
+            MenuItem endItem = new MenuItem(2, InstantiateStationItem(), null, calculator.EndPoint, false);
+            stationList.Add(endItem);
+            beginItem.ParentItem = endItem;
+            endItem.ParentItem = beginItem;
         }
         else
         {
-            MenuItem CalculateStation = new MenuItem(5, InstantiateStationItem(), null, calculationStation.EndPoint, false);
-            stationList.Add(CalculateStation);
+            MenuItem endItem = new MenuItem(5, InstantiateStationItem(), null, calculator.EndPoint, false);
+            stationList.Add(endItem);
         }
-        uiCalculationStation.Toggle.isOn = true;
+        beginItem.Toggle.isOn = true;
         #endregion
 
         new ToastMessage("加载成功", false);
@@ -1085,76 +1085,76 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         xmlDoc.Load(fileUrl);
         XmlNodeList nodeList = xmlDoc.SelectSingleNode("Worksheet").ChildNodes;
 
-        calculationStation = new LevelTraverse(nodeList[0].Attributes["Value"].Value);
-        MenuItem.LevelCalculator = calculationStation;
+        calculator = new LevelTraverse(nodeList[0].Attributes["Value"].Value);
+        MenuItem.LevelCalculator = calculator;
 
         MenuItem.BestScore = new NumberedLabel(nodeList[1].Attributes["Value"].Value, nodeList[2].Attributes["Value"].Value);
         MenuItem.LastScore = new NumberedLabel(nodeList[3].Attributes["Value"].Value, nodeList[4].Attributes["Value"].Value);
-        instantiateTopTable();
+        SaveSettingsFile();
 
         #region  initialize all data container
         stationList = new List<MenuItem>();
-        MenuItem uiCalculationStation = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
-        stationList.Add(uiCalculationStation);
-        for (int i = 0; i < calculationStation.StationCount; i++)
+        MenuItem beginItem = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculator.StartPoint, false);
+        stationList.Add(beginItem);
+        for (int i = 0; i < calculator.StationCount; i++)
         {
-            bool iscome_and_back = true;
-            if (i == 0 || i == calculationStation.StationCount - 1)
-                iscome_and_back = false;
+            bool editable = true;
+            if (i == 0 || i == calculator.StationCount - 1)
+                editable = false;
 
-            MenuItem uiStation = new MenuItem(3, InstantiateStationItem(), calculationStation.Stations[i], null, iscome_and_back);
-            stationList.Add(uiStation);
+            MenuItem item = new MenuItem(3, InstantiateStationItem(), calculator.Stations[i], null, editable);
+            stationList.Add(item);
         }
 
         if (LevelTraverse.Type == 1)
         {
-            MenuItem uiDistributionCalculateStation = new MenuItem(2, InstantiateStationItem(), null, calculationStation.EndPoint, false);
-            stationList.Add(uiDistributionCalculateStation);
-            uiCalculationStation.ParentItem = uiDistributionCalculateStation;
-            uiDistributionCalculateStation.ParentItem = uiCalculationStation;
+            MenuItem endItem = new MenuItem(2, InstantiateStationItem(), null, calculator.EndPoint, false);
+            stationList.Add(endItem);
+            beginItem.ParentItem = endItem;
+            endItem.ParentItem = beginItem;
         }
         else
         {
-            MenuItem CalculateStation = new MenuItem(5, InstantiateStationItem(), null, calculationStation.EndPoint, false);
-            stationList.Add(CalculateStation);
+            MenuItem endItem = new MenuItem(5, InstantiateStationItem(), null, calculator.EndPoint, false);
+            stationList.Add(endItem);
         }
-        uiCalculationStation.Toggle.isOn = true;
+        beginItem.Toggle.isOn = true;
         #endregion
         new ToastMessage("加载成功", false);
     }
 
     public void CreateDefaultRecord()
     {
-        calculationStation = new LevelTraverse();
-        MenuItem.LevelCalculator = calculationStation;
+        calculator = new LevelTraverse();
+        MenuItem.LevelCalculator = calculator;
 
         BuildSettingsDialog();
-        calculationStation.StartPoint = new LevelSegment(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
+        calculator.StartPoint = new LevelSegment(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
 
         if (LevelTraverse.Type == 1)
-            calculationStation.EndPoint = new LevelSegment(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
+            calculator.EndPoint = new LevelSegment(StringDecoder.DecodeNewRecordText("Bk0uQQ=="), 0d);
         else
-            calculationStation.EndPoint = new LevelSegment("C", 0d);
+            calculator.EndPoint = new LevelSegment("C", 0d);
 
-        LevelStation standardBackMeasurementStation = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
-        calculationStation.Stations.Add(standardBackMeasurementStation);
-        LevelStation standardForeMeasurementStation = new LevelStation(calculationStation.EndPoint.Name, 2, 3);
-        calculationStation.Stations.Add(standardForeMeasurementStation);
+        LevelStation firstStation = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
+        calculator.Stations.Add(firstStation);
+        LevelStation secondStation = new LevelStation(calculator.EndPoint.Name, 2, 3);
+        calculator.Stations.Add(secondStation);
 
-        MenuItem uiCalculationStation = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculationStation.StartPoint, false);
-        stationList.Add(uiCalculationStation);
-        MenuItem uiBackMeasurementStation = new MenuItem(3, InstantiateStationItem(), standardBackMeasurementStation, null, false);
-        stationList.Add(uiBackMeasurementStation);
-        MenuItem uiForeasurementStation = new MenuItem(3, InstantiateStationItem(), standardForeMeasurementStation, null, false);
-        stationList.Add(uiForeasurementStation);
-        MenuItem uiDistributionCalculateStation = new MenuItem(LevelTraverse.Type == 1 ? 2 : 5, InstantiateStationItem(), null, calculationStation.EndPoint, false);
-        stationList.Add(uiDistributionCalculateStation);
+        MenuItem beginItem = new MenuItem(LevelTraverse.Type == 1 ? 1 : 4, InstantiateStationItem(), null, calculator.StartPoint, false);
+        stationList.Add(beginItem);
+        MenuItem firstItem = new MenuItem(3, InstantiateStationItem(), firstStation, null, false);
+        stationList.Add(firstItem);
+        MenuItem secondItem = new MenuItem(3, InstantiateStationItem(), secondStation, null, false);
+        stationList.Add(secondItem);
+        MenuItem endItem = new MenuItem(LevelTraverse.Type == 1 ? 2 : 5, InstantiateStationItem(), null, calculator.EndPoint, false);
+        stationList.Add(endItem);
         if (LevelTraverse.Type == 1)
         {
-            uiCalculationStation.ParentItem = uiDistributionCalculateStation;
-            uiDistributionCalculateStation.ParentItem = uiCalculationStation;
+            beginItem.ParentItem = endItem;
+            endItem.ParentItem = beginItem;
         }
-        uiCalculationStation.Toggle.isOn = true;
+        beginItem.Toggle.isOn = true;
     }
 
     private void OnDestroy()
@@ -1165,11 +1165,11 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (!System.IO.File.Exists(fileUrl))
             return;
         xmlDoc.Load(fileUrl);
-        XmlNodeList nodeList = xmlDoc.SelectSingleNode("Worksheet").ChildNodes; int index = nodeList.Count;
-        nodeList[index - 4].Attributes["DataStyle"].Value = MenuItem.BestScore.Prefix;
-        nodeList[index - 3].Attributes["DataStyle"].Value = MenuItem.BestScore.Suffix;
-        nodeList[index - 2].Attributes["DataStyle"].Value = MenuItem.LastScore.Prefix;
-        nodeList[index - 1].Attributes["DataStyle"].Value = MenuItem.LastScore.Suffix;
+        XmlNodeList nodeList = xmlDoc.SelectSingleNode("Worksheet").ChildNodes; int count = nodeList.Count;
+        nodeList[count - 4].Attributes["DataStyle"].Value = MenuItem.BestScore.Prefix;
+        nodeList[count - 3].Attributes["DataStyle"].Value = MenuItem.BestScore.Suffix;
+        nodeList[count - 2].Attributes["DataStyle"].Value = MenuItem.LastScore.Prefix;
+        nodeList[count - 1].Attributes["DataStyle"].Value = MenuItem.LastScore.Suffix;
         xmlDoc.Save(fileUrl);
 
         SaveRecordFile();//自动保存
