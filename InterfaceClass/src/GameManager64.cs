@@ -186,9 +186,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		InterfaceClass.StationPanel.ClearScreenStack();
 	}
 
-	private void OnCalcModeChanged(int a)
+	private void OnCalcModeChanged(int mode)
 	{
-		if (a == 1)
+		if (mode == 1)
 		{
 			Algorithm.LevelSurvey.isCaluclateMode = true;
 			this.settingItems[7].setInteractable(false);
@@ -211,17 +211,17 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		}
 	}
 
-	private void OnLevelTypeChanged(int a)
+	private void OnLevelTypeChanged(int index)
 	{
-		Algorithm.LevelSurvey.LevelType = a + 1;
+		Algorithm.LevelSurvey.LevelType = index + 1;
 		if (Algorithm.LevelSurvey.IsCompoundLevelType())
 		{
 			this.settingItems[5].setInteractable(false);
 			this.settingItems[6].setInteractable(false);
 			this.settingItems[7].setInteractable(true);
-			foreach (Algorithm.LevelStation current in this.calculator.Stations)
+			foreach (Algorithm.LevelStation station in this.calculator.Stations)
 			{
-				current.ResizeRepeatData();
+				station.ResizeRepeatData();
 			}
 		}
 		else
@@ -232,20 +232,20 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		}
 	}
 
-	private void OnRepeatTimesChanged(string a)
+	private void OnRepeatTimesChanged(string text)
 	{
-		int num = 1;
-		int.TryParse(a, out num);
-		if (num <= 0 || num >= 6)
+		int times = 1;
+		int.TryParse(text, out times);
+		if (times <= 0 || times >= 6)
 		{
-			num = 1;
+			times = 1;
 			new InterfaceClass.ToastMessage(StringDecoder.cis(""), true);
 		}
-		Algorithm.LevelSurvey.DigitalRepeatTimes = num;
-		Algorithm.LevelStation.DigitalRepeatTimes = num;
-		foreach (Algorithm.LevelStation current in this.calculator.Stations)
+		Algorithm.LevelSurvey.DigitalRepeatTimes = times;
+		Algorithm.LevelStation.DigitalRepeatTimes = times;
+		foreach (Algorithm.LevelStation station in this.calculator.Stations)
 		{
-			current.ResizeRepeatData();
+			station.ResizeRepeatData();
 		}
 	}
 
@@ -269,18 +269,18 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			Algorithm.LevelSurvey.IsCheckAndAlert = false;
 		}
 		Algorithm.LevelSurvey.LevelType = this.settingItems[4].SelectedIndex + 1;
-		double num = 0.0;
-		double.TryParse(this.settingItems[5].Text, out num);
-		Algorithm.LevelSurvey.BackRuleK = num;
-		double.TryParse(this.settingItems[6].Text, out num);
-		Algorithm.LevelSurvey.ForeRuleK = num;
-		int num2;
-		int.TryParse(this.settingItems[7].Text, out num2);
-		if (num2 <= 0 || num2 >= 6)
+		double ruleK = 0.0;
+		double.TryParse(this.settingItems[5].Text, out ruleK);
+		Algorithm.LevelSurvey.BackRuleK = ruleK;
+		double.TryParse(this.settingItems[6].Text, out ruleK);
+		Algorithm.LevelSurvey.ForeRuleK = ruleK;
+		int repeatTimes;
+		int.TryParse(this.settingItems[7].Text, out repeatTimes);
+		if (repeatTimes <= 0 || repeatTimes >= 6)
 		{
-			num2 = 1;
+			repeatTimes = 1;
 		}
-		Algorithm.LevelSurvey.DigitalRepeatTimes = num2;
+		Algorithm.LevelSurvey.DigitalRepeatTimes = repeatTimes;
 		Algorithm.LevelSurvey.ReadingUnit = this.settingItems[8].SelectedIndex + 1;
 		if (this.settingItems[9].SelectedIndex == 0)
 		{
@@ -469,25 +469,25 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			Algorithm.LevelSurvey.ReadingUnit = int.Parse(childNodes[9].Attributes[StringDecoder.ciq("")].Value);
 			Algorithm.LevelSurvey.DigitalRepeatTimes = int.Parse(childNodes[10].Attributes[StringDecoder.ciq("")].Value);
 			Algorithm.LevelSurvey.isCaluclateMode = (childNodes[11].Attributes[StringDecoder.ciq("")].Value == StringDecoder.ciq("nXJ1ZQ=="));
-			string value = childNodes[12].Attributes[StringDecoder.ciq("")].Value;
-			string value2 = childNodes[13].Attributes[StringDecoder.ciq("")].Value;
-			if (value == "" && value2 == "")
+			string prefix = childNodes[12].Attributes[StringDecoder.ciq("")].Value;
+			string suffix = childNodes[13].Attributes[StringDecoder.ciq("")].Value;
+			if (prefix == "" && suffix == "")
 			{
 				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(StringDecoder.ciq("nVA="), "");
 			}
 			else
 			{
-				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(value, value2);
+				InterfaceClass.MenuItem.BestScore = new Algorithm.NumberedLabel(prefix, suffix);
 			}
-			value = childNodes[14].Attributes[StringDecoder.ciq("")].Value;
-			value2 = childNodes[15].Attributes[StringDecoder.ciq("")].Value;
-			if (value == "" && value2 == "")
+			prefix = childNodes[14].Attributes[StringDecoder.ciq("")].Value;
+			suffix = childNodes[15].Attributes[StringDecoder.ciq("")].Value;
+			if (prefix == "" && suffix == "")
 			{
 				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(StringDecoder.ciq("i00="), "");
 			}
 			else
 			{
-				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(value, value2);
+				InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(prefix, suffix);
 			}
 			Algorithm.LevelStation.Mode = 31;
 			Algorithm.LevelStation.IsDigital = Algorithm.LevelSurvey.IsCompoundLevelType();
@@ -622,9 +622,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		base.Invoke(StringDecoder.cid(""), 0.05f);
 	}
 
-	private void SwitchStage(InterfaceClass.ScreenState a)
+	private void SwitchStage(InterfaceClass.ScreenState state)
 	{
-		this.Stage = a;
+		this.Stage = state;
 		switch (this.Stage)
 		{
 		case InterfaceClass.ScreenState.InputData:
@@ -765,11 +765,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.scrollRect.horizontal = true;
 		this.scrollRect.horizontalScrollbar = this.horizontalBar;
 		this.scrollRect.content = this.detailContent;
-		string[] array = this.calculator.ConsoleDetailedAdjustmentTable();
-		for (int i = array.Length, j = 0; j < i; j++)
+		string[] lines = this.calculator.ConsoleDetailedAdjustmentTable();
+		for (int i = lines.Length, j = 0; j < i; j++)
 		{
 			InterfaceClass.LevelInfoPanel panel = new InterfaceClass.LevelInfoPanel(this.CreateDetailRow(), 7);
-			panel.SetSevenFieldsFromText(array[j]);
+			panel.SetSevenFieldsFromText(lines[j]);
 		}
 	}
 
@@ -785,11 +785,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.scrollRect.horizontal = false;
 		this.scrollRect.horizontalScrollbar = null;
 		this.scrollRect.content = this.heightContent;
-		string[] array = this.calculator.ConsoleHeightTable();
-		for (int i = array.Length, j = 0; j < i; j++)
+		string[] lines = this.calculator.ConsoleHeightTable();
+		for (int i = lines.Length, j = 0; j < i; j++)
 		{
 			InterfaceClass.LevelInfoPanel panel = new InterfaceClass.LevelInfoPanel(this.CreateHeightRow(), 3);
-			panel.SetThreeFieldsFromText(array[j]);
+			panel.SetThreeFieldsFromText(lines[j]);
 		}
 	}
 
@@ -811,56 +811,56 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 
 	public void RemoveSelectedStation()
 	{
-		int num = 0;
-		int num2;
+		int index = 0;
+		int pairIndex;
 		foreach (InterfaceClass.MenuItem current in this.Items)
 		{
 			if (current.Toggle.isOn)
 			{
 				break;
 			}
-			num++;
+			index++;
 		}
-		if (num < 1 || num + (Algorithm.AngleMath.IsEven(num) ? 0 : 1) >= this.StationCount)
+		if (index < 1 || index + (Algorithm.AngleMath.IsEven(index) ? 0 : 1) >= this.StationCount)
 		{
 			return;
 		}
-		if (Algorithm.AngleMath.IsEven(num))
+		if (Algorithm.AngleMath.IsEven(index))
 		{
-			num2 = num - 1;
-			this.Items[num].Toggle.isOn = false;
-			this.Items[num - 2].Toggle.isOn = true;
-			this.calculator.removeStation(num2);
-			this.Items[num2].RemoveToggle();
-			this.Items[num].RemoveToggle();
-			this.Items.RemoveRange(num2, 2);
+			pairIndex = index - 1;
+			this.Items[index].Toggle.isOn = false;
+			this.Items[index - 2].Toggle.isOn = true;
+			this.calculator.removeStation(pairIndex);
+			this.Items[pairIndex].RemoveToggle();
+			this.Items[index].RemoveToggle();
+			this.Items.RemoveRange(pairIndex, 2);
 		}
 		else
 		{
-			num2 = num + 1;
-			this.Items[num].Toggle.isOn = false;
-			this.Items[num - 1].Toggle.isOn = true;
-			this.calculator.removeStation(num);
-			this.Items[num].RemoveToggle();
-			this.Items[num2].RemoveToggle();
-			this.Items.RemoveRange(num, 2);
+			pairIndex = index + 1;
+			this.Items[index].Toggle.isOn = false;
+			this.Items[index - 1].Toggle.isOn = true;
+			this.calculator.removeStation(index);
+			this.Items[index].RemoveToggle();
+			this.Items[pairIndex].RemoveToggle();
+			this.Items.RemoveRange(index, 2);
 		}
 		this.RefreshStations();
 	}
 
 	private void AddStationPair()
 	{
-		string text = InterfaceClass.MenuItem.BestScore.Next();
-		Algorithm.LevelStation item = new Algorithm.LevelStation(text + StringDecoder.chv("bo+z"), 0, 1);
-		Algorithm.LevelStation item2 = new Algorithm.LevelStation(text + StringDecoder.chv("brem"), 0, 1);
-		this.calculator.addNewStation(item, item2);
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(3, this.CreateStationItem(), item, null, true);
-		this.Items.Insert(this.StationCount - 3, menuItem);
-		menuItem.Toggle.transform.SetSiblingIndex(this.StationCount - 4);
-		InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(3, this.CreateStationItem(), item2, null, true);
-		this.Items.Insert(this.StationCount - 3, menuItem2);
-		menuItem2.Toggle.transform.SetSiblingIndex(this.StationCount - 4);
-		menuItem.Toggle.isOn = true;
+		string name = InterfaceClass.MenuItem.BestScore.Next();
+		Algorithm.LevelStation firstStation = new Algorithm.LevelStation(name + StringDecoder.chv("bo+z"), 0, 1);
+		Algorithm.LevelStation secondStation = new Algorithm.LevelStation(name + StringDecoder.chv("brem"), 0, 1);
+		this.calculator.addNewStation(firstStation, secondStation);
+		InterfaceClass.MenuItem firstItem = new InterfaceClass.MenuItem(3, this.CreateStationItem(), firstStation, null, true);
+		this.Items.Insert(this.StationCount - 3, firstItem);
+		firstItem.Toggle.transform.SetSiblingIndex(this.StationCount - 4);
+		InterfaceClass.MenuItem secondItem = new InterfaceClass.MenuItem(3, this.CreateStationItem(), secondStation, null, true);
+		this.Items.Insert(this.StationCount - 3, secondItem);
+		secondItem.Toggle.transform.SetSiblingIndex(this.StationCount - 4);
+		firstItem.Toggle.isOn = true;
 		if (this.StationCount > 5)
 		{
 			UnityEngine.RectTransform rectTransform = this.stationContent as UnityEngine.RectTransform;
@@ -870,9 +870,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.Items[this.StationCount - 2].UpdateLabel();
 	}
 
-	private void OnShowUnitChanged(bool a)
+	private void OnShowUnitChanged(bool show)
 	{
-		InterfaceClass.Preferences.isShowUnit = a;
+		InterfaceClass.Preferences.isShowUnit = show;
 		if (this.Stage == InterfaceClass.ScreenState.InputData)
 		{
 			this.CurrentPanel.ApplyUnitVisibility();
@@ -880,9 +880,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		new InterfaceClass.ToastMessage(StringDecoder.chx(""), false);
 	}
 
-	private void OnRoundingChanged(int a)
+	private void OnRoundingChanged(int index)
 	{
-		if (a == 0)
+		if (index == 0)
 		{
 			InterfaceClass.Preferences.RoundingType = 1;
 			new InterfaceClass.ToastMessage(StringDecoder.chy(""), false);
@@ -895,9 +895,9 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		new InterfaceClass.ToastMessage(StringDecoder.chy(""), false);
 	}
 
-	private void OnObserveOrderChanged(int a)
+	private void OnObserveOrderChanged(int index)
 	{
-		InterfaceClass.Preferences.observeOrder = a;
+		InterfaceClass.Preferences.observeOrder = index;
 		this.CurrentPanel.setHierarchy();
 		new InterfaceClass.ToastMessage(StringDecoder.chz(""), false);
 	}
@@ -946,7 +946,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		transform.Find(StringDecoder.cib("")).gameObject.SetActive(false);
 	}
 
-	private void OnAutoSaveChanged(bool a)
+	private void OnAutoSaveChanged(bool enabled)
 	{
 		if (this.IsUnlicensed())
 		{
@@ -967,8 +967,8 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 			this.popItems[5].addListener(new UnityEngine.Events.UnityAction<bool>(this.OnAutoSaveChanged));
 			return;
 		}
-		InterfaceClass.Preferences.isAutoSaveInOL = a;
-		if (a)
+		InterfaceClass.Preferences.isAutoSaveInOL = enabled;
+		if (enabled)
 		{
 			new InterfaceClass.ToastMessage(StringDecoder.cic("h4eq5Yqo5L+d5a2Y5Yqf6IO95bey5omT5byACuetieWGheawtOWHhua1i+mHj+WwhuWCqOWtmOS4iuS4gOasoeaVsOaNrg=="), false);
 		}
@@ -1001,13 +1001,13 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		return true;
 	}
 
-	public void SaveSessionWithName(string a)
+	public void SaveSessionWithName(string name)
 	{
 		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
 		string fileTime = System.DateTime.Now.ToFileTime().ToString();
 		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cij("") + this.typeCode + StringDecoder.cij("Mw==") + fileTime + StringDecoder.cij("");
 		System.Xml.XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cij(""));
-		xmlElement.SetAttribute(StringDecoder.cij("W2lsZU5hbWU="), a);
+		xmlElement.SetAttribute(StringDecoder.cij("W2lsZU5hbWU="), name);
 		xmlElement.SetAttribute(StringDecoder.cij(""), this.typeCode);
 		xmlElement.SetAttribute(StringDecoder.cij(""), this.operatorName);
 		xmlElement.SetAttribute(StringDecoder.cij("TnByaXRlU3Ry"), this.remark);
@@ -1049,11 +1049,11 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		}
 		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
 		string fileTime = System.DateTime.Now.ToFileTime().ToString();
-		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cil("");
-		string text2 = text + StringDecoder.cil("") + this.typeCode + StringDecoder.cil("");
-		if (!System.IO.Directory.Exists(text))
+		string dir = UnityEngine.Application.persistentDataPath + StringDecoder.cil("");
+		string path = dir + StringDecoder.cil("") + this.typeCode + StringDecoder.cil("");
+		if (!System.IO.Directory.Exists(dir))
 		{
-			System.IO.Directory.CreateDirectory(text);
+			System.IO.Directory.CreateDirectory(dir);
 		}
 		System.Xml.XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cil(""));
 		xmlElement.SetAttribute(StringDecoder.cil(""), this.typeCode);
@@ -1085,7 +1085,7 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		xmlElement2 = xmlDocument.CreateElement(StringDecoder.cil(""));
 		xmlElement2.SetAttribute(StringDecoder.cil(""), InterfaceClass.MenuItem.LastScore.Suffix);
 		xmlElement.AppendChild(xmlElement2);
-		xmlDocument.Save(text2);
+		xmlDocument.Save(path);
 	}
 
 	public void LoadSessionFromDisk()
@@ -1103,35 +1103,35 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(childNodes[3].Attributes[StringDecoder.cim("")].Value, childNodes[4].Attributes[StringDecoder.cim("")].Value);
 		this.SaveSettings();
 		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
-		this.Items.Add(menuItem);
+		InterfaceClass.MenuItem beginItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
+		this.Items.Add(beginItem);
 		for (int i = 0; i < this.calculator.StationCount; i++)
 		{
-			bool flag = true;
+			bool editable = true;
 			if (i == 0 || i == 1 || i == this.calculator.StationCount - 2 || i == this.calculator.StationCount - 1)
 			{
-				flag = false;
+				editable = false;
 			}
-			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.Stations[i], null, flag);
-			this.Items.Add(menuItem2);
+			InterfaceClass.MenuItem stationItem = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.Stations[i], null, editable);
+			this.Items.Add(stationItem);
 		}
 		if (Algorithm.LevelSurvey.Type == 1)
 		{
-			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(this.endPointName, 0.0), false);
-			this.Items.Add(item);
+			InterfaceClass.MenuItem endItem = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(this.endPointName, 0.0), false);
+			this.Items.Add(endItem);
 		}
-		menuItem.Toggle.isOn = true;
+		beginItem.Toggle.isOn = true;
 		new InterfaceClass.ToastMessage(StringDecoder.cim(""), false);
 	}
 
-	public void LoadSessionFromName(string a)
+	public void LoadSessionFromName(string fileName)
 	{
 		System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
 		xmlDocument.XmlResolver = null;
-		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cik("") + a;
+		string text = UnityEngine.Application.persistentDataPath + StringDecoder.cik("") + fileName;
 		if (InterfaceClass.Preferences.lastMessage.Contains(StringDecoder.cik("EQ==") + GameManagerHelper.TypeNumber))
 		{
-			text = UnityEngine.Application.persistentDataPath + StringDecoder.cik("") + GameManagerHelper.TypeNumber + StringDecoder.cik("aA==") + a;
+			text = UnityEngine.Application.persistentDataPath + StringDecoder.cik("") + GameManagerHelper.TypeNumber + StringDecoder.cik("aA==") + fileName;
 		}
 		xmlDocument.Load(text);
 		System.Xml.XmlNodeList childNodes = xmlDocument.SelectSingleNode(StringDecoder.cik("FGF2ZUZpbGU=")).ChildNodes;
@@ -1143,24 +1143,24 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		InterfaceClass.MenuItem.LastScore = new Algorithm.NumberedLabel(childNodes[3].Attributes[StringDecoder.cik("EWFsdWU=")].Value, childNodes[4].Attributes[StringDecoder.cik("EWFsdWU=")].Value);
 		this.SaveSettings();
 		this.Items = new System.Collections.Generic.List<InterfaceClass.MenuItem>();
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
-		this.Items.Add(menuItem);
+		InterfaceClass.MenuItem beginItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
+		this.Items.Add(beginItem);
 		for (int i = 0; i < this.calculator.StationCount; i++)
 		{
-			bool flag = true;
+			bool editable = true;
 			if (i == 0 || i == 1 || i == this.calculator.StationCount - 2 || i == this.calculator.StationCount - 1)
 			{
-				flag = false;
+				editable = false;
 			}
-			InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.Stations[i], null, flag);
-			this.Items.Add(menuItem2);
+			InterfaceClass.MenuItem stationItem = new InterfaceClass.MenuItem(7, this.CreateStationItem(), this.calculator.Stations[i], null, editable);
+			this.Items.Add(stationItem);
 		}
 		if (Algorithm.LevelSurvey.Type == 1)
 		{
-			InterfaceClass.MenuItem item = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(this.endPointName, 0.0), false);
-			this.Items.Add(item);
+			InterfaceClass.MenuItem endItem = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(this.endPointName, 0.0), false);
+			this.Items.Add(endItem);
 		}
-		menuItem.Toggle.isOn = true;
+		beginItem.Toggle.isOn = true;
 		new InterfaceClass.ToastMessage(StringDecoder.cik(""), false);
 	}
 
@@ -1171,27 +1171,27 @@ public class GameManager64 : UnityEngine.MonoBehaviour, InterfaceClass.Clickable
 		this.BuildSettingsDialog();
 		this.calculator.StartPoint = new Algorithm.LevelSegment(StringDecoder.cin("fk0uQQ=="), 0.0);
 		this.calculator.EndPoint = this.calculator.StartPoint;
-		string text = InterfaceClass.MenuItem.BestScore.Next();
-		Algorithm.LevelStation item = new Algorithm.LevelStation(text + StringDecoder.cin("2Y+z"), 1, 1);
-		this.calculator.Stations.Add(item);
-		Algorithm.LevelStation item2 = new Algorithm.LevelStation(text + StringDecoder.cin("2bem"), 2, 1);
-		this.calculator.Stations.Add(item2);
-		Algorithm.LevelStation item3 = new Algorithm.LevelStation(StringDecoder.cin("cVQ="), 3, 4);
-		this.calculator.Stations.Add(item3);
-		Algorithm.LevelStation item4 = new Algorithm.LevelStation(StringDecoder.cin("cVQ="), 4, 4);
-		this.calculator.Stations.Add(item4);
-		InterfaceClass.MenuItem menuItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
-		this.Items.Add(menuItem);
-		InterfaceClass.MenuItem menuItem2 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item, null, false);
-		this.Items.Add(menuItem2);
-		InterfaceClass.MenuItem menuItem3 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item2, null, false);
-		this.Items.Add(menuItem3);
-		InterfaceClass.MenuItem menuItem4 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item3, null, false);
-		this.Items.Add(menuItem4);
-		InterfaceClass.MenuItem menuItem5 = new InterfaceClass.MenuItem(7, this.CreateStationItem(), item4, null, false);
-		this.Items.Add(menuItem5);
-		InterfaceClass.MenuItem item5 = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(StringDecoder.cin("cVQ="), 0.0), false);
-		this.Items.Add(item5);
-		menuItem.Toggle.isOn = true;
+		string name = InterfaceClass.MenuItem.BestScore.Next();
+		Algorithm.LevelStation firstStation = new Algorithm.LevelStation(name + StringDecoder.cin("2Y+z"), 1, 1);
+		this.calculator.Stations.Add(firstStation);
+		Algorithm.LevelStation secondStation = new Algorithm.LevelStation(name + StringDecoder.cin("2bem"), 2, 1);
+		this.calculator.Stations.Add(secondStation);
+		Algorithm.LevelStation thirdStation = new Algorithm.LevelStation(StringDecoder.cin("cVQ="), 3, 4);
+		this.calculator.Stations.Add(thirdStation);
+		Algorithm.LevelStation fourthStation = new Algorithm.LevelStation(StringDecoder.cin("cVQ="), 4, 4);
+		this.calculator.Stations.Add(fourthStation);
+		InterfaceClass.MenuItem beginItem = new InterfaceClass.MenuItem(6, this.CreateStationItem(), null, this.calculator.StartPoint, false);
+		this.Items.Add(beginItem);
+		InterfaceClass.MenuItem firstItem = new InterfaceClass.MenuItem(7, this.CreateStationItem(), firstStation, null, false);
+		this.Items.Add(firstItem);
+		InterfaceClass.MenuItem secondItem = new InterfaceClass.MenuItem(7, this.CreateStationItem(), secondStation, null, false);
+		this.Items.Add(secondItem);
+		InterfaceClass.MenuItem thirdItem = new InterfaceClass.MenuItem(7, this.CreateStationItem(), thirdStation, null, false);
+		this.Items.Add(thirdItem);
+		InterfaceClass.MenuItem fourthItem = new InterfaceClass.MenuItem(7, this.CreateStationItem(), fourthStation, null, false);
+		this.Items.Add(fourthItem);
+		InterfaceClass.MenuItem endItem = new InterfaceClass.MenuItem(8, this.CreateStationItem(), null, new Algorithm.LevelSegment(StringDecoder.cin("cVQ="), 0.0), false);
+		this.Items.Add(endItem);
+		beginItem.Toggle.isOn = true;
 	}
 }
