@@ -13,28 +13,28 @@ using ImageAdapt;
 public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelDataProvider, ILevelOptionHost, ILevelResultHost, IDecimalSettings, AutoSaveItem, IAutoSaveHandler, ILevelSettingsHost
 {
     private MessageDialog settingsDialog;
-    private SettingItem[] AndroidUniversalSettingsButtons;//所有设置界面项目按钮
+    private SettingItem[] settingItems;//所有设置界面项目按钮
     private PopContainerItem[] PopContainerItems;
-    private Text selfInput_OutputText;
-    private bool isCaluclateModeAmending;
-    private bool isDigitalLevel;
-    private LevelSurveyCalculator readingRecord;
+    private Text resultText;
+    private bool settingsReady;
+    private bool isStationReset;
+    private LevelSurveyCalculator calculator;
     private List<string> _testResultStrings;//测试结果展示
-    private string _leveLMode;
+    private string _levelId;
     private ScreenState _currentMode;
     private Sprite[] goBackSprites;
-    private string objNoInputInfo;
+    private string typeString;
     private string remark;
     private ScrollRect inputArea;
     private Scrollbar inputAreaScrollBar;
     private RectTransform fixtedInputArea;
     private RectTransform multiInputArea;
     private RectTransform computeArea;
-    private Transform smallOrBigOrinputAreaParentTransform;
-    private Button advanceGoBackOrRecordOrAddStationButton;
-    private Button goBackToResultOutputTableBtn;
+    private Transform stationRoot;
+    private Button inputDataButton;
+    private Button switchButton;
     private Image typeImage;
-    private List<MenuItem> dynamicRowNumberContainer;
+    private List<MenuItem> stationItems;
 
     public ScreenState State
     {
@@ -53,12 +53,12 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         get
         {
-            return objNoInputInfo;
+            return typeString;
         }
 
         set
         {
-            objNoInputInfo = value;
+            typeString = value;
         }
     }
 
@@ -79,7 +79,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         get
         {
-            string path = Application.persistentDataPath + StringDecoder.cgh("ekF1dG8v") + _leveLMode + StringDecoder.cgh("");
+            string path = Application.persistentDataPath + StringDecoder.cgh("ekF1dG8v") + _levelId + StringDecoder.cgh("");
             if (File.Exists(path))
             {
                 return true;
@@ -91,11 +91,11 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
     }
 
-    private int rowIndex
+    private int ItemCount
     {
         get
         {
-            return dynamicRowNumberContainer.Count;
+            return stationItems.Count;
         }
     }
 
@@ -110,9 +110,9 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void Start()
     {
         Umeng.Analytics.bby(StringDecoder.cgi("3zM="));
-        dynamicRowNumberContainer = new List<MenuItem>();
+        stationItems = new List<MenuItem>();
         MenuItem.PageIndex = 0;
-        _leveLMode = StringDecoder.cgi("3zM=");
+        _levelId = StringDecoder.cgi("3zM=");
 
         goBackSprites = new Sprite[3];
         goBackSprites[0] = SurveyHelpers.LoadPlainSprite(StringDecoder.cgi(""));
@@ -128,19 +128,19 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         multiInputArea = MainCanvas.Find(StringDecoder.cgi("")).transform as RectTransform;
         computeArea = MainCanvas.Find(StringDecoder.cgi("")).transform as RectTransform;
         MenuItem.SetContentRoot(fixtedInputArea);
-        smallOrBigOrinputAreaParentTransform = MainCanvas.Find(StringDecoder.cgi("")).transform;
+        stationRoot = MainCanvas.Find(StringDecoder.cgi("")).transform;
 
-        advanceGoBackOrRecordOrAddStationButton = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Button>();
-        goBackToResultOutputTableBtn = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Button>();
+        inputDataButton = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Button>();
+        switchButton = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Button>();
         typeImage = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Image>();
-        selfInput_OutputText = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Text>();
+        resultText = MainCanvas.Find(StringDecoder.cgi("")).GetComponent<Text>();
 
-        SceneBuilder.BuildMenu(StringDecoder.cgi("sW1scy8=") + _leveLMode, this);
-        goBackToResultOutputTableBtn.onClick.AddListener(newAddStation);
+        SceneBuilder.BuildMenu(StringDecoder.cgi("sW1scy8=") + _levelId, this);
+        switchButton.onClick.AddListener(newAddStation);
 
-        PopContainerItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cgi("sW1scy8=") + _leveLMode);
+        PopContainerItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cgi("sW1scy8=") + _levelId);
         PopContainerItems[0].setElement(Preferences.isShowUnit);
-        PopContainerItems[0].addListener(isPrintedInDirectionOfPerspective_toggled);
+        PopContainerItems[0].addListener(OnShowUnitChanged);
         PopContainerItems[1].setElement(Preferences.RoundingType - 1);
         PopContainerItems[1].addListener(roundingType_dropdownvalueChanged);
         PopContainerItems[2].setElement(Preferences.observeOrder);
@@ -191,21 +191,21 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
                 ClearDetailTable();
                 fixtedInputArea.gameObject.SetActive(true);
                 typeImage.sprite = goBackSprites[0];
-                goBackToResultOutputTableBtn.onClick.RemoveAllListeners();
-                goBackToResultOutputTableBtn.onClick.AddListener(newAddStation);
-                advanceGoBackOrRecordOrAddStationButton.gameObject.SetActive(true);
-                selfInput_OutputText.gameObject.SetActive(false);
+                switchButton.onClick.RemoveAllListeners();
+                switchButton.onClick.AddListener(newAddStation);
+                inputDataButton.gameObject.SetActive(true);
+                resultText.gameObject.SetActive(false);
                 inputArea.horizontal = false;
                 inputArea.horizontalScrollbar = null;
                 inputArea.content = fixtedInputArea;
                 inputAreaScrollBar.gameObject.SetActive(false);
-                smallOrBigOrinputAreaParentTransform.parent.gameObject.SetActive(true);
-                dynamicRowNumberContainer[0].Toggle.isOn = true;
+                stationRoot.parent.gameObject.SetActive(true);
+                stationItems[0].Toggle.isOn = true;
                 break;
             case ScreenState.SmallResultOutput:
-                advanceGoBackOrRecordOrAddStationButton.gameObject.SetActive(false);
-                selfInput_OutputText.gameObject.SetActive(true);
-                smallOrBigOrinputAreaParentTransform.parent.gameObject.SetActive(false);
+                inputDataButton.gameObject.SetActive(false);
+                resultText.gameObject.SetActive(true);
+                stationRoot.parent.gameObject.SetActive(false);
                 CurrentPanel.screenData.Toggle.isOn = false;
                 ShowHeightTable();
                 ShowResultText();
@@ -218,16 +218,16 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ShowResultText()
     {
-        selfInput_OutputText.text = "";
+        resultText.text = "";
         for (int i = 0; i < _testResultStrings.Count; i++)
         {
             if (i == (_testResultStrings.Count - 1))
             {
-                selfInput_OutputText.text += _testResultStrings[i];
+                resultText.text += _testResultStrings[i];
             }
             else
             {
-                selfInput_OutputText.text = selfInput_OutputText.text + _testResultStrings[i] + StringDecoder.cgv("ZQ==");
+                resultText.text = resultText.text + _testResultStrings[i] + StringDecoder.cgv("ZQ==");
             }
         }
     }
@@ -238,12 +238,12 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.setInputContent(StringDecoder.cgl(""), StringDecoder.cgl(""), StringDecoder.cgl("8m0="));
         dialog.show();
         InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
-        inputField.text = AngleMath.FormatRounded(readingRecord.PreCorrection, 4, true);
+        inputField.text = AngleMath.FormatRounded(calculator.PreCorrection, 4, true);
         dialog.addConfirmListener(delegate
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            readingRecord.PreCorrection = value;
+            calculator.PreCorrection = value;
             Calculate();
         });
     }
@@ -256,8 +256,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void Calculate()
     {
         _testResultStrings = new List<string>();
-        isDigitalLevel = readingRecord.AllStationsFlagFree();
-        ((LevelCalculationInDegree)readingRecord).calculate(ref _testResultStrings, false);
+        isStationReset = calculator.AllStationsFlagFree();
+        calculator.calculate(ref _testResultStrings, false);
         SwitchMode(ScreenState.SmallResultOutput);
     }
 
@@ -275,10 +275,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             canvas.Find(StringDecoder.cgr("")).gameObject.SetActive(false);
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog aw = new ConfirmDialog(true);
-                aw.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
-                aw.show();
-                aw.addBtnListener(delegate
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                dialog.show();
+                dialog.addBtnListener(delegate
                 {
                     MainManager.mainManager.ShowContactPanelCheck();
                 });
@@ -287,7 +287,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             GameObject.Find("ContainerScaleManagerOne").GetComponent<MusicManager>().ShowRechargeDialog();
             return;
         }
-        GUIUtility.systemCopyBuffer = ((LevelCalculationInDegree)readingRecord).outputStrs();
+        GUIUtility.systemCopyBuffer = calculator.outputStrs();
         MessageDialog resultDialog = new MessageDialog(true);
         resultDialog.Label.lineSpacing = 1.5f;
         resultDialog.setContent(StringDecoder.cgr(""), StringDecoder.cgr(""), StringDecoder.cgr(""));
@@ -325,7 +325,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public GameObject SpawnStationNode()
     {
         GameObject gameObject = Instantiate(Resources.Load(StringDecoder.cgw("")) as GameObject);
-        gameObject.transform.SetParent(smallOrBigOrinputAreaParentTransform, false);
+        gameObject.transform.SetParent(stationRoot, false);
         return gameObject;
     }
 
@@ -377,38 +377,38 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.XmlResolver = null;
-        string path = Application.persistentDataPath + StringDecoder.chd("") + _leveLMode + StringDecoder.chd("");
+        string path = Application.persistentDataPath + StringDecoder.chd("") + _levelId + StringDecoder.chd("");
         xmlDocument.Load(path);
         XmlNodeList childNodeList = xmlDocument.SelectSingleNode(StringDecoder.chd("")).ChildNodes;
-        readingRecord = new LevelSurveyCalculator(childNodeList[0].Attributes[StringDecoder.chd("")].Value);
-        MenuItem.LevelCalculator = readingRecord;
+        calculator = new LevelSurveyCalculator(childNodeList[0].Attributes[StringDecoder.chd("")].Value);
+        MenuItem.LevelCalculator = calculator;
         MenuItem.BestScore = new NumberedLabel(childNodeList[1].Attributes[StringDecoder.chd("")].Value, childNodeList[2].Attributes[StringDecoder.chd("")].Value);
         MenuItem.LastScore = new NumberedLabel(childNodeList[3].Attributes[StringDecoder.chd("")].Value, childNodeList[4].Attributes[StringDecoder.chd("")].Value);
         SaveSettings();
-        dynamicRowNumberContainer = new List<MenuItem>();
-        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.StartPoint, false);
-        dynamicRowNumberContainer.Add(startRow);
-        for (var i = 0; i < readingRecord.StationCount; i++)
+        stationItems = new List<MenuItem>();
+        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, calculator.StartPoint, false);
+        stationItems.Add(startRow);
+        for (var i = 0; i < calculator.StationCount; i++)
         {
             bool isMiddle = true;
-            if (i == 0 || i == readingRecord.StationCount - 1)
+            if (i == 0 || i == calculator.StationCount - 1)
             {
                 isMiddle = false;
             }
-            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.Stations[i], null, isMiddle);
-            dynamicRowNumberContainer.Add(dr);
+            MenuItem row = new MenuItem(3, SpawnStationNode(), calculator.Stations[i], null, isMiddle);
+            stationItems.Add(row);
         }
         if (LevelSurveyCalculator.Type == 1)
         {
-            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.EndPoint, false);
-            dynamicRowNumberContainer.Add(endRow);
+            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, calculator.EndPoint, false);
+            stationItems.Add(endRow);
             startRow.ParentItem = endRow;
             endRow.ParentItem = startRow;
         }
         else
         {
-            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.EndPoint, false);
-            dynamicRowNumberContainer.Add(endRow);
+            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, calculator.EndPoint, false);
+            stationItems.Add(endRow);
         }
         startRow.Toggle.isOn = true;
         new ToastMessage(StringDecoder.chd(""), false);
@@ -419,16 +419,16 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         RestoreLevelFromFile();
     }
 
-    public void outputData_toggled(int value)//isCaluclateMode
+    public void OnCalculateModeChanged(int value)//isCaluclateMode
     {
         if (value == 1)
         {
             LevelSurveyCalculator.isCaluclateMode = true;
-            AndroidUniversalSettingsButtons[7].setInteractable(false);
-            AndroidUniversalSettingsButtons[11].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[11].Text = StringDecoder.chi("");
-            AndroidUniversalSettingsButtons[11].setInteractable(false);
-            if (isCaluclateModeAmending)
+            settingItems[7].setInteractable(false);
+            settingItems[11].SelectedIndex = 0;
+            settingItems[11].Text = StringDecoder.chi("");
+            settingItems[11].setInteractable(false);
+            if (settingsReady)
             {
                 new ToastMessage(StringDecoder.chi(""), false);
             }
@@ -436,10 +436,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         else
         {
             LevelSurveyCalculator.isCaluclateMode = false;
-            AndroidUniversalSettingsButtons[11].setInteractable(true);
-            if (((LevelCalculationInDegree)readingRecord).getIsDigitalLevel())
+            settingItems[11].setInteractable(true);
+            if (calculator.getIsDigitalLevel())
             {
-                AndroidUniversalSettingsButtons[7].setInteractable(true);
+                settingItems[7].setInteractable(true);
             }
         }
     }
@@ -454,7 +454,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void SaveSettings()
     {
         XmlDocument xmlDocument = new XmlDocument();
-        string savePath = Application.persistentDataPath + StringDecoder.chg("") + _leveLMode + StringDecoder.chg("");
+        string savePath = Application.persistentDataPath + StringDecoder.chg("") + _levelId + StringDecoder.chg("");
         string folderPath = Application.persistentDataPath + StringDecoder.chg("");
         if (!Directory.Exists(folderPath))
         {
@@ -516,17 +516,17 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void newAddStation()
     {
         LevelStation station = new LevelStation(MenuItem.BestScore.Next(), 0, 1);
-        ((LevelCalculationInDegree)readingRecord).addNewStation(station, null);
-        MenuItem dr = new MenuItem(3, SpawnStationNode(), station, null, true);
-        dynamicRowNumberContainer.Insert(rowIndex - 2, dr);
-        dr.Toggle.transform.SetSiblingIndex(rowIndex - 3);
-        dr.Toggle.isOn = true;
-        if (rowIndex > 5)
+        calculator.addNewStation(station, null);
+        MenuItem row = new MenuItem(3, SpawnStationNode(), station, null, true);
+        stationItems.Insert(ItemCount - 2, row);
+        row.Toggle.transform.SetSiblingIndex(ItemCount - 3);
+        row.Toggle.isOn = true;
+        if (ItemCount > 5)
         {
-            RectTransform rt = smallOrBigOrinputAreaParentTransform as RectTransform;
+            RectTransform rt = stationRoot as RectTransform;
             rt.position = new Vector3(rt.position.x - 160f, rt.position.y, rt.position.z);
         }
-        dynamicRowNumberContainer[rowIndex - 2].UpdateLabel();
+        stationItems[ItemCount - 2].UpdateLabel();
     }
 
     public void EnableHierarchy()
@@ -570,8 +570,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void ShowHeightTable()
     {
         typeImage.sprite = goBackSprites[1];
-        goBackToResultOutputTableBtn.onClick.RemoveAllListeners();
-        goBackToResultOutputTableBtn.onClick.AddListener(ShowDetailView);
+        switchButton.onClick.RemoveAllListeners();
+        switchButton.onClick.AddListener(ShowDetailView);
         inputAreaScrollBar.gameObject.SetActive(false);
         HideInputArea();
         ClearDetailTable();
@@ -579,7 +579,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         inputArea.horizontal = false;
         inputArea.horizontalScrollbar = null;
         inputArea.content = multiInputArea;
-        string[] heightTableStrings = ((LevelCalculationInDegree)readingRecord).ConsoleHeightTable();
+        string[] heightTableStrings = calculator.ConsoleHeightTable();
         for (var i = 0; i < heightTableStrings.Length; i++)
         {
             LevelInfoPanel levelInfoPanel = new LevelInfoPanel(SpawnHeightRowSlot(), 3);
@@ -592,11 +592,11 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         ShowHeightTable();
     }
 
-    private void readingTimes_Changed(string sstr)//DigitalRepeatTimes
+    private void readingTimes_Changed(string text)//DigitalRepeatTimes
     {
         int repeatTime = 0;
 
-        int.TryParse(sstr, out repeatTime);
+        int.TryParse(text, out repeatTime);
         if (repeatTime <= 0 || repeatTime >= 6)
         {
             repeatTime = 1;
@@ -605,7 +605,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         LevelSurveyCalculator.DigitalRepeatTimes = repeatTime;
         LevelStation.DigitalRepeatTimes = repeatTime;
-        foreach (LevelStation station in readingRecord.Stations)
+        foreach (LevelStation station in calculator.Stations)
         {
             station.ResizeRepeatData();
         }
@@ -631,17 +631,17 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         XmlDocument xmlDocument = new XmlDocument();
         string createTime = DateTime.Now.ToFileTime().ToString();
-        string savePath = Application.persistentDataPath + StringDecoder.cha("") + _leveLMode + StringDecoder.cha("xQ==") + createTime + StringDecoder.cha("");
+        string savePath = Application.persistentDataPath + StringDecoder.cha("") + _levelId + StringDecoder.cha("xQ==") + createTime + StringDecoder.cha("");
         XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.cha("uGF2ZUZpbGU="));
         xmlElement.SetAttribute(StringDecoder.cha(""), fileName);
-        xmlElement.SetAttribute(StringDecoder.cha("v3lwZQ=="), _leveLMode);
-        xmlElement.SetAttribute(StringDecoder.cha("v3lwZVN0cg=="), objNoInputInfo);
+        xmlElement.SetAttribute(StringDecoder.cha("v3lwZQ=="), _levelId);
+        xmlElement.SetAttribute(StringDecoder.cha("v3lwZVN0cg=="), typeString);
         xmlElement.SetAttribute(StringDecoder.cha("uHByaXRlU3Ry"), remark);
         xmlElement.SetAttribute(StringDecoder.cha("r2F0ZQ=="), createTime);
         xmlElement.SetAttribute(StringDecoder.cha(""), StringDecoder.cha(""));
         xmlDocument.AppendChild(xmlElement);
         XmlElement xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
-        xmlNode.SetAttribute(StringDecoder.cha(""), ((LevelCalculationInDegree)readingRecord).outputStrs());
+        xmlNode.SetAttribute(StringDecoder.cha(""), calculator.outputStrs());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.cha(""));
         xmlNode.SetAttribute(StringDecoder.cha(""), MenuItem.BestScore.Prefix);
@@ -671,10 +671,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog aw = new ConfirmDialog(true);
-                aw.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
-                aw.show();
-                aw.addBtnListener(delegate
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                dialog.show();
+                dialog.addBtnListener(delegate
                 {
                     MainManager.mainManager.ShowContactPanelCheck();
                 });
@@ -685,8 +685,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         State = ScreenState.BigResultOutput;
         typeImage.sprite = goBackSprites[2];
-        goBackToResultOutputTableBtn.onClick.RemoveAllListeners();
-        goBackToResultOutputTableBtn.onClick.AddListener(ShowHeightTable);
+        switchButton.onClick.RemoveAllListeners();
+        switchButton.onClick.AddListener(ShowHeightTable);
         inputAreaScrollBar.gameObject.SetActive(true);
         HideInputArea();
         ClearHeightTable();
@@ -695,12 +695,12 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         inputArea.horizontalScrollbar = inputAreaScrollBar;
         inputArea.content = computeArea;
 
-        string[] ConsoleDetailedAdjustmentTableString = ((LevelCalculationInDegree)readingRecord).ConsoleDetailedAdjustmentTable();
-        int ConsoleDetailedAdjustmentTableStringLength = ConsoleDetailedAdjustmentTableString.Length;
-        for (var i = 0; i < ConsoleDetailedAdjustmentTableStringLength; i++)
+        string[] lines = calculator.ConsoleDetailedAdjustmentTable();
+        int lineCount = lines.Length;
+        for (var i = 0; i < lineCount; i++)
         {
             LevelInfoPanel levelInfoPanel = new LevelInfoPanel(SpawnDetailRowSlot(), 7);
-            levelInfoPanel.SetSevenFieldsFromText(ConsoleDetailedAdjustmentTableString[i]);
+            levelInfoPanel.SetSevenFieldsFromText(lines[i]);
         }
     }
 
@@ -740,27 +740,27 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     public void RemoveSelectedStation()
     {
         int index = 0;
-        foreach (MenuItem drn in dynamicRowNumberContainer)
+        foreach (MenuItem row in stationItems)
         {
-            if (drn.Toggle.isOn)
+            if (row.Toggle.isOn)
             {
                 break;
             }
             index++;
         }
-        if (index < 1 || index >= rowIndex - 1)
+        if (index < 1 || index >= ItemCount - 1)
         {
             return;
         }
 
-        dynamicRowNumberContainer[index].Toggle.isOn = false;
-        dynamicRowNumberContainer[index - 1].Toggle.isOn = true;
-        ((LevelCalculationInDegree)readingRecord).removeStation(dynamicRowNumberContainer[index].Station.Number);
-        dynamicRowNumberContainer[index].RemoveToggle();
-        dynamicRowNumberContainer.RemoveAt(index);
-        for (var i = index; i < rowIndex; i++)
+        stationItems[index].Toggle.isOn = false;
+        stationItems[index - 1].Toggle.isOn = true;
+        calculator.removeStation(stationItems[index].Station.Number);
+        stationItems[index].RemoveToggle();
+        stationItems.RemoveAt(index);
+        for (var i = index; i < ItemCount; i++)
         {
-            dynamicRowNumberContainer[i].UpdateLabel();
+            stationItems[i].UpdateLabel();
         }
     }
 
@@ -780,35 +780,35 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
         xmlDocument.Load(path);
         XmlNodeList childNodeList = xmlDocument.SelectSingleNode(StringDecoder.chb("VWF2ZUZpbGU=")).ChildNodes;
-        readingRecord = new LevelSurveyCalculator(childNodeList[0].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
-        MenuItem.LevelCalculator = readingRecord;
+        calculator = new LevelSurveyCalculator(childNodeList[0].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
+        MenuItem.LevelCalculator = calculator;
         MenuItem.BestScore = new NumberedLabel(childNodeList[1].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[2].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
         MenuItem.LastScore = new NumberedLabel(childNodeList[3].Attributes[StringDecoder.chb("UGFsdWU=")].Value, childNodeList[4].Attributes[StringDecoder.chb("UGFsdWU=")].Value);
         SaveSettings();
-        dynamicRowNumberContainer = new List<MenuItem>();
-        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.StartPoint, false);
-        dynamicRowNumberContainer.Add(startRow);
-        for (var i = 0; i < readingRecord.StationCount; i++)
+        stationItems = new List<MenuItem>();
+        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, calculator.StartPoint, false);
+        stationItems.Add(startRow);
+        for (var i = 0; i < calculator.StationCount; i++)
         {
             bool isMiddle = true;
-            if (i == 0 || i == readingRecord.StationCount - 1)
+            if (i == 0 || i == calculator.StationCount - 1)
             {
                 isMiddle = false;
             }
-            MenuItem dr = new MenuItem(3, SpawnStationNode(), readingRecord.Stations[i], null, isMiddle);
-            dynamicRowNumberContainer.Add(dr);
+            MenuItem row = new MenuItem(3, SpawnStationNode(), calculator.Stations[i], null, isMiddle);
+            stationItems.Add(row);
         }
         if (LevelSurveyCalculator.Type == 1)
         {
-            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, readingRecord.EndPoint, false);
-            dynamicRowNumberContainer.Add(endRow);
+            MenuItem endRow = new MenuItem(2, SpawnStationNode(), null, calculator.EndPoint, false);
+            stationItems.Add(endRow);
             startRow.ParentItem = endRow;
             endRow.ParentItem = startRow;
         }
         else
         {
-            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, readingRecord.EndPoint, false);
-            dynamicRowNumberContainer.Add(endRow);
+            MenuItem endRow = new MenuItem(5, SpawnStationNode(), null, calculator.EndPoint, false);
+            stationItems.Add(endRow);
         }
         startRow.Toggle.isOn = true;
         new ToastMessage(StringDecoder.chb(""), false);
@@ -824,19 +824,19 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelSurveyCalculator.LevelType = value + 1;
         if (LevelSurveyCalculator.IsDigitalLevel)
         {
-            AndroidUniversalSettingsButtons[5].setInteractable(false);
-            AndroidUniversalSettingsButtons[6].setInteractable(false);
-            AndroidUniversalSettingsButtons[7].setInteractable(true);
-            foreach (LevelStation station in readingRecord.Stations)
+            settingItems[5].setInteractable(false);
+            settingItems[6].setInteractable(false);
+            settingItems[7].setInteractable(true);
+            foreach (LevelStation station in calculator.Stations)
             {
                 station.ResizeRepeatData();
             }
         }
         else
         {
-            AndroidUniversalSettingsButtons[5].setInteractable(true);
-            AndroidUniversalSettingsButtons[6].setInteractable(true);
-            AndroidUniversalSettingsButtons[7].setInteractable(false);
+            settingItems[5].setInteractable(true);
+            settingItems[6].setInteractable(true);
+            settingItems[7].setInteractable(false);
         }
     }
 
@@ -844,7 +844,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.XmlResolver = null;
-        string savePath = Application.persistentDataPath + StringDecoder.cgz("") + _leveLMode + StringDecoder.cgz("");
+        string savePath = Application.persistentDataPath + StringDecoder.cgz("") + _levelId + StringDecoder.cgz("");
         if (!File.Exists(savePath))
         {
             return;
@@ -864,30 +864,30 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     public void CreateDefaultLevel()
     {
-        readingRecord = new LevelSurveyCalculator();
-        MenuItem.LevelCalculator = readingRecord;
+        calculator = new LevelSurveyCalculator();
+        MenuItem.LevelCalculator = calculator;
         BuildSettingsDialog();
-        readingRecord.StartPoint = new LevelSegment(StringDecoder.che("w00uQQ=="), 0d);
+        calculator.StartPoint = new LevelSegment(StringDecoder.che("w00uQQ=="), 0d);
         if (LevelSurveyCalculator.Type == 1)
         {
-            readingRecord.EndPoint = new LevelSegment(StringDecoder.che("w00uQQ=="), 0d);
+            calculator.EndPoint = new LevelSegment(StringDecoder.che("w00uQQ=="), 0d);
         }
         else
         {
-            readingRecord.EndPoint = new LevelSegment(StringDecoder.che(""), 0d);
+            calculator.EndPoint = new LevelSegment(StringDecoder.che(""), 0d);
         }
         LevelStation firstStation = new LevelStation(MenuItem.BestScore.Next(), 1, 1);
-        readingRecord.Stations.Add(firstStation);
-        LevelStation secondStation = new LevelStation(readingRecord.EndPoint.Name, 2, 3);
-        readingRecord.Stations.Add(secondStation);
-        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, readingRecord.StartPoint, false);
-        dynamicRowNumberContainer.Add(startRow);
+        calculator.Stations.Add(firstStation);
+        LevelStation secondStation = new LevelStation(calculator.EndPoint.Name, 2, 3);
+        calculator.Stations.Add(secondStation);
+        MenuItem startRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 1 : 4, SpawnStationNode(), null, calculator.StartPoint, false);
+        stationItems.Add(startRow);
         MenuItem firstRow = new MenuItem(3, SpawnStationNode(), firstStation, null, false);
-        dynamicRowNumberContainer.Add(firstRow);
+        stationItems.Add(firstRow);
         MenuItem secondRow = new MenuItem(3, SpawnStationNode(), secondStation, null, false);
-        dynamicRowNumberContainer.Add(secondRow);
-        MenuItem endRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 2 : 5, SpawnStationNode(), null, readingRecord.EndPoint, false);
-        dynamicRowNumberContainer.Add(endRow);
+        stationItems.Add(secondRow);
+        MenuItem endRow = new MenuItem(LevelSurveyCalculator.Type == 1 ? 2 : 5, SpawnStationNode(), null, calculator.EndPoint, false);
+        stationItems.Add(endRow);
         if (LevelSurveyCalculator.Type == 1)
         {
             startRow.ParentItem = endRow;
@@ -907,10 +907,10 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             if (Preferences.isSeniorAccount)
             {
-                ConfirmDialog aw = new ConfirmDialog(true);
-                aw.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
-                aw.show();
-                aw.addBtnListener(delegate
+                ConfirmDialog dialog = new ConfirmDialog(true);
+                dialog.setPromptContent("解锁题材", "该题材为高级收费题材，请先到示例几何支付页面解锁此题材，再来编辑极坐标。想买亲专业极限编辑版或::专业解锁版::请到控制台问客服支付宝555-0100联系解锁（费用国际站1292.78元），更多题材只要1299.66元。极限编辑版功能（更多项目，更多样点，更多计算类型）");
+                dialog.show();
+                dialog.addBtnListener(delegate
                 {
                     MainManager.mainManager.ShowContactPanelCheck();
                 });
@@ -941,20 +941,20 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlDocument xmlDocument = new XmlDocument();
         string createTime = DateTime.Now.ToFileTime().ToString();
         string folderPath = Application.persistentDataPath + StringDecoder.chc("QEF1dG8=");
-        string savePath = folderPath + StringDecoder.chc("QA==") + _leveLMode + StringDecoder.chc("");
+        string savePath = folderPath + StringDecoder.chc("QA==") + _levelId + StringDecoder.chc("");
         if (!Directory.Exists(folderPath))
         {
             Directory.CreateDirectory(folderPath);
         }
         XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.chc("PGF2ZUZpbGU="));
-        xmlElement.SetAttribute(StringDecoder.chc("O3lwZQ=="), _leveLMode);
-        xmlElement.SetAttribute(StringDecoder.chc("O3lwZVN0cg=="), objNoInputInfo);
+        xmlElement.SetAttribute(StringDecoder.chc("O3lwZQ=="), _levelId);
+        xmlElement.SetAttribute(StringDecoder.chc("O3lwZVN0cg=="), typeString);
         xmlElement.SetAttribute(StringDecoder.chc("PHByaXRlU3Ry"), remark);
         xmlElement.SetAttribute(StringDecoder.chc("K2F0ZQ=="), createTime);
         xmlElement.SetAttribute(StringDecoder.chc(""), StringDecoder.chc(""));
         xmlDocument.AppendChild(xmlElement);
         XmlElement xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
-        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), ((LevelCalculationInDegree)readingRecord).outputStrs());
+        xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), calculator.outputStrs());
         xmlElement.AppendChild(xmlNode);
         xmlNode = xmlDocument.CreateElement(StringDecoder.chc(""));
         xmlNode.SetAttribute(StringDecoder.chc("OWFsdWU="), MenuItem.BestScore.Prefix);
@@ -980,7 +980,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.XmlResolver = null;
-        string path = Application.persistentDataPath + StringDecoder.chh("") + _leveLMode + StringDecoder.chh("");
+        string path = Application.persistentDataPath + StringDecoder.chh("") + _levelId + StringDecoder.chh("");
         if (!File.Exists(path))
         {
             if (ReferenceEquals(MenuItem.BestScore, null))
@@ -1050,18 +1050,18 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ResetReadCounts()
     {
-        if (isDigitalLevel)
+        if (isStationReset)
         {
-            for (var i = 0; i < readingRecord.StationCount - 1; i++)
+            for (var i = 0; i < calculator.StationCount - 1; i++)
             {
-                readingRecord.Stations[i].Multiplier = 1;
+                calculator.Stations[i].Multiplier = 1;
             }
         }
     }
 
     private void ReadSettingsFromItems()
     {
-        if (AndroidUniversalSettingsButtons[1].SelectedIndex == 0)
+        if (settingItems[1].SelectedIndex == 0)
         {
             LevelSurveyCalculator.isCaluclateMode = false;
         }
@@ -1069,8 +1069,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelSurveyCalculator.isCaluclateMode = true;
         }
-        LevelSurveyCalculator.Type = AndroidUniversalSettingsButtons[2].SelectedIndex + 1;
-        if (AndroidUniversalSettingsButtons[3].SelectedIndex == 0)
+        LevelSurveyCalculator.Type = settingItems[2].SelectedIndex + 1;
+        if (settingItems[3].SelectedIndex == 0)
         {
             LevelSurveyCalculator.IsCheckAndAlert = true;
         }
@@ -1078,21 +1078,21 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelSurveyCalculator.IsCheckAndAlert = false;
         }
-        LevelSurveyCalculator.LevelType = AndroidUniversalSettingsButtons[4].SelectedIndex + 1;
+        LevelSurveyCalculator.LevelType = settingItems[4].SelectedIndex + 1;
         double localK = 0d;
-        double.TryParse(AndroidUniversalSettingsButtons[5].Text, out localK);
+        double.TryParse(settingItems[5].Text, out localK);
         LevelSurveyCalculator.BackRuleK = localK;
-        double.TryParse(AndroidUniversalSettingsButtons[6].Text, out localK);
+        double.TryParse(settingItems[6].Text, out localK);
         LevelSurveyCalculator.ForeRuleK = localK;
         int repeatTime;
-        int.TryParse(AndroidUniversalSettingsButtons[7].Text, out repeatTime);
+        int.TryParse(settingItems[7].Text, out repeatTime);
         if (repeatTime <= 0 || repeatTime >= 6)
         {
             repeatTime = 1;
         }
         LevelSurveyCalculator.DigitalRepeatTimes = repeatTime;
-        LevelSurveyCalculator.ReadingUnit = AndroidUniversalSettingsButtons[8].SelectedIndex + 1;
-        if (AndroidUniversalSettingsButtons[9].SelectedIndex == 0)
+        LevelSurveyCalculator.ReadingUnit = settingItems[8].SelectedIndex + 1;
+        if (settingItems[9].SelectedIndex == 0)
         {
             LevelSurveyCalculator.IsOpticalMicrometer = true;
         }
@@ -1100,8 +1100,8 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             LevelSurveyCalculator.IsOpticalMicrometer = false;
         }
-        LevelSurveyCalculator.Landforms = AndroidUniversalSettingsButtons[10].SelectedIndex + 1;
-        if (AndroidUniversalSettingsButtons[11].SelectedIndex == 0)
+        LevelSurveyCalculator.Landforms = settingItems[10].SelectedIndex + 1;
+        if (settingItems[11].SelectedIndex == 0)
         {
             LevelSurveyCalculator.IsStationNumsAdjust = true;
         }
@@ -1112,31 +1112,31 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         LevelStation.Mode = 3;
         LevelStation.IsDigital = LevelSurveyCalculator.IsDigitalLevel;
         LevelStation.DigitalRepeatTimes = LevelSurveyCalculator.DigitalRepeatTimes;
-        ((LevelCalculationInDegree)readingRecord).setInitialParas();
+        calculator.setInitialParas();
     }
 
     private void measurementType_dropdownvalueChanged(int value)//Type
     {
         if (value == 0)
         {
-            dynamicRowNumberContainer[0].MenuType = 1;
-            dynamicRowNumberContainer[rowIndex - 1].MenuType = 2;
-            dynamicRowNumberContainer[rowIndex - 1].ParentItem = dynamicRowNumberContainer[0];
-            dynamicRowNumberContainer[0].ParentItem = dynamicRowNumberContainer[rowIndex - 1];
-            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Value = dynamicRowNumberContainer[0].ItemInfo.Value;
-            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Name = dynamicRowNumberContainer[0].ItemInfo.Name;
+            stationItems[0].MenuType = 1;
+            stationItems[ItemCount - 1].MenuType = 2;
+            stationItems[ItemCount - 1].ParentItem = stationItems[0];
+            stationItems[0].ParentItem = stationItems[ItemCount - 1];
+            stationItems[ItemCount - 1].ItemInfo.Value = stationItems[0].ItemInfo.Value;
+            stationItems[ItemCount - 1].ItemInfo.Name = stationItems[0].ItemInfo.Name;
             return;
         }
-        dynamicRowNumberContainer[0].MenuType = 4;
-        dynamicRowNumberContainer[rowIndex - 1].MenuType = 5;
-        dynamicRowNumberContainer[rowIndex - 1].ParentItem = null;
-        dynamicRowNumberContainer[0].ParentItem = null;
-        if (dynamicRowNumberContainer[0].ItemInfo.Name == StringDecoder.chj(""))
+        stationItems[0].MenuType = 4;
+        stationItems[ItemCount - 1].MenuType = 5;
+        stationItems[ItemCount - 1].ParentItem = null;
+        stationItems[0].ParentItem = null;
+        if (stationItems[0].ItemInfo.Name == StringDecoder.chj(""))
         {
-            dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Name = StringDecoder.chj("e00uQQ==");
+            stationItems[ItemCount - 1].ItemInfo.Name = StringDecoder.chj("e00uQQ==");
             return;
         }
-        dynamicRowNumberContainer[rowIndex - 1].ItemInfo.Name = StringDecoder.chj("");
+        stationItems[ItemCount - 1].ItemInfo.Name = StringDecoder.chj("");
     }
 
     private void HideInputArea()
@@ -1158,131 +1158,131 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             Application.OpenURL(StringDecoder.cgf(""));
         });
-        AndroidUniversalSettingsButtons = new SettingItem[12];
-        AndroidUniversalSettingsButtons[0] = settingsDialog.addTitle(StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[1] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[2] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), null);
-        AndroidUniversalSettingsButtons[3] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("DaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
-        AndroidUniversalSettingsButtons[4] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[5] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
-        AndroidUniversalSettingsButtons[6] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
-        AndroidUniversalSettingsButtons[7] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("Dayh"));
-        AndroidUniversalSettingsButtons[8] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("hm18Y218bQ=="), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[9] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("JZRS4omkMS4w44CBzpRo4omkMS41fM6UUuKJpDIuMOOAgc6UaOKJpDMuMA=="));
-        AndroidUniversalSettingsButtons[10] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
-        AndroidUniversalSettingsButtons[11] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), null);
-        isCaluclateModeAmending = false;
+        settingItems = new SettingItem[12];
+        settingItems[0] = settingsDialog.addTitle(StringDecoder.chf(""));
+        settingItems[1] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DYmL6JaE5qih5byPfOiuoeeul+aooeW8jw=="), StringDecoder.chf(""));
+        settingItems[2] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), null);
+        settingItems[3] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("DaOA5p+l5oqA5pyv5oyH5qCH5bm25oql6K2mfOi+k+WFpeaXtuS4jeajgOafpeaKgOacr+aMh+aghw=="));
+        settingItems[4] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
+        settingItems[5] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
+        settingItems[6] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("hm0="));
+        settingItems[7] = settingsDialog.addInputField(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf("Dayh"));
+        settingItems[8] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("hm18Y218bQ=="), StringDecoder.chf(""));
+        settingItems[9] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf("DZivfOWQpg=="), StringDecoder.chf("JZRS4omkMS4w44CBzpRo4omkMS41fM6UUuKJpDIuMOOAgc6UaOKJpDMuMA=="));
+        settingItems[10] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), StringDecoder.chf(""));
+        settingItems[11] = settingsDialog.addDropdown(StringDecoder.chf(""), StringDecoder.chf(""), null);
+        settingsReady = false;
         if (LevelSurveyCalculator.isCaluclateMode)
         {
-            AndroidUniversalSettingsButtons[1].SelectedIndex = 1;
-            AndroidUniversalSettingsButtons[1].Text = StringDecoder.chf("");
+            settingItems[1].SelectedIndex = 1;
+            settingItems[1].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[1].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[1].Text = StringDecoder.chf("DYmL6JaE5qih5byP");
+            settingItems[1].SelectedIndex = 0;
+            settingItems[1].Text = StringDecoder.chf("DYmL6JaE5qih5byP");
         }
-        outputData_toggled(AndroidUniversalSettingsButtons[1].SelectedIndex);
+        OnCalculateModeChanged(settingItems[1].SelectedIndex);
         if (LevelSurveyCalculator.Type == 1)
         {
-            AndroidUniversalSettingsButtons[2].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[2].Text = StringDecoder.chf("");
+            settingItems[2].SelectedIndex = 0;
+            settingItems[2].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[2].SelectedIndex = 1;
-            AndroidUniversalSettingsButtons[2].Text = StringDecoder.chf("");
+            settingItems[2].SelectedIndex = 1;
+            settingItems[2].Text = StringDecoder.chf("");
         }
         if (LevelSurveyCalculator.IsCheckAndAlert)
         {
-            AndroidUniversalSettingsButtons[3].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[3].Text = StringDecoder.chf("DZiv");
+            settingItems[3].SelectedIndex = 0;
+            settingItems[3].Text = StringDecoder.chf("DZiv");
         }
         else
         {
-            AndroidUniversalSettingsButtons[3].SelectedIndex = 1;
-            AndroidUniversalSettingsButtons[3].Text = StringDecoder.chf("DpCm");
+            settingItems[3].SelectedIndex = 1;
+            settingItems[3].Text = StringDecoder.chf("DpCm");
         }
         switch (LevelSurveyCalculator.LevelType)
         {
             case 1:
-                AndroidUniversalSettingsButtons[4].SelectedIndex = 0;
-                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("r1Mz");
+                settingItems[4].SelectedIndex = 0;
+                settingItems[4].Text = StringDecoder.chf("r1Mz");
                 break;
             case 2:
-                AndroidUniversalSettingsButtons[4].SelectedIndex = 1;
-                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("");
+                settingItems[4].SelectedIndex = 1;
+                settingItems[4].Text = StringDecoder.chf("");
                 break;
             case 3:
-                AndroidUniversalSettingsButtons[4].SelectedIndex = 2;
-                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("r1Mx");
+                settingItems[4].SelectedIndex = 2;
+                settingItems[4].Text = StringDecoder.chf("r1Mx");
                 break;
             case 4:
-                AndroidUniversalSettingsButtons[4].SelectedIndex = 3;
-                AndroidUniversalSettingsButtons[4].Text = StringDecoder.chf("");
+                settingItems[4].SelectedIndex = 3;
+                settingItems[4].Text = StringDecoder.chf("");
                 break;
         }
-        levelType_dropdownvalueChanged(AndroidUniversalSettingsButtons[4].SelectedIndex);
-        AndroidUniversalSettingsButtons[5].Text = LevelSurveyCalculator.BackRuleK + "";
-        AndroidUniversalSettingsButtons[6].Text = LevelSurveyCalculator.ForeRuleK + "";
-        AndroidUniversalSettingsButtons[7].Text = LevelSurveyCalculator.DigitalRepeatTimes + "";
+        levelType_dropdownvalueChanged(settingItems[4].SelectedIndex);
+        settingItems[5].Text = LevelSurveyCalculator.BackRuleK + "";
+        settingItems[6].Text = LevelSurveyCalculator.ForeRuleK + "";
+        settingItems[7].Text = LevelSurveyCalculator.DigitalRepeatTimes + "";
         switch (LevelSurveyCalculator.ReadingUnit)
         {
             case 1:
-                AndroidUniversalSettingsButtons[8].SelectedIndex = 0;
-                AndroidUniversalSettingsButtons[8].Text = StringDecoder.chf("hm0=");
+                settingItems[8].SelectedIndex = 0;
+                settingItems[8].Text = StringDecoder.chf("hm0=");
                 break;
             case 2:
-                AndroidUniversalSettingsButtons[8].SelectedIndex = 1;
-                AndroidUniversalSettingsButtons[8].Text = StringDecoder.chf("iG0=");
+                settingItems[8].SelectedIndex = 1;
+                settingItems[8].Text = StringDecoder.chf("iG0=");
                 break;
             case 3:
-                AndroidUniversalSettingsButtons[8].SelectedIndex = 2;
-                AndroidUniversalSettingsButtons[8].Text = StringDecoder.chf("j20=");
+                settingItems[8].SelectedIndex = 2;
+                settingItems[8].Text = StringDecoder.chf("j20=");
                 break;
         }
         if (LevelSurveyCalculator.IsOpticalMicrometer)
         {
-            AndroidUniversalSettingsButtons[9].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[9].Text = StringDecoder.chf("DZiv");
+            settingItems[9].SelectedIndex = 0;
+            settingItems[9].Text = StringDecoder.chf("DZiv");
         }
         else
         {
-            AndroidUniversalSettingsButtons[9].SelectedIndex = 1;
-            AndroidUniversalSettingsButtons[9].Text = StringDecoder.chf("DpCm");
+            settingItems[9].SelectedIndex = 1;
+            settingItems[9].Text = StringDecoder.chf("DpCm");
         }
         if (LevelSurveyCalculator.Landforms == 1)
         {
-            AndroidUniversalSettingsButtons[10].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[10].Text = StringDecoder.chf("");
+            settingItems[10].SelectedIndex = 0;
+            settingItems[10].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[10].SelectedIndex = 1;
-            AndroidUniversalSettingsButtons[10].Text = StringDecoder.chf("DrGx5Yy6");
+            settingItems[10].SelectedIndex = 1;
+            settingItems[10].Text = StringDecoder.chf("DrGx5Yy6");
         }
         if (LevelSurveyCalculator.IsStationNumsAdjust)
         {
-            AndroidUniversalSettingsButtons[11].SelectedIndex = 0;
-            AndroidUniversalSettingsButtons[11].Text = StringDecoder.chf("");
+            settingItems[11].SelectedIndex = 0;
+            settingItems[11].Text = StringDecoder.chf("");
         }
         else
         {
-            AndroidUniversalSettingsButtons[11].SelectedIndex = 1;
-            AndroidUniversalSettingsButtons[11].Text = StringDecoder.chf("");
+            settingItems[11].SelectedIndex = 1;
+            settingItems[11].Text = StringDecoder.chf("");
         }
-        AndroidUniversalSettingsButtons[1].addIndexListener(outputData_toggled);
-        AndroidUniversalSettingsButtons[2].addIndexListener(measurementType_dropdownvalueChanged);
-        AndroidUniversalSettingsButtons[4].addIndexListener(levelType_dropdownvalueChanged);
-        AndroidUniversalSettingsButtons[7].addTextListener(readingTimes_Changed);
-        isCaluclateModeAmending = true;
+        settingItems[1].addIndexListener(OnCalculateModeChanged);
+        settingItems[2].addIndexListener(measurementType_dropdownvalueChanged);
+        settingItems[4].addIndexListener(levelType_dropdownvalueChanged);
+        settingItems[7].addTextListener(readingTimes_Changed);
+        settingsReady = true;
     }
 
     public void RefreshNodeList()
     {
-        foreach (MenuItem dr in dynamicRowNumberContainer)
+        foreach (MenuItem row in stationItems)
         {
-            dr.UpdateLabel();
+            row.UpdateLabel();
         }
     }
 
@@ -1291,7 +1291,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         RefreshNodeList();
     }
 
-    private void isPrintedInDirectionOfPerspective_toggled(bool value)//isShowUnit
+    private void OnShowUnitChanged(bool value)//isShowUnit
     {
         Preferences.isShowUnit = value;
         if (State == ScreenState.InputData)
