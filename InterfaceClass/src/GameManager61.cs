@@ -23,7 +23,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private bool settingsReady;
 
-    private bool lastCalcResult;
+    private bool isStationReset;
 
     private GeneralCalcuCompute level;
 
@@ -184,7 +184,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
     private void ResetStationFlags()
     {
-        if (lastCalcResult)
+        if (isStationReset)
         {
             for (int i = 0; i < level.PtNums - 1; i++)
             {
@@ -723,7 +723,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     private void CalculateAndShowResult()
     {
         resultLines = new List<string>();
-        lastCalcResult = level.AllFreeStation();
+        isStationReset = level.AllFreeStation();
         level.calculate(ref resultLines, false);
         SwitchScreen(ScreenState.SmallResultOutput);
     }

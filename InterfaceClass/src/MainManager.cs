@@ -40,7 +40,7 @@ public class MainManager : MonoBehaviour {
     bool isResourceContent;
     ItemList searchResults;
     ItemList detailResults;
-    bool recordSwept;
+    bool swipeStarted;
     Vector2 sTouch;
     Vector2 eTouch;
     private float elapsedTime;
@@ -50,9 +50,9 @@ public class MainManager : MonoBehaviour {
     public static string nodeID = "";
     private static int failedPasswordCount = 0;
     readonly ObscuredString secureValue = StringDecoder.cpl("5a2Y5Zyo");
-    private float sWidth = 10f;
-    private float sHeight;
-    float touchTime = 0.1f;
+    private float edgeDivisor = 10f;
+    private float maxVerticalOffset;
+    float quickSwipeTime = 0.1f;
 
     public int ItemCount { get { return items.Length; } }
 
@@ -66,7 +66,7 @@ public class MainManager : MonoBehaviour {
 
     void Awake() {
         mainManager = this;
-        sHeight = Screen.height / 8f;
+        maxVerticalOffset = Screen.height / 8f;
         isResourceContent = false;
         itemAImage = SurveyHelpers.LoadPlainSprite(StringDecoder.cnu("/246QIye52HV66A4"));
         itemBImage = SurveyHelpers.LoadPlainSprite(StringDecoder.cnu("/246QURJ8YyXqeC5"));
@@ -79,19 +79,19 @@ public class MainManager : MonoBehaviour {
         ShowPrivacyPolicy();
         sceneID = StringDecoder.cnv("LWluMTA=");
         Analytics.bby(StringDecoder.cnv("8b2Y5Zyo"));
-        Transform ng = GameObject.Find(StringDecoder.cnv("OWFudmFz")).transform;
-        cover = ng.Find(StringDecoder.cnv("OW92ZXI=")).gameObject;
-        viewport = ng.Find(StringDecoder.cnv("5Ddld3BvcnQ=")).GetComponent<Transform>();
-        message = ng.Find(StringDecoder.cnv("5C1lc3NhZ2U=")).GetComponent<Transform>();
-        text = ng.Find(StringDecoder.cnv("5C+D+dw==")).GetComponent<Text>();
-        ng.Find(StringDecoder.cnv("c3RwQmFy")).GetComponent<Button>().onClick.AddListener(OnStatusBarTapped);
-        backButton = ng.Find(StringDecoder.cnv("/DY+c6vG")).GetComponent<Button>();
-        helpButton = ng.Find(StringDecoder.cnv("/DY+c6vH")).GetComponent<Button>();
-        fileButton = ng.Find(StringDecoder.cnv("/ALw0y8")).GetComponent<Button>();
-        menuButton = ng.Find(StringDecoder.cnv("/CdsBEM")).GetComponent<Button>();
-        menuItem = ng.Find(StringDecoder.cnv("/FnbGz8")).gameObject;
-        fileItem = ng.Find(StringDecoder.cnv("/VACFu0")).gameObject;
-        helpItem = ng.Find(StringDecoder.cnv("{h+jlaA})")).gameObject;
+        Transform canvas = GameObject.Find(StringDecoder.cnv("OWFudmFz")).transform;
+        cover = canvas.Find(StringDecoder.cnv("OW92ZXI=")).gameObject;
+        viewport = canvas.Find(StringDecoder.cnv("5Ddld3BvcnQ=")).GetComponent<Transform>();
+        message = canvas.Find(StringDecoder.cnv("5C1lc3NhZ2U=")).GetComponent<Transform>();
+        text = canvas.Find(StringDecoder.cnv("5C+D+dw==")).GetComponent<Text>();
+        canvas.Find(StringDecoder.cnv("c3RwQmFy")).GetComponent<Button>().onClick.AddListener(OnStatusBarTapped);
+        backButton = canvas.Find(StringDecoder.cnv("/DY+c6vG")).GetComponent<Button>();
+        helpButton = canvas.Find(StringDecoder.cnv("/DY+c6vH")).GetComponent<Button>();
+        fileButton = canvas.Find(StringDecoder.cnv("/ALw0y8")).GetComponent<Button>();
+        menuButton = canvas.Find(StringDecoder.cnv("/CdsBEM")).GetComponent<Button>();
+        menuItem = canvas.Find(StringDecoder.cnv("/FnbGz8")).gameObject;
+        fileItem = canvas.Find(StringDecoder.cnv("/VACFu0")).gameObject;
+        helpItem = canvas.Find(StringDecoder.cnv("{h+jlaA})")).gameObject;
         fileItem.transform.Find(StringDecoder.cnv("OHRu")).GetComponent<Button>().onClick.AddListener(CloseFilePanel);
         helpItem.transform.Find(StringDecoder.cnv("OHRu")).GetComponent<Button>().onClick.AddListener(CloseHelpPanel);
         LoadMainMenu();
@@ -460,8 +460,8 @@ public class MainManager : MonoBehaviour {
         if (Input.touchCount == 1) {
             if (Input.touches[0].phase == TouchPhase.Began) {
                 eTouch = Input.touches[0].position;
-                if (eTouch.x < this.ScreenW / sWidth) {
-                    recordSwept = true;
+                if (eTouch.x < this.ScreenW / edgeDivisor) {
+                    swipeStarted = true;
                 }
                 sTouch = eTouch;
                 elapsedTime = 0.0f;
@@ -470,11 +470,11 @@ public class MainManager : MonoBehaviour {
                 elapsedTime += Time.deltaTime;
             }
             if (Input.touches[0].phase == TouchPhase.Ended) {
-                if (recordSwept) {
-                    recordSwept = false;
+                if (swipeStarted) {
+                    swipeStarted = false;
                     eTouch = Input.touches[0].position;
-                    if (Mathf.Abs(eTouch.y - sTouch.y) < sHeight) {
-                        if (elapsedTime < touchTime && eTouch.x - sTouch.x >= this.ScreenW / 6f) {
+                    if (Mathf.Abs(eTouch.y - sTouch.y) < maxVerticalOffset) {
+                        if (elapsedTime < quickSwipeTime && eTouch.x - sTouch.x >= this.ScreenW / 6f) {
                             return true;
                         }
                         if (eTouch.x - sTouch.x >= this.ScreenW / 3f) {
@@ -482,11 +482,11 @@ public class MainManager : MonoBehaviour {
                         }
                     }
                 }
-                recordSwept = false;
+                swipeStarted = false;
                 elapsedTime = 0.0f;
             }
         } else {
-            recordSwept = false;
+            swipeStarted = false;
             elapsedTime = 0.0f;
         }
         return false;
@@ -511,8 +511,8 @@ public class MainManager : MonoBehaviour {
         XmlNodeList nodeList = rootNode.ChildNodes;
         for (int j = 0; j < 4; j++) {
             for (int i = 0; i < nodeList[j].ChildNodes.Count; i++) {
-                SearchResult rn = new SearchResult(nodeList[j].ChildNodes[i], 1);
-                searchResults.bdd(rn);
+                SearchResult result = new SearchResult(nodeList[j].ChildNodes[i], 1);
+                searchResults.bdd(result);
             }
         }
     }
@@ -529,8 +529,8 @@ public class MainManager : MonoBehaviour {
             }
             if (chileNode.ParentNode == currentNode) { priority = priority + 2; }
             if (priority > 1) {
-                var rn = new SearchResult(chileNode, priority);
-                searchResults.bde(rn);
+                var result = new SearchResult(chileNode, priority);
+                searchResults.bde(result);
             }
         }
 
