@@ -1234,73 +1234,73 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             Directory.CreateDirectory(dir);
         }
 
-        XmlElement element1 = document.CreateElement(StringDecoder.cfy(""));
+        XmlElement root = document.CreateElement(StringDecoder.cfy(""));
 
-        document.AppendChild(element1);
+        document.AppendChild(root);
 
-        XmlElement element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsDoubleSetLevel.ToString());
-        element1.AppendChild(element3);
+        XmlElement element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsDoubleSetLevel.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsCheckAndAlert.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsCheckAndAlert.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Type.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Type.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsStationNumsAdjust.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.IsStationNumsAdjust.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.LevelType.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.LevelType.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.BackRuleK.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.BackRuleK.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.ForeRuleK.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.ForeRuleK.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Is1CmRule.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Is1CmRule.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Landforms.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.Landforms.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.ReadingUnit.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.ReadingUnit.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.DigitalRepeatTimes.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.DigitalRepeatTimes.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.isCaluclateMode.ToString());
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), LevelSurvey2.isCaluclateMode.ToString());
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.Prefix);
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.Prefix);
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.Suffix);
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), MenuItem.BestScore.Suffix);
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.Prefix);
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.Prefix);
+        root.AppendChild(element);
 
-        element3 = document.CreateElement(StringDecoder.cfy(""));
-        element3.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.Suffix);
-        element1.AppendChild(element3);
+        element = document.CreateElement(StringDecoder.cfy(""));
+        element.SetAttribute(StringDecoder.cfy(""), MenuItem.LastScore.Suffix);
+        root.AppendChild(element);
 
         document.Save(url);
     }

@@ -26,8 +26,8 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     ScreenState status;
     Sprite[] sprites;
 
-    string title;
-    string doubleTitle;
+    string remark;
+    string memo;
 
     ScrollRect scrollRect;
     Scrollbar scrollbar;
@@ -43,11 +43,11 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     List<MenuItem> stationList;
 
     //--------------接口中变量------------
-    public string Remark { get { return title; } set { title = value; } }
+    public string Remark { get { return remark; } set { remark = value; } }
 
     public ScreenState State { get { return status; } set { status = value; } }
 
-    public string Memo { get { return doubleTitle; } set { doubleTitle = value; } }
+    public string Memo { get { return memo; } set { memo = value; } }
 
     public bool HasSaveFile
     {
@@ -338,12 +338,12 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
     }
 
-    void statisticsOnGenerateCalculatation()
+    void Calculate()
     {
         resultLines = new List<string>();
         isMulDistribution = calculator.AllStationsNormal();
         calculator.calculate(ref resultLines, false);
-        statusChangementImpact(ScreenState.SmallResultOutput);
+        SwitchScreen(ScreenState.SmallResultOutput);
     }
 
     void clearAllInputShow()
@@ -382,7 +382,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         }
     }
 
-    void statusChangementImpact(ScreenState status)
+    void SwitchScreen(ScreenState status)
     {
         this.status = status;
         switch (this.status)
@@ -426,7 +426,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             SceneManager.LoadScene(StringDecoder.DecodeBackText(""));
             return;
         }
-        statusChangementImpact(ScreenState.InputData);
+        SwitchScreen(ScreenState.InputData);
     }
 
     public void ShowResultsPanel()
@@ -511,7 +511,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
             double value = 0d;
             double.TryParse(inputField.text, out value);
             calculator.PreCorrection = value;
-            statisticsOnGenerateCalculatation();
+            Calculate();
         });
     }
 
@@ -965,8 +965,8 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
 
         XmlElement root = xmlDoc.CreateElement(StringDecoder.DecodeRecordSaveText("bWF2ZUZpbGU="));
         root.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZQ=="), fileName);
-        root.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZVN0cg=="), title);
-        root.SetAttribute(StringDecoder.DecodeRecordSaveText("bXByaXRlU3Ry"), doubleTitle);
+        root.SetAttribute(StringDecoder.DecodeRecordSaveText("anlwZVN0cg=="), remark);
+        root.SetAttribute(StringDecoder.DecodeRecordSaveText("bXByaXRlU3Ry"), memo);
         root.SetAttribute(StringDecoder.DecodeRecordSaveText("emF0ZQ=="), systemDateTime);
         root.SetAttribute("ArriveTitle", StringDecoder.DecodeRecordSaveText(""));
         xmlDoc.AppendChild(root);
@@ -1000,8 +1000,8 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         XmlElement root = xmlDoc.CreateElement(StringDecoder.DecodeExportText("XWF2ZUZpbGU="));
         root.SetAttribute(StringDecoder.DecodeExportText(""), value);
         root.SetAttribute(StringDecoder.DecodeExportText(""), fileName);
-        root.SetAttribute(StringDecoder.DecodeExportText(""), title);
-        root.SetAttribute(StringDecoder.DecodeExportText("XXByaXRlU3Ry"), doubleTitle);
+        root.SetAttribute(StringDecoder.DecodeExportText(""), remark);
+        root.SetAttribute(StringDecoder.DecodeExportText("XXByaXRlU3Ry"), memo);
         root.SetAttribute(StringDecoder.DecodeExportText("SmF0ZQ=="), systemDateTime);
         root.SetAttribute(StringDecoder.DecodeExportText(""), StringDecoder.DecodeExportText(""));
         xmlDoc.AppendChild(root);

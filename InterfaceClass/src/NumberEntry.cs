@@ -126,13 +126,13 @@ public class NumberEntry
 		{
 			return true;
 		}
-		bool flag = true;
+		bool success = true;
 		value = 0.0;
 		try
 		{
 			if (hasExponent)
 			{
-				string[] array = Text.Split(new char[1]
+				string[] mantissaAndExponent = Text.Split(new char[1]
 				{
 					'E'
 				});
@@ -140,35 +140,35 @@ public class NumberEntry
 				// so the '/' sits in the exponent half: 3 * 10^2 / 4 = 75.
 				if (isFraction)
 				{
-					string[] array2 = array[0].Split(new char[1]
+					string[] mantissaParts = mantissaAndExponent[0].Split(new char[1]
 					{
 						'/'
 					});
-					if (array2.Length == 2)
+					if (mantissaParts.Length == 2)
 					{
-						value = double.Parse(array2[0], CultureInfo.InvariantCulture) / double.Parse(array2[1], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(array[1], CultureInfo.InvariantCulture));
+						value = double.Parse(mantissaParts[0], CultureInfo.InvariantCulture) / double.Parse(mantissaParts[1], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(mantissaAndExponent[1], CultureInfo.InvariantCulture));
 					}
 					else
 					{
-						string[] array3 = array[1].Split(new char[1]
+						string[] exponentParts = mantissaAndExponent[1].Split(new char[1]
 						{
 							'/'
 						});
-						value = double.Parse(array[0], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(array3[0], CultureInfo.InvariantCulture)) / double.Parse(array3[1], CultureInfo.InvariantCulture);
+						value = double.Parse(mantissaAndExponent[0], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(exponentParts[0], CultureInfo.InvariantCulture)) / double.Parse(exponentParts[1], CultureInfo.InvariantCulture);
 					}
 				}
 				else
 				{
-					value = double.Parse(array[0], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(array[1], CultureInfo.InvariantCulture));
+					value = double.Parse(mantissaAndExponent[0], CultureInfo.InvariantCulture) * Math.Pow(10.0, double.Parse(mantissaAndExponent[1], CultureInfo.InvariantCulture));
 				}
 			}
 			else if (isFraction)
 			{
-				string[] array4 = Text.Split(new char[1]
+				string[] fractionParts = Text.Split(new char[1]
 				{
 					'/'
 				});
-				value = double.Parse(array4[0], CultureInfo.InvariantCulture) / double.Parse(array4[1], CultureInfo.InvariantCulture);
+				value = double.Parse(fractionParts[0], CultureInfo.InvariantCulture) / double.Parse(fractionParts[1], CultureInfo.InvariantCulture);
 			}
 			else
 			{
@@ -177,14 +177,14 @@ public class NumberEntry
 		}
 		catch (Exception)
 		{
-			flag = false;
+			success = false;
 			value = 1E-08;
 		}
 		if (!isPositive)
 		{
 			value *= -1.0;
 		}
-		return flag;
+		return success;
 	}
 
 	public void LoadFromString(string input)
@@ -254,22 +254,22 @@ public class NumberEntry
 			isPositive = true;
 			return true;
 		}
-		int value;
+		int intValue;
 		// The integer check runs before the double check. Negatives are rejected when the current
 		// input's bv flag is set.
-		if (KeyboardManager.keyboardManager.currentInput.bw && int.TryParse(input, out value))
+		if (KeyboardManager.keyboardManager.currentInput.bw && int.TryParse(input, out intValue))
 		{
-			if (KeyboardManager.keyboardManager.currentInput.bv && value < 0)
+			if (KeyboardManager.keyboardManager.currentInput.bv && intValue < 0)
 			{
 				return false;
 			}
 			LoadFromString(input);
 			return true;
 		}
-		double value2;
-		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value2))
+		double doubleValue;
+		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
 		{
-			if (KeyboardManager.keyboardManager.currentInput.bv && value2 < 0.0)
+			if (KeyboardManager.keyboardManager.currentInput.bv && doubleValue < 0.0)
 			{
 				return false;
 			}
