@@ -30,7 +30,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         Transform canvas = GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform;
         showText = canvas.Find(Y2Label.iWphIgAazvDl_VBrTj).GetComponent<Text>();
         items = SceneBuilder.BuildMenu(StringDecoder.cmc("NW1scy8=") + nodeName,this);
-        items[0].bjt(Y2Label.mEroOWFezLIg_IGqtW);
+        items[0].SetTitle(Y2Label.mEroOWFezLIg_IGqtW);
         GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform.Find(StringDecoder.cmc("IWFiZWw=")).GetComponent<Text>().text = Y2Label.mEroOWFezLIg_IGqtW;
         LoadDataFile(Preferences.lastMessage);
         UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmc("NW1scy8=") + nodeName);
@@ -58,10 +58,10 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     void initItems()
     {
         SeaLevelDrift dengyingma = new SeaLevelDrift();
-        items[0].ck = dengyingma.Depth.ToString();
-        items[1].ck = dengyingma.LatitudeDegrees.ToString();
-        items[2].ck = dengyingma.LatitudeMinutes.ToString();
-        items[3].ck = dengyingma.Gradient.ToString();
+        items[0].Value = dengyingma.Depth.ToString();
+        items[1].Value = dengyingma.LatitudeDegrees.ToString();
+        items[2].Value = dengyingma.LatitudeMinutes.ToString();
+        items[3].Value = dengyingma.Gradient.ToString();
     }
 
     private void OnUnitValueChanged(bool isShow)
@@ -69,7 +69,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         Preferences.isShowUnit = isShow;
         foreach (var t in items)
         {
-            t.bkb(isShow);
+            t.SetUnitVisible(isShow);
         }
 
         new ToastMessage(Y2Label.lOehODxhixXK_lNQcf,false);
@@ -97,26 +97,26 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         bool inputState = true;
         double voltage;
-        if (!double.TryParse(items[0].ck, out voltage))
+        if (!double.TryParse(items[0].Value, out voltage))
         {
             voltage = 0;
             inputState = false;
         }
         double current;
-        if (!double.TryParse(items[1].ck, out current))
+        if (!double.TryParse(items[1].Value, out current))
         {
             current = 0;
             inputState = false;
         }
         double chargeCurrent;
-        if (!double.TryParse(items[2].ck, out chargeCurrent))
+        if (!double.TryParse(items[2].Value, out chargeCurrent))
         {
             chargeCurrent = 0;
             inputState = false;
         }
         double chargeVoltage;
 
-        if (!double.TryParse(items[3].ck, out chargeVoltage))
+        if (!double.TryParse(items[3].Value, out chargeVoltage))
         {
             chargeVoltage = 0;
             inputState = false;
@@ -196,7 +196,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         for (var a = 0; a < lenght; a++)
         {
             var temp = _Xmlitem[a];
-            items[a].ck = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
+            items[a].Value = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
         }
         new ToastMessage(Y2Label.tycrsAiSgdFD_SEdQu,false);
     }
@@ -217,7 +217,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         foreach (var t in items)
         {
             XmlElement element = _xmlDocument.CreateElement(Y2Label.pHRlbQ_lafyq);
-            _xmlElement.AppendChild(t.bjw(element));
+            _xmlElement.AppendChild(t.WriteValue(element));
         }
         _xmlDocument.Save(path);
         new ToastMessage(Y2Label.JodbxaPlSCsp_DVqNL,false);

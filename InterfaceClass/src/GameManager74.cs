@@ -23,9 +23,9 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         Transform canvas = GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform;
         showText = canvas.Find(Y2Label.iaaUFXpZCohK_sOmMi).GetComponent<Text>();
         items = SceneBuilder.BuildMenu(StringDecoder.cmk("KW1scy8=") + nodeName, this);
-        items[1].bjt(Y2Label.vdzxThMcc_ZZNws);
-        items[2].bju();
-        ((object)items[2] as InterfaceClass.InputItem).fu.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
+        items[1].SetTitle(Y2Label.vdzxThMcc_ZZNws);
+        items[2].ShowUnit();
+        items[2].Unit.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
         LoadDataFile(Preferences.lastMessage);
         UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmk("KW1scy8=") + nodeName);
         UiItems[0].setElement(Preferences.isShowUnit);
@@ -37,17 +37,17 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     void initItems()
     {
         ThicknessLoad RDLAL = new ThicknessLoad();
-        items[0].ck = RDLAL.TopLevel.ToString();
-        items[1].ck = RDLAL.BottomLevel.ToString();
-        items[2].ck = RDLAL.Coefficient.ToString();
-        items[3].ck = RDLAL.Span.ToString();
+        items[0].Value = RDLAL.TopLevel.ToString();
+        items[1].Value = RDLAL.BottomLevel.ToString();
+        items[2].Value = RDLAL.Coefficient.ToString();
+        items[3].Value = RDLAL.Span.ToString();
     }
     private void OnUnitValueChanged(bool isShow)
     {
         Preferences.isShowUnit = isShow;
         foreach (var t in items)
         {
-            t.bkb(isShow);
+            t.SetUnitVisible(isShow);
         }
         new ToastMessage(Y2Label.lOehODxhixXK_lNQcf,false);
     }
@@ -92,7 +92,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         for (var a = 0; a < lenght; a++)
         {
             var temp = _Xmlitem[a];
-            items[a].ck = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
+            items[a].Value = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
         }
         new ToastMessage(Y2Label.tycrsAiSgdFD_SEdQu,false);
     }
@@ -101,27 +101,27 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         bool inputState = true;
         double huaE;
-        if (!double.TryParse(items[0].ck, out huaE))
+        if (!double.TryParse(items[0].Value, out huaE))
         {
             huaE = 0;
             inputState = false;
         }
         double time;
-        if (!double.TryParse(items[1].ck, out time))
+        if (!double.TryParse(items[1].Value, out time))
         {
             time = 0;
             inputState = false;
         }
 
         double electricitySpec;
-        if (!double.TryParse(items[2].ck, out electricitySpec))
+        if (!double.TryParse(items[2].Value, out electricitySpec))
         {
             electricitySpec = 0;
             inputState = false;
         }
         double huagan;
 
-        if (!double.TryParse(items[3].ck, out huagan))
+        if (!double.TryParse(items[3].Value, out huagan))
         {
             huagan = 0;
             inputState = false;
@@ -163,7 +163,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         foreach (var t in items)
         {
             XmlElement element = _xmlDocument.CreateElement(StringDecoder.cmp("pHRlbQ=="));
-            _xmlElement.AppendChild(t.bjw(element));
+            _xmlElement.AppendChild(t.WriteValue(element));
         }
         _xmlDocument.Save(path);
         new ToastMessage(StringDecoder.cmp("C5aH5Lu25L+d5a2Y5oiQ5Yqf"),false);
@@ -180,7 +180,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         foreach (var t in items)
         {
-            foreach (var oT in t.cl.GetComponentsInChildren<LabelCtrl>())
+            foreach (var oT in t.Root.GetComponentsInChildren<LabelCtrl>())
             {
                 oT.FadeAndHide();
             }

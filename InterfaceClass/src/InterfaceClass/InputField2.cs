@@ -7,13 +7,13 @@ namespace InterfaceClass
     public class InputItem
     //a row of a formula screen (GameManager73, 74): its node and unit text
     {
-        public GameObject cl;   //row node
-        public Text fu;         //unit
+        public GameObject Root;   //row node
+        public Text Unit;         //unit
 
         public InputItem(GameObject obj)
         {
-            cl = obj;
-            fu = obj.transform.Find("Unit").GetComponent<Text>();
+            Root = obj;
+            Unit = obj.transform.Find("Unit").GetComponent<Text>();
         }
     }
 
@@ -29,30 +29,30 @@ namespace InterfaceClass
             input = obj.transform.Find("Input").GetComponent<InputField>();
         }
 
-        public string ck   //value
+        public string Value   //value
         {
             get { return input.text; }
             set { input.text = value; }
         }
 
-        public void bjt(string text)   //caption
+        public void SetTitle(string text)   //caption
         {
             label.text = text;
         }
 
-        public void bju()   //shows the unit
+        public void ShowUnit()   //shows the unit
         {
-            fu.gameObject.SetActive(true);
+            Unit.gameObject.SetActive(true);
         }
 
-        public void bkb(bool isShow)   //shows or hides the unit
+        public void SetUnitVisible(bool isShow)   //shows or hides the unit
         {
-            fu.gameObject.SetActive(isShow);
+            Unit.gameObject.SetActive(isShow);
         }
 
-        public XmlNode bjw(XmlElement element)   //the value as the attribute LoadDataFile reads back
+        public XmlNode WriteValue(XmlElement element)   //the value as the attribute LoadDataFile reads back
         {
-            element.SetAttribute(Y2Label.dmFsdWU_Stdtk, ck);
+            element.SetAttribute(Y2Label.dmFsdWU_Stdtk, Value);
             return element;
         }
     }

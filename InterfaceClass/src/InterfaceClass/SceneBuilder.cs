@@ -24,7 +24,7 @@ namespace InterfaceClass
             for (int i = 0; i < nodes.Count; i++)
             {
                 items[i] = new InputField2(CreateItemObject(((Component)host).transform, "_Prefab/Item" + nodes[i].Name));
-                items[i].bjt(nodes[i].Attributes["Title"].Value);
+                items[i].SetTitle(nodes[i].Attributes["Title"].Value);
             }
             return items;
         }
