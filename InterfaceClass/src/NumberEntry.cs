@@ -256,10 +256,10 @@ public class NumberEntry
 		}
 		int value;
 		// The integer check runs before the double check. Negatives are rejected when the current
-		// input's bv flag is set.
-		if (KeyboardManager.keyboardManager.currentInput.bw && int.TryParse(input, out value))
+		// input's IsPositiveOnly flag is set.
+		if (KeyboardManager.keyboardManager.currentInput.AcceptsIntegers && int.TryParse(input, out value))
 		{
-			if (KeyboardManager.keyboardManager.currentInput.bv && value < 0)
+			if (KeyboardManager.keyboardManager.currentInput.IsPositiveOnly && value < 0)
 			{
 				return false;
 			}
@@ -267,9 +267,9 @@ public class NumberEntry
 			return true;
 		}
 		double value2;
-		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value2))
+		if (KeyboardManager.keyboardManager.currentInput.AcceptsDecimals && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value2))
 		{
-			if (KeyboardManager.keyboardManager.currentInput.bv && value2 < 0.0)
+			if (KeyboardManager.keyboardManager.currentInput.IsPositiveOnly && value2 < 0.0)
 			{
 				return false;
 			}

@@ -48,13 +48,13 @@ namespace InterfaceClass
     {
         public Text dotUnit;
         public InputField dotValueBox;
-        public KeyboardInputField cs;   //built-in keypad field of the value box
+        public KeyboardInputField KeyboardInput;   //built-in keypad field of the value box
 
         public InputRow(GameObject obj) : base(obj)
         {
             dotUnit = Find<Text>("Unit");
             dotValueBox = Find<InputField>("Input");
-            cs = Find<KeyboardInputField>("KeyboardInput");
+            KeyboardInput = Find<KeyboardInputField>("KeyboardInput");
         }
 
         public override string dotValue

@@ -5,7 +5,7 @@ namespace InterfaceClass
     public class KeyboardInputField : MonoBehaviour
     //a value field typed on the built-in keypad (KeyboardManager); its text is shown by the Text beside it
     {
-        public enum b
+        public enum ContentType
         {
             Standard,
             PositiveIntegerNumber,
@@ -21,21 +21,21 @@ namespace InterfaceClass
             get { return Algorithm.AngleMath.Decimal; }   //the app's decimals setting (Preferences.Decimal)
         }
 
-        public b y;   //what the field takes
+        public ContentType y;   //what the field takes
 
-        public bool bw   //takes integers
+        public bool AcceptsIntegers   //takes integers
         {
-            get { return y == b.Standard || y == b.PositiveIntegerNumber || y == b.IntegerNumber; }
+            get { return y == ContentType.Standard || y == ContentType.PositiveIntegerNumber || y == ContentType.IntegerNumber; }
         }
 
-        public bool bx   //takes decimals
+        public bool AcceptsDecimals   //takes decimals
         {
-            get { return y == b.Standard || y == b.PositiveDecimalNumber || y == b.DecimalNumber; }
+            get { return y == ContentType.Standard || y == ContentType.PositiveDecimalNumber || y == ContentType.DecimalNumber; }
         }
 
-        public bool bv   //takes no negative number
+        public bool IsPositiveOnly   //takes no negative number
         {
-            get { return y == b.PositiveIntegerNumber || y == b.PositiveDecimalNumber; }
+            get { return y == ContentType.PositiveIntegerNumber || y == ContentType.PositiveDecimalNumber; }
         }
 
         public string Text
@@ -44,7 +44,7 @@ namespace InterfaceClass
             set { GetComponent<UnityEngine.UI.Text>().text = value; }
         }
 
-        public void vz()   //the row takes text: its own input field is typed, not the keypad
+        public void DisableForText()   //the row takes text: its own input field is typed, not the keypad
         {
             gameObject.SetActive(false);
         }

@@ -312,7 +312,7 @@ namespace InterfaceClass
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgh(""));
             blockObj.dotInput.text = StringDecoder.dgh("6YCa6KiK5Z6L5oWL");
             SurveyHelpers.ApplyInputMode(blockObj.dotValueBox, StringDecoder.dgh("bm9fXzEy"));
-            blockObj.cs.vz();
+            blockObj.KeyboardInput.DisableForText();
             blockObj.dotValue = propertySource.Name;
             blockObj.OnValueChanged(content => HandleEndPointInput(blockObj, propertySource, content));
         }

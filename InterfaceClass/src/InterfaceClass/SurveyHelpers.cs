@@ -170,7 +170,7 @@ namespace InterfaceClass
 								field.keyboardType = TouchScreenKeyboardType.Default;
 								if (keyboardInputField != null)
 								{
-									keyboardInputField.y = KeyboardInputField.b.Standard;
+									keyboardInputField.y = KeyboardInputField.ContentType.Standard;
 								}
 							}
 							else
@@ -185,7 +185,7 @@ namespace InterfaceClass
 							field.keyboardType = TouchScreenKeyboardType.NumberPad;
 							if (keyboardInputField != null)
 							{
-								keyboardInputField.y = KeyboardInputField.b.PositiveIntegerNumber;
+								keyboardInputField.y = KeyboardInputField.ContentType.PositiveIntegerNumber;
 							}
 						}
 					}
@@ -195,7 +195,7 @@ namespace InterfaceClass
 						field.keyboardType = TouchScreenKeyboardType.NumberPad;
 						if (keyboardInputField != null)
 						{
-							keyboardInputField.y = KeyboardInputField.b.IntegerNumber;
+							keyboardInputField.y = KeyboardInputField.ContentType.IntegerNumber;
 						}
 					}
 				}
@@ -205,7 +205,7 @@ namespace InterfaceClass
 					field.keyboardType = TouchScreenKeyboardType.NumbersAndPunctuation;
 					if (keyboardInputField != null)
 					{
-						keyboardInputField.y = KeyboardInputField.b.PositiveDecimalNumber;
+						keyboardInputField.y = KeyboardInputField.ContentType.PositiveDecimalNumber;
 					}
 				}
 			}
@@ -215,7 +215,7 @@ namespace InterfaceClass
 				field.keyboardType = TouchScreenKeyboardType.NumbersAndPunctuation;
 				if (keyboardInputField != null)
 				{
-					keyboardInputField.y = KeyboardInputField.b.DecimalNumber;
+					keyboardInputField.y = KeyboardInputField.ContentType.DecimalNumber;
 				}
 			}
 		}
