@@ -85,7 +85,7 @@ public class GameManagerHelper : MonoBehaviour
 			UnityEngine.Object.Destroy(transform2.GetChild(i).gameObject);
 		}
 		transform.Find("_OpenFilePane/").gameObject.SetActive(true);
-		InterfaceClass.FileManager.bhl(InterfaceClass.FileManager.PanelKind.OpenFilesItemAutoSave);
+		InterfaceClass.FileManager.OpenPanel(InterfaceClass.FileManager.PanelKind.OpenFilesItemAutoSave);
 	}
 
 	public void ClearFileItems()

@@ -62,7 +62,7 @@ public class MainManager : MonoBehaviour {
 
     float ScreenW { get { return Screen.width; } }
 
-    ConfirmDialog currentDialog { get { return _dialogShow; } set { if (_dialogShow != null) { _dialogShow.bep(); } _dialogShow = value; } }
+    ConfirmDialog currentDialog { get { return _dialogShow; } set { if (_dialogShow != null) { _dialogShow.Dismiss(); } _dialogShow = value; } }
 
     void Awake() {
         mainManager = this;
@@ -132,8 +132,8 @@ public class MainManager : MonoBehaviour {
 
         MessageDialog privacyDialog = new MessageDialog(StringDecoder.cph(""), StringDecoder.cph(""), true);
         privacyDialog.addTitle(StringDecoder.cph("5bCa5q+N5Yiw5pyA5ZCO"));
-        privacyDialog.bfe(StringDecoder.cph("55Sx5LqO5Yqo5L+d5a2Y5Li05pe25pWw5o2u6ZyA6KaB77yM6K+45L+h5Y+36ZyA6KaB5L2/55So6K+j5Yqf6IO977yM5oiR5Lus5bCG6K+35rGC5omT5byA6IGU572R5p2D6ZmQ2ZyA6KaB44CCCuivt+WKoOi9veaVmeiCsuWFrOWRiueahOWGheWuue+8jOeCueWHu+KAnOWKoOi9veaVmeiCsuWFrOWRiuKAneaJk+W8gOS7peWNj+WKqeKAnOaVmeiCsuiht+abtOWFrOWRiuKAneOAggrlpoLmnpzmgqjkuI3lkIzmhI8iLOeCueWHu+KAnOWPlua2iOKAne+8jOaCqOWwhuaXoOazleS9v+eUqOaIkeS7rOeahOaJk+W8gOaooeW8j+OAguimgee+jui+vuWIsOi/meS4quebrueahO+8jOaCqOmcgOimgeWFiOeCueWHu+KAnOWtpuS5oOaooeW8j+KAneiuvue9ruS4u+mimOWQju+8jOivt+ivu+mAieaJk+W8gOa8lOekuuOAgeaVmeWtpuinhumikeS7peWPiuiuvue9ruWVhuW6l+WPguiAg+i1hOa6kOWtpuS5oOOAgmFwcOmcgOimgeWIpOaWreaJk+W8gOeUqOa1t+aXtuaBoueahOaWueW8j+WligrmvJTnpLrlkozorr7nva7lpb3nm7TmjqXlnKjns7vnu5/orr7nva7ph4zop4bog5votYTmupDlrabkuaDmqKHlvI/vvIzkuI3nlKjpgIDlh7rmianlsZXnqIvluo/nvZHpobXljbPlj6/kvb/nlKjlupTnlKh+"));
-        privacyDialog.bfc(StringDecoder.cph("55Sx5LqO5Yqo5L+d5a2Y5Li05pe25pWw5o2u6ZyA6KaBfgo=")).ci.onClick.AddListener(() => { Application.OpenURL(StringDecoder.cnk("")); });
+        privacyDialog.setText(StringDecoder.cph("55Sx5LqO5Yqo5L+d5a2Y5Li05pe25pWw5o2u6ZyA6KaB77yM6K+45L+h5Y+36ZyA6KaB5L2/55So6K+j5Yqf6IO977yM5oiR5Lus5bCG6K+35rGC5omT5byA6IGU572R5p2D6ZmQ2ZyA6KaB44CCCuivt+WKoOi9veaVmeiCsuWFrOWRiueahOWGheWuue+8jOeCueWHu+KAnOWKoOi9veaVmeiCsuWFrOWRiuKAneaJk+W8gOS7peWNj+WKqeKAnOaVmeiCsuiht+abtOWFrOWRiuKAneOAggrlpoLmnpzmgqjkuI3lkIzmhI8iLOeCueWHu+KAnOWPlua2iOKAne+8jOaCqOWwhuaXoOazleS9v+eUqOaIkeS7rOeahOaJk+W8gOaooeW8j+OAguimgee+jui+vuWIsOi/meS4quebrueahO+8jOaCqOmcgOimgeWFiOeCueWHu+KAnOWtpuS5oOaooeW8j+KAneiuvue9ruS4u+mimOWQju+8jOivt+ivu+mAieaJk+W8gOa8lOekuuOAgeaVmeWtpuinhumikeS7peWPiuiuvue9ruWVhuW6l+WPguiAg+i1hOa6kOWtpuS5oOOAgmFwcOmcgOimgeWIpOaWreaJk+W8gOeUqOa1t+aXtuaBoueahOaWueW8j+WligrmvJTnpLrlkozorr7nva7lpb3nm7TmjqXlnKjns7vnu5/orr7nva7ph4zop4bog5votYTmupDlrabkuaDmqKHlvI/vvIzkuI3nlKjpgIDlh7rmianlsZXnqIvluo/nvZHpobXljbPlj6/kvb/nlKjlupTnlKh+"));
+        privacyDialog.showLink(StringDecoder.cph("55Sx5LqO5Yqo5L+d5a2Y5Li05pe25pWw5o2u6ZyA6KaBfgo=")).LinkButton.onClick.AddListener(() => { Application.OpenURL(StringDecoder.cnk("")); });
         privacyDialog.addConfirmListener(() => {
             Preferences.isAgreePrivacyPolicy = true;
             privacyDialog.close();
@@ -151,9 +151,9 @@ public class MainManager : MonoBehaviour {
         if (Preferences.countForPCAd < 5) { return; }
 
         currentDialog = new ConfirmDialog(true);
-        currentDialog.br.fontSize = 40;
-        currentDialog.bed(StringDecoder.cpk(""), StringDecoder.cpk("3o+WIOa2iA=="), StringDecoder.cpk("5aSN5Yi2"));
-        Toggle hideToggle = currentDialog.bej(StringDecoder.cpk("dOaMiemUruWkjeWItg=="));
+        currentDialog.MessageText.fontSize = 40;
+        currentDialog.setMessageContent(StringDecoder.cpk(""), StringDecoder.cpk("3o+WIOa2iA=="), StringDecoder.cpk("5aSN5Yi2"));
+        Toggle hideToggle = currentDialog.showToggle(StringDecoder.cpk("dOaMiemUruWkjeWItg=="));
         currentDialog.SetopenOrDelete();
         currentDialog.addBtnListener(CloseCurrentDialog);
         currentDialog.addConfirmListener(() => {
@@ -390,7 +390,7 @@ public class MainManager : MonoBehaviour {
                                 if (row[0] == 'r') { upgradedMsg = upgradedMsg + StringDecoder.cnt("NA==") + SurveyHelpers.WrapText(row.Remove(0, 1)); } else { upgradedMsg = upgradedMsg + StringDecoder.cnt("NA==") + row; }
                             } else { upgradedMsg += StringDecoder.cnt("NA=="); }
                         }
-                        updateDialog.bfe(StringDecoder.cnt("5pyJ5paw54mI5pys                     5Y+35Y+Y5pu05pel5b+XICkiIn5uIuB0YTA2OBJsoHQ8g0vdsVi0PSw7bCDQRrQTNFGcJUFWwZJbObjoOOlNqJ2ut4IN3EpU7W4VRKI2mk0Rd+Jrx8cey22QST3pY0=") + configArr[1] + StringDecoder.cnt("IkcAkvZMCA0Y7ctQkfly9/bEsp/cxxZZqtd026KSKu6lvsKvE0UQm0qP2P2H+oz7Cw==") + upgradedMsg);
+                        updateDialog.setText(StringDecoder.cnt("5pyJ5paw54mI5pys                     5Y+35Y+Y5pu05pel5b+XICkiIn5uIuB0YTA2OBJsoHQ8g0vdsVi0PSw7bCDQRrQTNFGcJUFWwZJbObjoOOlNqJ2ut4IN3EpU7W4VRKI2mk0Rd+Jrx8cey22QST3pY0=") + configArr[1] + StringDecoder.cnt("IkcAkvZMCA0Y7ctQkfly9/bEsp/cxxZZqtd026KSKu6lvsKvE0UQm0qP2P2H+oz7Cw==") + upgradedMsg);
                         updateDialog.addConfirmListener(() => {
                             PlayerPrefs.SetString(StringDecoder.cnr("fWF0ZVRpbWU="), DateTime.Now.ToString());
                             updateDialog.close();
@@ -414,7 +414,7 @@ public class MainManager : MonoBehaviour {
         Transform nodeObject = helpItem.transform.Find(StringDecoder.coq(""));
         for (int i = 0; i < nodeObject.childCount; i++) { Destroy(nodeObject.GetChild(i).gameObject); }
         cover.SetActive(true);
-        FileManager.bhl(FileManager.PanelKind.ContactItem);
+        FileManager.OpenPanel(FileManager.PanelKind.ContactItem);
         Analytics.bby(StringDecoder.coq("3tokPXXhMIYOeTR7mNpMtkicWBNBkBMj"));
     }
 
@@ -423,7 +423,7 @@ public class MainManager : MonoBehaviour {
         Transform nodeObject = panel.transform.Find(StringDecoder.cpg(""));
         for (int i = 0; i < nodeObject.childCount; i++) { Destroy(nodeObject.GetChild(i).gameObject); }
         GameObject.Find(StringDecoder.cpg("gmFudmFz")).transform.Find(StringDecoder.cpg("gm92ZXI=")).gameObject.SetActive(true);
-        FileManager.bhl(FileManager.PanelKind.ContactItem);
+        FileManager.OpenPanel(FileManager.PanelKind.ContactItem);
         panel.transform.Find(StringDecoder.cpg("g3Ru")).GetComponent<Button>().onClick.RemoveAllListeners();
         panel.transform.Find(StringDecoder.cpg("g3Ru")).GetComponent<Button>().onClick.AddListener(() => {
             panel.SetActive(false);
@@ -443,7 +443,7 @@ public class MainManager : MonoBehaviour {
         Transform nodeObject = helpItem.transform.Find(StringDecoder.coa("TGlzdA=="));
         for (int i = 0; i < nodeObject.childCount; i++) { Destroy(nodeObject.GetChild(i).gameObject); }
         cover.SetActive(true);
-        FileManager.bhl(FileManager.PanelKind.HelpInstructionsItem);
+        FileManager.OpenPanel(FileManager.PanelKind.HelpInstructionsItem);
     }
 
     void OpenFileManager() {
@@ -453,7 +453,7 @@ public class MainManager : MonoBehaviour {
         Transform nodeObject = fileItem.transform.Find(StringDecoder.cnz(""));
         for (int i = 0; i < nodeObject.childCount; i++) { Destroy(nodeObject.GetChild(i).gameObject); }
         cover.SetActive(true);
-        FileManager.bhl(FileManager.PanelKind.OpenFilesItem);
+        FileManager.OpenPanel(FileManager.PanelKind.OpenFilesItem);
     }
 
     bool DetectBackSwipe() {
@@ -507,18 +507,18 @@ public class MainManager : MonoBehaviour {
     }
 
     void LoadAllSearchEntries() {
-        searchResults.bdc();
+        searchResults.Clear();
         XmlNodeList nodeList = rootNode.ChildNodes;
         for (int j = 0; j < 4; j++) {
             for (int i = 0; i < nodeList[j].ChildNodes.Count; i++) {
                 SearchResult rn = new SearchResult(nodeList[j].ChildNodes[i], 1);
-                searchResults.bdd(rn);
+                searchResults.Add(rn);
             }
         }
     }
 
     void SearchByKeyword(string wordStr) {
-        searchResults.bdc();
+        searchResults.Clear();
         XmlNodeList toBeLocated = rootNode.ChildNodes;
         for (int n = 0; n < toBeLocated.Count; n++) {
             int priority = 0;
@@ -530,7 +530,7 @@ public class MainManager : MonoBehaviour {
             if (chileNode.ParentNode == currentNode) { priority = priority + 2; }
             if (priority > 1) {
                 var rn = new SearchResult(chileNode, priority);
-                searchResults.bde(rn);
+                searchResults.InsertByPriority(rn);
             }
         }
 
@@ -552,16 +552,16 @@ public class MainManager : MonoBehaviour {
                 }
                 if (priority > 1) {
                     var node = new SearchResult(childChildNode, priority);
-                    searchResults.bde(node);
+                    searchResults.InsertByPriority(node);
                 }
             }
         }
     }
 
     void SearchDetails(string wordStr) {
-        detailResults.bdc();
-        for (int count = searchResults.cf, i = 0; i < count; i++) {
-            XmlNode node = searchResults.fn[i].fo;
+        detailResults.Clear();
+        for (int count = searchResults.Count, i = 0; i < count; i++) {
+            XmlNode node = searchResults.Results[i].Node;
             if (node.Attributes[StringDecoder.cof("721s")] != null) {
                 TextAsset bindData = (TextAsset)Resources.Load(StringDecoder.cof("721scy9EYXRhLw==") + node.Attributes[StringDecoder.cof("721s")].Value, typeof(TextAsset));
                 XmlDocument xmlDoc = new XmlDocument();
@@ -575,8 +575,8 @@ public class MainManager : MonoBehaviour {
                         } else {
                             priority++;
                         }
-                        SearchResult result = new SearchResult(childs[j], searchResults.fn[i].fp + priority);
-                        detailResults.bdf(result);
+                        SearchResult result = new SearchResult(childs[j], searchResults.Results[i].Priority + priority);
+                        detailResults.AddByPriority(result);
                     }
                 }
             }
@@ -587,13 +587,13 @@ public class MainManager : MonoBehaviour {
         ClearViewportContent();
         if (isDetail) {
             CreateDetailHeader(viewport);
-            for (int i = 0; i < detailResults.cf; i++) {
-                new DetailCard(CreateDetailCard(viewport), detailResults.fn[i].fo);
+            for (int i = 0; i < detailResults.Count; i++) {
+                new DetailCard(CreateDetailCard(viewport), detailResults.Results[i].Node);
             }
             return;
         }
-        for (int i = 0; i < searchResults.cf; i++) {
-            CreateSceneItem(searchResults.fn[i].fo, 0f);
+        for (int i = 0; i < searchResults.Count; i++) {
+            CreateSceneItem(searchResults.Results[i].Node, 0f);
         }
         SetItemFit();
     }
@@ -825,9 +825,9 @@ public class MainManager : MonoBehaviour {
         if (val) {
             menuItem.SetActive(false);
             currentDialog = new ConfirmDialog(true);
-            currentDialog.br.fontSize = 40;
-            currentDialog.bed(StringDecoder.cot("78OCGttAzDfdTNx+v/s+9RyESWCgXj6Cs7Bg8Zk06/v3750IpyOJr5DTh8mAybzD4YzXqyd+Xvl+o6sk/zSz8BU7UF35jPBRvH7ZOvc4MeTjp+wS9KxA04uaphw5/UxEmfILyv2rLedtMu2lVAgDqpjtmwzJrkmN77O8L2RS3jtulA=="), StringDecoder.cot("Q4+WIOa2iA=="), StringDecoder.cot("QaGuIOWumg=="));
-            Toggle backupToggle = currentDialog.bej(StringDecoder.cot("78OCGttAzDfdTNx+v/s+9RxAxHGBZD7bnol0wtw69po3sw=="));
+            currentDialog.MessageText.fontSize = 40;
+            currentDialog.setMessageContent(StringDecoder.cot("78OCGttAzDfdTNx+v/s+9RyESWCgXj6Cs7Bg8Zk06/v3750IpyOJr5DTh8mAybzD4YzXqyd+Xvl+o6sk/zSz8BU7UF35jPBRvH7ZOvc4MeTjp+wS9KxA04uaphw5/UxEmfILyv2rLedtMu2lVAgDqpjtmwzJrkmN77O8L2RS3jtulA=="), StringDecoder.cot("Q4+WIOa2iA=="), StringDecoder.cot("QaGuIOWumg=="));
+            Toggle backupToggle = currentDialog.showToggle(StringDecoder.cot("78OCGttAzDfdTNx+v/s+9RxAxHGBZD7bnol0wtw69po3sw=="));
             currentDialog.addBtnListener(() => {
                 Preferences.isDataBackup = false;
                 new ToastMessage(StringDecoder.cni("DIeq5Yqo5L+d5a2Y5Yqf6IO95bey5omT5byACuawtOWHhuOAgeaOp+WItua1i+mHj+WwhuWCqOWtmOS4tOaXtuaVsOaNrg=="), false);
@@ -894,8 +894,8 @@ public class MainManager : MonoBehaviour {
     public void ShowCopyKeyDialog() {
         Analytics.bby(StringDecoder.cpf(""));
         ConfirmDialog dialog = new ConfirmDialog(false);
-        dialog.bed(StringDecoder.cpf("") + Preferences.AccountToken + StringDecoder.cpf(""), StringDecoder.cpf("hKSN5Yi2"), StringDecoder.cpf("hqGu5a6a"));
-        InputField passwordInput = dialog.beg("", StringDecoder.cpf("5beh67+q9I+Y8ViA8W+06hGf5y8u9uMs2Jn2"));
+        dialog.setMessageContent(StringDecoder.cpf("") + Preferences.AccountToken + StringDecoder.cpf(""), StringDecoder.cpf("hKSN5Yi2"), StringDecoder.cpf("hqGu5a6a"));
+        InputField passwordInput = dialog.showInput("", StringDecoder.cpf("5beh67+q9I+Y8ViA8W+06hGf5y8u9uMs2Jn2"));
         dialog.SetopenOrDelete();
         dialog.addBtnListener(() => {
             GUIUtility.systemCopyBuffer = StringDecoder.cnj("gw==") + Preferences.AccountToken + StringDecoder.cnj("ow==");

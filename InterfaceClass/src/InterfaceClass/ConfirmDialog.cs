@@ -22,7 +22,7 @@ namespace InterfaceClass
             }
         }
 
-        public Text br
+        public Text MessageText
         {
             get
             {
@@ -32,23 +32,23 @@ namespace InterfaceClass
 
         public void SetFour()
         {
-            br.fontSize = 40;
+            MessageText.fontSize = 40;
         }
 
         public void Settitle(string message)
         {
-            br.text = message;
+            MessageText.text = message;
         }
 
         public void setPromptContent(string title, string message)
         {
             Find("Title").GetComponent<Text>().text = title;
-            br.text = message;
+            MessageText.text = message;
         }
 
-        public void bed(string message, string buttonText, string confirmText)
+        public void setMessageContent(string message, string buttonText, string confirmText)
         {
-            br.text = message;
+            MessageText.text = message;
             Find("Button/Text").GetComponent<Text>().text = buttonText;
             Find("ConfirmButton/Text").GetComponent<Text>().text = confirmText;
         }
@@ -60,7 +60,7 @@ namespace InterfaceClass
             Find("Input/Unit").GetComponent<Text>().text = unit;
         }
 
-        public InputField beg(string text, string hint)
+        public InputField showInput(string text, string hint)
         {
             Find("Input").gameObject.SetActive(true);
             Find("Input/Placeholder").GetComponent<Text>().text = hint;
@@ -69,7 +69,7 @@ namespace InterfaceClass
             return input;
         }
 
-        public Toggle bej(string label)
+        public Toggle showToggle(string label)
         {
             Find("Toggle").gameObject.SetActive(true);
             Find("Toggle/Label").GetComponent<Text>().text = label;
@@ -101,7 +101,7 @@ namespace InterfaceClass
             Object.Destroy(Root);
         }
 
-        public void bep()
+        public void Dismiss()
         {
             Close();
         }

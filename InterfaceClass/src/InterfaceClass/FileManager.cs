@@ -16,7 +16,7 @@ namespace InterfaceClass
             OpenFilesItemAutoSave
         }
 
-        public static void bhl(PanelKind kind)
+        public static void OpenPanel(PanelKind kind)
         {
             Transform canvas = GameObject.Find("_Canvas").transform;
             Transform list;

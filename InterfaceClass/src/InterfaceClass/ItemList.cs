@@ -6,48 +6,48 @@ namespace InterfaceClass
     public class SearchResult
     //one search hit: a menu or content node and how well it matches
     {
-        public XmlNode fo;
-        public int fp;
+        public XmlNode Node;
+        public int Priority;
 
         public SearchResult(XmlNode node, int priority)
         {
-            fo = node;
-            fp = priority;
+            Node = node;
+            Priority = priority;
         }
     }
 
     public class ItemList
     //the search hits shown, best match first
     {
-        public List<SearchResult> fn = new List<SearchResult>();
+        public List<SearchResult> Results = new List<SearchResult>();
 
-        public int cf
+        public int Count
         {
             get
             {
-                return fn.Count;
+                return Results.Count;
             }
         }
 
-        public void bdc()
+        public void Clear()
         {
-            fn.Clear();
+            Results.Clear();
         }
 
-        public void bdd(SearchResult result)    //in the order found
+        public void Add(SearchResult result)    //in the order found
         {
-            fn.Add(result);
+            Results.Add(result);
         }
 
-        public void bde(SearchResult result)    //after the hits that match as well or better
+        public void InsertByPriority(SearchResult result)    //after the hits that match as well or better
         {
-            int i = fn.FindIndex(r => r.fp < result.fp);
-            fn.Insert(i < 0 ? fn.Count : i, result);
+            int i = Results.FindIndex(r => r.Priority < result.Priority);
+            Results.Insert(i < 0 ? Results.Count : i, result);
         }
 
-        public void bdf(SearchResult result)
+        public void AddByPriority(SearchResult result)
         {
-            bde(result);
+            InsertByPriority(result);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace InterfaceClass
             }
         }
 
-        public Button ci
+        public Button LinkButton
         {
             get
             {
@@ -51,12 +51,12 @@ namespace InterfaceClass
             return AddRow("_Prefab/SettingTitle", title);
         }
 
-        public void bfe(string text)
+        public void setText(string text)
         {
             Label.text = text;
         }
 
-        public MessageDialog bfc(string text)    //a link button under the text
+        public MessageDialog showLink(string text)    //a link button under the text
         {
             Find("Link").gameObject.SetActive(true);
             Find("Link/Text").GetComponent<Text>().text = text;
