@@ -12,11 +12,11 @@ namespace InterfaceClass
         public Text[] unitLabels;
         public SightRow owner;
 
-        public LevelPointPanel(int count, SightRow sightRow, Transform t)
+        public LevelPointPanel(int count, SightRow sightRow, Transform contentRoot)
         {
             this.owner = sightRow;
 
-            dotInput = t.Find(StringDecoder.dfw("i6ad")).GetComponent<InputField>();
+            dotInput = contentRoot.Find(StringDecoder.dfw("i6ad")).GetComponent<InputField>();
 
             dotInput.text = Point.id;
 
@@ -30,10 +30,10 @@ namespace InterfaceClass
             {
                 string path = prefix + StringDecoder.dfw("9w==") + i + StringDecoder.dfw("9Q==");
 
-                inputFields[i - 1] = t.Find(path + StringDecoder.dfw("k25wdXQ=")).GetComponent<InputField>();
-                keyboardInputs[i - 1] = t.Find(path + StringDecoder.dfw("")).GetComponent<KeyboardInputField>();
-                unitLabels[i - 1] = t.Find(path + StringDecoder.dfw("lmFiZWwy")).GetComponent<Text>();
-                sightLabels[i - 1] = t.Find(path + StringDecoder.dfw("uK2Z1Yva")).GetComponent<Text>();
+                inputFields[i - 1] = contentRoot.Find(path + StringDecoder.dfw("k25wdXQ=")).GetComponent<InputField>();
+                keyboardInputs[i - 1] = contentRoot.Find(path + StringDecoder.dfw("")).GetComponent<KeyboardInputField>();
+                unitLabels[i - 1] = contentRoot.Find(path + StringDecoder.dfw("lmFiZWwy")).GetComponent<Text>();
+                sightLabels[i - 1] = contentRoot.Find(path + StringDecoder.dfw("uK2Z1Yva")).GetComponent<Text>();
 
                 unitLabels[i - 1].gameObject.SetActive(Preferences.isShowUnit);
             }

@@ -85,9 +85,9 @@ namespace InterfaceClass
                 return LevelStation.IsDigital;
             }
         }
-        public static void SetCurrentPage(StationPanel cjp)
+        public static void SetCurrentPage(StationPanel page)
         {
-            CurrentPage = cjp;
+            CurrentPage = page;
         }
         public void ReloadPage()
         {
@@ -133,34 +133,34 @@ namespace InterfaceClass
             }
         }
         public bool IsButtonEnabled = true;
-        public MenuItem(int a, GameObject b, LevelStation c = null, LevelSegment d = null, bool e = true)
+        public MenuItem(int menuType, GameObject obj, LevelStation station = null, LevelSegment segment = null, bool isButtonEnabled = true)
         {
-            MenuType = a;
-            Toggle = b.GetComponent<Toggle>();
+            MenuType = menuType;
+            Toggle = obj.GetComponent<Toggle>();
             Toggle.group = Toggle.transform.parent.GetComponent<ToggleGroup>();
-            Label = b.transform.Find(StringDecoder.dfy("0rSK9JGw")).GetComponent<Text>();
-            IsButtonEnabled = e;
-            ActionButton = b.transform.Find(StringDecoder.dfy("2KaY5rC6t56Z")).GetComponent<Button>();
+            Label = obj.transform.Find(StringDecoder.dfy("0rSK9JGw")).GetComponent<Text>();
+            IsButtonEnabled = isButtonEnabled;
+            ActionButton = obj.transform.Find(StringDecoder.dfy("2KaY5rC6t56Z")).GetComponent<Button>();
             ActionButton.onClick.AddListener(OnActionButtonClick);
             ApplyDisplayMode();
-            switch (a)
+            switch (menuType)
             {
                 case 1:
                 case 2:
                 case 4:
                 case 5:
                 case 6:
-                    ItemInfo = d;
+                    ItemInfo = segment;
                     Label.text = ItemInfo.Name + StringDecoder.dfy("0+W3suefpQ==");
                     break;
                 case 8:
-                    ItemInfo = d;
+                    ItemInfo = segment;
                     Label.text = ItemInfo.Name + StringDecoder.dfy("");
                     break;
                 case 3:
                 case 7:
-                    Station = c;
-                    Label.text = LevelCalculator.getStationStr(c.Number, out var num);
+                    Station = station;
+                    Label.text = LevelCalculator.getStationStr(station.Number, out var num);
                     Label.lineSpacing = num;
                     break;
             }
@@ -222,29 +222,29 @@ namespace InterfaceClass
         }
         private void OnActionButtonClick()
         {
-            ConfirmDialog baVar = new ConfirmDialog(true);
+            ConfirmDialog dialog = new ConfirmDialog(true);
             if (LevelStation.Mode == 31 || LevelStation.Mode == 41)
             {
                 if (AngleMath.IsEven(Station.Number))
                 {
-                    baVar.Settitle(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
+                    dialog.Settitle(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
                 }
                 else
                 {
-                    baVar.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
+                    dialog.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
                 }
             }
             else
             {
-                baVar.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
+                dialog.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
             }
-            baVar.show();
+            dialog.show();
             ILevelSettingsHost component = GameObject.Find(StringDecoder.dgb("8ZCP6ZSkfvqNjvKU")).GetComponent<ILevelSettingsHost>();
-            baVar.addConfirmListener(component.RemoveSelectedStation);
+            dialog.addConfirmListener(component.RemoveSelectedStation);
         }
-        public static void SetContentRoot(Transform a)
+        public static void SetContentRoot(Transform root)
         {
-            ContentRoot = a;
+            ContentRoot = root;
         }
         public static int GetReadingUnit()
         {
@@ -302,13 +302,13 @@ namespace InterfaceClass
         {
             return LevelStation.DigitalRepeatTimes;
         }
-        public static void AssignContentRoot(Transform cjq)
+        public static void AssignContentRoot(Transform root)
         {
-            ContentRoot = cjq;
+            ContentRoot = root;
         }
-        public void HandleSelection(bool cjr)
+        public void HandleSelection(bool isOn)
         {
-            if (cjr)
+            if (isOn)
             {
                 if (CurrentPage != null)
                 {
@@ -383,9 +383,9 @@ namespace InterfaceClass
             xmlElement.AppendChild(xmlElement6);
             xmlDocument.Save(text3);
         }
-        public static void SetPage(StationPanel a)
+        public static void SetPage(StationPanel page)
         {
-            CurrentPage = a;
+            CurrentPage = page;
         }
         public static int DigitalRepeatCount
         {
@@ -394,9 +394,9 @@ namespace InterfaceClass
                 return LevelStation.DigitalRepeatTimes;
             }
         }
-        public void OnValueChanged(bool a)
+        public void OnValueChanged(bool isOn)
         {
-            if (a)
+            if (isOn)
             {
                 if (CurrentPage != null)
                 {

@@ -79,8 +79,8 @@ namespace InterfaceClass
                 xmlDoc.XmlResolver = null;
                 TextAsset textAsset = (TextAsset)Resources.Load(StringDecoder.daw("NW1scy9EYXRhLw==") + ItemName, typeof(TextAsset));
                 xmlDoc.Load(new StringReader(textAsset.text));
-                XmlNode doccc = xmlDoc.SelectSingleNode(StringDecoder.daw("Lm9udGVudHM="));
-                GameManagerHelper.node = doccc.ChildNodes[NodeIndex];
+                XmlNode listNode = xmlDoc.SelectSingleNode(StringDecoder.daw("Lm9udGVudHM="));
+                GameManagerHelper.node = listNode.ChildNodes[NodeIndex];
             }
             SceneManager.LoadScene(SceneName);     //加载场景
         }
