@@ -1,4 +1,3 @@
-using Bralavo.Duang;
 using System;
 using System.Xml;
 using UnityEngine;
@@ -6,8 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using Algorithm;
-using DistancesSpace;
-using DuSystem;
 using System.Linq;
 using UnityEngine.SceneManagement;
 namespace InterfaceClass

@@ -1,8 +1,5 @@
 using Algorithm;
-using DistancesSpace;
-using DuSystem;
 using InterfaceClass;
-using Bralavo.Duang;
 using System;
 using System.Collections.Generic;
 using System.IO;
