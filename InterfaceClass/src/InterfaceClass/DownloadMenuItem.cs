@@ -16,13 +16,13 @@ namespace InterfaceClass
         public DownloadMenuItem(GameObject obj, XmlNode node,Sprite sprite) : base(obj)
         {
             ItemName = node.Attributes[StringDecoder.daq("3XlwZQ==")].Value;
-            Variant = node.Attributes[StringDecoder.daq("zWF0ZQ==")].Value;
-            string Date = SurveyHelpers.FormatSecondTime(Variant);
+            FileTime = node.Attributes[StringDecoder.daq("zWF0ZQ==")].Value;
+            string Date = SurveyHelpers.FormatSecondTime(FileTime);
             this.Title.text = StringDecoder.daq("");
             this.Content.text = StringDecoder.daq("brG75Yir77ya") + node.Attributes[StringDecoder.daq("3XlwZVN0cg==")].Value + StringDecoder.daq("") + Date;
             this.Icon.sprite = sprite;
             OpenButton = obj.transform.Find(StringDecoder.daq("")).GetComponent<Button>();
-            OpenButton.onClick.AddListener(PromptDownload);
+            OpenButton.onClick.AddListener(PromptDelete);
             if(node.Attributes[StringDecoder.daq("")]==null)
             {
                 this.SceneName = StringDecoder.daq("");
@@ -40,13 +40,13 @@ namespace InterfaceClass
         public DownloadMenuItem(GameObject obj, XmlNode node) : base(obj)
         {
             ItemName = node.Attributes[StringDecoder.dap("")].Value;
-            Variant = node.Attributes[StringDecoder.dap("lmF0ZQ==")].Value;
-            string Date = SurveyHelpers.FormatMinuteTime(Variant);
+            FileTime = node.Attributes[StringDecoder.dap("lmF0ZQ==")].Value;
+            string Date = SurveyHelpers.FormatMinuteTime(FileTime);
             this.Title.text = node.Attributes[StringDecoder.dap("")].Value;
             this.Content.text = StringDecoder.dap("NbG75Yir77ya") + node.Attributes[StringDecoder.dap("")].Value + StringDecoder.dap("2OaUtuiXj+aXpeacn++8mg==") + Date;
             this.Icon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dap("") + node.Attributes[StringDecoder.dap("gXByaXRlU3Ry")].Value);
             OpenButton = obj.transform.Find(StringDecoder.dap("")).GetComponent<Button>();
-            OpenButton.onClick.AddListener(PromptDownload);
+            OpenButton.onClick.AddListener(PromptDelete);
             if (node.Attributes[StringDecoder.dap("")] == null)
             {
                 this.SceneName = StringDecoder.dap("");
@@ -68,7 +68,7 @@ namespace InterfaceClass
             SceneManager.LoadScene(SceneName);
         }
 
-        public  void PromptDownload()        
+        public  void PromptDelete()        
         {
             ConfirmDialog dialog = new ConfirmDialog(true);     //设置弹窗类
             dialog.SetFour();        
@@ -97,12 +97,12 @@ namespace InterfaceClass
         {
             get
             {
-                return StringDecoder.dao("+Q==") + ItemName + StringDecoder.dao("+A==") + Variant + StringDecoder.dao("");
+                return StringDecoder.dao("+Q==") + ItemName + StringDecoder.dao("+A==") + FileTime + StringDecoder.dao("");
             }
             
         }
         public string ItemName;         //剧本信息
-        public string Variant;
+        public string FileTime;
         public string SceneName;       //跳转场景名称
         public Button OpenButton;
     }

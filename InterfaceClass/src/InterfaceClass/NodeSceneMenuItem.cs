@@ -25,8 +25,8 @@ namespace InterfaceClass
                 NodeIndex = -1;
             }
             ItemName = node.Attributes[StringDecoder.dav("")].Value;
-            Variant = node.Attributes[StringDecoder.dav("LmF0ZQ==")].Value;
-            string Date = SurveyHelpers.FormatMinuteTime(Variant);
+            FileTime = node.Attributes[StringDecoder.dav("LmF0ZQ==")].Value;
+            string Date = SurveyHelpers.FormatMinuteTime(FileTime);
             this.Title.text = node.Attributes[StringDecoder.dav("")].Value;
             this.Content.text = StringDecoder.dav("jbG75Yir77ya")+ node.Attributes[StringDecoder.dav("")].Value + StringDecoder.dav("") + Date;
             this.Icon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dav("")+node.Attributes[StringDecoder.dav("OXByaXRlU3Ry")].Value);
@@ -88,12 +88,12 @@ namespace InterfaceClass
         {
             get
             {
-                return StringDecoder.dau("1A==") + ItemName + StringDecoder.dau("1Q==") + Variant + StringDecoder.dau("");
+                return StringDecoder.dau("1A==") + ItemName + StringDecoder.dau("1Q==") + FileTime + StringDecoder.dau("");
             }
 
         }
         public string ItemName; //剧本文件名称
-        public string Variant;
+        public string FileTime;
         public string SceneName;   //加载场景名
         public Button OpenButton;
     }

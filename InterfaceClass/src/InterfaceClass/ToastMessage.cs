@@ -13,28 +13,28 @@ namespace InterfaceClass
         public Text Label;        //提示信息显示
 
 
-        private static GameObject I_(Transform root)
+        private static GameObject CreateRoot(Transform root)
         {
             GameObject item = UnityEngine.Object.Instantiate((GameObject)Resources.Load(StringDecoder.daz("")));
             item.transform.SetParent(root, false);//也可以不设置父对象
             return item;
         }
 
-        void KillMyGame()   //销毁结点
+        void DestroyRoot()   //销毁结点
         {
             UnityEngine.Object.Destroy(Root);
         }
 
-        public ToastMessage(string str, bool start = false)    //默认是初始化为false的
+        public ToastMessage(string str, bool isError = false)    //默认是初始化为false的
         {
             Transform root = GameObject.Find(StringDecoder.day("i2FudmFz")).transform;      //找到画布
-            Root = I_(root);      //实例化弹框
+            Root = CreateRoot(root);      //实例化弹框
 
 
             Transform t = Root.transform;     //通过结点取得提示信息框的子物体text，然后通过组件类获取显示内容
             Label = t.Find(StringDecoder.day("")).GetComponent<Text>();
             Animation = t.GetComponent<DOTweenAnimation>();       //特效用的
-            if (start)
+            if (isError)
             {
                 ShowError(str);
             }
@@ -54,13 +54,13 @@ namespace InterfaceClass
 
             Root.SetActive(true);
             Label.text = str;
-            float TimeV = 0.8f;
+            float duration = 0.8f;
             if (str.Length > 15)
             {
-                TimeV = 1.5f;
+                duration = 1.5f;
             }
-            Root.GetComponent<Image>().DOFade(0, TimeV).SetDelay(TimeV).SetEase(Ease.InQuart).OnComplete(KillMyGame);
-            Label.DOFade(0, TimeV).SetDelay(TimeV).SetEase(Ease.InQuart);
+            Root.GetComponent<Image>().DOFade(0, duration).SetDelay(duration).SetEase(Ease.InQuart).OnComplete(DestroyRoot);
+            Label.DOFade(0, duration).SetDelay(duration).SetEase(Ease.InQuart);
         }
 
         public void ShowError(string str)   //红色的提示框
@@ -69,13 +69,13 @@ namespace InterfaceClass
 
             Root.SetActive(true);
             Label.text = str;
-            float TimeV = 0.8f;
+            float duration = 0.8f;
             if (str.Length > 15)
             {
-                TimeV = 1.5f;
+                duration = 1.5f;
             }
-            Root.GetComponent<Image>().DOFade(0, TimeV).SetDelay(TimeV).SetEase(Ease.InQuart).OnComplete(KillMyGame);
-            Label.DOFade(0, TimeV).SetDelay(TimeV).SetEase(Ease.InQuart);
+            Root.GetComponent<Image>().DOFade(0, duration).SetDelay(duration).SetEase(Ease.InQuart).OnComplete(DestroyRoot);
+            Label.DOFade(0, duration).SetDelay(duration).SetEase(Ease.InQuart);
         }
     }
 }

@@ -37,8 +37,8 @@ namespace InterfaceClass
                 this.Content.text += Finalcontent[i];
             }
 
-            string sb = cells[3];
-            if (sb == StringDecoder.dah("RA=="))
+            string state = cells[3];
+            if (state == StringDecoder.dah("RA=="))
             {
                 this.Title.resizeTextMaxSize = 50;//标题字体变大
             }
@@ -63,8 +63,8 @@ namespace InterfaceClass
                 this.Content.text += Finalcontent[i];
             }
             this.Icon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dag("") + node.Attributes["ImgURL"].Value);
-            string sb = node.Attributes["state"].Value;
-            if(sb == StringDecoder.dag(""))
+            string state = node.Attributes["state"].Value;
+            if(state == StringDecoder.dag(""))
             {
                 this.Title.resizeTextMaxSize = 50;//标题字体变大
             }
