@@ -34,12 +34,12 @@ namespace InterfaceClass
     //icon and caption
     {
         public Image dotIcon;
-        public Text dotInput;     //caption
+        public Text dotCaption;     //caption
 
         public TitleRow(GameObject obj) : base(obj)
         {
             dotIcon = Find<Image>("Icon");
-            dotInput = Find<Text>("Label");
+            dotCaption = Find<Text>("Label");
         }
     }
 

@@ -154,7 +154,7 @@ namespace InterfaceClass
                     dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(content => StoreLinkedText(blockSource, content));
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0RvdFlubmVyUmVmZXJlbmNlTGV2ZWxCb3hDb250YWluZXI=")));
-                    CreateSingleAntennaModeledBlock(items[0] as ValueRow);
+                    CreateHeightRow(items[0] as ValueRow);
                     break;
                 case 2:
                     MenuItem.ContentLayout.padding.top = 30;
@@ -163,7 +163,7 @@ namespace InterfaceClass
                     dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(content => StoreLinkedText(blockSource, content));
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX091dFB1dEJveENvbnRhaW5lcg==")));
-                    CreateSingleAntennaModeledBlock(items[0] as ValueRow);
+                    CreateHeightRow(items[0] as ValueRow);
                     break;
 
                 case 4:
@@ -174,7 +174,7 @@ namespace InterfaceClass
                     dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreScreenText);
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0R0WW51bGxSZWZlcmVuY2VMZXZlbEJveENvbnRhaW5lcg==")));
-                    CreateSingleAntennaModeledBlock(items[0] as ValueRow);
+                    CreateHeightRow(items[0] as ValueRow);
                     break;
 
                 case 5:
@@ -184,7 +184,7 @@ namespace InterfaceClass
                     dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreScreenText);
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0R0WW51bGxPdXRwdXRQb3dlckJveENvbnRhaW5lcg==")));
-                    CreateSingleAntennaModeledBlock(items[0] as ValueRow);
+                    CreateHeightRow(items[0] as ValueRow);
                     break;
 
                 case 6:
@@ -194,7 +194,7 @@ namespace InterfaceClass
                     dotInput.text = CurrentSettings.Name;
                     dotInput.onEndEdit.AddListener(StoreScreenText);
                     items[0] = new ValueRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0R0WW51bGxEdE91dFB1dEJveENvbnRhaW5lcg==")));
-                    CreateSingleAntennaModeledBlock(items[0] as ValueRow);
+                    CreateHeightRow(items[0] as ValueRow);
                     break;
 
                 case 8:
@@ -212,19 +212,19 @@ namespace InterfaceClass
                     dotInput.transform.parent.gameObject.SetActive(false);
                     itemCounter = 0;
                     items[0] = new TitleRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0NhYmxlQW50ZW5uYUluZm9CYXNlQ29udGFpbmVy")));
-                    CreateCableAntennaModeledBlock(items[0] as TitleRow, blockSource.Station);
+                    CreateStationTitleRow(items[0] as TitleRow, blockSource.Station);
                     items[1] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX1R5cGVuYW1lQ29udGFpbmVy")));
-                    CreateDropdownBlock(items[1] as InputRow, blockSource.Station);
+                    CreateNameRow(items[1] as InputRow, blockSource.Station);
                     items[2] = new DropdownRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX1JlZmVyZW5jZVR5cGVCb3hDb250YWluZXI=")));
                     CreateDropdownBlock(items[2] as DropdownRow, blockSource.Station);
                     items[3] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX09ic2VydmVGcmVxQ29udGFpbmVy")));
-                    CreateNumberOptionSelector(items[3] as InputRow, blockSource.Station, StringDecoder.dge("6KeA5rih6aCF55uu"));
+                    CreateReadingRow(items[3] as InputRow, blockSource.Station, StringDecoder.dge("6KeA5rih6aCF55uu"));
                     items[4] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX1J1bm5pbmdUaW1lQ29udGFpbmVy")));
-                    CreateNumberOptionSelector(items[4] as InputRow, blockSource.Station, StringDecoder.dge("6YaH5YyW6Kit5a6a5pmC6ZaT"));
+                    CreateReadingRow(items[4] as InputRow, blockSource.Station, StringDecoder.dge("6YaH5YyW6Kit5a6a5pmC6ZaT"));
                     items[5] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX091dHB1dExpbWl0Q29udGFpbmVy")));
-                    CreateNumberOptionSelector(items[5] as InputRow, blockSource.Station, StringDecoder.dge("6LOH5paZ5raI6Zmk6Zec5qWB"));
+                    CreateReadingRow(items[5] as InputRow, blockSource.Station, StringDecoder.dge("6LOH5paZ5raI6Zmk6Zec5qWB"));
                     items[6] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0luUG93ZXJJbmNyZWFzZUNvbnRhaW5lcg==")));
-                    CreateNumberOptionSelector(items[6] as InputRow, blockSource.Station, StringDecoder.dge("6L6T5YWl5aKe77yI5b6p77yJ"));
+                    CreateReadingRow(items[6] as InputRow, blockSource.Station, StringDecoder.dge("6L6T5YWl5aKe77yI5b6p77yJ"));
 
                     int additionalOption = 0;
                     if (MenuItem.IsDigitalMode)
@@ -233,12 +233,12 @@ namespace InterfaceClass
                         for (int i = 1; i <= RepeatCount; i++)
                         {
                             items[6 + i] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0FudGVubmFSZWNlaXZlcw==")));
-                            CreateNumberOptionSelector(items[6 + i] as InputRow, blockSource.Station, StringDecoder.dge("6YGg56uv5o6l5pS25aSp57eaIw==") + i);
+                            CreateReadingRow(items[6 + i] as InputRow, blockSource.Station, StringDecoder.dge("6YGg56uv5o6l5pS25aSp57eaIw==") + i);
                         }
                         for (int i = 1; i <= RepeatCount; i++)
                         {
                             items[6 + RepeatCount + i] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0FudGVubmFSZWNlaXZlcw==")));
-                            CreateNumberOptionSelector(items[6 + RepeatCount + i] as InputRow, blockSource.Station, StringDecoder.dge("5Lit5aSu5Y+w5o6l5pS25aSp57eaIw==") + i);
+                            CreateReadingRow(items[6 + RepeatCount + i] as InputRow, blockSource.Station, StringDecoder.dge("5Lit5aSu5Y+w5o6l5pS25aSp57eaIw==") + i);
                         }
 
                     }
@@ -246,18 +246,18 @@ namespace InterfaceClass
                     {
                         additionalOption = 4;
                         items[7] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0FudGVubmFSZWNlaXZsb3Nz")));
-                        CreateNumberOptionSelector(items[7] as InputRow, blockSource.Station, StringDecoder.dge("6YGg56uv5o6l5pS25aSp57ea6ZqU5pOz5bqmKOe1leWvueWAvCk="));
+                        CreateReadingRow(items[7] as InputRow, blockSource.Station, StringDecoder.dge("6YGg56uv5o6l5pS25aSp57ea6ZqU5pOz5bqmKOe1leWvueWAvCk="));
                         items[8] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0FudGVubmFSZWNlaXZsb3Nz")));
-                        CreateNumberOptionSelector(items[8] as InputRow, blockSource.Station, StringDecoder.dge("6YGg56uv5o6l5pS25aSp57ea6ZqU5pOz5bqmKOaXpeWFp+WAvCk="));
+                        CreateReadingRow(items[8] as InputRow, blockSource.Station, StringDecoder.dge("6YGg56uv5o6l5pS25aSp57ea6ZqU5pOz5bqmKOaXpeWFp+WAvCk="));
                         items[9] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0FudGVubmFSZWNlaXZsb3Nz")));
-                        CreateNumberOptionSelector(items[9] as InputRow, blockSource.Station, StringDecoder.dge("5Lit5aSu5L6b5o6l5pS25aSp57ea6ZqU5pOz5bqmKOe1leWvueWAvCk="));
+                        CreateReadingRow(items[9] as InputRow, blockSource.Station, StringDecoder.dge("5Lit5aSu5L6b5o6l5pS25aSp57ea6ZqU5pOz5bqmKOe1leWvueWAvCk="));
                         items[10] = new InputRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0FudGVubmFSZWNlaXZsb3Nz")));
-                        CreateNumberOptionSelector(items[10] as InputRow, blockSource.Station, StringDecoder.dge("5Lit5aSu5L6b5o6l5pS25aSp57ea6ZqU5pOz5bqmKOaXpeWFp+WAvCk="));
+                        CreateReadingRow(items[10] as InputRow, blockSource.Station, StringDecoder.dge("5Lit5aSu5L6b5o6l5pS25aSp57ea6ZqU5pOz5bqmKOaXpeWFp+WAvCk="));
                     }
 
                     items[7 + additionalOption] = new CheckRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX1Bvd2VyTGV2ZWxCb3hDb250YWluZXI=")));
                     items[7 + additionalOption].dotObj.name = string.Format(StringDecoder.dge("ZyUzZCU="), MenuItem.PageIndex, ++itemCounter);
-                    ShowExpectedPowerLevel(items[7 + additionalOption] as CheckRow, blockSource.Station);
+                    ShowStationCheck(items[7 + additionalOption] as CheckRow, blockSource.Station);
                     items[8 + additionalOption] = new FooterRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX1RhYmxlTGluZUNvbnRhaW5lcg==")));
                     items[8 + additionalOption].dotObj.name = string.Format(StringDecoder.dge("ZyUzZCU="), MenuItem.PageIndex, ++itemCounter);
                     items[9 + additionalOption] = new FooterRow(SceneBuilder.CreateItemObject(parentTransform, StringDecoder.dge("amxfX0RpdmlkZXJMaW5lQ29udGFpbmVy")));
@@ -286,45 +286,45 @@ namespace InterfaceClass
             MenuItem.Progress.ScheduleRefresh();
         }
 
-        void CreateCableAntennaModeledBlock(TitleRow antennaModelObj, LevelStation propertySource)
+        void CreateStationTitleRow(TitleRow titleRow, LevelStation station)
         {
-            antennaModelObj.dotObj.name = string.Format(StringDecoder.dgg("Tm8lM2QlMmQlROGOqeewjw=="), MenuItem.PageIndex, ++itemCounter);
-            antennaModelObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgg("bm9fXzExMg=="));
-            antennaModelObj.dotInput.text = StringDecoder.dgg("6bWL56uZ") + propertySource.ToString();
+            titleRow.dotObj.name = string.Format(StringDecoder.dgg("Tm8lM2QlMmQlROGOqeewjw=="), MenuItem.PageIndex, ++itemCounter);
+            titleRow.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgg("bm9fXzExMg=="));
+            titleRow.dotCaption.text = StringDecoder.dgg("6bWL56uZ") + station.ToString();
         }
 
-        void CreateSingleAntennaModeledBlock(ValueRow blockObj)
+        void CreateHeightRow(ValueRow blockObj)
         {
             blockObj.dotObj.name = dotHeaderName + StringDecoder.dgf("5g==") + (++itemCounter);
             blockObj.dotYesNoInput.text = StringDecoder.dgf("gw==");
             blockObj.dotYesNoInput.gameObject.SetActive(true);
             blockObj.dotIcon.gameObject.SetActive(false);
-            blockObj.dotInput.text = StringDecoder.dgf("");
+            blockObj.dotCaption.text = StringDecoder.dgf("");
             blockObj.dotUnit.text = StringDecoder.dgf("pg==");
             blockObj.dotValue = AngleMath.FormatRounded(screenData.ItemInfo.Value, 6, true);
             SurveyHelpers.ApplyInputMode(blockObj.dotValueBox, StringDecoder.dgf("bm9fXzE5"));
             blockObj.OnValueChanged(SendDotReferenceLevel);
         }
 
-        void CreateDropdownBlock(InputRow blockObj, LevelStation propertySource)
+        void CreateNameRow(InputRow blockObj, LevelStation station)
         {
             blockObj.dotObj.name = dotHeaderName + StringDecoder.dgh("nA==") + (++itemCounter);
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgh(""));
-            blockObj.dotInput.text = StringDecoder.dgh("6YCa6KiK5Z6L5oWL");
+            blockObj.dotCaption.text = StringDecoder.dgh("6YCa6KiK5Z6L5oWL");
             SurveyHelpers.ApplyInputMode(blockObj.dotValueBox, StringDecoder.dgh("bm9fXzEy"));
             blockObj.KeyboardInput.DisableForText();
-            blockObj.dotValue = propertySource.Name;
-            blockObj.OnValueChanged(content => HandleEndPointInput(blockObj, propertySource, content));
+            blockObj.dotValue = station.Name;
+            blockObj.OnValueChanged(content => HandleEndPointInput(blockObj, station, content));
         }
 
-        void HandleEndPointInput(InputRow blockObj, LevelStation propertySource, string content)
+        void HandleEndPointInput(InputRow blockObj, LevelStation station, string content)
         {
-            propertySource.Name = blockObj.dotValue;
-            if (propertySource.Multiplier == 3)
+            station.Name = blockObj.dotValue;
+            if (station.Multiplier == 3)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
             }
-            else if (propertySource.Multiplier == 4)
+            else if (station.Multiplier == 4)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
                 screenStack[screenStack.Count - 1].ItemInfo.Name = content;
@@ -333,24 +333,24 @@ namespace InterfaceClass
             {
                 if (items[2].dotDropdownIndex == 0)
                 {
-                    MenuItem.BestScore.ParseLabel(propertySource.Name);
+                    MenuItem.BestScore.ParseLabel(station.Name);
                 }
                 else if (items[2].dotDropdownIndex == 1)
                 {
-                    MenuItem.LastScore.ParseLabel(propertySource.Name);
+                    MenuItem.LastScore.ParseLabel(station.Name);
                 }
                 isSwitchingPageBlock = true;
             }
             MenuItem.Progress.ScheduleRefresh();
         }
 
-        void CreateDropdownBlock(DropdownRow blockObj, LevelStation propertySource)
+        void CreateDropdownBlock(DropdownRow blockObj, LevelStation station)
         {
             blockObj.dotObj.name = string.Format(StringDecoder.dgi("Tm8lM2QlMmQlRG9wcGxlckNvbnRhaW5lcg=="), MenuItem.PageIndex, ++itemCounter);
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgi("bm9fXzcy"));
-            blockObj.dotInput.text = StringDecoder.dgi("6YCa6YGT");
+            blockObj.dotCaption.text = StringDecoder.dgi("6YCa6YGT");
 
-            if (propertySource.Multiplier == 3 || propertySource.Multiplier == 4)
+            if (station.Multiplier == 3 || station.Multiplier == 4)
             {
                 blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("SklTTy4uLg==")));
                 blockObj.dotDropdownIndex = 0;
@@ -361,14 +361,14 @@ namespace InterfaceClass
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("5rOi5Lim5Z6L")));
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("56i75oup5Z6L")));
 
-            blockObj.dotDropdownIndex = propertySource.Multiplier - 1;
-            blockObj.dotValue = blockObj.dotDropdown.options[propertySource.Multiplier - 1].text;
-            blockObj.OnValueSelected(index => HandleModeChanged(propertySource, index));
+            blockObj.dotDropdownIndex = station.Multiplier - 1;
+            blockObj.dotValue = blockObj.dotDropdown.options[station.Multiplier - 1].text;
+            blockObj.OnValueSelected(index => HandleModeChanged(station, index));
         }
 
-        void HandleModeChanged(LevelStation propertySource, int index)
+        void HandleModeChanged(LevelStation station, int index)
         {
-            propertySource.Multiplier = index + 1;
+            station.Multiplier = index + 1;
 
             if (!isSwitchingPageBlock)
             {
@@ -380,7 +380,7 @@ namespace InterfaceClass
                 {
                     items[1].dotValue = MenuItem.LastScore.Next();
                 }
-                propertySource.Name = items[1].dotValue;
+                station.Name = items[1].dotValue;
 
                 new ToastMessage(StringDecoder.dgc("XuihmeWkseaWueeJjOaTjvWKn+iDveWPr+S7peWPg+iAg+OAgg=="), false);
                 MenuItem.Progress.ScheduleRefresh();
@@ -412,18 +412,18 @@ namespace InterfaceClass
             }
         }
 
-        static void SendFrequencyValue(InputRow blockObj, double[] target, string content)
+        static void StoreRepeatedReading(InputRow blockObj, double[] target, string content)
         {
-            int chooseMultipleFrequency = 1;
-            int.TryParse(blockObj.dotInput.text[3].ToString(), out chooseMultipleFrequency);
+            int repeatNumber = 1;
+            int.TryParse(blockObj.dotCaption.text[3].ToString(), out repeatNumber);
 
-            ReadNumber(content, ref target[chooseMultipleFrequency - 1]);
+            ReadNumber(content, ref target[repeatNumber - 1]);
         }
 
-        void CreateNumberOptionSelector(InputRow blockObj, LevelStation propertySource, string content)
+        void CreateReadingRow(InputRow blockObj, LevelStation station, string caption)
         {
             blockObj.dotObj.name = dotHeaderName + StringDecoder.dgj("Qg==") + (++itemCounter);
-            blockObj.dotInput.text = content;
+            blockObj.dotCaption.text = caption;
             SurveyHelpers.ApplyInputMode(blockObj.dotValueBox, StringDecoder.dgj("bm9fXzIw"));
             if (MenuItem.CurrentReadingUnit == 1)
             {
@@ -442,29 +442,29 @@ namespace InterfaceClass
 
             for (int i = 1; i <= RepeatCount; i++)
             {
-                if (content == StringDecoder.dgj("ipCO6KeG6Led") + i)
+                if (caption == StringDecoder.dgj("ipCO6KeG6Led") + i)
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (propertySource.ForwardValues[i - 1] != 0)
+                    if (station.ForwardValues[i - 1] != 0)
                     {
-                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.ForwardValues[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(station.ForwardValues[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.ForwardValues, value));
+                    blockObj.OnValueChanged(value => StoreRepeatedReading(blockObj, station.ForwardValues, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
                     }
                 }
-                else if (content == StringDecoder.dgj("iomN6KeG6Led") + i)
+                else if (caption == StringDecoder.dgj("iomN6KeG6Led") + i)
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (propertySource.BackwardValues[i - 1] != 0)
+                    if (station.BackwardValues[i - 1] != 0)
                     {
-                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.BackwardValues[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(station.BackwardValues[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.BackwardValues, value));
+                    blockObj.OnValueChanged(value => StoreRepeatedReading(blockObj, station.BackwardValues, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -472,118 +472,118 @@ namespace InterfaceClass
                 }
             }
 
-            if (content == StringDecoder.dgj("6LOH5paZ5raI6LK75Y+W5Z6LIw=="))
+            if (caption == StringDecoder.dgj("6LOH5paZ5raI6LK75Y+W5Z6LIw=="))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3Nw=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.FirstReading != 0)
+                if (station.FirstReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.FirstReading, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.FirstReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.FirstReading));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.FirstReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
                 }
             }
-            else if (content == StringDecoder.dgj("6LOH5paZ5raI6LK75Y+W5pWw"))
+            else if (caption == StringDecoder.dgj("6LOH5paZ5raI6LK75Y+W5pWw"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3Nw=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.SecondReading != 0)
+                if (station.SecondReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.SecondReading, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.SecondReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.SecondReading));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.SecondReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
                 }
             }
-            else if (content == StringDecoder.dgj("5Lit5aSu562G6aOH6YG56L64t/"))
+            else if (caption == StringDecoder.dgj("5Lit5aSu562G6aOH6YG56L64t/"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzc2OA=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.ThirdReading != 0)
+                if (station.ThirdReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.ThirdReading, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.ThirdReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.ThirdReading));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.ThirdReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
                 }
             }
-            else if (content == StringDecoder.dgj("6LOH5paZ5raI6Zmk6Zec5qWB"))
+            else if (caption == StringDecoder.dgj("6LOH5paZ5raI6Zmk6Zec5qWB"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.FourthReading != 0)
+                if (station.FourthReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.FourthReading, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.FourthReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.FourthReading));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.FourthReading));
                 if (MenuItem.LevelCalculator.getIsCaluclateMode())
                 {
                     blockObj.dotObj.SetActive(false);
                 }
             }
-            else if (content == StringDecoder.dgj("6LOH5paZ5raI5rih6Zmk6Zec5qWB"))
+            else if (caption == StringDecoder.dgj("6LOH5paZ5raI5rih6Zmk6Zec5qWB"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.LeftValue != 0)
+                if (station.LeftValue != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.LeftValue, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.LeftValue, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.LeftValue));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.LeftValue));
             }
-            else if (content == StringDecoder.dgj("6LOH5paZ5raI6Zqo5Ye65q+U"))
+            else if (caption == StringDecoder.dgj("6LOH5paZ5raI6Zqo5Ye65q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.red;
-                if (propertySource.LeftTotal != 0)
+                if (station.LeftTotal != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.LeftTotal, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.LeftTotal, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.LeftTotal));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.LeftTotal));
             }
-            else if (content == StringDecoder.dgj("6LOH5paZ5raI6aCG6LK75q+U"))
+            else if (caption == StringDecoder.dgj("6LOH5paZ5raI6aCG6LK75q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.RightValue != 0)
+                if (station.RightValue != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.RightValue, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.RightValue, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.RightValue));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.RightValue));
             }
-            else if (content == StringDecoder.dgj("66Om5Z2i6ZqU5p2/5o260YeP"))
+            else if (caption == StringDecoder.dgj("66Om5Z2i6ZqU5p2/5o260YeP"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.red;
-                if (propertySource.RightTotal != 0)
+                if (station.RightTotal != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.RightTotal, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.RightTotal, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.RightTotal));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.RightTotal));
             }
 
-            blockObj.OnValueChanged(value => ShowExpectedPowerLevel(items[items.Length - 3] as CheckRow, propertySource));
+            blockObj.OnValueChanged(value => ShowStationCheck(items[items.Length - 3] as CheckRow, station));
         }
 
-        void ShowExpectedPowerLevel(CheckRow valueBlockObj, LevelStation propertySource)
+        void ShowStationCheck(CheckRow checkRow, LevelStation station)
         {
             if (!MenuItem.LevelCalculator.getIsCheckAndAlert())
             {
-                valueBlockObj.dotObj.SetActive(false);
+                checkRow.dotObj.SetActive(false);
                 return;
             }
 
             string contentBuffer = "";
 
-            valueBlockObj.recognizedValueBlock.Clear();
-            MenuItem.LevelCalculator.checkStation2(propertySource, ref contentBuffer, ref valueBlockObj.recognizedValueBlock);
+            checkRow.recognizedValueBlock.Clear();
+            MenuItem.LevelCalculator.checkStation2(station, ref contentBuffer, ref checkRow.recognizedValueBlock);
 
             string[] resultRenderBuffer = contentBuffer.Split(';');
             int wrapCount = resultRenderBuffer.Length / 2 + 1;
@@ -593,7 +593,7 @@ namespace InterfaceClass
             {
                 wrapMaker += resultRenderBuffer[i].Length + 1;
             }
-            valueBlockObj.dotValue = contentBuffer.Insert(wrapMaker, StringDecoder.dgk("yw=="));
+            checkRow.dotValue = contentBuffer.Insert(wrapMaker, StringDecoder.dgk("yw=="));
         }
     }
 }
