@@ -38,7 +38,7 @@ namespace InterfaceClass
             if (num >= Preferences.Precision)
             {
                 FileInfo[] array = files.OrderBy(s => s.LastWriteTime).ToArray();
-                foreach (System.IO.FileInfo fileInfo in array)
+                foreach (FileInfo fileInfo in array)
                 {
                     if (num < Preferences.Precision)
                     {
@@ -343,7 +343,7 @@ namespace InterfaceClass
             if (num >= Preferences.Precision)
             {
                 FileInfo[] array = files.OrderBy(s => s.LastWriteTime).ToArray();
-                foreach (System.IO.FileInfo fileInfo in array)
+                foreach (FileInfo fileInfo in array)
                 {
                     if (num < Preferences.Precision)
                     {

@@ -43,24 +43,24 @@ namespace InterfaceClass
 			this.RecalculateSlots();
 			switch (kind)
 			{
-			case 1:
+			case LevelTypes.OneSight:
 				this.Point = new Algorithm.LevelPoint(this.sightsCount, StringDecoder.dfr("/E0uQQ=="));
 				this.Label.text = StringDecoder.dfr("");
 				this.Toggle.isOn = (this.IsChecked = true);
 				break;
-			case 2:
-			case 3:
+			case LevelTypes.TwoSight:
+			case LevelTypes.DifferenceHeight:
 			{
 				string text = Preferences.levelPointPrefix + SightRow.NameCounter++;
 				this.Point = new Algorithm.LevelPoint(this.sightsCount, text);
 				this.Label.text = text;
 				break;
 			}
-			case 4:
+			case LevelTypes.PointConnect:
 				this.Point = new Algorithm.LevelPoint(this.sightsCount, StringDecoder.dfr("/E0uQQ=="));
 				this.Label.text = StringDecoder.dfr("");
 				break;
-			case 5:
+			case LevelTypes.OneSiteElevation:
 				this.Point = new Algorithm.LevelPoint(this.sightsCount, StringDecoder.dfr(""));
 				this.Label.text = StringDecoder.dfr("");
 				break;
@@ -86,16 +86,16 @@ namespace InterfaceClass
 			this.RecalculateSlots();
 			switch (this.PointKind)
 			{
-			case 1:
+			case LevelTypes.OneSight:
 				this.Label.text = this.Point.id + StringDecoder.dfs("++W3suefpQ==");
 				this.Toggle.isOn = (this.IsChecked = true);
 				break;
-			case 2:
-			case 3:
+			case LevelTypes.TwoSight:
+			case LevelTypes.DifferenceHeight:
 				this.Label.text = this.Point.id;
 				break;
-			case 4:
-			case 5:
+			case LevelTypes.PointConnect:
+			case LevelTypes.OneSiteElevation:
 				this.Label.text = this.Point.id + StringDecoder.dfs("++W3suefpQ==");
 				break;
 			}
@@ -103,20 +103,19 @@ namespace InterfaceClass
 		}
 		public void RecalculateSlots()
 		{
-			int num = this.PointKind;
-			switch (num)
+			switch (this.PointKind)
 			{
-			case 1:
+			case LevelTypes.OneSight:
 				this.SightSlotCount = 2 + this.sightsCount;
 				return;
-			case 2:
+			case LevelTypes.TwoSight:
 				this.SightSlotCount = this.sightsCount * 2 + 1;
 				return;
-			case 3:
-			case 4:
+			case LevelTypes.DifferenceHeight:
+			case LevelTypes.PointConnect:
 				this.SightSlotCount = this.sightsCount;
 				return;
-			case 5:
+			case LevelTypes.OneSiteElevation:
 				this.SightSlotCount = 1 + this.sightsCount;
 				return;
 			default:
@@ -137,8 +136,7 @@ namespace InterfaceClass
 					SightRow.ActiveGroup.SaveAndRemoveRows();
 				}
 				this.RebuildSightRows();
-				int num = this.PointKind;
-				if (num == 1 || num == 4 || num == 5)
+				if (this.PointKind == LevelTypes.OneSight || this.PointKind == LevelTypes.PointConnect || this.PointKind == LevelTypes.OneSiteElevation)
 				{
 					this.ActionButton.gameObject.SetActive(false);
 					return;
@@ -171,10 +169,9 @@ namespace InterfaceClass
 		}
 		public void ResizeSights()
 		{
-			int num = this.PointKind;
-			switch (num)
+			switch (this.PointKind)
 			{
-			case 1:
+			case LevelTypes.OneSight:
 			{
 				double[] array = new double[this.sightsCount];
 				for (int i = 0; i < this.Point.backSights.Length; i++)
@@ -187,7 +184,7 @@ namespace InterfaceClass
 				this.Point.backSights = array;
 				return;
 			}
-			case 2:
+			case LevelTypes.TwoSight:
 			{
 				double[] array = new double[this.sightsCount];
 				for (int i = 0; i < this.Point.backSights.Length; i++)
@@ -209,9 +206,9 @@ namespace InterfaceClass
 				this.Point.foreSights = array;
 				return;
 			}
-			case 3:
-			case 4:
-			case 5:
+			case LevelTypes.DifferenceHeight:
+			case LevelTypes.PointConnect:
+			case LevelTypes.OneSiteElevation:
 			{
 				double[] array = new double[this.sightsCount];
 				for (int i = 0; i < this.Point.foreSights.Length; i++)

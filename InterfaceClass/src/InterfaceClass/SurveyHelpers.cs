@@ -91,8 +91,7 @@ namespace InterfaceClass
 		}
 		public static string[] SplitSymbolGroups(string text)
 		{
-			int num = 2;
-			string[] array = new string[num];
+			string[] array = new string[2];
 			for (int i = 0; i < text.Length; i++)
 			{
 				int num2 = 0;
