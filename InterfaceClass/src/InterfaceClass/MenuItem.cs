@@ -28,12 +28,12 @@ namespace InterfaceClass
         public void SaveBackupXml()
         {
             if (!Preferences.isDataBackup) return;
-            string text = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
-            if (!Directory.Exists(text))
+            string directory = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
+            if (!Directory.Exists(directory))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(directory);
             }
-            FileInfo[] files = new DirectoryInfo(text).GetFiles();
+            FileInfo[] files = new DirectoryInfo(directory).GetFiles();
             int num = files.Length;
             if (num >= Preferences.Precision)
             {
@@ -49,12 +49,12 @@ namespace InterfaceClass
                 }
             }
             XmlDocument xmlDocument = new XmlDocument();
-            string text2 = DateTime.Now.ToFileTime().ToString();
-            string text3 = text + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + text2 + StringDecoder.dga("Lnht");
+            string fileTime = DateTime.Now.ToFileTime().ToString();
+            string path = directory + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + fileTime + StringDecoder.dga("Lnht");
             XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.dga("r2F2ZUZpbGU="));
             xmlElement.SetAttribute(StringDecoder.dga("Ww=="), StringDecoder.dga("qg==") + GameManagerHelper.TypeNumber);
             xmlElement.SetAttribute(StringDecoder.dga("cW1fdHNlVHluZQ=="), GameObject.Find(StringDecoder.dga("1raT1pOKwpk=")).GetComponent<Text>().text);
-            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), text2);
+            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), fileTime);
             xmlElement.SetAttribute(StringDecoder.dga("c2ldcHVwbg=="), StringDecoder.dga("SaHEtg=="));
             xmlDocument.AppendChild(xmlElement);
             XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.dga("q3Rlcg=="));
@@ -76,7 +76,7 @@ namespace InterfaceClass
             XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
             xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.Suffix);
             xmlElement.AppendChild(xmlElement6);
-            xmlDocument.Save(text3);
+            xmlDocument.Save(path);
         }
         public static bool IsDigitalMode
         {
@@ -333,12 +333,12 @@ namespace InterfaceClass
         public void SaveBackup()
         {
             if (!Preferences.isDataBackup) return;
-            string text = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
-            if (!Directory.Exists(text))
+            string directory = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
+            if (!Directory.Exists(directory))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(directory);
             }
-            FileInfo[] files = new DirectoryInfo(text).GetFiles();
+            FileInfo[] files = new DirectoryInfo(directory).GetFiles();
             int num = files.Length;
             if (num >= Preferences.Precision)
             {
@@ -354,12 +354,12 @@ namespace InterfaceClass
                 }
             }
             XmlDocument xmlDocument = new XmlDocument();
-            string text2 = DateTime.Now.ToFileTime().ToString();
-            string text3 = text + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + text2 + StringDecoder.dga("Lnht");
+            string fileTime = DateTime.Now.ToFileTime().ToString();
+            string path = directory + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + fileTime + StringDecoder.dga("Lnht");
             XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.dga("r2F2ZUZpbGU="));
             xmlElement.SetAttribute(StringDecoder.dga("Ww=="), StringDecoder.dga("qg==") + GameManagerHelper.TypeNumber);
             xmlElement.SetAttribute(StringDecoder.dga("cW1fdHNlVHluZQ=="), GameObject.Find(StringDecoder.dga("1raT1pOKwpk=")).GetComponent<Text>().text);
-            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), text2);
+            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), fileTime);
             xmlElement.SetAttribute(StringDecoder.dga("c2ldcHVwbg=="), StringDecoder.dga("SaHEtg=="));
             xmlDocument.AppendChild(xmlElement);
             XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.dga("q3Rlcg=="));
@@ -381,7 +381,7 @@ namespace InterfaceClass
             XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
             xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.Suffix);
             xmlElement.AppendChild(xmlElement6);
-            xmlDocument.Save(text3);
+            xmlDocument.Save(path);
         }
         public static void SetPage(StationPanel page)
         {

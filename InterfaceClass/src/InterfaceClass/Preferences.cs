@@ -559,9 +559,7 @@ public static class Preferences
                     levelPointPrefix = PlayerPrefs.GetString(StringDecoder.dhl(""));
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
-                    int i = 0;
-                    i = PlayerPrefs.GetInt(StringDecoder.dhl(""));
-                    observeOrderValue = i;
+                    observeOrderValue = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                 }
                 if (!ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl(""))) {
                     System.DateTime current = System.DateTime.Now;
@@ -658,9 +656,7 @@ public static class Preferences
                     levelPointPrefix = PlayerPrefs.GetString(StringDecoder.dhl(""));
                 }
                 if (PlayerPrefs.HasKey(StringDecoder.dhl(""))) {
-                    int j = 0;
-                    j = PlayerPrefs.GetInt(StringDecoder.dhl(""));
-                    observeOrderValue = j;
+                    observeOrderValue = PlayerPrefs.GetInt(StringDecoder.dhl(""));
                 }
                 if (!ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl("")) || !ObscuredPrefs.HasKey(StringDecoder.dhl(""))) {
                     System.DateTime current = System.DateTime.Now;

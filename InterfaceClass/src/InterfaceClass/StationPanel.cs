@@ -143,9 +143,7 @@ namespace InterfaceClass
 
             Transform parentTransform = GameObject.Find(StringDecoder.dge("cGFyYW1V")).transform;
 
-            int forCaseNameCode = blockSource.MenuType;
-
-            switch (forCaseNameCode)
+            switch (blockSource.MenuType)
             {
                 case 1:
                     MenuItem.ContentLayout.padding.top = 30;
