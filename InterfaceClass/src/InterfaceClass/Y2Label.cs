@@ -2,7 +2,7 @@ namespace InterfaceClass
 {
     public static class Y2Label
     //Object names, resource paths, XML names, toasts and a scene name of GameManager73 and 74. Their values are
-    //hidden strings that the recovered code does not hold: each is left empty, no text is made up.
+    //hidden strings that this code does not hold: each is left empty, no text is made up.
     {
         public static readonly string IGrUaWspYrqH_TXsWi = "";
         public static readonly string JlciPXwZQoWL_gYlUh = "";
