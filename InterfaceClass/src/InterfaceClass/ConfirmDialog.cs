@@ -30,7 +30,7 @@ namespace InterfaceClass
             }
         }
 
-        public void SetFour()
+        public void SetLargeFont()
         {
             MessageText.fontSize = 40;
         }

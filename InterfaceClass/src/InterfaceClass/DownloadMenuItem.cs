@@ -71,7 +71,7 @@ namespace InterfaceClass
         public  void PromptDelete()        
         {
             ConfirmDialog dialog = new ConfirmDialog(true);     //设置弹窗类
-            dialog.SetFour();        
+            dialog.SetLargeFont();        
             dialog.Settitle(StringDecoder.das(""));       //设置弹窗内容
             dialog.SetopenOrDelete();        
             GameObject panel = GameObject.Find(StringDecoder.das(""));

@@ -45,7 +45,7 @@ namespace InterfaceClass
         public void OnOpenClicked()    //弹窗点击
         {
             ConfirmDialog dialog = new ConfirmDialog(true);
-            dialog.SetFour();
+            dialog.SetLargeFont();
             dialog.Settitle(StringDecoder.dax(""));
             dialog.SetopenOrDelete();
             GameObject panel = GameObject.Find(StringDecoder.dax(""));
