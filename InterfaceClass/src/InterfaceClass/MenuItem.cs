@@ -11,7 +11,7 @@ namespace InterfaceClass
     public class MenuItem
     {
         public int MenuType;
-        public int DisplayMode;
+        public int RowCount;
         public LevelStation Station;
         public LevelSegment ItemInfo;
         public Toggle Toggle;
@@ -91,8 +91,8 @@ namespace InterfaceClass
         }
         public void ReloadPage()
         {
-            ApplyDisplayMode();
-            SetPage(new StationPanel(DisplayMode, this, ContentRoot));
+            ApplyRowCount();
+            SetPage(new StationPanel(RowCount, this, ContentRoot));
             Progress.setHierarchy();
             KeyboardManager.keyboardManager.createSelectedTransforms();
         }
@@ -142,7 +142,7 @@ namespace InterfaceClass
             IsButtonEnabled = isButtonEnabled;
             ActionButton = obj.transform.Find(StringDecoder.dfy("2KaY5rC6t56Z")).GetComponent<Button>();
             ActionButton.onClick.AddListener(OnActionButtonClick);
-            ApplyDisplayMode();
+            ApplyRowCount();
             switch (menuType)
             {
                 case 1:
@@ -193,7 +193,7 @@ namespace InterfaceClass
                 }
             }
         }
-        public void RefreshDisplayMode()
+        public void RefreshRowCount()
         {
             switch (MenuType)
             {
@@ -201,21 +201,21 @@ namespace InterfaceClass
                 case 4:
                 case 5:
                 case 6:
-                    DisplayMode = 2;
+                    RowCount = 2;
                     break;
                 case 2:
                 case 8:
-                    DisplayMode = 1;
+                    RowCount = 1;
                     break;
                 case 3:
                 case 7:
                     if (LevelStation.IsDigital)
                     {
-                        DisplayMode = 10 + LevelStation.DigitalRepeatTimes * 2;
+                        RowCount = 10 + LevelStation.DigitalRepeatTimes * 2;
                     }
                     else
                     {
-                        DisplayMode = 14;
+                        RowCount = 14;
                     }
                     break;
             }
@@ -266,7 +266,7 @@ namespace InterfaceClass
                     return CalculationConfig.ReadingUnit;
             }
         }
-        public void ApplyDisplayMode()
+        public void ApplyRowCount()
         {
             switch (MenuType)
             {
@@ -274,21 +274,21 @@ namespace InterfaceClass
                 case 4:
                 case 5:
                 case 6:
-                    DisplayMode = 2;
+                    RowCount = 2;
                     break;
                 case 2:
                 case 8:
-                    DisplayMode = 1;
+                    RowCount = 1;
                     break;
                 case 3:
                 case 7:
                     if (LevelStation.IsDigital)
                     {
-                        DisplayMode = 10 + LevelStation.DigitalRepeatTimes * 2;
+                        RowCount = 10 + LevelStation.DigitalRepeatTimes * 2;
                     }
                     else
                     {
-                        DisplayMode = 14;
+                        RowCount = 14;
                     }
                     break;
             }
@@ -420,8 +420,8 @@ namespace InterfaceClass
         }
         public void RebuildPage()
         {
-            ApplyDisplayMode();
-            SetPage(new StationPanel(DisplayMode, this, ContentRoot));
+            ApplyRowCount();
+            SetPage(new StationPanel(RowCount, this, ContentRoot));
             Progress.setHierarchy();
             KeyboardManager.keyboardManager.createSelectedTransforms();
         }
