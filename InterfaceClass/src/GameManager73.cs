@@ -30,7 +30,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         Transform canvas = GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform;
         showText = canvas.Find(Y2Label.iWphIgAazvDl_VBrTj).GetComponent<Text>();
         items = SceneBuilder.BuildMenu(StringDecoder.cmc("NW1scy8=") + nodeName,this);
-        items[0].bjt(Y2Label.mEroOWFezLIg_IGqtW);
+        items[0].SetTitle(Y2Label.mEroOWFezLIg_IGqtW);
         GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform.Find(StringDecoder.cmc("IWFiZWw=")).GetComponent<Text>().text = Y2Label.mEroOWFezLIg_IGqtW;
         LoadDataFile(Preferences.lastMessage);
         UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmc("NW1scy8=") + nodeName);
@@ -58,10 +58,10 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     void initItems()
     {
         SeaLevelDrift defaults = new SeaLevelDrift();
-        items[0].ck = defaults.Depth.ToString();
-        items[1].ck = defaults.LatitudeDegrees.ToString();
-        items[2].ck = defaults.LatitudeMinutes.ToString();
-        items[3].ck = defaults.Gradient.ToString();
+        items[0].Value = defaults.Depth.ToString();
+        items[1].Value = defaults.LatitudeDegrees.ToString();
+        items[2].Value = defaults.LatitudeMinutes.ToString();
+        items[3].Value = defaults.Gradient.ToString();
     }
 
     private void OnUnitValueChanged(bool isShow)
@@ -69,7 +69,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         Preferences.isShowUnit = isShow;
         foreach (var t in items)
         {
-            t.bkb(isShow);
+            t.SetUnitVisible(isShow);
         }
 
         new ToastMessage(Y2Label.lOehODxhixXK_lNQcf,false);
@@ -97,26 +97,26 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         bool inputState = true;
         double depth;
-        if (!double.TryParse(items[0].ck, out depth))
+        if (!double.TryParse(items[0].Value, out depth))
         {
             depth = 0;
             inputState = false;
         }
         double latitudeDegrees;
-        if (!double.TryParse(items[1].ck, out latitudeDegrees))
+        if (!double.TryParse(items[1].Value, out latitudeDegrees))
         {
             latitudeDegrees = 0;
             inputState = false;
         }
         double latitudeMinutes;
-        if (!double.TryParse(items[2].ck, out latitudeMinutes))
+        if (!double.TryParse(items[2].Value, out latitudeMinutes))
         {
             latitudeMinutes = 0;
             inputState = false;
         }
         double gradient;
 
-        if (!double.TryParse(items[3].ck, out gradient))
+        if (!double.TryParse(items[3].Value, out gradient))
         {
             gradient = 0;
             inputState = false;
@@ -196,7 +196,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         for (var a = 0; a < lenght; a++)
         {
             var temp = _Xmlitem[a];
-            items[a].ck = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
+            items[a].Value = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
         }
         new ToastMessage(Y2Label.tycrsAiSgdFD_SEdQu,false);
     }
@@ -217,7 +217,7 @@ public class GameManager73 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         foreach (var t in items)
         {
             XmlElement element = _xmlDocument.CreateElement(Y2Label.pHRlbQ_lafyq);
-            _xmlElement.AppendChild(t.bjw(element));
+            _xmlElement.AppendChild(t.WriteValue(element));
         }
         _xmlDocument.Save(path);
         new ToastMessage(Y2Label.JodbxaPlSCsp_DVqNL,false);

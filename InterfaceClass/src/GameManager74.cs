@@ -23,9 +23,9 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         Transform canvas = GameObject.Find(Y2Label.iWphIgAazvDl_fe3).transform;
         showText = canvas.Find(Y2Label.iaaUFXpZCohK_sOmMi).GetComponent<Text>();
         items = SceneBuilder.BuildMenu(StringDecoder.cmk("KW1scy8=") + nodeName, this);
-        items[1].bjt(Y2Label.vdzxThMcc_ZZNws);
-        items[2].bju();
-        (items[2] as InterfaceClass.InputItem).fu.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
+        items[1].SetTitle(Y2Label.vdzxThMcc_ZZNws);
+        items[2].ShowUnit();
+        items[2].Unit.text = StringDecoder.cmk("HG0vCiht4oSDKQ==");
         LoadDataFile(Preferences.lastMessage);
         UiItems = PopFactory.GetSettingPrefabContainer(StringDecoder.cmk("KW1scy8=") + nodeName);
         UiItems[0].setElement(Preferences.isShowUnit);
@@ -37,17 +37,17 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     void initItems()
     {
         ThicknessLoad defaults = new ThicknessLoad();
-        items[0].ck = defaults.TopLevel.ToString();
-        items[1].ck = defaults.BottomLevel.ToString();
-        items[2].ck = defaults.Coefficient.ToString();
-        items[3].ck = defaults.Span.ToString();
+        items[0].Value = defaults.TopLevel.ToString();
+        items[1].Value = defaults.BottomLevel.ToString();
+        items[2].Value = defaults.Coefficient.ToString();
+        items[3].Value = defaults.Span.ToString();
     }
     private void OnUnitValueChanged(bool isShow)
     {
         Preferences.isShowUnit = isShow;
         foreach (var t in items)
         {
-            t.bkb(isShow);
+            t.SetUnitVisible(isShow);
         }
         new ToastMessage(Y2Label.lOehODxhixXK_lNQcf,false);
     }
@@ -92,7 +92,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         for (var a = 0; a < lenght; a++)
         {
             var temp = _Xmlitem[a];
-            items[a].ck = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
+            items[a].Value = temp.Attributes[Y2Label.dmFsdWU_Stdtk].Value;
         }
         new ToastMessage(Y2Label.tycrsAiSgdFD_SEdQu,false);
     }
@@ -101,27 +101,27 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         bool inputState = true;
         double topLevel;
-        if (!double.TryParse(items[0].ck, out topLevel))
+        if (!double.TryParse(items[0].Value, out topLevel))
         {
             topLevel = 0;
             inputState = false;
         }
         double bottomLevel;
-        if (!double.TryParse(items[1].ck, out bottomLevel))
+        if (!double.TryParse(items[1].Value, out bottomLevel))
         {
             bottomLevel = 0;
             inputState = false;
         }
 
         double coefficient;
-        if (!double.TryParse(items[2].ck, out coefficient))
+        if (!double.TryParse(items[2].Value, out coefficient))
         {
             coefficient = 0;
             inputState = false;
         }
         double span;
 
-        if (!double.TryParse(items[3].ck, out span))
+        if (!double.TryParse(items[3].Value, out span))
         {
             span = 0;
             inputState = false;
@@ -163,7 +163,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
         foreach (var t in items)
         {
             XmlElement element = _xmlDocument.CreateElement(StringDecoder.cmp("pHRlbQ=="));
-            _xmlElement.AppendChild(t.bjw(element));
+            _xmlElement.AppendChild(t.WriteValue(element));
         }
         _xmlDocument.Save(path);
         new ToastMessage(StringDecoder.cmp("C5aH5Lu25L+d5a2Y5oiQ5Yqf"),false);
@@ -180,7 +180,7 @@ public class GameManager74 : MonoBehaviour, ClickableItem, ILevelDataProvider, A
     {
         foreach (var t in items)
         {
-            foreach (var label in t.cl.GetComponentsInChildren<LabelCtrl>())
+            foreach (var label in t.Root.GetComponentsInChildren<LabelCtrl>())
             {
                 label.FadeAndHide();
             }

@@ -256,10 +256,10 @@ public class NumberEntry
 		}
 		int intValue;
 		// The integer check runs before the double check. Negatives are rejected when the current
-		// input's bv flag is set.
-		if (KeyboardManager.keyboardManager.currentInput.bw && int.TryParse(input, out intValue))
+		// input's IsPositiveOnly flag is set.
+		if (KeyboardManager.keyboardManager.currentInput.AcceptsIntegers && int.TryParse(input, out intValue))
 		{
-			if (KeyboardManager.keyboardManager.currentInput.bv && intValue < 0)
+			if (KeyboardManager.keyboardManager.currentInput.IsPositiveOnly && intValue < 0)
 			{
 				return false;
 			}
@@ -267,9 +267,9 @@ public class NumberEntry
 			return true;
 		}
 		double doubleValue;
-		if (KeyboardManager.keyboardManager.currentInput.bx && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
+		if (KeyboardManager.keyboardManager.currentInput.AcceptsDecimals && double.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
 		{
-			if (KeyboardManager.keyboardManager.currentInput.bv && doubleValue < 0.0)
+			if (KeyboardManager.keyboardManager.currentInput.IsPositiveOnly && doubleValue < 0.0)
 			{
 				return false;
 			}

@@ -11,7 +11,7 @@ namespace InterfaceClass
     public class MenuItem
     {
         public int MenuType;
-        public int DisplayMode;
+        public int RowCount;
         public LevelStation Station;
         public LevelSegment ItemInfo;
         public Toggle Toggle;
@@ -28,17 +28,17 @@ namespace InterfaceClass
         public void SaveBackupXml()
         {
             if (!Preferences.isDataBackup) return;
-            string text = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
-            if (!Directory.Exists(text))
+            string directory = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
+            if (!Directory.Exists(directory))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(directory);
             }
-            FileInfo[] files = new DirectoryInfo(text).GetFiles();
+            FileInfo[] files = new DirectoryInfo(directory).GetFiles();
             int num = files.Length;
             if (num >= Preferences.Precision)
             {
                 FileInfo[] array = files.OrderBy(s => s.LastWriteTime).ToArray();
-                foreach (System.IO.FileInfo fileInfo in array)
+                foreach (FileInfo fileInfo in array)
                 {
                     if (num < Preferences.Precision)
                     {
@@ -49,12 +49,12 @@ namespace InterfaceClass
                 }
             }
             XmlDocument xmlDocument = new XmlDocument();
-            string text2 = DateTime.Now.ToFileTime().ToString();
-            string text3 = text + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + text2 + StringDecoder.dga("Lnht");
+            string fileTime = DateTime.Now.ToFileTime().ToString();
+            string path = directory + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + fileTime + StringDecoder.dga("Lnht");
             XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.dga("r2F2ZUZpbGU="));
             xmlElement.SetAttribute(StringDecoder.dga("Ww=="), StringDecoder.dga("qg==") + GameManagerHelper.TypeNumber);
             xmlElement.SetAttribute(StringDecoder.dga("cW1fdHNlVHluZQ=="), GameObject.Find(StringDecoder.dga("1raT1pOKwpk=")).GetComponent<Text>().text);
-            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), text2);
+            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), fileTime);
             xmlElement.SetAttribute(StringDecoder.dga("c2ldcHVwbg=="), StringDecoder.dga("SaHEtg=="));
             xmlDocument.AppendChild(xmlElement);
             XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.dga("q3Rlcg=="));
@@ -76,7 +76,7 @@ namespace InterfaceClass
             XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
             xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.Suffix);
             xmlElement.AppendChild(xmlElement6);
-            xmlDocument.Save(text3);
+            xmlDocument.Save(path);
         }
         public static bool IsDigitalMode
         {
@@ -85,14 +85,14 @@ namespace InterfaceClass
                 return LevelStation.IsDigital;
             }
         }
-        public static void SetCurrentPage(StationPanel cjp)
+        public static void SetCurrentPage(StationPanel page)
         {
-            CurrentPage = cjp;
+            CurrentPage = page;
         }
         public void ReloadPage()
         {
-            ApplyDisplayMode();
-            SetPage(new StationPanel(DisplayMode, this, ContentRoot));
+            ApplyRowCount();
+            SetPage(new StationPanel(RowCount, this, ContentRoot));
             Progress.setHierarchy();
             KeyboardManager.keyboardManager.createSelectedTransforms();
         }
@@ -133,34 +133,34 @@ namespace InterfaceClass
             }
         }
         public bool IsButtonEnabled = true;
-        public MenuItem(int a, GameObject b, LevelStation c = null, LevelSegment d = null, bool e = true)
+        public MenuItem(int menuType, GameObject obj, LevelStation station = null, LevelSegment segment = null, bool isButtonEnabled = true)
         {
-            MenuType = a;
-            Toggle = b.GetComponent<Toggle>();
+            MenuType = menuType;
+            Toggle = obj.GetComponent<Toggle>();
             Toggle.group = Toggle.transform.parent.GetComponent<ToggleGroup>();
-            Label = b.transform.Find(StringDecoder.dfy("0rSK9JGw")).GetComponent<Text>();
-            IsButtonEnabled = e;
-            ActionButton = b.transform.Find(StringDecoder.dfy("2KaY5rC6t56Z")).GetComponent<Button>();
+            Label = obj.transform.Find(StringDecoder.dfy("0rSK9JGw")).GetComponent<Text>();
+            IsButtonEnabled = isButtonEnabled;
+            ActionButton = obj.transform.Find(StringDecoder.dfy("2KaY5rC6t56Z")).GetComponent<Button>();
             ActionButton.onClick.AddListener(OnActionButtonClick);
-            ApplyDisplayMode();
-            switch (a)
+            ApplyRowCount();
+            switch (menuType)
             {
                 case 1:
                 case 2:
                 case 4:
                 case 5:
                 case 6:
-                    ItemInfo = d;
+                    ItemInfo = segment;
                     Label.text = ItemInfo.Name + StringDecoder.dfy("0+W3suefpQ==");
                     break;
                 case 8:
-                    ItemInfo = d;
+                    ItemInfo = segment;
                     Label.text = ItemInfo.Name + StringDecoder.dfy("");
                     break;
                 case 3:
                 case 7:
-                    Station = c;
-                    Label.text = LevelCalculator.getStationStr(c.Number, out var num);
+                    Station = station;
+                    Label.text = LevelCalculator.getStationStr(station.Number, out var num);
                     Label.lineSpacing = num;
                     break;
             }
@@ -193,7 +193,7 @@ namespace InterfaceClass
                 }
             }
         }
-        public void RefreshDisplayMode()
+        public void RefreshRowCount()
         {
             switch (MenuType)
             {
@@ -201,50 +201,50 @@ namespace InterfaceClass
                 case 4:
                 case 5:
                 case 6:
-                    DisplayMode = 2;
+                    RowCount = 2;
                     break;
                 case 2:
                 case 8:
-                    DisplayMode = 1;
+                    RowCount = 1;
                     break;
                 case 3:
                 case 7:
                     if (LevelStation.IsDigital)
                     {
-                        DisplayMode = 10 + LevelStation.DigitalRepeatTimes * 2;
+                        RowCount = 10 + LevelStation.DigitalRepeatTimes * 2;
                     }
                     else
                     {
-                        DisplayMode = 14;
+                        RowCount = 14;
                     }
                     break;
             }
         }
         private void OnActionButtonClick()
         {
-            ConfirmDialog baVar = new ConfirmDialog(true);
+            ConfirmDialog dialog = new ConfirmDialog(true);
             if (LevelStation.Mode == 31 || LevelStation.Mode == 41)
             {
                 if (AngleMath.IsEven(Station.Number))
                 {
-                    baVar.Settitle(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
+                    dialog.Settitle(StringDecoder.dgb("Wg==") + LevelCalculator.getStations()[Station.Number - 2] + StringDecoder.dgb("/JKM") + Station + StringDecoder.dgb("/JCX77yf"));
                 }
                 else
                 {
-                    baVar.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
+                    dialog.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JKM") + LevelCalculator.getStations()[Station.Number] + StringDecoder.dgb("/JCX77yf"));
                 }
             }
             else
             {
-                baVar.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
+                dialog.Settitle(StringDecoder.dgb("Wg==") + Station + StringDecoder.dgb("/JCX77yf"));
             }
-            baVar.show();
+            dialog.show();
             ILevelSettingsHost component = GameObject.Find(StringDecoder.dgb("8ZCP6ZSkfvqNjvKU")).GetComponent<ILevelSettingsHost>();
-            baVar.addConfirmListener(component.RemoveSelectedStation);
+            dialog.addConfirmListener(component.RemoveSelectedStation);
         }
-        public static void SetContentRoot(Transform a)
+        public static void SetContentRoot(Transform root)
         {
-            ContentRoot = a;
+            ContentRoot = root;
         }
         public static int GetReadingUnit()
         {
@@ -266,7 +266,7 @@ namespace InterfaceClass
                     return CalculationConfig.ReadingUnit;
             }
         }
-        public void ApplyDisplayMode()
+        public void ApplyRowCount()
         {
             switch (MenuType)
             {
@@ -274,21 +274,21 @@ namespace InterfaceClass
                 case 4:
                 case 5:
                 case 6:
-                    DisplayMode = 2;
+                    RowCount = 2;
                     break;
                 case 2:
                 case 8:
-                    DisplayMode = 1;
+                    RowCount = 1;
                     break;
                 case 3:
                 case 7:
                     if (LevelStation.IsDigital)
                     {
-                        DisplayMode = 10 + LevelStation.DigitalRepeatTimes * 2;
+                        RowCount = 10 + LevelStation.DigitalRepeatTimes * 2;
                     }
                     else
                     {
-                        DisplayMode = 14;
+                        RowCount = 14;
                     }
                     break;
             }
@@ -302,13 +302,13 @@ namespace InterfaceClass
         {
             return LevelStation.DigitalRepeatTimes;
         }
-        public static void AssignContentRoot(Transform cjq)
+        public static void AssignContentRoot(Transform root)
         {
-            ContentRoot = cjq;
+            ContentRoot = root;
         }
-        public void HandleSelection(bool cjr)
+        public void HandleSelection(bool isOn)
         {
-            if (cjr)
+            if (isOn)
             {
                 if (CurrentPage != null)
                 {
@@ -333,17 +333,17 @@ namespace InterfaceClass
         public void SaveBackup()
         {
             if (!Preferences.isDataBackup) return;
-            string text = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
-            if (!Directory.Exists(text))
+            string directory = Application.persistentDataPath + StringDecoder.dga("/") + GameManagerHelper.TypeNumber;
+            if (!Directory.Exists(directory))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(directory);
             }
-            FileInfo[] files = new DirectoryInfo(text).GetFiles();
+            FileInfo[] files = new DirectoryInfo(directory).GetFiles();
             int num = files.Length;
             if (num >= Preferences.Precision)
             {
                 FileInfo[] array = files.OrderBy(s => s.LastWriteTime).ToArray();
-                foreach (System.IO.FileInfo fileInfo in array)
+                foreach (FileInfo fileInfo in array)
                 {
                     if (num < Preferences.Precision)
                     {
@@ -354,12 +354,12 @@ namespace InterfaceClass
                 }
             }
             XmlDocument xmlDocument = new XmlDocument();
-            string text2 = DateTime.Now.ToFileTime().ToString();
-            string text3 = text + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + text2 + StringDecoder.dga("Lnht");
+            string fileTime = DateTime.Now.ToFileTime().ToString();
+            string path = directory + StringDecoder.dga("01Y=") + GameManagerHelper.TypeNumber + StringDecoder.dga("0g==") + fileTime + StringDecoder.dga("Lnht");
             XmlElement xmlElement = xmlDocument.CreateElement(StringDecoder.dga("r2F2ZUZpbGU="));
             xmlElement.SetAttribute(StringDecoder.dga("Ww=="), StringDecoder.dga("qg==") + GameManagerHelper.TypeNumber);
             xmlElement.SetAttribute(StringDecoder.dga("cW1fdHNlVHluZQ=="), GameObject.Find(StringDecoder.dga("1raT1pOKwpk=")).GetComponent<Text>().text);
-            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), text2);
+            xmlElement.SetAttribute(StringDecoder.dga("uGF0ZQ=="), fileTime);
             xmlElement.SetAttribute(StringDecoder.dga("c2ldcHVwbg=="), StringDecoder.dga("SaHEtg=="));
             xmlDocument.AppendChild(xmlElement);
             XmlElement xmlElement2 = xmlDocument.CreateElement(StringDecoder.dga("q3Rlcg=="));
@@ -381,11 +381,11 @@ namespace InterfaceClass
             XmlElement xmlElement6 = xmlDocument.CreateElement(StringDecoder.dga("uIbR19KH"));
             xmlElement6.SetAttribute(StringDecoder.dga("og=="), LastScore.Suffix);
             xmlElement.AppendChild(xmlElement6);
-            xmlDocument.Save(text3);
+            xmlDocument.Save(path);
         }
-        public static void SetPage(StationPanel a)
+        public static void SetPage(StationPanel page)
         {
-            CurrentPage = a;
+            CurrentPage = page;
         }
         public static int DigitalRepeatCount
         {
@@ -394,9 +394,9 @@ namespace InterfaceClass
                 return LevelStation.DigitalRepeatTimes;
             }
         }
-        public void OnValueChanged(bool a)
+        public void OnValueChanged(bool isOn)
         {
-            if (a)
+            if (isOn)
             {
                 if (CurrentPage != null)
                 {
@@ -420,8 +420,8 @@ namespace InterfaceClass
         }
         public void RebuildPage()
         {
-            ApplyDisplayMode();
-            SetPage(new StationPanel(DisplayMode, this, ContentRoot));
+            ApplyRowCount();
+            SetPage(new StationPanel(RowCount, this, ContentRoot));
             Progress.setHierarchy();
             KeyboardManager.keyboardManager.createSelectedTransforms();
         }

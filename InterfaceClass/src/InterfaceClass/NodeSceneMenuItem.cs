@@ -25,8 +25,8 @@ namespace InterfaceClass
                 NodeIndex = -1;
             }
             ItemName = node.Attributes[StringDecoder.dav("")].Value;
-            Variant = node.Attributes[StringDecoder.dav("LmF0ZQ==")].Value;
-            string Date = SurveyHelpers.FormatMinuteTime(Variant);
+            FileTime = node.Attributes[StringDecoder.dav("LmF0ZQ==")].Value;
+            string Date = SurveyHelpers.FormatMinuteTime(FileTime);
             this.Title.text = node.Attributes[StringDecoder.dav("")].Value;
             this.Content.text = StringDecoder.dav("jbG75Yir77ya")+ node.Attributes[StringDecoder.dav("")].Value + StringDecoder.dav("") + Date;
             this.Icon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dav("")+node.Attributes[StringDecoder.dav("OXByaXRlU3Ry")].Value);
@@ -45,7 +45,7 @@ namespace InterfaceClass
         public void OnOpenClicked()    //弹窗点击
         {
             ConfirmDialog dialog = new ConfirmDialog(true);
-            dialog.SetFour();
+            dialog.SetLargeFont();
             dialog.Settitle(StringDecoder.dax(""));
             dialog.SetopenOrDelete();
             GameObject panel = GameObject.Find(StringDecoder.dax(""));
@@ -79,8 +79,8 @@ namespace InterfaceClass
                 xmlDoc.XmlResolver = null;
                 TextAsset textAsset = (TextAsset)Resources.Load(StringDecoder.daw("NW1scy9EYXRhLw==") + ItemName, typeof(TextAsset));
                 xmlDoc.Load(new StringReader(textAsset.text));
-                XmlNode doccc = xmlDoc.SelectSingleNode(StringDecoder.daw("Lm9udGVudHM="));
-                GameManagerHelper.node = doccc.ChildNodes[NodeIndex];
+                XmlNode listNode = xmlDoc.SelectSingleNode(StringDecoder.daw("Lm9udGVudHM="));
+                GameManagerHelper.node = listNode.ChildNodes[NodeIndex];
             }
             SceneManager.LoadScene(SceneName);     //加载场景
         }
@@ -88,12 +88,12 @@ namespace InterfaceClass
         {
             get
             {
-                return StringDecoder.dau("1A==") + ItemName + StringDecoder.dau("1Q==") + Variant + StringDecoder.dau("");
+                return StringDecoder.dau("1A==") + ItemName + StringDecoder.dau("1Q==") + FileTime + StringDecoder.dau("");
             }
 
         }
         public string ItemName; //剧本文件名称
-        public string Variant;
+        public string FileTime;
         public string SceneName;   //加载场景名
         public Button OpenButton;
     }

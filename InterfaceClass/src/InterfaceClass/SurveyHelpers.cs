@@ -1,8 +1,5 @@
 using Algorithm;
-using DistancesSpace;
-using DuSystem;
 using InterfaceClass;
-using Bralavo.Duang;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -94,8 +91,7 @@ namespace InterfaceClass
 		}
 		public static string[] SplitSymbolGroups(string text)
 		{
-			int num = 2;
-			string[] array = new string[num];
+			string[] array = new string[2];
 			for (int i = 0; i < text.Length; i++)
 			{
 				int num2 = 0;
@@ -170,7 +166,7 @@ namespace InterfaceClass
 								field.keyboardType = TouchScreenKeyboardType.Default;
 								if (keyboardInputField != null)
 								{
-									keyboardInputField.y = KeyboardInputField.b.Standard;
+									keyboardInputField.y = KeyboardInputField.ContentType.Standard;
 								}
 							}
 							else
@@ -185,7 +181,7 @@ namespace InterfaceClass
 							field.keyboardType = TouchScreenKeyboardType.NumberPad;
 							if (keyboardInputField != null)
 							{
-								keyboardInputField.y = KeyboardInputField.b.PositiveIntegerNumber;
+								keyboardInputField.y = KeyboardInputField.ContentType.PositiveIntegerNumber;
 							}
 						}
 					}
@@ -195,7 +191,7 @@ namespace InterfaceClass
 						field.keyboardType = TouchScreenKeyboardType.NumberPad;
 						if (keyboardInputField != null)
 						{
-							keyboardInputField.y = KeyboardInputField.b.IntegerNumber;
+							keyboardInputField.y = KeyboardInputField.ContentType.IntegerNumber;
 						}
 					}
 				}
@@ -205,7 +201,7 @@ namespace InterfaceClass
 					field.keyboardType = TouchScreenKeyboardType.NumbersAndPunctuation;
 					if (keyboardInputField != null)
 					{
-						keyboardInputField.y = KeyboardInputField.b.PositiveDecimalNumber;
+						keyboardInputField.y = KeyboardInputField.ContentType.PositiveDecimalNumber;
 					}
 				}
 			}
@@ -215,7 +211,7 @@ namespace InterfaceClass
 				field.keyboardType = TouchScreenKeyboardType.NumbersAndPunctuation;
 				if (keyboardInputField != null)
 				{
-					keyboardInputField.y = KeyboardInputField.b.DecimalNumber;
+					keyboardInputField.y = KeyboardInputField.ContentType.DecimalNumber;
 				}
 			}
 		}
