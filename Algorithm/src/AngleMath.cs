@@ -291,11 +291,11 @@ namespace Algorithm
             return value;
         }
         /// <summary>
-        /// Planar distance from the x and y of the Coordinate.bwx result. No z component is used.
+        /// Planar distance from the x and y of the Coordinate.Subtract result. No z component is used.
         /// </summary>
         public static double DeltaLength(Coordinate from, Coordinate to)
         {
-            Coordinate delta = Coordinate.bwx(from, to);
+            Coordinate delta = Coordinate.Subtract(from, to);
             return Hypotenuse(delta.x, delta.y);
         }
         /// <summary>
@@ -771,7 +771,7 @@ namespace Algorithm
         }
         public static double PointDistance(Coordinate from, Coordinate to)
         {
-            Coordinate delta = Coordinate.bwx(from, to);
+            Coordinate delta = Coordinate.Subtract(from, to);
             return Hypotenuse(delta.x, delta.y);
         }
         /// <summary>

@@ -22,7 +22,7 @@ namespace Algorithm
         /// <summary>
         /// Sum a + b.
         /// </summary>
-        public static Coordinate bww(Coordinate a, Coordinate b)
+        public static Coordinate Add(Coordinate a, Coordinate b)
         {
             return new Coordinate(a.x + b.x, a.y + b.y);
         }
@@ -30,7 +30,7 @@ namespace Algorithm
         /// <summary>
         /// Difference a - b.
         /// </summary>
-        public static Coordinate bwx(Coordinate a, Coordinate b)
+        public static Coordinate Subtract(Coordinate a, Coordinate b)
         {
             return new Coordinate(a.x - b.x, a.y - b.y);
         }

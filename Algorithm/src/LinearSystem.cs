@@ -22,7 +22,7 @@ namespace Algorithm
         /// </summary>
         public void Solve(Matrix x)
         {
-            int n = a.btk();
+            int n = a.RowCount();
             double[,] m = new double[n, n + 1];
             for (int i = 0; i < n; i++)
             {

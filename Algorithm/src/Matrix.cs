@@ -28,7 +28,7 @@ namespace Algorithm
         /// <summary>
         /// Row count.
         /// </summary>
-        public int btk()
+        public int RowCount()
         {
             return elements.GetLength(0);
         }
@@ -36,7 +36,7 @@ namespace Algorithm
         /// <summary>
         /// Column count.
         /// </summary>
-        public int btj()
+        public int ColumnCount()
         {
             return elements.GetLength(1);
         }

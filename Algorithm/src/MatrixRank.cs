@@ -13,11 +13,11 @@ namespace Algorithm
         /// </summary>
         public static int RankOf(Matrix m)
         {
-            double[][] matrix = new double[m.btk()][];
-            for (int i = 0; i < m.btk(); i++)
+            double[][] matrix = new double[m.RowCount()][];
+            for (int i = 0; i < m.RowCount(); i++)
             {
-                matrix[i] = new double[m.btj()];
-                for (int j = 0; j < m.btj(); j++)
+                matrix[i] = new double[m.ColumnCount()];
+                for (int j = 0; j < m.ColumnCount(); j++)
                     matrix[i][j] = m[i, j];
             }
             return ComputeRankOfArray(matrix);
@@ -94,11 +94,11 @@ namespace Algorithm
 
         public static int ComputeRank(Matrix m)
         {
-            double[][] matrix = new double[m.btk()][];
-            for (int i = 0; i < m.btk(); i++)
+            double[][] matrix = new double[m.RowCount()][];
+            for (int i = 0; i < m.RowCount(); i++)
             {
-                matrix[i] = new double[m.btj()];
-                for (int j = 0; j < m.btj(); j++)
+                matrix[i] = new double[m.ColumnCount()];
+                for (int j = 0; j < m.ColumnCount(); j++)
                     matrix[i][j] = m[i, j];
             }
             return ComputeRankOfArray(matrix);

@@ -11,7 +11,7 @@ namespace Algorithm
             double cos = Math.Cos(angle);
             double sin = Math.Sin(angle);
             Coordinate rotated = new Coordinate(point.x * cos - point.y * sin, point.x * sin + point.y * cos);
-            return Coordinate.bww(origin, rotated);
+            return Coordinate.Add(origin, rotated);
         }
 
         public static Coordinate RotateBack(Coordinate origin, Coordinate point, double angle)
@@ -19,7 +19,7 @@ namespace Algorithm
             angle = AngleMath.DegreesToRadians(angle);
             double cos = Math.Cos(angle);
             double sin = Math.Sin(angle);
-            Coordinate offset = Coordinate.bwx(point, origin);
+            Coordinate offset = Coordinate.Subtract(point, origin);
             return new Coordinate(offset.x * cos + offset.y * sin, -sin * offset.x + cos * offset.y);
         }
 
@@ -27,7 +27,7 @@ namespace Algorithm
         {
             angle = AngleMath.DegreesToRadians(angle);
             Coordinate point = new Coordinate(distance * Math.Cos(angle), distance * Math.Sin(angle));
-            return Coordinate.bww(origin, point);
+            return Coordinate.Add(origin, point);
         }
 
 
@@ -36,14 +36,14 @@ namespace Algorithm
             angle = AngleMath.DegreesToRadians(angle);
             double cos = Math.Cos(angle);
             double sin = Math.Sin(angle);
-            return Coordinate.bww(origin, new Coordinate(point.x * cos - point.y * sin, point.x * sin + point.y * cos));
+            return Coordinate.Add(origin, new Coordinate(point.x * cos - point.y * sin, point.x * sin + point.y * cos));
         }
 
         public static Coordinate PolarOffset(Coordinate origin, double angle, double distance)
         {
             angle = AngleMath.DegreesToRadians(angle);
             Coordinate pointQ = new Coordinate(distance * Math.Cos(angle), distance * Math.Sin(angle));
-            return Coordinate.bww(origin, pointQ);
+            return Coordinate.Add(origin, pointQ);
         }
 
         public static double[] BearingAndDistance(Coordinate from, Coordinate to)
@@ -68,7 +68,7 @@ namespace Algorithm
             angle = AngleMath.DegreesToRadians(angle);
             double cos = Math.Cos(angle);
             double sin = Math.Sin(angle);
-            Coordinate offset = Coordinate.bwx(point, origin);
+            Coordinate offset = Coordinate.Subtract(point, origin);
             return new Coordinate(offset.x * cos + offset.y * sin, -sin * offset.x + cos * offset.y);
         }
 
