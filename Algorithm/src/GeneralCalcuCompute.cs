@@ -16,7 +16,7 @@ namespace Algorithm
         private double observeAllOperDistance;
         private double observeAllHorDistance;
 
-        public double Bd1ValueMsl = 1600.0;
+        public double MaxTotalDistanceRule = 1600.0;
         public double MaxSightLengthRule = 30.0;
         public double MinSightLengthRule = 4.0;
         public double VisAbsVisRule = 0.5;
@@ -27,7 +27,7 @@ namespace Algorithm
         public double RedBlackDiffRule = 0.3;
         public double HeightDiffRule = 0.4;
         public double limitvalue = 3.0;
-        public double PrecCorrectionSitevalue = 0.0;
+        public double PreCorrection = 0.0;
         private double segmentHeightSum = 0.0;
         private int segmentStationCount = 0;
         private double segmentDistance = 0.0;
@@ -92,7 +92,7 @@ namespace Algorithm
             LevelStation.Mode = 1;
             string[] strArr = inputLineStr.Split('/');
             string[] expersArr = strArr[0].Split('|');
-            double.TryParse(expersArr[0].Split('：')[1], out PrecCorrectionSitevalue);
+            double.TryParse(expersArr[0].Split('：')[1], out PreCorrection);
             Start = new LevelSegment(expersArr[1]);
             End = new LevelSegment(expersArr[2]);
             IsDoubleSetLevel = expersArr[3] == StringDecoder.DecryptWithKey160("a3J1ZQ==") ? true : false;
@@ -149,7 +149,7 @@ namespace Algorithm
 
         public override double getPreCorrection()
         {
-            return PrecCorrectionSitevalue;
+            return PreCorrection;
         }
 
         public override List<LevelStation> getStations()
@@ -570,7 +570,7 @@ namespace Algorithm
 
             strValue = calculateLimitf(observeAllHorDistance);
 
-            closureError = (observeAllOperDistance - End.Value + Start.Value) * 1000 + PrecCorrectionSitevalue;
+            closureError = (observeAllOperDistance - End.Value + Start.Value) * 1000 + PreCorrection;
 
             //计算闭合限差
             if (Type == 1)
@@ -614,13 +614,13 @@ namespace Algorithm
 
             // 输出距离总和
             strHardness = Resource1.false_gap_ + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey465("rm0=");
-            if (observeAllHorDistance <= Bd1ValueMsl)
+            if (observeAllHorDistance <= MaxTotalDistanceRule)
             {
-                strHardness += Resource1.less_ + AngleMath.FormatRounded(Bd1ValueMsl, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
+                strHardness += Resource1.less_ + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
             }
             else
             {
-                strHardness += StringDecoder.DecryptWithKey465("KryeW0xdPQ==") + AngleMath.FormatRounded(Bd1ValueMsl, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
+                strHardness += StringDecoder.DecryptWithKey465("KryeW0xdPQ==") + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
                 strHardness = ValueMath.WrapString(strHardness);
             }
             expectedResult_Fore.Add(strHardness);
@@ -647,15 +647,15 @@ namespace Algorithm
         {
             if (Type == 1)
             {
-                Bd1ValueMsl = 1600;
+                MaxTotalDistanceRule = 1600;
             }
             if (Landforms == 2)
             {
-                Bd1ValueMsl = 2000;
+                MaxTotalDistanceRule = 2000;
             }
             else
             {
-                Bd1ValueMsl = 1600;
+                MaxTotalDistanceRule = 1600;
             }
             if (IsDigitalLevel)
             {
@@ -683,7 +683,7 @@ namespace Algorithm
             RedBlackDiffRule = 0.3;
             HeightDiffRule = 0.4;
             VisMaxReadingRule = 2.8;
-            Bd1ValueMsl += AngleMath.Tolerance;
+            MaxTotalDistanceRule += AngleMath.Tolerance;
             MaxSightLengthRule += AngleMath.Tolerance;
             MinSightLengthRule -= AngleMath.Tolerance;
             VisAbsVisRule += AngleMath.Tolerance;
@@ -1253,7 +1253,7 @@ namespace Algorithm
                 builder.Append(StringDecoder.DecryptWithKey218("AlZNX0bvvJo="));
             else
                 builder.Append(StringDecoder.DecryptWithKey218("AlZNX2bvvJo="));
-            builder.Append(PrecCorrectionSitevalue.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
+            builder.Append(PreCorrection.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
             builder.Append(Start.Name + StringDecoder.DecryptWithKey218("ag==") + Start.Value.ToString() + StringDecoder.DecryptWithKey218("LQ==") + End.Name + StringDecoder.DecryptWithKey218("ag==") + End.Value.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
             builder.Append(IsDoubleSetLevel.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
             builder.Append(IsCheckAndAlert.ToString() + StringDecoder.DecryptWithKey218("LQ=="));

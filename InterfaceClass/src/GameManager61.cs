@@ -676,12 +676,12 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.setInputContent(StringDecoder.cdv("JARkubgI5YCN6K+R"), StringDecoder.cdv("6K+35YiG5Yir6L6T5YWl5YmN5ryU6K6h5aW955qE6K6+572u77yB77yI5aSH5rOo77ya5Y+q6IO96L6T5YWl5pWw5a2X77yM5LiN6IO96L6T5YWl5raJ5Y+354K55ZG977yJ"), StringDecoder.cdv("Om0="));
         dialog.show();
         InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
-        inputField.text = AngleMath.FormatRounded(level.PrecCorrectionSitevalue, 4, true);
+        inputField.text = AngleMath.FormatRounded(level.PreCorrection, 4, true);
         dialog.addConfirmListener(new UnityAction(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            level.PrecCorrectionSitevalue = value;
+            level.PreCorrection = value;
             CalculateAndShowResult();
         }));
     }
