@@ -122,7 +122,7 @@ namespace Tests
             string summary = "";
             var clues = new List<string>();
             Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref clues));
-            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref clues));
+            Assert.Equal(valid, calc.checkSingleStation(Digital(backSight, foreSight), ref summary, ref clues));
             GeneralCalcuCompute.LevelType = 1; LevelStation.IsDigital = false;
         }
 
@@ -139,7 +139,7 @@ namespace Tests
             string summary = "";
             var details = new List<string>();
             Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref details));
-            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref details));
+            Assert.Equal(valid, calc.checkSingleStation(Digital(backSight, foreSight), ref summary, ref details));
             LevelSurvey2.LevelType = 1; LevelStation.IsDigital = false;
         }
 

@@ -712,7 +712,7 @@ namespace Algorithm
         /// <param name="observationCumulativeResult"></param>
         /// <param name="observationClues"></param>
         /// <returns></returns>
-        public override bool checkStation2(LevelStation station, ref string observationCumulativeResult, ref List<string> observationClues)
+        public override bool checkSingleStation(LevelStation station, ref string observationCumulativeResult, ref List<string> observationClues)
         {
             bool ts = true;
             string observationClueStr = "";

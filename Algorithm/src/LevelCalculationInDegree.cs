@@ -114,7 +114,7 @@ namespace Algorithm
         /// <summary>
         /// 判断某站数据
         /// </summary>
-        public virtual bool checkStation2(LevelStation station, ref string output, ref List<string> outErrorIndex)
+        public virtual bool checkSingleStation(LevelStation station, ref string output, ref List<string> outErrorIndex)
         {
             return false;
         }

@@ -1021,7 +1021,7 @@ namespace Algorithm {
         /// <param name="alerts">警报信息</param>
         /// <param name="alert_datas">警报信息详细数据</param>
         /// <returns>是否满足要求</returns>
-        public override bool checkStation2(LevelStation station, ref string alerts, ref List<string> alert_datas) {
+        public override bool checkSingleStation(LevelStation station, ref string alerts, ref List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
             double d1 = 0, d2 = 0;

@@ -530,7 +530,7 @@ namespace Algorithm
         /// <summary>
         /// 单站平差，计算限差
         /// </summary>
-        public override bool checkStation2(LevelStation station, ref string summary, ref List<string> details)
+        public override bool checkSingleStation(LevelStation station, ref string summary, ref List<string> details)
         {
             bool passed = true;
             string message = "";

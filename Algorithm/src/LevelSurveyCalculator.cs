@@ -643,7 +643,7 @@ namespace Algorithm
             return result;
         }
 
-        public override bool checkStation2(LevelStation p0, ref string s, ref List<string> list)
+        public override bool checkSingleStation(LevelStation p0, ref string s, ref List<string> list)
         {
             bool result = true;
             string value = "";
@@ -1480,7 +1480,7 @@ namespace Algorithm
             return IsDigitalLevel;
         }
 
-        public virtual List<LevelStation> GetStationList3()
+        public virtual List<LevelStation> GetStations()
         {
             return this.Stations;
         }

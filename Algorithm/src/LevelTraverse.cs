@@ -385,7 +385,7 @@ namespace Algorithm
             return statusIsOkLimitMU;
         }
 
-        public override bool checkStation2(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
+        public override bool checkSingleStation(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
         {
             bool statusIsOkLimitMU = true;
 

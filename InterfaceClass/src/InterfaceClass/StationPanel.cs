@@ -583,7 +583,7 @@ namespace InterfaceClass
             string contentBuffer = "";
 
             valueBlockObj.recognizedValueBlock.Clear();
-            MenuItem.LevelCalculator.checkStation2(propertySource, ref contentBuffer, ref valueBlockObj.recognizedValueBlock);
+            MenuItem.LevelCalculator.checkSingleStation(propertySource, ref contentBuffer, ref valueBlockObj.recognizedValueBlock);
 
             string[] resultRenderBuffer = contentBuffer.Split(';');
             int wrapCount = resultRenderBuffer.Length / 2 + 1;
