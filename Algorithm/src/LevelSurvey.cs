@@ -1075,20 +1075,20 @@ namespace Algorithm {
 
                 double v_chav;
                 for (int i = 0; i <= station.Number - 2; i++) {
-                    LevelStation station2 = Stations[i];
+                    LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        station2.FirstOffset = AngleMath.AverageOfValues(station2.ForwardValues);
-                        station2.SecondOffset = AngleMath.AverageOfValues(station2.BackwardValues);
+                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
                     } else {
-                        station2.FirstOffset = System.Math.Abs(station2.FirstReading - station2.SecondReading);
-                        station2.SecondOffset = System.Math.Abs(station2.ThirdReading - station2.FourthReading);
+                        previous.FirstOffset = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double db2 = AngleMath.ScaleUpByDigits(ReadingUnit, station2.FirstOffset) / 10;
-                    double dc2 = AngleMath.ScaleUpByDigits(ReadingUnit, station2.SecondOffset) / 10;
+                    double db2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
+                    double dc2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
                     if (IsDigitalLevel) {
-                        db2 = AngleMath.ScaleDownByUnit(ReadingUnit, station2.FirstOffset);
-                        dc2 = AngleMath.ScaleDownByUnit(ReadingUnit, station2.SecondOffset);
+                        db2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
+                        dc2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
                     }
 
                     v_dd = db2 - dc2;
@@ -1492,16 +1492,16 @@ namespace Algorithm {
                         previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double dai = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
-                    double dbi = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
                     if (IsDigitalLevel) {
-                        dai = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        dbi = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
                     }
 
-                    double v_ddd = dai - dbi;
+                    double previousDifference = previousFirst - previousSecond;
 
-                    station.FirstCorrection += v_ddd;
+                    station.FirstCorrection += previousDifference;
                 }
                 double d_ddd = station.FirstCorrection;
                 if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
