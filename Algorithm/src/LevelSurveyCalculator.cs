@@ -226,12 +226,12 @@ namespace Algorithm
             }
         }
 
-        public override bool checkStation(LevelStation station, ref string vs, ref List<string> list)
+        public override bool checkStation(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
@@ -244,165 +244,165 @@ namespace Algorithm
                     station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
                     station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
                 }
-                num = Math.Max(num5, num6);// 距离前视后视较大的一个值
-                num3 = num5 + num6; // 距离和
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);// 距离前视后视较大的一个值
+                sightSum = firstSight + secondSight; // 距离和
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
-                }
-                else
-                {
-                    result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                station.StationHeight = num3;
-                double d2 = num5 - num6;
-                station.FirstAdjustment = d2;
-                if (Math.Abs(d2) <= this.SightDiffLimit)
-                {
-                    vs = vs + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                station.StationHeight = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.FirstAdjustment = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = d2;
+                    station.FirstCorrection = sightDifference;
                 }
                 else
                 {
-                    station.FirstCorrection = d2 + this.Stations[station.Number - 2].FirstCorrection;
+                    station.FirstCorrection = sightDifference + this.Stations[station.Number - 2].FirstCorrection;
                 }
-                double w = station.FirstCorrection;// 本站至今的视距差和
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.FirstCorrection;// 本站至今的视距差和
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
-                station.ThirdCorrection = num11;
-                if (Math.Abs(num11) <= this.ReadingDiffLimit)
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
-                station.FourthCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit) // 小于限差
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num13 += ForeRuleK;
+                    leftDifference += ForeRuleK;
                 }
                 else
                 {
-                    num13 += BackRuleK;
+                    leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num14 += BackRuleK;
+                    rightDifference += BackRuleK;
                 }
                 else
                 {
-                    num14 += ForeRuleK;
+                    rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             station.FirstTolerance = station.LeftValue - station.RightValue;
-            double k = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey250("");
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string prefix = StringDecoder.DecryptWithKey250("");
             station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                n += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey250("");
+                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey250("");
             }
-            double num16 = k - n;
-            station.FirstPrecision = num16;
-            if (Math.Abs(num16) <= this.SectionDiffLimit)
+            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            station.FirstPrecision = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                vs = vs + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                summary = summary + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
             }
             else
             {
                 result = false;
-                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("1207"));
-                value = text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207"));
+                value = prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(ValueMath.WrapString(value));
             }
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
@@ -435,12 +435,12 @@ namespace Algorithm
             return result;
         }
 
-        public virtual bool CheckStationAdjusted(LevelStation station, ref string vs, ref List<string> list)
+        public virtual bool CheckStationAdjusted(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
@@ -453,165 +453,165 @@ namespace Algorithm
                     station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
                     station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
                 }
-                num = Math.Max(num5, num6);
-                num3 = num5 + num6;
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
-                }
-                else
-                {
-                    result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                station.StationHeight = num3;
-                double num9 = num5 - num6;
-                station.FirstAdjustment = num9;
-                if (Math.Abs(num9) <= this.SightDiffLimit)
-                {
-                    vs = vs + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                station.StationHeight = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.FirstAdjustment = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = num9;
+                    station.FirstCorrection = sightDifference;
                 }
                 else
                 {
-                    station.FirstCorrection = num9 + this.Stations[station.Number - 2].FirstCorrection;
+                    station.FirstCorrection = sightDifference + this.Stations[station.Number - 2].FirstCorrection;
                 }
-                double w = station.FirstCorrection;
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.FirstCorrection;
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit)
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num14 += ForeRuleK;
+                    leftDifference += ForeRuleK;
                 }
                 else
                 {
-                    num14 += BackRuleK;
+                    leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num15 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num15 += BackRuleK;
+                    rightDifference += BackRuleK;
                 }
                 else
                 {
-                    num15 += ForeRuleK;
+                    rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = num15;
-                if (Math.Abs(num15) <= this.ReadingDiffLimit)
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             station.FirstTolerance = station.LeftValue - station.RightValue;
-            double num16 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey250("");
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string prefix = StringDecoder.DecryptWithKey250("");
             station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double num17 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                num17 += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey250("");
+                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey250("");
             }
-            double num18 = num16 - num17;
-            station.FirstPrecision = num18;
-            if (Math.Abs(num18) <= this.SectionDiffLimit)
+            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            station.FirstPrecision = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                vs = vs + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                summary = summary + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
             }
             else
             {
                 result = false;
-                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("1207"));
-                value = text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207"));
+                value = prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(ValueMath.WrapString(value));
             }
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
@@ -643,222 +643,222 @@ namespace Algorithm
             return result;
         }
 
-        public override bool checkSingleStation(LevelStation p0, ref string s, ref List<string> list)
+        public override bool checkSingleStation(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
                 {
-                    p0.FirstOffset = AngleMath.AverageOfValues(p0.ForwardValues);
-                    p0.SecondOffset = AngleMath.AverageOfValues(p0.BackwardValues);
+                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    p0.FirstOffset = Math.Abs(p0.FirstReading - p0.SecondReading);
-                    p0.SecondOffset = Math.Abs(p0.ThirdReading - p0.FourthReading);
+                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, p0.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, p0.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
                 }
-                num = Math.Max(num5, num6);// 距离前视后视较大的一个值
-                num3 = num5 + num6; // 距离和
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);// 距离前视后视较大的一个值
+                sightSum = firstSight + secondSight; // 距离和
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
-                }
-                else
-                {
-                    result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                p0.StationHeight = num3;
-                double d2 = num5 - num6;
-                p0.FirstAdjustment = d2;
-                if (Math.Abs(d2) <= this.SightDiffLimit)
-                {
-                    s = s + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                p0.FirstCorrection = d2;
-                for (int i = 0; i <= p0.Number - 2; i++)
+                station.StationHeight = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.FirstAdjustment = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
-                    LevelStation di = this.Stations[i];
+                    summary = summary + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                station.FirstCorrection = sightDifference;
+                for (int i = 0; i <= station.Number - 2; i++)
+                {
+                    LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        di.FirstOffset = AngleMath.AverageOfValues(di.ForwardValues);
-                        di.SecondOffset = AngleMath.AverageOfValues(di.BackwardValues);
+                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        di.FirstOffset = Math.Abs(di.FirstReading - di.SecondReading);
-                        di.SecondOffset = Math.Abs(di.ThirdReading - di.FourthReading);
+                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double num10 = AngleMath.ScaleUpByDigits(ReadingUnit, di.FirstOffset) / 10.0;
-                    double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, di.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        num10 = AngleMath.ScaleDownByUnit(ReadingUnit, di.FirstOffset);
-                        num11 = AngleMath.ScaleDownByUnit(ReadingUnit, di.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
                     }
-                    double value2 = num10 - num11;
-                    p0.FirstCorrection += value2;
+                    double previousDifference = previousFirst - previousSecond;
+                    station.FirstCorrection += previousDifference;
                 }
-                double w = p0.FirstCorrection;// 本站至今的视距差和
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.FirstCorrection;// 本站至今的视距差和
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.LeftValue - p0.LeftTotal); // 黑面高差
-                p0.ThirdCorrection = num11;
-                if (Math.Abs(num11) <= this.ReadingDiffLimit)
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.RightValue - p0.RightTotal); // 红面高差
-                p0.FourthCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit) // 小于限差
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.LeftValue - p0.LeftTotal);
-                if (AngleMath.IsEvenNumber(p0.Number))
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num13 += ForeRuleK;
+                    leftDifference += ForeRuleK;
                 }
                 else
                 {
-                    num13 += BackRuleK;
+                    leftDifference += BackRuleK;
                 }
-                p0.ThirdCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
-                }
-                else
-                {
-                    result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.RightValue - p0.RightTotal);
-                if (AngleMath.IsEvenNumber(p0.Number))
-                {
-                    num14 += BackRuleK;
-                }
-                else
-                {
-                    num14 += ForeRuleK;
-                }
-                p0.FourthCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
-                {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    rightDifference += BackRuleK;
+                }
+                else
+                {
+                    rightDifference += ForeRuleK;
+                }
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
-            p0.FirstTolerance = p0.LeftValue - p0.RightValue;
-            double k = AngleMath.ScaleUpByDigits(ReadingUnit, p0.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey105("");
-            p0.SecondTolerance = p0.LeftTotal - p0.RightTotal;
-            double n = AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondTolerance);
+            station.FirstTolerance = station.LeftValue - station.RightValue;
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string prefix = StringDecoder.DecryptWithKey105("");
+            station.SecondTolerance = station.LeftTotal - station.RightTotal;
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                n += Math.Pow(-1.0, (double)p0.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey105("");
+                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey105("");
             }
-            double num16 = k - n;
-            p0.FirstPrecision = num16;
-            if (Math.Abs(num16) <= this.SectionDiffLimit)
+            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            station.FirstPrecision = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                s = s + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                summary = summary + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
             }
             else
             {
                 result = false;
-                s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                value = text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                value = prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(ValueMath.WrapString(value));
             }
-            p0.SecondPrecision = (p0.FirstTolerance + p0.SecondTolerance) / 2.0;
+            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
             {
-                p0.SecondPrecision = (p0.FirstTolerance + p0.SecondTolerance + Math.Pow(-1.0, (double)p0.Number)
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
-            if (p0.Number == 1)
+            if (station.Number == 1)
             {
-                p0.Label = this.StartPoint.Name;
+                station.Label = this.StartPoint.Name;
             }
             else
             {
-                p0.Label = this.Stations[p0.Number - 2].Name;
+                station.Label = this.Stations[station.Number - 2].Name;
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
                 this.segmentStations++;
-                this.segmentDistance += p0.StationHeight / 1000.0;
-                if (p0.Multiplier == 2 || p0.Multiplier == 3)
+                this.segmentDistance += station.StationHeight / 1000.0;
+                if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
-                    LevelSegment item = new LevelSegment(p0.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
+                    LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
                     this.segmentHeightDiff = 0.0;
                     this.segmentStations = 0;
@@ -1241,12 +1241,12 @@ namespace Algorithm
         /// <param name="vs"></param>
         /// <param name="list"></param>
         /// <returns></returns>
-        public virtual bool CheckStationRecord(LevelStation station, ref string vs, ref List<string> list)
+        public virtual bool CheckStationRecord(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
@@ -1259,181 +1259,181 @@ namespace Algorithm
                     station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
                     station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
                 }
-                num = Math.Max(num5, num6);
-                num3 = num5 + num6;
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                station.StationHeight = num3;
-                double num9 = num5 - num6;
-                station.FirstAdjustment = num9;
-                if (Math.Abs(num9) <= this.SightDiffLimit)
+                station.StationHeight = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.FirstAdjustment = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                station.FirstCorrection = num9;
+                station.FirstCorrection = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
-                    LevelStation di = this.Stations[i];
+                    LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        di.FirstOffset = AngleMath.AverageOfValues(di.ForwardValues);
-                        di.SecondOffset = AngleMath.AverageOfValues(di.BackwardValues);
+                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        di.FirstOffset = Math.Abs(di.FirstReading - di.SecondReading);
-                        di.SecondOffset = Math.Abs(di.ThirdReading - di.FourthReading);
+                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double num10 = AngleMath.ScaleUpByDigits(ReadingUnit, di.FirstOffset) / 10.0;
-                    double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, di.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        num10 = AngleMath.ScaleDownByUnit(ReadingUnit, di.FirstOffset);
-                        num11 = AngleMath.ScaleDownByUnit(ReadingUnit, di.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
                     }
-                    double value2 = num10 - num11;
-                    station.FirstCorrection += value2;
+                    double previousDifference = previousFirst - previousSecond;
+                    station.FirstCorrection += previousDifference;
                 }
-                double w = station.FirstCorrection;
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.FirstCorrection;
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit)
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num14 += ForeRuleK;
+                    leftDifference += ForeRuleK;
                 }
                 else
                 {
-                    num14 += BackRuleK;
+                    leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                station.ThirdCorrection = leftDifference;
+                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num15 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num15 += BackRuleK;
+                    rightDifference += BackRuleK;
                 }
                 else
                 {
-                    num15 += ForeRuleK;
+                    rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = num15;
-                if (Math.Abs(num15) <= this.ReadingDiffLimit)
+                station.FourthCorrection = rightDifference;
+                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             station.FirstTolerance = station.LeftValue - station.RightValue;
-            double num16 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey105("");
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            string prefix = StringDecoder.DecryptWithKey105("");
             station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double num17 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                num17 += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey105("");
+                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey105("");
             }
-            double num18 = num16 - num17;
-            station.FirstPrecision = num18;
-            if (Math.Abs(num18) <= this.SectionDiffLimit)
+            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            station.FirstPrecision = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                vs = vs + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                summary = summary + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
             }
             else
             {
                 result = false;
-                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                value = text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                value = prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(ValueMath.WrapString(value));
             }
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
