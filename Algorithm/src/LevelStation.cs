@@ -129,15 +129,15 @@ namespace Algorithm
         /// <summary>
         /// 初始化一个数据
         /// </summary>
-        /// <param name="et">观测码</param>
+        /// <param name="name">观测码</param>
         /// <param name="sn">测站号</param>
         /// <param name="count">结果数</param>
-        public LevelStation(string et, int sn, int count = 1)
+        public LevelStation(string name, int sn, int count = 1)
         {
             // The repeat arrays are sized from the static settings at construction time; if
             // IsDigital or DigitalRepeatTimes changes later, call ResizeRepeatData before
             // serializing.
-            this.Name = et;
+            this.Name = name;
             this.Number = sn;
             this.Multiplier = count;
             // In non-digital mode the arrays stay null, and any digital-mode serialization of such
@@ -165,51 +165,51 @@ namespace Algorithm
         {
             // The field positions match the parsing constructor: four reading slots, two slots at
             // 4 and 5, the sight values at 6 to 9, then the multiplier and the name at 11.
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
                 // Digital mode leaves the four reading slots empty, so a reparse in non-digital
                 // mode reads zeros there.
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     // Repeat values in one slot are joined by an inner separator, and the last one
                     // closes the slot; for two repeats: value0, inner separator, value1, field
                     // separator.
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
             }
             else
             {
-                bv.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
                 // These two empty slots keep later fields at their positions; the parser reads
                 // them as offsets, which become zero.
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
-            bv.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
-            return bv.ToString();
+            builder.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
+            return builder.ToString();
         }
 
         /// <summary>
@@ -298,56 +298,56 @@ namespace Algorithm
         /// </summary>
         public string SerializeDetailed()
         {
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
                 // Digital mode here uses the arrays' actual lengths rather than
                 // DigitalRepeatTimes, so arrays that were not resized still print completely.
                 for (int i = 0; i < ForwardValues.Length; i++)
                 {
-                    bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
                 for (int i = 0; i < BackwardValues.Length; i++)
                 {
-                    bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
             }
             else
             {
-                bv.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
             }
             // The offsets are printed to 3 decimals and the sign-formatted fields to 1, 2 or 4
             // decimals, so the detailed text is not meant to be reparsed exactly.
-            bv.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
             // In the simplified layout, two empty fields keep the column count the same, so later
             // columns stay aligned.
             if (IsSimplified)
             {
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
             }
             else
             {
-                bv.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
 
-            bv.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
-            return bv.ToString();
+            builder.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
+            return builder.ToString();
         }
 
 
@@ -356,15 +356,15 @@ namespace Algorithm
         /// 指定测站号、读数
         /// </summary>
         /// <param name="sn"></param>
-        /// <param name="vs"></param>
-        public LevelStation(int sn, string vs)
+        /// <param name="record"></param>
+        public LevelStation(int sn, string record)
         {
             Number = sn;
 
             // The text must hold at least 12 fields; fewer throws IndexOutOfRangeException.
             // Numbers that fail to parse become 0, and a multiplier that fails to parse becomes 0,
             // not 1.
-            var vbs = vs.Split('|');
+            var fields = record.Split('|');
 
 
             if (IsDigital)
@@ -372,9 +372,9 @@ namespace Algorithm
                 ForwardValues = new double[DigitalRepeatTimes];
                 // Each repeat slot must hold at least DigitalRepeatTimes parts split on ';', or
                 // indexing throws.
-                var forwardParts = vbs[4].Split(';');
+                var forwardParts = fields[4].Split(';');
                 BackwardValues = new double[DigitalRepeatTimes];
-                var backwardParts = vbs[5].Split(';');
+                var backwardParts = fields[5].Split(';');
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     double.TryParse(forwardParts[i], out ForwardValues[i]);
@@ -383,22 +383,22 @@ namespace Algorithm
             }
             else
             {
-                double.TryParse(vbs[0], out FirstReading);
-                double.TryParse(vbs[1], out SecondReading);
-                double.TryParse(vbs[2], out ThirdReading);
-                double.TryParse(vbs[3], out FourthReading);
+                double.TryParse(fields[0], out FirstReading);
+                double.TryParse(fields[1], out SecondReading);
+                double.TryParse(fields[2], out ThirdReading);
+                double.TryParse(fields[3], out FourthReading);
 
-                double.TryParse(vbs[4], out FirstOffset);
-                double.TryParse(vbs[5], out SecondOffset);
+                double.TryParse(fields[4], out FirstOffset);
+                double.TryParse(fields[5], out SecondOffset);
             }
-            double.TryParse(vbs[6], out LeftValue);
-            double.TryParse(vbs[7], out RightValue);
-            double.TryParse(vbs[8], out LeftTotal);
-            double.TryParse(vbs[9], out RightTotal);
-            int.TryParse(vbs[10], out Multiplier);
+            double.TryParse(fields[6], out LeftValue);
+            double.TryParse(fields[7], out RightValue);
+            double.TryParse(fields[8], out LeftTotal);
+            double.TryParse(fields[9], out RightTotal);
+            int.TryParse(fields[10], out Multiplier);
             // The name is taken as it stands, untrimmed, so any closing text written after it by
             // serialization stays part of it.
-            Name = vbs[11];
+            Name = fields[11];
         }
 
         /// <summary>
@@ -431,44 +431,44 @@ namespace Algorithm
         /// </summary>
         public string SerializeCompact()
         {
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
             }
             else
             {
-                bv.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
-            bv.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
-            return bv.ToString();
+            builder.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
+            return builder.ToString();
         }
 
         /// <summary>
@@ -476,50 +476,50 @@ namespace Algorithm
         /// </summary>
         public string SerializeFull()
         {
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
                 for (int i = 0; i < ForwardValues.Length; i++)
                 {
-                    bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
                 for (int i = 0; i < BackwardValues.Length; i++)
                 {
-                    bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
             }
             else
             {
-                bv.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            bv.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
             if (IsSimplified)
             {
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
             }
             else
             {
-                bv.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
 
-            bv.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
-            return bv.ToString();
+            builder.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
+            return builder.ToString();
         }
 
         /// <summary>
