@@ -876,8 +876,8 @@ namespace Algorithm
         {
             this.ResetResults(); // 计算结果初始化
             this.setInitialParas();
-            string value;
-            string s2;
+            string limitFormula;
+            string distanceLine;
             if (this.AllStationsFlagFree())
             {
                 for (int i = 0; i < this.StationCount; i++)
@@ -905,7 +905,7 @@ namespace Algorithm
                 this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision); // 单站高差和累加
                 this.sumDistance += this.Stations[i].StationHeight / 1000.0;
             }
-            value = this.calculateLimitf(this.sumDistance);
+            limitFormula = this.calculateLimitf(this.sumDistance);
             this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
             if (Type == 1)
             {
@@ -918,17 +918,17 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
             else
             {
@@ -941,29 +941,29 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
-            s2 = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
+            distanceLine = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
             if (this.sumDistance <= this.ClosureLimit)
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
             }
             else
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
-                s2 = ValueMath.WrapString(s2);
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = ValueMath.WrapString(distanceLine);
             }
-            summary.Add(s2);
+            summary.Add(distanceLine);
             for (int i = 1; i < this.SegmentPoints.Count; i++)
             {
                 if (IsStationNumsAdjust)
@@ -985,8 +985,8 @@ namespace Algorithm
         {
             this.ResetResults();
             this.setInitialParas();
-            string value;
-            string s2;
+            string limitFormula;
+            string distanceLine;
             if (this.AllStationsFlagFree())
             {
                 for (int i = 0; i < this.StationCount; i++)
@@ -1014,7 +1014,7 @@ namespace Algorithm
                 this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision);
                 this.sumDistance += this.Stations[i].StationHeight / 1000.0;
             }
-            value = this.calculateLimitf(this.sumDistance);
+            limitFormula = this.calculateLimitf(this.sumDistance);
             this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
             if (Type == 1)
             {
@@ -1027,17 +1027,17 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
             else
             {
@@ -1050,29 +1050,29 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
-            s2 = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
+            distanceLine = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
             if (this.sumDistance <= this.ClosureLimit)
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
             }
             else
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
-                s2 = ValueMath.WrapString(s2);
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = ValueMath.WrapString(distanceLine);
             }
-            summary.Add(s2);
+            summary.Add(distanceLine);
             for (int i = 1; i < this.SegmentPoints.Count; i++)
             {
                 if (IsStationNumsAdjust)
@@ -1149,36 +1149,36 @@ namespace Algorithm
         public virtual string BuildStationText(int index, out float fontSize)
         {
             string text = StringDecoder.DecryptWithKey12("dHNpemU9MTU+") + this.Stations[index - 1].ToString() + StringDecoder.DecryptWithKey12("dC9zaXplPgo=");
-            string text2 = "";
-            string text3 = "";
+            string fromName = "";
+            string toName = "";
             if (index == 1)
             {
-                text2 = this.StartPoint.Name;
-                text3 = this.Stations[index - 1].Name;
+                fromName = this.StartPoint.Name;
+                toName = this.Stations[index - 1].Name;
             }
             else if (index == this.StationCount)
             {
-                text2 = this.Stations[index - 2].Name;
-                text3 = this.EndPoint.Name;
+                fromName = this.Stations[index - 2].Name;
+                toName = this.EndPoint.Name;
             }
             else
             {
-                text2 = this.Stations[index - 2].Name;
-                text3 = this.Stations[index - 1].Name;
+                fromName = this.Stations[index - 2].Name;
+                toName = this.Stations[index - 1].Name;
             }
-            if (text2.Length + text3.Length <= 6)
+            if (fromName.Length + toName.Length <= 6)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaS") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaS") + toName;
                 fontSize = 1.5f;
             }
-            else if (text2.Length + text3.Length <= 10)
+            else if (fromName.Length + toName.Length <= 10)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaSCg==") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaSCg==") + toName;
                 fontSize = 1f;
             }
             else
             {
-                text += text2 + StringDecoder.DecryptWithKey12("QuKGkgo=") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("QuKGkgo=") + toName;
                 fontSize = 1f;
             }
             return text;
@@ -1637,69 +1637,69 @@ namespace Algorithm
 
         public override string[] ConsoleDetailedAdjustmentTable()
         {
-            double num = 0.0;
-            string[] array = new string[this.SegmentCount + 1];
-            array[0] = SegmentPoints[0].Name + StringDecoder.DecryptWithKey286("ezs=") + StartPoint.Value.ToString();
+            double correctionSum = 0.0;
+            string[] lines = new string[this.SegmentCount + 1];
+            lines[0] = SegmentPoints[0].Name + StringDecoder.DecryptWithKey286("ezs=") + StartPoint.Value.ToString();
             for (int i = 1; i < this.SegmentCount; i++)
             {
-                array[i] = SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] = SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
                 if (i == this.SegmentCount - 1)
                 {
-                    array[i] += EndPoint.Value.ToString();
+                    lines[i] += EndPoint.Value.ToString();
                 }
                 else
                 {
-                    array[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
+                    lines[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
                 }
-                num += SegmentPoints[i].Tolerance;
+                correctionSum += SegmentPoints[i].Tolerance;
             }
 
-            array[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==")
+            lines[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==")
                 + AngleMath.FormatRounded(sumDistance, 2, false) + StringDecoder.DecryptWithKey286("3g==")
                 + AngleMath.FormatRounded(sumHeightDiff * 1000.0, 1, false) + StringDecoder.DecryptWithKey286("3g==")
                 + AngleMath.FormatRounded(-ClosureError, 1, false) + StringDecoder.DecryptWithKey286("3g==")
-                + AngleMath.FormatRounded(num, 1, true) + StringDecoder.DecryptWithKey286("3g==");
-            return array;
+                + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey286("3g==");
+            return lines;
         }
 
         public override string getStationStr(int index, out float fontSize)
         {
             string text = StringDecoder.DecryptWithKey12("dHNpemU9MTU+") + Stations[index - 1].ToString() + StringDecoder.DecryptWithKey12("dC9zaXplPgo=");
-            string text2 = "";
-            string text3 = "";
+            string fromName = "";
+            string toName = "";
             if (index == 1)
             {
-                text2 = StartPoint.Name;
-                text3 = Stations[index - 1].Name;
+                fromName = StartPoint.Name;
+                toName = Stations[index - 1].Name;
             }
             else if (index == StationCount)
             {
-                text2 = Stations[index - 2].Name;
-                text3 = EndPoint.Name;
+                fromName = Stations[index - 2].Name;
+                toName = EndPoint.Name;
             }
             else
             {
-                text2 = Stations[index - 2].Name;
-                text3 = Stations[index - 1].Name;
+                fromName = Stations[index - 2].Name;
+                toName = Stations[index - 1].Name;
             }
-            if (text2.Length + text3.Length <= 6)
+            if (fromName.Length + toName.Length <= 6)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaS") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaS") + toName;
                 fontSize = 1.5f;
                 return text;
             }
-            if (text2.Length + text3.Length <= 10)
+            if (fromName.Length + toName.Length <= 10)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaSCg==") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaSCg==") + toName;
                 fontSize = 1f;
                 return text;
             }
-            text += text2 + StringDecoder.DecryptWithKey12("QuKGkgo=") + text3;
+            text += fromName + StringDecoder.DecryptWithKey12("QuKGkgo=") + toName;
             fontSize = 1f;
             return text;
         }
@@ -1731,12 +1731,11 @@ namespace Algorithm
             {
                 this.ClosureLimit *= 1.5;
             }
-            int num = LevelType;
-            if (num == 1 || num == 2)
+            if (LevelType == 1 || LevelType == 2)
             {
                 this.MaxSightLimit = 75.0;
             }
-            else if (num == 3 || num == 4)
+            else if (LevelType == 3 || LevelType == 4)
             {
                 this.MaxSightLimit = 100.0;
             }
@@ -1823,15 +1822,13 @@ namespace Algorithm
             {
                 this.ClosureLimit *= 1.5;
             }
-            int num = LevelType;
-            int num2 = num;
-            if (num2 != 1)
+            if (LevelType != 1)
             {
-                if (num2 != 2)
+                if (LevelType != 2)
                 {
-                    if (num2 != 3)
+                    if (LevelType != 3)
                     {
-                        if (num2 == 4)
+                        if (LevelType == 4)
                         {
                             this.MaxSightLimit = 100.0;
                         }
