@@ -50,7 +50,7 @@ namespace Algorithm
         /// <summary>
         /// 路线长度限值
         /// </summary>
-        public double ClosureLimit = 150.0;
+        public double RouteLengthLimit = 150.0;
         /// <summary>
         /// 距离限值
         /// </summary>
@@ -954,13 +954,13 @@ namespace Algorithm
                 summary.Add(misclosureLine);
             }
             distanceLine = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
-            if (this.sumDistance <= this.ClosureLimit)
+            if (this.sumDistance <= this.RouteLengthLimit)
             {
-                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
             }
             else
             {
-                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
                 distanceLine = ValueMath.WrapString(distanceLine);
             }
             summary.Add(distanceLine);
@@ -1063,13 +1063,13 @@ namespace Algorithm
                 summary.Add(misclosureLine);
             }
             distanceLine = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
-            if (this.sumDistance <= this.ClosureLimit)
+            if (this.sumDistance <= this.RouteLengthLimit)
             {
-                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
             }
             else
             {
-                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
                 distanceLine = ValueMath.WrapString(distanceLine);
             }
             summary.Add(distanceLine);
@@ -1721,15 +1721,15 @@ namespace Algorithm
         {
             if (Type == 1)
             {
-                this.ClosureLimit = 200.0;
+                this.RouteLengthLimit = 200.0;
             }
             else
             {
-                this.ClosureLimit = 150.0;
+                this.RouteLengthLimit = 150.0;
             }
             if (Landforms == 2)
             {
-                this.ClosureLimit *= 1.5;
+                this.RouteLengthLimit *= 1.5;
             }
             if (LevelType == 1 || LevelType == 2)
             {
@@ -1751,7 +1751,7 @@ namespace Algorithm
             }
             this.SightDiffLimit = 2.0;
             this.CumulativeDiffLimit = 5.0;
-            this.ClosureLimit += AngleMath.Tolerance;
+            this.RouteLengthLimit += AngleMath.Tolerance;
             this.MaxSightLimit += AngleMath.Tolerance;
             this.SightDiffLimit += AngleMath.Tolerance;
             this.CumulativeDiffLimit += AngleMath.Tolerance;
@@ -1812,15 +1812,15 @@ namespace Algorithm
         {
             if (Type == 1)
             {
-                this.ClosureLimit = 200.0;
+                this.RouteLengthLimit = 200.0;
             }
             else
             {
-                this.ClosureLimit = 150.0;
+                this.RouteLengthLimit = 150.0;
             }
             if (Landforms == 2)
             {
-                this.ClosureLimit *= 1.5;
+                this.RouteLengthLimit *= 1.5;
             }
             if (LevelType != 1)
             {
@@ -1859,7 +1859,7 @@ namespace Algorithm
             }
             this.SightDiffLimit = 2.0;
             this.CumulativeDiffLimit = 5.0;
-            this.ClosureLimit += AngleMath.Tolerance;
+            this.RouteLengthLimit += AngleMath.Tolerance;
             this.MaxSightLimit += AngleMath.Tolerance;
             this.SightDiffLimit += AngleMath.Tolerance;
             this.CumulativeDiffLimit += AngleMath.Tolerance;
