@@ -1743,14 +1743,14 @@ namespace Algorithm {
             }
 
             List<LevelStation> newStations = new List<LevelStation>();
-            int num = this.StationCount / 2;
-            for (int i = 0; i < num; i++) {
+            int pairCount = this.StationCount / 2;
+            for (int i = 0; i < pairCount; i++) {
                 newStations.Add(Stations[i * 2]);
                 Stations[i * 2].Index = newStations.Count;
                 if (i != 0)
                     Stations[i * 2].Label = Stations[i * 2 - 2].Name;
             }
-            for (int i = num; i > 0; i--) {
+            for (int i = pairCount; i > 0; i--) {
                 newStations.Add(Stations[i * 2 - 1]);
                 Stations[i * 2 - 1].Index = newStations.Count;
                 Stations[i * 2 - 1].Label = Stations[i * 2 - 1].Name;
@@ -1804,14 +1804,14 @@ namespace Algorithm {
                 result.Add(s);
             }
 
-            string s2 = "" + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey334("O20=");
+            string distanceLine = "" + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey334("O20=");
             if (totalDistance <= TotalDistanceLimit) {
-                s2 += StringDecoder.DecryptWithKey334("somkW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
+                distanceLine += StringDecoder.DecryptWithKey334("somkW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
             } else {
-                s2 += StringDecoder.DecryptWithKey334("v7yeW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
-                s2 = ValueMath.WrapString(s2);
+                distanceLine += StringDecoder.DecryptWithKey334("v7yeW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
+                distanceLine = ValueMath.WrapString(distanceLine);
             }
-            result.Add(s2);
+            result.Add(distanceLine);
 
             for (int i = 1; i < Sections.Count; i++) {
                 LevelSegment tableItem = Sections[i];

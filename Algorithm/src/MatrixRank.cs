@@ -111,19 +111,19 @@ namespace Algorithm
         private static int CountNonZeroRows(double[][] matrix)
         {
             int end = -1;
-            bool flag = true;
+            bool allZero = true;
             for (int i = 0; i < matrix.Length; i++)
             {
-                flag = true;
+                allZero = true;
                 for (int j = 0; j < matrix[0].Length; j++)
                 {
                     if (matrix[i][j] != 0)
                     {
-                        flag = false;
+                        allZero = false;
                         break;
                     }
                 }
-                if (flag)
+                if (allZero)
                 {
                     end = i;
                     break;

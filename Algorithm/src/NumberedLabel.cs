@@ -25,22 +25,22 @@ namespace Algorithm
             label = label.Replace(StringDecoder.DecryptWithKey447("nLem"), StringDecoder.DecryptWithKey447("s1VDYA=="));
             string text = "";
             int start = 0;
-            bool flag = false;
+            bool foundDigit = false;
             // Only the first digit run counts. The loop stops at the first non-digit after it, so
             // "A1B2" gives Prefix "A", Number 1 and Suffix "B2".
             for (int i = 0; i < label.Length; i++)
             {
-                int num = (int)label[i];
-                if (num > 47 && num < 58)
+                int code = (int)label[i];
+                if (code > 47 && code < 58)
                 {
                     text += label[i];
-                    if (!flag)
+                    if (!foundDigit)
                     {
                         start = i;
-                        flag = true;
+                        foundDigit = true;
                     }
                 }
-                else if (flag)
+                else if (foundDigit)
                 {
                     break;
                 }
@@ -69,8 +69,8 @@ namespace Algorithm
             bool havefind = false;
             for (int i = 0; i < s.Length; i++)
             {
-                int o = (int)s[i];
-                if (o > 47 && o < 58)
+                int code = (int)s[i];
+                if (code > 47 && code < 58)
                 {
                     number += s[i];
                     if (havefind == false)
