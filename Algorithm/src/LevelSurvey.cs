@@ -913,12 +913,12 @@ namespace Algorithm {
             double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += (double)System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += (double)System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += (double)System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";

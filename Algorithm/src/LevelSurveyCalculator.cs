@@ -387,7 +387,7 @@ namespace Algorithm
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey250("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
@@ -407,7 +407,7 @@ namespace Algorithm
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number)
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
@@ -596,7 +596,7 @@ namespace Algorithm
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey250("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
@@ -616,7 +616,7 @@ namespace Algorithm
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
             {
@@ -820,7 +820,7 @@ namespace Algorithm
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey105("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
@@ -840,7 +840,7 @@ namespace Algorithm
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number)
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
@@ -1418,7 +1418,7 @@ namespace Algorithm
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
+                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey105("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
@@ -1438,7 +1438,7 @@ namespace Algorithm
             station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
             {

@@ -30,7 +30,7 @@ namespace Algorithm
             // "A1B2" gives Prefix "A", Number 1 and Suffix "B2".
             for (int i = 0; i < label.Length; i++)
             {
-                int code = (int)label[i];
+                int code = label[i];
                 if (code > 47 && code < 58)
                 {
                     text += label[i];
@@ -69,7 +69,7 @@ namespace Algorithm
             bool havefind = false;
             for (int i = 0; i < s.Length; i++)
             {
-                int code = (int)s[i];
+                int code = s[i];
                 if (code > 47 && code < 58)
                 {
                     number += s[i];
