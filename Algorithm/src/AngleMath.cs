@@ -126,7 +126,7 @@ namespace Algorithm
         }
         public static double DegreesToRadians(double degree)
         {
-            return degree * 3.141592653589793 / 180d;
+            return degree * System.Math.PI / 180d;
         }
         /// <summary>
         /// The comparison is strict, so a value exactly equal to Tolerance does not count as zero.
@@ -404,7 +404,7 @@ namespace Algorithm
         }
         public static double RadiansToDegrees(double radians)
         {
-            return (radians * 180d) / 3.141592653589793;
+            return (radians * 180d) / System.Math.PI;
         }
         public static string FormatRadiansValue(double degree, bool plain = false)
         {
@@ -742,7 +742,7 @@ namespace Algorithm
         }
         public static double DegToRad(double degree)
         {
-            return (degree * 3.141592653589793) / 180d;
+            return (degree * System.Math.PI) / 180d;
         }
         public static bool IsNearlyEqualAlt(double first, double second)
         {
@@ -942,7 +942,7 @@ namespace Algorithm
         }
         public static double RadToDeg(double radians)
         {
-            return (radians * 180d) / 3.141592653589793;
+            return (radians * 180d) / System.Math.PI;
         }
         public static string FormatSignedPlain(double value)
         {
