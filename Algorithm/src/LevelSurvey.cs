@@ -207,9 +207,9 @@ namespace Algorithm {
             return this.Stations;
         }
 
-        public override void modifyEndPtNumber(string v) {
-            Stations[this.StationCount - 1].Name = v;
-            Stations[this.StationCount - 2].Name = v;
+        public override void modifyEndPtNumber(string name) {
+            Stations[this.StationCount - 1].Name = name;
+            Stations[this.StationCount - 2].Name = name;
         }
 
         private void ResetAccumulators() {
@@ -515,9 +515,9 @@ namespace Algorithm {
             return isOk;
         }
 
-        public virtual void SetEndStationNumber(string v) {
-            Stations[this.StationCount - 1].Name = v;
-            Stations[this.StationCount - 2].Name = v;
+        public virtual void SetEndStationNumber(string name) {
+            Stations[this.StationCount - 1].Name = name;
+            Stations[this.StationCount - 2].Name = name;
         }
 
         public bool HasNoBackSightStations() {
@@ -591,11 +591,11 @@ namespace Algorithm {
             return strings;
         }
 
-        public override string calculateLimitf(double v) {
+        public override string calculateLimitf(double distance) {
             string strFormula = "";
             if (Type == 1) {
                 strFormula = StringDecoder.DecryptWithKey201("qLExNOKImkw=");
-                ToleranceLimit = 14 * System.Math.Sqrt(v);
+                ToleranceLimit = 14 * System.Math.Sqrt(distance);
             }
             ToleranceLimit += AngleMath.Tolerance;
             return strFormula;
@@ -638,7 +638,7 @@ namespace Algorithm {
         }
 
         public virtual string[] BuildAdjustmentTable() {
-            double c7 = 0;
+            double correctionSum = 0;
             string[] result = new string[this.SectionCount + 1];
             result[0] = Sections[0].Name + StringDecoder.DecryptWithKey273("fTs7Ozs7") + StartPoint.Value.ToString();
             for (int i = 1; i < this.SectionCount; i++) {
@@ -652,9 +652,9 @@ namespace Algorithm {
                     result[i] += EndPoint.Value.ToString();
                 else
                     result[i] += AngleMath.FormatRounded(Sections[i].Value, 3, false);
-                c7 += Sections[i].Tolerance;
+                correctionSum += Sections[i].Tolerance;
             }
-            result[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(c7, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
+            result[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
             return result;
         }
 
@@ -1073,7 +1073,7 @@ namespace Algorithm {
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
                 station.FirstCorrection = v_dd;
 
-                double v_chav;
+                double d_ddd;
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
@@ -1095,15 +1095,15 @@ namespace Algorithm {
                     station.FirstCorrection += v_dd;
                 }
 
-                v_chav = station.FirstCorrection;
-                if (System.Math.Abs(v_chav) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(v_chav, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_chav, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                d_ddd = station.FirstCorrection;
+                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(v_chav, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_chav, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
@@ -1338,9 +1338,9 @@ namespace Algorithm {
             return strings;
         }
 
-        public virtual void RemoveStationPair(int v) {
-            Stations.RemoveRange(v - 1, 2);
-            for (int i = v - 1; i < this.StationCount; i++) {
+        public virtual void RemoveStationPair(int stationNumber) {
+            Stations.RemoveRange(stationNumber - 1, 2);
+            for (int i = stationNumber - 1; i < this.StationCount; i++) {
                 Stations[i].Number -= 2;
             }
         }
@@ -1927,7 +1927,7 @@ namespace Algorithm {
             }
         }
 
-        public override string getStationStr(int sid, out float yh) {
+        public override string getStationStr(int sid, out float lineHeight) {
             string str = StringDecoder.DecryptWithKey120("BXNpemU9MTU+") + Stations[sid - 1].ToString() + StringDecoder.DecryptWithKey120("BS9zaXplPgo=");
             string str1 = "", str2 = "";
             if (sid == 1 || sid == 2) {
@@ -1940,13 +1940,13 @@ namespace Algorithm {
 
             if (str1.Length + str2.Length <= 6) {
                 str = str + str1 + StringDecoder.DecryptWithKey120("24aS") + str2;
-                yh = 1.5f;
+                lineHeight = 1.5f;
             } else if (str1.Length + str2.Length <= 10) {
                 str = str + str1 + "<BR>" + str2;
-                yh = 1f;
+                lineHeight = 1f;
             } else {
                 str = str + str1 + StringDecoder.DecryptWithKey120("M+KGkgo=") + str2;
-                yh = 1f;
+                lineHeight = 1f;
             }
             return str;
         }
