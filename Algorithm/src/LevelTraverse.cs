@@ -157,11 +157,11 @@ namespace Algorithm
 
         public override bool checkStation(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
         {
-            bool statusIsOkLimitMU = true;
+            bool statusIsOk = true;
 
             string appendStr = "";
 
-            double L_ = 0, L0_ = 0;
+            double maxSight = 0, sightSum = 0;
             double leftHeight;
             string prefixStr;
             double rightHeight, heightDiff;
@@ -179,72 +179,72 @@ namespace Algorithm
                     station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double s = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
 
                 // 数字水准仪计算时用
                 if (IsDigitalMode)
                 {
-                    n = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    s = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
                 }
 
-                L_ = Math.Max(n, s);
-                L0_ = n + s;
-                if (L_ <= SideDistanceLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= SideDistanceLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey253("yTs=");
-                    calculationProcess.Add("视距=" + AngleMath.FormatRoundedDigits(L_, 1) + "m(≤" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs="));
+                    outStrs += StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey253("yTs=");
+                    calculationProcess.Add("视距=" + AngleMath.FormatRoundedDigits(maxSight, 1) + "m(≤" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs="));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey253("yTs="));
-                    appendStr = "视距=" + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey253("yTs="));
+                    appendStr = "视距=" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                station.StationHeight = L0_;
+                station.StationHeight = sightSum;
 
                 // 前后视距差 
-                double L_Diff = n - s;
-                station.FirstAdjustment = L_Diff;
+                double sightDifference = firstSight - secondSight;
+                station.FirstAdjustment = sightDifference;
 
-                if (Math.Abs(L_Diff) <= BackFrontDiffLimit)
+                if (Math.Abs(sightDifference) <= BackFrontDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey253("yTs=");
-                    calculationProcess.Add("前后视距差=" + AngleMath.FormatRoundedDigits(L_Diff, 1) + "mm(≤" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
+                    outStrs += StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey253("yTs=");
+                    calculationProcess.Add("前后视距差=" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "mm(≤" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey253("yTs="));
-                    appendStr = "前后视距差=" + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey253("yTs="));
+                    appendStr = "前后视距差=" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
                 // 前后视距累积差
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = L_Diff;
+                    station.FirstCorrection = sightDifference;
                 }
                 else // 上一站的要累积
                 {
-                    station.FirstCorrection = L_Diff + Stations[station.Number - 2].FirstCorrection;
+                    station.FirstCorrection = sightDifference + Stations[station.Number - 2].FirstCorrection;
                 }
-                double L00_Diff = station.FirstCorrection;
-                if (Math.Abs(L00_Diff) <= CumulativeDiffLimit)
+                double cumulativeDifference = station.FirstCorrection;
+                if (Math.Abs(cumulativeDifference) <= CumulativeDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey253("yTs=");
-                    calculationProcess.Add("前后视距累积差=" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + "mm(≤" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
+                    outStrs += StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("yTs=");
+                    calculationProcess.Add("前后视距累积差=" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + "mm(≤" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey253("yTs="));
-                    appendStr = "前后视距累积差=" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("yTs="));
+                    appendStr = "前后视距累积差=" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
@@ -261,7 +261,7 @@ namespace Algorithm
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07"));
                     appendStr = "第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -277,7 +277,7 @@ namespace Algorithm
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNID0g") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07"));
                     appendStr = "第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -299,7 +299,7 @@ namespace Algorithm
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07"));
                     appendStr = "" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(h1, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -319,7 +319,7 @@ namespace Algorithm
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07"));
                     appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -346,7 +346,7 @@ namespace Algorithm
             else
             {
                 // 超限和并警告
-                statusIsOkLimitMU = false;
+                statusIsOk = false;
                 outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey253("yW07"));
                 appendStr = prefixStr + StringDecoder.DecryptWithKey253("apRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiff, 1) + "mm≥" + AngleMath.FormatRounded(ClosingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                 calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -382,16 +382,16 @@ namespace Algorithm
                 }
             }
 
-            return statusIsOkLimitMU;
+            return statusIsOk;
         }
 
         public override bool checkSingleStation(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
         {
-            bool statusIsOkLimitMU = true;
+            bool statusIsOk = true;
 
             string appendStr = "";
 
-            double L_ = 0, L0_ = 0;
+            double maxSight = 0, sightSum = 0;
             double leftHeight;
             string prefixStr;
             double rightHeight, heightDiff;
@@ -409,50 +409,50 @@ namespace Algorithm
                     station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double s = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
 
                 if (IsDigitalMode)
                 {
-                    n = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    s = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
                 }
 
-                L_ = Math.Max(n, s);
-                L0_ = n + s;
-                if (L_ <= SideDistanceLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= SideDistanceLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey275("KTs=");
-                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(L_, 1) + "" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs="));
+                    outStrs += StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey275("KTs=");
+                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs="));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey275("KTs="));
-                    appendStr = "" + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey275("KTs="));
+                    appendStr = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                station.StationHeight = L0_;
+                station.StationHeight = sightSum;
 
-                double L_Diff = n - s;
-                station.FirstAdjustment = L_Diff;
+                double sightDifference = firstSight - secondSight;
+                station.FirstAdjustment = sightDifference;
 
-                if (Math.Abs(L_Diff) <= BackFrontDiffLimit)
+                if (Math.Abs(sightDifference) <= BackFrontDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey275("KTs=");
-                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(L_Diff, 1) + "" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
+                    outStrs += StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey275("KTs=");
+                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey275("KTs="));
-                    appendStr = "" + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey275("KTs="));
+                    appendStr = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
                 // 前后视距累积差，由前面各站重新累加
-                station.FirstCorrection = L_Diff;
+                station.FirstCorrection = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
                     LevelStation previous = Stations[i];
@@ -466,26 +466,26 @@ namespace Algorithm
                         previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
                         previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousN = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousS = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
                     if (IsDigitalMode)
                     {
-                        previousN = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousS = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
                     }
-                    station.FirstCorrection += previousN - previousS;
+                    station.FirstCorrection += previousFirst - previousSecond;
                 }
-                double L00_Diff = station.FirstCorrection;
-                if (Math.Abs(L00_Diff) <= CumulativeDiffLimit)
+                double cumulativeDifference = station.FirstCorrection;
+                if (Math.Abs(cumulativeDifference) <= CumulativeDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey275("KTs=");
-                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + "" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
+                    outStrs += StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("KTs=");
+                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + "" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey275("KTs="));
-                    appendStr = "" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("KTs="));
+                    appendStr = "" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
@@ -501,7 +501,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07"));
                     appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -516,7 +516,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNID0g") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07"));
                     appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -537,7 +537,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07"));
                     appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -556,7 +556,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
+                    statusIsOk = false;
                     outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07"));
                     appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -582,7 +582,7 @@ namespace Algorithm
             }
             else
             {
-                statusIsOkLimitMU = false;
+                statusIsOk = false;
                 outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey275("KW07"));
                 appendStr = prefixStr + StringDecoder.DecryptWithKey275("ipRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ClosingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                 calculationProcess.Add(ValueMath.WrapString(appendStr));
@@ -618,14 +618,14 @@ namespace Algorithm
                 }
             }
 
-            return statusIsOkLimitMU;
+            return statusIsOk;
         }
 
 
-        public override void addNewStation(LevelStation st, LevelStation st1 = null)
+        public override void addNewStation(LevelStation station, LevelStation nextStation = null)
         {
-            Stations.Insert(StationCount - 1, st);
-            st.Number = StationCount - 1;
+            Stations.Insert(StationCount - 1, station);
+            station.Number = StationCount - 1;
             Stations[StationCount - 1].Number = StationCount;
         }
 
