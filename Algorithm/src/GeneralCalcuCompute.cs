@@ -714,7 +714,7 @@ namespace Algorithm
         /// <returns></returns>
         public override bool checkSingleStation(LevelStation station, ref string observationCumulativeResult, ref List<string> observationClues)
         {
-            bool ts = true;
+            bool observationCheckResult = true;
             string observationClueStr = "";
             double diffMaxInbt_ft = 0;
             double diffSumInbt_ft = 0;
@@ -759,7 +759,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         distflag = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                         observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
@@ -774,7 +774,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         if (distflag)
                             observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                         observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
@@ -791,7 +791,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                         observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -809,7 +809,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                     observationClueStr = Resource1.d_ + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -848,7 +848,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("3IiRZD0=") + AngleMath.FormatRoundedDigits(accumulatedDiff, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                     observationClueStr = Resource1.pl_ + AngleMath.FormatRoundedDigits(accumulatedDiff, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsDiffRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -874,7 +874,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     if (minReading < VisDoubleDiffRule)
                     {
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Vj0=") + AngleMath.FormatRoundedDigits(minReading, 1) + StringDecoder.DecryptWithKey154("Uzs="));
@@ -900,7 +900,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Vj0=") + AngleMath.FormatRoundedDigits(minReading, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                     observationClueStr = StringDecoder.DecryptWithKey154("") + AngleMath.FormatRoundedDigits(minReading, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(VisDoubleDiffRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -919,7 +919,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                     observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -932,7 +932,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                     observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -954,7 +954,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -968,7 +968,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -986,7 +986,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -1001,7 +1001,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey154("dSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -1030,7 +1030,7 @@ namespace Algorithm
             }
             else
             {
-                ts = false;
+                observationCheckResult = false;
                 observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRoPQ==") + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                 observationClueStr = heightDiffPrefix + StringDecoder.DecryptWithKey154("8JRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(HeightDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                 observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -1064,7 +1064,7 @@ namespace Algorithm
                     segmentDistance = 0;
                 }
             }
-            return ts;
+            return observationCheckResult;
         }
 
         /// <summary>
