@@ -42,7 +42,7 @@ namespace Algorithm
         /// <summary>
         /// 修改终点点号
         /// </summary>
-        public virtual void modifyEndPtNumber(string a)
+        public virtual void modifyEndPtNumber(string name)
         {
 
         }
@@ -97,7 +97,7 @@ namespace Algorithm
             return "";
         }
 
-        public virtual string FormatDistance(double f)
+        public virtual string FormatDistance(double distance)
         {
             return "";
         }
@@ -219,7 +219,7 @@ namespace Algorithm
         {
         }
 
-        public virtual bool ValidateInput(ref List<string> op)
+        public virtual bool ValidateInput(ref List<string> output)
         {
             return true;
         }
