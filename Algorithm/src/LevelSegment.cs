@@ -63,9 +63,9 @@ namespace Algorithm
         {
             // The text is "name;value". A text without ';' throws on the second index, and a value
             // that fails to parse becomes 0.
-            var str_v = txt.Split(';');
-            Name = str_v[0];
-            double.TryParse(str_v[1], out Value);
+            var parts = txt.Split(';');
+            Name = parts[0];
+            double.TryParse(parts[1], out Value);
         }
     }
 }
