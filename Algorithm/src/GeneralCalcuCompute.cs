@@ -171,9 +171,9 @@ namespace Algorithm
             string singleClue = "";
             double observationDiffMaxValue = 0;
             double observatuonDiffSumArr = 0;
-            double firstReading, secondReading, thirdReading, fourthReading, backHeightDiff;
+            double firstReading, secondReading, thirdReading, fourthReading, blackHeightDiff;
             string heightDiffPrefix;
-            double foreHeightDiff, heightDiffDiff;
+            double redHeightDiff, heightDiffDiff;
             #endregion
 
             if (!isCaluclateMode)
@@ -181,21 +181,21 @@ namespace Algorithm
                 #region 前后视距及前后视距差、累积差
                 if (IsDigitalLevel)
                 { // 数字水准仪
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double observatuonDiffLowLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double observatuonDiffBlackLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double observatuonDiffLowLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double observatuonDiffBlackLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    observatuonDiffLowLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    observatuonDiffBlackLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    observatuonDiffLowLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    observatuonDiffBlackLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 observationDiffMaxValue = Math.Max(observatuonDiffLowLight, observatuonDiffBlackLight);
                 observatuonDiffSumArr = observatuonDiffLowLight + observatuonDiffBlackLight;
@@ -254,9 +254,9 @@ namespace Algorithm
                     }
                 }
 
-                station.StationHeight = observatuonDiffSumArr;
+                station.StationDistance = observatuonDiffSumArr;
                 observationDiffLowLightCm = observatuonDiffLowLight - observatuonDiffBlackLight;
-                station.FirstAdjustment = observationDiffLowLightCm;
+                station.SightDifference = observationDiffLowLightCm;
                 if (Math.Abs(observationDiffLowLightCm) <= VisAbsVisRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Kjs=");
@@ -272,10 +272,10 @@ namespace Algorithm
                 }
 
                 if (station.Number == 1)
-                    station.FirstCorrection = observationDiffLowLightCm;
+                    station.CumulativeSightDifference = observationDiffLowLightCm;
                 else
-                    station.FirstCorrection = observationDiffLowLightCm + GeneralStations[station.Number - 2].FirstCorrection;
-                accumulatedDiff = station.FirstCorrection;
+                    station.CumulativeSightDifference = observationDiffLowLightCm + GeneralStations[station.Number - 2].CumulativeSightDifference;
+                accumulatedDiff = station.CumulativeSightDifference;
 
                 if (Math.Abs(accumulatedDiff) <= VisAbsDiffRule)
                 {
@@ -383,7 +383,7 @@ namespace Algorithm
                 if (IsDigitalLevel)
                 {
                     double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = backRedBlackDiff;
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -397,7 +397,7 @@ namespace Algorithm
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
                     double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = foreRedBlackDiff;
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -415,7 +415,7 @@ namespace Algorithm
                 {
                     double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
                     if (AngleMath.IsEvenNumber(station.Number)) backRedBlackDiff += ForeRuleK; else backRedBlackDiff += BackRuleK;
-                    station.ThirdCorrection = backRedBlackDiff;
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -430,7 +430,7 @@ namespace Algorithm
                     }
                     double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
                     if (AngleMath.IsEvenNumber(station.Number)) foreRedBlackDiff += BackRuleK; else foreRedBlackDiff += ForeRuleK;
-                    station.FourthCorrection = foreRedBlackDiff;
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -448,18 +448,18 @@ namespace Algorithm
             #endregion
 
             #region 高差之差
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            backHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            blackHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             heightDiffPrefix = StringDecoder.DecryptWithKey266("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            foreHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            redHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                foreHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 heightDiffPrefix = StringDecoder.DecryptWithKey266("");
             }
-            heightDiffDiff = backHeightDiff - foreHeightDiff;
-            station.FirstPrecision = heightDiffDiff;
+            heightDiffDiff = blackHeightDiff - redHeightDiff;
+            station.HeightDeviation = heightDiffDiff;
             if (Math.Abs(heightDiffDiff) <= HeightDiffRule)
             {
                 observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRoPQ==") + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -472,10 +472,10 @@ namespace Algorithm
                 singleClue = heightDiffPrefix + StringDecoder.DecryptWithKey266("iZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(HeightDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                 observationClues.Add(ValueMath.WrapString(singleClue));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             #endregion
 
@@ -489,9 +489,9 @@ namespace Algorithm
             }
             if (HeightTable != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000.0;
+                segmentDistance += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);
@@ -564,8 +564,8 @@ namespace Algorithm
                     List<string> observationClues = new List<string>();
                     this.checkStation(GeneralStations[i], ref keyOutStr, ref observationClues);
                 }
-                observeAllOperDistance += AngleMath.ScaleDownByUnit(ReadingUnit, GeneralStations[i].SecondPrecision);
-                observeAllHorDistance += GeneralStations[i].StationHeight / 1000.0;
+                observeAllOperDistance += AngleMath.ScaleDownByUnit(ReadingUnit, GeneralStations[i].MeanHeightDifference);
+                observeAllHorDistance += GeneralStations[i].StationDistance / 1000.0;
             }
 
             strValue = calculateLimitf(observeAllHorDistance);
@@ -718,31 +718,31 @@ namespace Algorithm
             string observationClueStr = "";
             double diffMaxInbt_ft = 0;
             double diffSumInbt_ft = 0;
-            double firstReading, secondReading, thirdReading, fourthReading, backHeightDiff;
+            double firstReading, secondReading, thirdReading, fourthReading, blackHeightDiff;
             string heightDiffPrefix;
-            double foreHeightDiff, heightDiffDiff;
+            double redHeightDiff, heightDiffDiff;
             if (!isCaluclateMode)
             {
                 #region 计算或直接获取当前测站的前后视距
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
                 #endregion
 
                 #region 前后视距差和限差比较
-                double diffInbt = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double diffInft = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double diffInbt = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double diffInft = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    diffInbt = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    diffInft = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    diffInbt = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    diffInft = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 diffMaxInbt_ft = Math.Max(diffInbt, diffInft);
                 diffSumInbt_ft = diffInbt + diffInft;
@@ -798,9 +798,9 @@ namespace Algorithm
                     }
                 }
 
-                station.StationHeight = diffSumInbt_ft;
+                station.StationDistance = diffSumInbt_ft;
                 diffIns_hs = diffInbt - diffInft;
-                station.FirstAdjustment = diffIns_hs;
+                station.SightDifference = diffIns_hs;
                 if (Math.Abs(diffIns_hs) <= VisAbsVisRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + StringDecoder.DecryptWithKey154("Uzs=");
@@ -815,31 +815,31 @@ namespace Algorithm
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
                 }
 
-                station.FirstCorrection = diffIns_hs;
+                station.CumulativeSightDifference = diffIns_hs;
                 for (int index = 0; index <= station.Number - 2; index++)
                 {
                     LevelStation previous = GeneralStations[index];
                     if (IsDigitalLevel)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousBack = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousFore = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousBack = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousFore = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        previousBack = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousFore = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousBack = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousFore = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
                     double previousDiff = previousBack - previousFore;
-                    station.FirstCorrection += previousDiff;
+                    station.CumulativeSightDifference += previousDiff;
                 }
-                accumulatedDiff = station.FirstCorrection;
+                accumulatedDiff = station.CumulativeSightDifference;
                 if (Math.Abs(accumulatedDiff) <= VisAbsDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("3IiRZD0=") + AngleMath.FormatRoundedDigits(accumulatedDiff, 1) + StringDecoder.DecryptWithKey154("Uzs=");
@@ -946,7 +946,7 @@ namespace Algorithm
                 if (IsDigitalLevel)
                 {
                     double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = backRedBlackDiff;
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -960,7 +960,7 @@ namespace Algorithm
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
                     double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = foreRedBlackDiff;
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -978,7 +978,7 @@ namespace Algorithm
                 {
                     double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
                     if (AngleMath.IsEvenNumber(station.Number)) backRedBlackDiff += ForeRuleK; else backRedBlackDiff += BackRuleK;
-                    station.ThirdCorrection = backRedBlackDiff;
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -993,7 +993,7 @@ namespace Algorithm
                     }
                     double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
                     if (AngleMath.IsEvenNumber(station.Number)) foreRedBlackDiff += BackRuleK; else foreRedBlackDiff += ForeRuleK;
-                    station.FourthCorrection = foreRedBlackDiff;
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -1011,18 +1011,18 @@ namespace Algorithm
             #endregion
 
             #region 高差之差
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            backHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            blackHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             heightDiffPrefix = StringDecoder.DecryptWithKey154("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            foreHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            redHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                foreHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 heightDiffPrefix = StringDecoder.DecryptWithKey154("");
             }
-            heightDiffDiff = backHeightDiff - foreHeightDiff;
-            station.FirstPrecision = heightDiffDiff;
+            heightDiffDiff = blackHeightDiff - redHeightDiff;
+            station.HeightDeviation = heightDiffDiff;
             if (Math.Abs(heightDiffDiff) <= HeightDiffRule)
             {
                 observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRoPQ==") + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -1035,10 +1035,10 @@ namespace Algorithm
                 observationClueStr = heightDiffPrefix + StringDecoder.DecryptWithKey154("8JRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(HeightDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                 observationClues.Add(ValueMath.WrapString(observationClueStr));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             #endregion
 
@@ -1052,9 +1052,9 @@ namespace Algorithm
             }
             if (HeightTable != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000.0;
+                segmentDistance += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);

@@ -91,27 +91,27 @@ namespace Algorithm
 
         /// <summary>
         /// The computed fields below are filled by the calculation classes; parsing only sets the
-        /// two offsets, and only in non-digital mode.
+        /// two sight distances, and only in non-digital mode.
         /// </summary>
-        public double FirstCorrection;
+        public double CumulativeSightDifference;
 
-        public double FirstOffset;
+        public double BackDistance;
 
-        public double SecondOffset;
+        public double ForeDistance;
 
-        public double FirstAdjustment;
+        public double SightDifference;
 
-        public double StationHeight;
+        public double StationDistance;
 
-        public double ThirdCorrection;
+        public double BackRedBlackDifference;
 
-        public double FourthCorrection;
+        public double ForeRedBlackDifference;
 
-        public double FirstTolerance;
+        public double BlackHeightDifference;
 
-        public double SecondTolerance;
-        public double FirstPrecision;
-        public double SecondPrecision;
+        public double RedHeightDifference;
+        public double HeightDeviation;
+        public double MeanHeightDifference;
 
         /// <summary>
         /// 日志信息
@@ -199,7 +199,7 @@ namespace Algorithm
                 builder.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
                 builder.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
                 // These two empty slots keep later fields at their positions; the parser reads
-                // them as offsets, which become zero.
+                // them as sight distances, which become zero.
                 builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
@@ -319,18 +319,18 @@ namespace Algorithm
                 builder.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
                 builder.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            // The offsets are printed to 3 decimals and the sign-formatted fields to 1, 2 or 4
+            // The sight distances are printed to 3 decimals and the sign-formatted fields to 1, 2 or 4
             // decimals, so the detailed text is not meant to be reparsed exactly.
-            builder.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.BackDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.ForeDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.CumulativeSightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.BlackHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.RedHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
             // In the simplified layout, two empty fields keep the column count the same, so later
             // columns stay aligned.
             if (IsSimplified)
@@ -340,11 +340,11 @@ namespace Algorithm
             }
             else
             {
-                builder.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-                builder.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.BackRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.ForeRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.HeightDeviation, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.MeanHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
 
             builder.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
             return builder.ToString();
@@ -388,8 +388,8 @@ namespace Algorithm
                 double.TryParse(fields[2], out ThirdReading);
                 double.TryParse(fields[3], out FourthReading);
 
-                double.TryParse(fields[4], out FirstOffset);
-                double.TryParse(fields[5], out SecondOffset);
+                double.TryParse(fields[4], out BackDistance);
+                double.TryParse(fields[5], out ForeDistance);
             }
             double.TryParse(fields[6], out LeftValue);
             double.TryParse(fields[7], out RightValue);
@@ -495,16 +495,16 @@ namespace Algorithm
                 builder.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
                 builder.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            builder.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.BackDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.ForeDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.CumulativeSightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.BlackHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.RedHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
             if (IsSimplified)
             {
                 builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
@@ -512,11 +512,11 @@ namespace Algorithm
             }
             else
             {
-                builder.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-                builder.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.BackRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.ForeRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            builder.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.HeightDeviation, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.MeanHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
 
             builder.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
             return builder.ToString();

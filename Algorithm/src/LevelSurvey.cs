@@ -245,18 +245,18 @@ namespace Algorithm {
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 d1 = System.Math.Max(db, dc);
                 d2 = db + dc;
@@ -271,10 +271,10 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = d2;
 
                 double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                station.SightDifference = v_dd;
 
                 if (System.Math.Abs(v_dd) <= MaxSideDifference) {
                     alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
@@ -288,18 +288,18 @@ namespace Algorithm {
                 }
 
                 if (station.Number == 1) {
-                    station.FirstCorrection = v_dd;
+                    station.CumulativeSightDifference = v_dd;
                     if (isCalculating) {
-                        cumulativeDifference = station.FirstCorrection;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     }
                 } else {
                     if (isCalculating) {
-                        station.FirstCorrection = cumulativeDifference + v_dd;
-                        cumulativeDifference = station.FirstCorrection;
+                        station.CumulativeSightDifference = cumulativeDifference + v_dd;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     } else
-                        station.FirstCorrection = v_dd + Stations[station.Number - 2].FirstCorrection;
+                        station.CumulativeSightDifference = v_dd + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double d_ddd = station.FirstCorrection;
+                double d_ddd = station.CumulativeSightDifference;
                 if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
                     alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
@@ -314,7 +314,7 @@ namespace Algorithm {
 
             if (IsDigitalLevel) {
                 double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -327,7 +327,7 @@ namespace Algorithm {
                 }
 
                 double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -362,7 +362,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -395,7 +395,7 @@ namespace Algorithm {
                         }
                     }
                 }
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -408,11 +408,11 @@ namespace Algorithm {
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
                     v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK- ForeRuleK);
@@ -426,7 +426,7 @@ namespace Algorithm {
                 strAlert2 = "";
             }
             double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
+            station.HeightDeviation = v_a;
             if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
                 alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207");
                 alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -438,15 +438,15 @@ namespace Algorithm {
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -500,9 +500,9 @@ namespace Algorithm {
                 }
             }
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
+                sectionDistance += station.StationDistance / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -742,18 +742,18 @@ namespace Algorithm {
             double d1 = 0, d2 = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 d1 = System.Math.Max(db, dc);
                 d2 = db + dc;
@@ -768,10 +768,10 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = d2;
 
                 double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                station.SightDifference = v_dd;
 
                 if (System.Math.Abs(v_dd) <= MaxSideDifference) {
                     alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
@@ -786,18 +786,18 @@ namespace Algorithm {
 
                 if (station.Number == 1) {
                     //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                    station.FirstCorrection = v_dd;
+                    station.CumulativeSightDifference = v_dd;
                     if (isCalculating) {
-                        cumulativeDifference = station.FirstCorrection;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     }
                 } else {
                     if (isCalculating) {
-                        station.FirstCorrection = cumulativeDifference + v_dd;
-                        cumulativeDifference = station.FirstCorrection;
+                        station.CumulativeSightDifference = cumulativeDifference + v_dd;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     } else
-                        station.FirstCorrection = v_dd + Stations[station.Number - 2].FirstCorrection;
+                        station.CumulativeSightDifference = v_dd + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double d_ddd = station.FirstCorrection;
+                double d_ddd = station.CumulativeSightDifference;
                 if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
                     alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
@@ -812,7 +812,7 @@ namespace Algorithm {
 
             if (IsDigitalLevel) {
                 double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -825,7 +825,7 @@ namespace Algorithm {
                 }
 
                 double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -859,7 +859,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -893,7 +893,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -906,11 +906,11 @@ namespace Algorithm {
                 }
             }
             //检查计算出的高差之差
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
                     v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
@@ -924,7 +924,7 @@ namespace Algorithm {
                 strAlert2 = "";
             }
             double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
+            station.HeightDeviation = v_a;
             if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
                 alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207");
                 alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
@@ -936,15 +936,15 @@ namespace Algorithm {
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -999,9 +999,9 @@ namespace Algorithm {
             }
 
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
+                sectionDistance += station.StationDistance / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1028,18 +1028,18 @@ namespace Algorithm {
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 d1 = System.Math.Max(db, dc);
                 d2 = db + dc;
@@ -1054,10 +1054,10 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = d2;
 
                 double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                station.SightDifference = v_dd;
 
                 if (System.Math.Abs(v_dd) <= MaxSideDifference) {
                     alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs=");
@@ -1071,31 +1071,31 @@ namespace Algorithm {
                 }
 
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                station.FirstCorrection = v_dd;
+                station.CumulativeSightDifference = v_dd;
 
                 double d_ddd;
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     } else {
-                        previous.FirstOffset = System.Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double db2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
-                    double dc2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
+                    double db2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double dc2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigitalLevel) {
-                        db2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        dc2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        db2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        dc2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
 
                     v_dd = db2 - dc2;
-                    station.FirstCorrection += v_dd;
+                    station.CumulativeSightDifference += v_dd;
                 }
 
-                d_ddd = station.FirstCorrection;
+                d_ddd = station.CumulativeSightDifference;
                 if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
                     alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
@@ -1110,7 +1110,7 @@ namespace Algorithm {
 
             if (IsDigitalLevel) {
                 double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1123,7 +1123,7 @@ namespace Algorithm {
                 }
 
                 double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1157,7 +1157,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1191,7 +1191,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1205,11 +1205,11 @@ namespace Algorithm {
 
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
                     v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
@@ -1223,7 +1223,7 @@ namespace Algorithm {
                 strAlert2 = "";
             }
             double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
+            station.HeightDeviation = v_a;
             if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
                 alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07");
                 alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1235,15 +1235,15 @@ namespace Algorithm {
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -1296,9 +1296,9 @@ namespace Algorithm {
             }
 
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
+                sectionDistance += station.StationDistance / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1437,18 +1437,18 @@ namespace Algorithm {
             double d1 = 0, d2 = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 d1 = System.Math.Max(db, dc);
                 d2 = db + dc;
@@ -1463,10 +1463,10 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = d2;
 
                 double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                station.SightDifference = v_dd;
 
                 if (System.Math.Abs(v_dd) <= MaxSideDifference) {
                     alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs=");
@@ -1480,30 +1480,30 @@ namespace Algorithm {
                 }
 
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                station.FirstCorrection = v_dd;
+                station.CumulativeSightDifference = v_dd;
 
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     } else {
-                        previous.FirstOffset = System.Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
-                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigitalLevel) {
-                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
 
                     double previousDifference = previousFirst - previousSecond;
 
-                    station.FirstCorrection += previousDifference;
+                    station.CumulativeSightDifference += previousDifference;
                 }
-                double d_ddd = station.FirstCorrection;
+                double d_ddd = station.CumulativeSightDifference;
                 if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
                     alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
@@ -1518,7 +1518,7 @@ namespace Algorithm {
 
             if (IsDigitalLevel) {
                 double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1531,7 +1531,7 @@ namespace Algorithm {
                 }
 
                 double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1565,7 +1565,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
+                station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1599,7 +1599,7 @@ namespace Algorithm {
                     }
                 }
 
-                station.FourthCorrection = v_h2;
+                station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1613,11 +1613,11 @@ namespace Algorithm {
 
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
                     v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
@@ -1631,7 +1631,7 @@ namespace Algorithm {
                 strAlert2 = "";
             }
             double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
+            station.HeightDeviation = v_a;
             if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
                 alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07");
                 alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
@@ -1643,15 +1643,15 @@ namespace Algorithm {
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -1706,9 +1706,9 @@ namespace Algorithm {
             }
 
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
+                sectionDistance += station.StationDistance / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
@@ -1780,8 +1780,8 @@ namespace Algorithm {
                     System.Collections.Generic.List<string> alert_datas = new System.Collections.Generic.List<string>();
                     this.checkStation(Stations[i], ref alerts, ref alert_datas);
                 }
-                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].SecondPrecision);
-                totalDistance += Stations[i].StationHeight / 1000;
+                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].MeanHeightDifference);
+                totalDistance += Stations[i].StationDistance / 1000;
             }
             isCalculating = false;
             cumulativeDifference = 0;
@@ -1875,8 +1875,8 @@ namespace Algorithm {
                     List<string> details = new List<string>();
                     checkStation(Stations[i], ref stationAlerts, ref details);
                 }
-                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].SecondPrecision);
-                totalDistance += Stations[i].StationHeight / 1000;
+                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].MeanHeightDifference);
+                totalDistance += Stations[i].StationDistance / 1000;
             }
             isCalculating = false;
             cumulativeDifference = 0;

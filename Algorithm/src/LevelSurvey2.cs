@@ -221,20 +221,20 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigital)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = System.Math.Max(firstSight, secondSight);
                 sightSum = firstSight + secondSight;
@@ -283,9 +283,9 @@ namespace Algorithm
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (System.Math.Abs(sightDifference) <= MaxSightDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey378("hD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey378("jTs=");
@@ -299,10 +299,10 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(message));
                 }
                 if (station.Number == 1)
-                    station.FirstCorrection = sightDifference;
+                    station.CumulativeSightDifference = sightDifference;
                 else
-                    station.FirstCorrection = sightDifference + Stations[station.Number - 2].FirstCorrection;
-                double cumulativeDifference = station.FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (System.Math.Abs(cumulativeDifference) <= MaxCumulativeDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey378("AoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey378("jTs=");
@@ -399,7 +399,7 @@ namespace Algorithm
                 if (IsDigital)
                 {
                     double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = leftDifference;
+                    station.BackRedBlackDifference = leftDifference;
                     if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -414,7 +414,7 @@ namespace Algorithm
                     }
 
                     double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = rightDifference;
+                    station.ForeRedBlackDifference = rightDifference;
                     if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -435,7 +435,7 @@ namespace Algorithm
                         leftDifference += ForeRuleK;
                     else
                         leftDifference += BackRuleK;
-                    station.ThirdCorrection = leftDifference;
+                    station.BackRedBlackDifference = leftDifference;
                     if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -454,7 +454,7 @@ namespace Algorithm
                         rightDifference += BackRuleK;
                     else
                         rightDifference += ForeRuleK;
-                    station.FourthCorrection = rightDifference;
+                    station.ForeRedBlackDifference = rightDifference;
                     if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -469,19 +469,19 @@ namespace Algorithm
                     }
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
 
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey378("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
                 rightHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey378("qyArIOWJjeinhiDopbTorr0g");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            station.HeightDeviation = heightDeviation;
             if (System.Math.Abs(heightDeviation) <= MaxClosureDeviation)
             {
                 summary = summary + StringDecoder.DecryptWithKey378("LpRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -495,10 +495,10 @@ namespace Algorithm
                 details.Add(ValueMath.WrapString(message));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigital)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
             }
 
             if (station.Number == 1)
@@ -512,9 +512,9 @@ namespace Algorithm
 
             if (AdjustedPoints != null)
             {
-                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000;
+                segmentDistance += station.StationDistance / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
@@ -541,21 +541,21 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigital)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = System.Math.Max(firstSight, secondSight);
                 sightSum = firstSight + secondSight;
@@ -609,10 +609,10 @@ namespace Algorithm
                     }
                 }
 
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
 
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (System.Math.Abs(sightDifference) <= MaxSightDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey112("CT0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey112("ADs=");
@@ -626,31 +626,31 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(message));
                 }
 
-                station.FirstCorrection = sightDifference;
+                station.CumulativeSightDifference = sightDifference;
                 for (int index = 0; index <= station.Number - 2; index++)
                 {
                     LevelStation previous = Stations[index];
                     if (IsDigital)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        previous.FirstOffset = System.Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
-                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigital)
                     {
-                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
-                    station.FirstCorrection += previousFirst - previousSecond;
+                    station.CumulativeSightDifference += previousFirst - previousSecond;
                 }
 
-                double cumulativeDifference = station.FirstCorrection;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (System.Math.Abs(cumulativeDifference) <= MaxCumulativeDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey112("j4iRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey112("ADs=");
@@ -754,7 +754,7 @@ namespace Algorithm
                 if (IsDigital)
                 {
                     double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = leftDifference;
+                    station.BackRedBlackDifference = leftDifference;
                     if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
@@ -770,7 +770,7 @@ namespace Algorithm
                     }
 
                     double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = rightDifference;
+                    station.ForeRedBlackDifference = rightDifference;
                     if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
@@ -791,7 +791,7 @@ namespace Algorithm
                         leftDifference += ForeRuleK;
                     else
                         leftDifference += BackRuleK;
-                    station.ThirdCorrection = leftDifference;
+                    station.BackRedBlackDifference = leftDifference;
                     if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
@@ -811,7 +811,7 @@ namespace Algorithm
                         rightDifference += BackRuleK;
                     else
                         rightDifference += ForeRuleK;
-                    station.FourthCorrection = rightDifference;
+                    station.ForeRedBlackDifference = rightDifference;
                     if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
                     {
                         summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
@@ -828,14 +828,14 @@ namespace Algorithm
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
 
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
 
             string prefix = StringDecoder.DecryptWithKey112("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
 
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
                 rightHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
@@ -843,7 +843,7 @@ namespace Algorithm
                 prefix = StringDecoder.DecryptWithKey112("qyArIOWJjeinhiDopbTorr0g");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            station.HeightDeviation = heightDeviation;
             if (System.Math.Abs(heightDeviation) <= MaxClosureDeviation)
             {
                 summary = summary + StringDecoder.DecryptWithKey112("o5RoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
@@ -858,10 +858,10 @@ namespace Algorithm
                 details.Add(ValueMath.WrapString(message));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigital)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
             }
 
             if (station.Number == 1)
@@ -875,9 +875,9 @@ namespace Algorithm
 
             if (AdjustedPoints != null)
             {
-                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000;
+                segmentDistance += station.StationDistance / 1000;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
@@ -939,9 +939,9 @@ namespace Algorithm
                     checkStation(Stations[index], ref summary, ref details);
                 }
 
-                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[index].SecondPrecision);
+                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[index].MeanHeightDifference);
 
-                totalDistance += Stations[index].StationHeight / 1000;
+                totalDistance += Stations[index].StationDistance / 1000;
             }
             string limitFormula = calculateLimitf(totalDistance);//方法加入了控制限差赋值
 

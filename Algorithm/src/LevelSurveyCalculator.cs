@@ -236,20 +236,20 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = Math.Max(firstSight, secondSight);// 距离前视后视较大的一个值
                 sightSum = firstSight + secondSight; // 距离和
@@ -265,9 +265,9 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
                     details.Add(ValueMath.WrapString(value));
                 }
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
@@ -282,13 +282,13 @@ namespace Algorithm
                 }
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = sightDifference;
+                    station.CumulativeSightDifference = sightDifference;
                 }
                 else
                 {
-                    station.FirstCorrection = sightDifference + this.Stations[station.Number - 2].FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + this.Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double cumulativeDifference = station.FirstCorrection;// 本站至今的视距差和
+                double cumulativeDifference = station.CumulativeSightDifference;// 本站至今的视距差和
                 if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
@@ -305,7 +305,7 @@ namespace Algorithm
             if (IsDigitalLevel)
             {
                 double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -319,7 +319,7 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
                 double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -344,7 +344,7 @@ namespace Algorithm
                 {
                     leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -366,7 +366,7 @@ namespace Algorithm
                 {
                     rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -380,18 +380,18 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey250("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
                 rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey250("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
                 summary = summary + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -404,10 +404,10 @@ namespace Algorithm
                 value = prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                 details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number)
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
@@ -420,9 +420,9 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
+                this.segmentDistance += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
@@ -445,20 +445,20 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = Math.Max(firstSight, secondSight);
                 sightSum = firstSight + secondSight;
@@ -474,9 +474,9 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
                     details.Add(ValueMath.WrapString(value));
                 }
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
@@ -491,13 +491,13 @@ namespace Algorithm
                 }
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = sightDifference;
+                    station.CumulativeSightDifference = sightDifference;
                 }
                 else
                 {
-                    station.FirstCorrection = sightDifference + this.Stations[station.Number - 2].FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + this.Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double cumulativeDifference = station.FirstCorrection;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
@@ -514,7 +514,7 @@ namespace Algorithm
             if (IsDigitalLevel)
             {
                 double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -528,7 +528,7 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
                 double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -553,7 +553,7 @@ namespace Algorithm
                 {
                     leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -575,7 +575,7 @@ namespace Algorithm
                 {
                     rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -589,18 +589,18 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey250("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
                 rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey250("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
                 summary = summary + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207");
@@ -613,10 +613,10 @@ namespace Algorithm
                 value = prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                 details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
             {
@@ -628,9 +628,9 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
+                this.segmentDistance += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
@@ -653,20 +653,20 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = Math.Max(firstSight, secondSight);// 距离前视后视较大的一个值
                 sightSum = firstSight + secondSight; // 距离和
@@ -682,9 +682,9 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
                     details.Add(ValueMath.WrapString(value));
                 }
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
@@ -697,31 +697,31 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
                     details.Add(ValueMath.WrapString(value));
                 }
-                station.FirstCorrection = sightDifference;
+                station.CumulativeSightDifference = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
                     LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
                     double previousDifference = previousFirst - previousSecond;
-                    station.FirstCorrection += previousDifference;
+                    station.CumulativeSightDifference += previousDifference;
                 }
-                double cumulativeDifference = station.FirstCorrection;// 本站至今的视距差和
+                double cumulativeDifference = station.CumulativeSightDifference;// 本站至今的视距差和
                 if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
@@ -738,7 +738,7 @@ namespace Algorithm
             if (IsDigitalLevel)
             {
                 double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -752,7 +752,7 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
                 double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -777,7 +777,7 @@ namespace Algorithm
                 {
                     leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -799,7 +799,7 @@ namespace Algorithm
                 {
                     rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -813,18 +813,18 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey105("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
                 rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey105("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
                 summary = summary + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -837,10 +837,10 @@ namespace Algorithm
                 value = prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                 details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number)
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
@@ -853,9 +853,9 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
+                this.segmentDistance += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
@@ -902,8 +902,8 @@ namespace Algorithm
                     List<string> list = new List<string>();
                     this.checkStation(this.Stations[i], ref s, ref list);
                 }
-                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision); // 单站高差和累加
-                this.sumDistance += this.Stations[i].StationHeight / 1000.0;
+                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].MeanHeightDifference); // 单站高差和累加
+                this.sumDistance += this.Stations[i].StationDistance / 1000.0;
             }
             limitFormula = this.calculateLimitf(this.sumDistance);
             this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
@@ -1011,8 +1011,8 @@ namespace Algorithm
                     List<string> list = new List<string>();
                     this.checkStation(this.Stations[i], ref s, ref list);
                 }
-                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision);
-                this.sumDistance += this.Stations[i].StationHeight / 1000.0;
+                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].MeanHeightDifference);
+                this.sumDistance += this.Stations[i].StationDistance / 1000.0;
             }
             limitFormula = this.calculateLimitf(this.sumDistance);
             this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
@@ -1251,20 +1251,20 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = Math.Max(firstSight, secondSight);
                 sightSum = firstSight + secondSight;
@@ -1280,9 +1280,9 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
                     details.Add(ValueMath.WrapString(value));
                 }
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
@@ -1295,31 +1295,31 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
                     details.Add(ValueMath.WrapString(value));
                 }
-                station.FirstCorrection = sightDifference;
+                station.CumulativeSightDifference = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
                     LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
                     double previousDifference = previousFirst - previousSecond;
-                    station.FirstCorrection += previousDifference;
+                    station.CumulativeSightDifference += previousDifference;
                 }
-                double cumulativeDifference = station.FirstCorrection;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
@@ -1336,7 +1336,7 @@ namespace Algorithm
             if (IsDigitalLevel)
             {
                 double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -1350,7 +1350,7 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
                 double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -1375,7 +1375,7 @@ namespace Algorithm
                 {
                     leftDifference += BackRuleK;
                 }
-                station.ThirdCorrection = leftDifference;
+                station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -1397,7 +1397,7 @@ namespace Algorithm
                 {
                     rightDifference += ForeRuleK;
                 }
-                station.FourthCorrection = rightDifference;
+                station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
                     summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -1411,18 +1411,18 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey105("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
                 rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey105("");
             }
             double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
                 summary = summary + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07");
@@ -1435,10 +1435,10 @@ namespace Algorithm
                 value = prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                 details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
             {
@@ -1450,9 +1450,9 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
+                this.segmentDistance += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);

@@ -170,23 +170,23 @@ namespace Algorithm
             {
                 if (IsDigitalMode)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
 
                 // 数字水准仪计算时用
                 if (IsDigitalMode)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
 
                 maxSight = Math.Max(firstSight, secondSight);
@@ -205,11 +205,11 @@ namespace Algorithm
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
 
                 // 前后视距差 
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
 
                 if (Math.Abs(sightDifference) <= BackFrontDiffLimit)
                 {
@@ -227,13 +227,13 @@ namespace Algorithm
                 // 前后视距累积差
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = sightDifference;
+                    station.CumulativeSightDifference = sightDifference;
                 }
                 else // 上一站的要累积
                 {
-                    station.FirstCorrection = sightDifference + Stations[station.Number - 2].FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double cumulativeDifference = station.FirstCorrection;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (Math.Abs(cumulativeDifference) <= CumulativeDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("yTs=");
@@ -252,7 +252,7 @@ namespace Algorithm
             if (IsDigitalMode)
             {
                 double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = h1;
+                station.BackRedBlackDifference = h1;
                 if (Math.Abs(h1) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07");
@@ -268,7 +268,7 @@ namespace Algorithm
                 }
 
                 double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = h2;
+                station.ForeRedBlackDifference = h2;
                 if (Math.Abs(h2) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07");
@@ -290,7 +290,7 @@ namespace Algorithm
                     h1 += ForeRuleK;
                 else
                     h1 += BackRuleK;
-                station.ThirdCorrection = h1;
+                station.BackRedBlackDifference = h1;
                 if (Math.Abs(h1) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07");
@@ -310,7 +310,7 @@ namespace Algorithm
                     h2 += BackRuleK;
                 else
                     h2 += ForeRuleK;
-                station.FourthCorrection = h2;
+                station.ForeRedBlackDifference = h2;
                 if (Math.Abs(h2) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07");
@@ -326,18 +326,18 @@ namespace Algorithm
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
                 rightHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefixStr = "";
             }
             heightDiff = leftHeight - rightHeight;
-            station.FirstPrecision = heightDiff;
+            station.HeightDeviation = heightDiff;
             if (Math.Abs(heightDiff) <= ClosingDiffLimit)
             {
                 outStrs += StringDecoder.DecryptWithKey253("apRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey253("yW07");
@@ -352,10 +352,10 @@ namespace Algorithm
                 calculationProcess.Add(ValueMath.WrapString(appendStr));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalMode)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
 
             if (station.Number == 1)
@@ -369,9 +369,9 @@ namespace Algorithm
 
             if (Segments != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistanceSum += station.StationHeight / 1000.0;
+                segmentDistanceSum += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
@@ -400,22 +400,22 @@ namespace Algorithm
             {
                 if (IsDigitalMode)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
 
                 if (IsDigitalMode)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
 
                 maxSight = Math.Max(firstSight, secondSight);
@@ -433,10 +433,10 @@ namespace Algorithm
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
 
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
 
                 if (Math.Abs(sightDifference) <= BackFrontDiffLimit)
                 {
@@ -452,30 +452,30 @@ namespace Algorithm
                 }
 
                 // 前后视距累积差，由前面各站重新累加
-                station.FirstCorrection = sightDifference;
+                station.CumulativeSightDifference = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
                     LevelStation previous = Stations[i];
                     if (IsDigitalMode)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
                     }
                     else
                     {
-                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalMode)
                     {
-                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
-                    station.FirstCorrection += previousFirst - previousSecond;
+                    station.CumulativeSightDifference += previousFirst - previousSecond;
                 }
-                double cumulativeDifference = station.FirstCorrection;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (Math.Abs(cumulativeDifference) <= CumulativeDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("KTs=");
@@ -493,7 +493,7 @@ namespace Algorithm
             if (IsDigitalMode)
             {
                 double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = h1;
+                station.BackRedBlackDifference = h1;
                 if (Math.Abs(h1) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07");
@@ -508,7 +508,7 @@ namespace Algorithm
                 }
 
                 double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = h2;
+                station.ForeRedBlackDifference = h2;
                 if (Math.Abs(h2) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07");
@@ -529,7 +529,7 @@ namespace Algorithm
                     h1 += ForeRuleK;
                 else
                     h1 += BackRuleK;
-                station.ThirdCorrection = h1;
+                station.BackRedBlackDifference = h1;
                 if (Math.Abs(h1) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07");
@@ -548,7 +548,7 @@ namespace Algorithm
                     h2 += BackRuleK;
                 else
                     h2 += ForeRuleK;
-                station.FourthCorrection = h2;
+                station.ForeRedBlackDifference = h2;
                 if (Math.Abs(h2) <= ReadingDiffLimit)
                 {
                     outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07");
@@ -563,18 +563,18 @@ namespace Algorithm
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
                 rightHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefixStr = "";
             }
             heightDiff = leftHeight - rightHeight;
-            station.FirstPrecision = heightDiff;
+            station.HeightDeviation = heightDiff;
             if (Math.Abs(heightDiff) <= ClosingDiffLimit)
             {
                 outStrs += StringDecoder.DecryptWithKey275("ipRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey275("KW07");
@@ -588,10 +588,10 @@ namespace Algorithm
                 calculationProcess.Add(ValueMath.WrapString(appendStr));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalMode)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
 
             if (station.Number == 1)
@@ -605,9 +605,9 @@ namespace Algorithm
 
             if (Segments != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistanceSum += station.StationHeight / 1000.0;
+                segmentDistanceSum += station.StationDistance / 1000.0;
                 if (station.Multiplier == 2 || station.Multiplier == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
@@ -664,8 +664,8 @@ namespace Algorithm
                     checkStation(Stations[i], ref appendStr, ref dontOutputCalcProcess);
                 }
 
-                totalHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].SecondPrecision);
-                totalDistance += Stations[i].StationHeight / 1000.0;  // 以千米为单位
+                totalHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].MeanHeightDifference);
+                totalDistance += Stations[i].StationDistance / 1000.0;  // 以千米为单位
             }
 
             limitH = calculateLimitf(totalDistance);
