@@ -38,10 +38,10 @@ namespace Tests
             Assert.Equal(1.0, misclosure, 6);
             Assert.Equal(3, sections.Count);
             Assert.Equal("B", sections[1].Name);
-            Assert.Equal(313.0, sections[1].Offset, 6);
-            Assert.Equal(0.110, sections[1].Height, 6);
+            Assert.Equal(313.0, sections[1].HeightDifference, 6);
+            Assert.Equal(0.110, sections[1].Length, 6);
             double correctionB = byDistance ? -110.0 / 150 : -2.0 / 3;
-            Assert.Equal(313.0 + correctionB, sections[1].Tolerance, 6);
+            Assert.Equal(313.0 + correctionB, sections[1].CorrectedHeightDifference, 6);
             Assert.Equal(10.313 + correctionB / 1000, sections[1].Value, 9);
             Assert.Equal(10.450, sections[2].Value, 9);
         }
@@ -206,7 +206,7 @@ namespace Tests
             double height = 10.000;
             for (int i = 0; i < 6; i++)
             {
-                Assert.Equal(offsets[i], calc.Sections[i + 1].Offset, 6);
+                Assert.Equal(offsets[i], calc.Sections[i + 1].HeightDifference, 6);
                 height += (offsets[i] + 1.0 / 6) / 1000;
                 Assert.Equal(height, calc.Sections[i + 1].Value, 9);
             }

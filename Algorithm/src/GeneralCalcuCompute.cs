@@ -629,14 +629,14 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust == true)
                 {
-                    HeightTable[i].Elevation = -closureError * HeightTable[i].Count / PtNums;
+                    HeightTable[i].Correction = -closureError * HeightTable[i].Count / PtNums;
                 }
                 else
                 {
-                    HeightTable[i].Elevation = -closureError * HeightTable[i].Height / observeAllHorDistance;
+                    HeightTable[i].Correction = -closureError * HeightTable[i].Length / observeAllHorDistance;
                 }
-                HeightTable[i].Tolerance = HeightTable[i].Offset + HeightTable[i].Elevation;
-                HeightTable[i].Value = HeightTable[i - 1].Value + HeightTable[i].Tolerance / 1000.0;
+                HeightTable[i].CorrectedHeightDifference = HeightTable[i].HeightDifference + HeightTable[i].Correction;
+                HeightTable[i].Value = HeightTable[i - 1].Value + HeightTable[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -1078,7 +1078,7 @@ namespace Algorithm
             for (int i = 1; i < CsNums; ++i)
             {
                 heightStrs[i] = HeightTable[i].Name + StringDecoder.DecryptWithKey321("9Q==");
-                heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey321("9Q==");
+                heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey321("9Q==");
                 if (i == CsNums - 1)
                     heightStrs[i] += End.Value.ToString();
                 else
@@ -1100,15 +1100,15 @@ namespace Algorithm
             {
                 tableStrs[i] = HeightTable[i].Name + StringDecoder.DecryptWithKey434("9g==");
                 tableStrs[i] += HeightTable[i].Count.ToString() + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Height, 3, false) + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Offset, 1, false) + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Elevation, 2, false) + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Length, 3, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Correction, 2, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey434("9g==");
                 if (i == CsNums - 1)
                     tableStrs[i] += End.Value.ToString();
                 else
                     tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Value, 3, false);
-                correctedSum += HeightTable[i].Tolerance;
+                correctedSum += HeightTable[i].CorrectedHeightDifference;
             }
             tableStrs[CsNums] = StringDecoder.DecryptWithKey434("L4iROw==") + PtNums.ToString() + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey434("9g==")

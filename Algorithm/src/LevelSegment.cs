@@ -12,18 +12,18 @@ namespace Algorithm
         /// </summary>
         public string Name;
 
-        public double Offset;
+        public double HeightDifference;
 
         /// <summary>
         /// 测站总数
         /// </summary>
         public int Count;
 
-        public double Height;
+        public double Length;
 
-        public double Elevation;
+        public double Correction;
 
-        public double Tolerance;
+        public double CorrectedHeightDifference;
 
         public double Value;
 
@@ -51,8 +51,8 @@ namespace Algorithm
         {
             Name = point;
             Count = stationCount;
-            Height = length;
-            Offset = height;
+            Length = length;
+            HeightDifference = height;
         }
 
         /// <summary>

@@ -189,15 +189,15 @@ namespace Algorithm {
             for (int i = 1; i < this.SectionCount; i++) {
                 strings[i] = Sections[i].Name + StringDecoder.DecryptWithKey273("fQ==");
                 strings[i] += Sections[i].Count.ToString() + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Height, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Offset, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Elevation, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].Length, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].Correction, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
                 if (i == this.SectionCount - 1)
                     strings[i] += EndPoint.Value.ToString();
                 else
                     strings[i] += AngleMath.FormatRounded(Sections[i].Value, 3, false);
-                sumDif += Sections[i].Tolerance;
+                sumDif += Sections[i].CorrectedHeightDifference;
             }
             strings[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(sumDif, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
             return strings;
@@ -644,15 +644,15 @@ namespace Algorithm {
             for (int i = 1; i < this.SectionCount; i++) {
                 result[i] = Sections[i].Name + StringDecoder.DecryptWithKey273("fQ==");
                 result[i] += Sections[i].Count.ToString() + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Height, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Offset, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Elevation, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].Length, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].Correction, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
                 if (i == SectionCount- 1)
                     result[i] += EndPoint.Value.ToString();
                 else
                     result[i] += AngleMath.FormatRounded(Sections[i].Value, 3, false);
-                correctionSum += Sections[i].Tolerance;
+                correctionSum += Sections[i].CorrectedHeightDifference;
             }
             result[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
             return result;
@@ -666,7 +666,7 @@ namespace Algorithm {
             strings[0] += StartPoint.Value.ToString();
             for (int i = 1; i < this.SectionCount; i++) {
                 strings[i] = Sections[i].Name + StringDecoder.DecryptWithKey354("7Q==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
                 if (i == this.SectionCount - 1)
                     strings[i] += EndPoint.Value.ToString();
                 else
@@ -1329,7 +1329,7 @@ namespace Algorithm {
             strings[0] += StartPoint.Value.ToString();
             for (int i = 1; i < this.SectionCount; i++) {
                 strings[i] = Sections[i].Name + StringDecoder.DecryptWithKey354("7Q==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
                 if (i == this.SectionCount - 1)
                     strings[i] += EndPoint.Value.ToString();
                 else
@@ -1816,14 +1816,14 @@ namespace Algorithm {
             for (int i = 1; i < Sections.Count; i++) {
                 LevelSegment tableItem = Sections[i];
                 if (IsStationNumsAdjust) {
-                    tableItem.Elevation = (-Misclosure) * tableItem.Count / this.StationCount;
+                    tableItem.Correction = (-Misclosure) * tableItem.Count / this.StationCount;
                 } else {
                     //各段测站的路线长不同时，则改正数与其路线长成正比
-                    tableItem.Elevation = (-Misclosure) * tableItem.Height / totalDistance;
+                    tableItem.Correction = (-Misclosure) * tableItem.Length / totalDistance;
                 }
                 //新的高程改正数
-                tableItem.Tolerance = tableItem.Offset + tableItem.Elevation;
-                tableItem.Value = Sections[i - 1].Value + tableItem.Tolerance / 1000;
+                tableItem.CorrectedHeightDifference = tableItem.HeightDifference + tableItem.Correction;
+                tableItem.Value = Sections[i - 1].Value + tableItem.CorrectedHeightDifference / 1000;
             }
         }
 
@@ -1911,12 +1911,12 @@ namespace Algorithm {
             for (int i = 1; i < Sections.Count; i++) {
                 LevelSegment section = Sections[i];
                 if (IsStationNumsAdjust) {
-                    section.Elevation = (-Misclosure) * section.Count / this.StationCount;
+                    section.Correction = (-Misclosure) * section.Count / this.StationCount;
                 } else {
-                    section.Elevation = (-Misclosure) * section.Height / totalDistance;
+                    section.Correction = (-Misclosure) * section.Length / totalDistance;
                 }
-                section.Tolerance = section.Offset + section.Elevation;
-                section.Value = Sections[i - 1].Value + section.Tolerance / 1000;
+                section.CorrectedHeightDifference = section.HeightDifference + section.Correction;
+                section.Value = Sections[i - 1].Value + section.CorrectedHeightDifference / 1000;
             }
         }
 

@@ -996,14 +996,14 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust)
                 {
-                    AdjustedPoints[i].Elevation = -Misclosure * AdjustedPoints[i].Count / StationCount;
+                    AdjustedPoints[i].Correction = -Misclosure * AdjustedPoints[i].Count / StationCount;
                 }
                 else
                 {
-                    AdjustedPoints[i].Elevation = -Misclosure * AdjustedPoints[i].Height / totalDistance;
+                    AdjustedPoints[i].Correction = -Misclosure * AdjustedPoints[i].Length / totalDistance;
                 }
-                AdjustedPoints[i].Tolerance = AdjustedPoints[i].Offset + AdjustedPoints[i].Elevation;
-                AdjustedPoints[i].Value = AdjustedPoints[i - 1].Value + AdjustedPoints[i].Tolerance / 1000;
+                AdjustedPoints[i].CorrectedHeightDifference = AdjustedPoints[i].HeightDifference + AdjustedPoints[i].Correction;
+                AdjustedPoints[i].Value = AdjustedPoints[i - 1].Value + AdjustedPoints[i].CorrectedHeightDifference / 1000;
             }
         }
 
@@ -1074,7 +1074,7 @@ namespace Algorithm
             for (int index = 1; index < AdjustedPointCount; index++)
             {
                 lines[index] = AdjustedPoints[index].Name + StringDecoder.DecryptWithKey476("fw==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Tolerance, 1, false) + StringDecoder.DecryptWithKey476("fw==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey476("fw==");
                 if (index == AdjustedPointCount - 1) lines[index] += EndPoint.Value.ToString();
                 else lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Value, 3, false);
             }
@@ -1091,13 +1091,13 @@ namespace Algorithm
             {
                 lines[index] = AdjustedPoints[index].Name + StringDecoder.DecryptWithKey504("eg==");
                 lines[index] += AdjustedPoints[index].Count.ToString() + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Height, 3, false) + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Offset, 1, false) + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Elevation, 2, false) + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Tolerance, 1, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Length, 3, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].HeightDifference, 1, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Correction, 2, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey504("eg==");
                 if (index == AdjustedPointCount - 1) lines[index] += EndPoint.Value.ToString();
                 else lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Value, 3, false);
-                correctionSum += AdjustedPoints[index].Tolerance;
+                correctionSum += AdjustedPoints[index].CorrectedHeightDifference;
             }
             lines[AdjustedPointCount] = StringDecoder.DecryptWithKey504("o4iROw==") + StationCount.ToString() + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 2, false) + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey504("eg==");
             return lines;

@@ -175,7 +175,7 @@ namespace Algorithm
             for (int i = 1; i < this.SegmentCount; i++)
             {
                 text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey504Alt("eg==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
                 if (i == this.SegmentCount - 1)
                 {
                     text[i] += this.EndPoint.Value.ToString();
@@ -195,10 +195,10 @@ namespace Algorithm
             {
                 text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
                 text[i] += this.SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Length, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Correction, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
                 if (i == this.SegmentCount - 1)
                 {
                     text[i] += this.EndPoint.Value.ToString();
@@ -207,7 +207,7 @@ namespace Algorithm
                 {
                     text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
                 }
-                sum_h += this.SegmentPoints[i].Tolerance;
+                sum_h += this.SegmentPoints[i].CorrectedHeightDifference;
             }
             text[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==");
             text[this.SegmentCount] += AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey286("3g==");
@@ -968,16 +968,16 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust)
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Count
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Count
                         / this.StationCount; // 站数调整
                 }
                 else
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Height
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Length
                         / this.sumDistance; // 长度调整
                 }
-                this.SegmentPoints[i].Tolerance = this.SegmentPoints[i].Offset + this.SegmentPoints[i].Elevation;
-                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].Tolerance / 1000.0;
+                this.SegmentPoints[i].CorrectedHeightDifference = this.SegmentPoints[i].HeightDifference + this.SegmentPoints[i].Correction;
+                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -1077,16 +1077,16 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust)
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Count
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Count
                         / this.StationCount;
                 }
                 else
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Height
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Length
                         / this.sumDistance;
                 }
-                this.SegmentPoints[i].Tolerance = this.SegmentPoints[i].Offset + this.SegmentPoints[i].Elevation;
-                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].Tolerance / 1000.0;
+                this.SegmentPoints[i].CorrectedHeightDifference = this.SegmentPoints[i].HeightDifference + this.SegmentPoints[i].Correction;
+                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -1105,7 +1105,7 @@ namespace Algorithm
             for (int i = 1; i < this.SegmentCount; i++)
             {
                 text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey504Alt("eg==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
                 if (i == this.SegmentCount - 1)
                 {
                     text[i] += this.EndPoint.Value.ToString();
@@ -1644,10 +1644,10 @@ namespace Algorithm
             {
                 lines[i] = SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
                 lines[i] += SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
-                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
-                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
-                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
-                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Length, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Correction, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
                 if (i == this.SegmentCount - 1)
                 {
                     lines[i] += EndPoint.Value.ToString();
@@ -1656,7 +1656,7 @@ namespace Algorithm
                 {
                     lines[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
                 }
-                correctionSum += SegmentPoints[i].Tolerance;
+                correctionSum += SegmentPoints[i].CorrectedHeightDifference;
             }
 
             lines[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==")

@@ -728,15 +728,15 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust) //按站数
                 {
-                    Segments[i].Elevation = -ClosingError * Segments[i].Count / StationCount;
+                    Segments[i].Correction = -ClosingError * Segments[i].Count / StationCount;
                 }
                 else // 按距离
                 {
-                    Segments[i].Elevation = -ClosingError * Segments[i].Height / totalDistance;
+                    Segments[i].Correction = -ClosingError * Segments[i].Length / totalDistance;
                 }
 
-                Segments[i].Tolerance = Segments[i].Offset + Segments[i].Elevation;
-                Segments[i].Value = Segments[i - 1].Value + Segments[i].Tolerance / 1000.0;
+                Segments[i].CorrectedHeightDifference = Segments[i].HeightDifference + Segments[i].Correction;
+                Segments[i].Value = Segments[i - 1].Value + Segments[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -839,7 +839,7 @@ namespace Algorithm
             {
                 strs[i] = Segments[i].Name + StringDecoder.DecryptWithKey236("5Q==");
 
-                strs[i] += AngleMath.FormatRounded(Segments[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey236("5Q==");
+                strs[i] += AngleMath.FormatRounded(Segments[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey236("5Q==");
 
                 if (i == SegmentCount - 1)
                     strs[i] += EndPoint.Value.ToString();
@@ -861,17 +861,17 @@ namespace Algorithm
             {
                 strs[i] = Segments[i].Name + separator;
                 strs[i] += Segments[i].Count.ToString() + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Height, 3, false) + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Offset, 1, false) + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Elevation, 2, false) + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Tolerance, 1, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].Length, 3, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].HeightDifference, 1, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].Correction, 2, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].CorrectedHeightDifference, 1, false) + separator;
 
                 if (i == SegmentCount - 1)
                     strs[i] += EndPoint.Value.ToString();
                 else
                     strs[i] += AngleMath.FormatRounded(Segments[i].Value, 3, false);
 
-                toleranceSum += Segments[i].Tolerance;
+                toleranceSum += Segments[i].CorrectedHeightDifference;
             }
 
             strs[SegmentCount] = StringDecoder.DecryptWithKey99("CIiROw==") + StationCount.ToString() + separator

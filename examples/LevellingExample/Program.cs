@@ -51,7 +51,7 @@ class Program
         CultureInfo c = CultureInfo.InvariantCulture;
         double length = 0;
         for (int i = 1; i < line.SegmentCount; i++)
-            length += line.Segments[i].Height;
+            length += line.Segments[i].Length;
         Console.WriteLine(string.Format(c, "Route length: {0:F3} km, {1} stations", length, line.StationCount));
         Console.WriteLine(string.Format(c, "Misclosure: {0:F1} mm (limit {1:F1} mm)", line.ClosingError, line.AllowableError));
         Console.WriteLine("Point    Stations  Diff(mm)  Corr(mm)  Height(m)");
@@ -59,7 +59,7 @@ class Program
         for (int i = 1; i < line.SegmentCount; i++)
         {
             LevelSegment p = line.Segments[i];
-            Console.WriteLine(string.Format(c, "{0,-8} {1,8} {2,9:F1} {3,9:F1} {4,10:F4}", p.Name, p.Count, p.Offset, p.Elevation, p.Value));
+            Console.WriteLine(string.Format(c, "{0,-8} {1,8} {2,9:F1} {3,9:F1} {4,10:F4}", p.Name, p.Count, p.HeightDifference, p.Correction, p.Value));
         }
     }
 }
