@@ -15,8 +15,8 @@ namespace Tests
             double kBack = firstK ? 4687 : 4787, kFore = firstK ? 4787 : 4687;
             s.FirstReading = back + sight * 5; s.SecondReading = back - sight * 5;
             s.ThirdReading = fore + sight * 5; s.FourthReading = fore - sight * 5;
-            s.LeftValue = back; s.LeftTotal = back + kBack;
-            s.RightValue = fore; s.RightTotal = fore + kFore;
+            s.BackBlackReading = back; s.BackRedReading = back + kBack;
+            s.ForeBlackReading = fore; s.ForeRedReading = fore + kFore;
         }
 
         // A(10.000) -> TP1 -> B (section point) -> C(10.450), as 001 builds it: seed two stations, then "+".
@@ -103,8 +103,8 @@ namespace Tests
         static LevelStation Digital(double backSight, double foreSight)
         {
             LevelStation.IsDigital = true;
-            var s = new LevelStation("B", 1, 3) { ForwardValues = new[] { backSight }, BackwardValues = new[] { foreSight } };
-            s.LeftValue = s.LeftTotal = 1500; s.RightValue = s.RightTotal = 1400;
+            var s = new LevelStation("B", 1, 3) { BackDistances = new[] { backSight }, ForeDistances = new[] { foreSight } };
+            s.BackBlackReading = s.BackRedReading = 1500; s.ForeBlackReading = s.ForeRedReading = 1400;
             return s;
         }
 

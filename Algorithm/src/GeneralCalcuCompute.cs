@@ -181,8 +181,8 @@ namespace Algorithm
                 #region 前后视距及前后视距差、累积差
                 if (IsDigitalLevel)
                 { // 数字水准仪
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -297,10 +297,10 @@ namespace Algorithm
             fourthReading = 0;
             if (IsDigitalLevel)
             {
-                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 double minReading = AngleMath.MinimumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 double maxReading = AngleMath.MaximumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 if (minReading >= VisDoubleDiffRule && maxReading <= VisMaxReadingRule)
@@ -348,7 +348,7 @@ namespace Algorithm
             #region 视距丝与中丝之差
             if (!IsDigitalLevel)
             {
-                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.LeftValue);
+                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.BackBlackReading);
                 if (Math.Abs(backMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -361,7 +361,7 @@ namespace Algorithm
                     singleClue = StringDecoder.DecryptWithKey266("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                     observationClues.Add(ValueMath.WrapString(singleClue));
                 }
-                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.RightValue);
+                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.ForeBlackReading);
                 if (Math.Abs(foreMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -382,7 +382,7 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
@@ -396,7 +396,7 @@ namespace Algorithm
                         singleClue = StringDecoder.DecryptWithKey266("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
@@ -413,7 +413,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) backRedBlackDiff += ForeRuleK; else backRedBlackDiff += BackRuleK;
                     station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
@@ -428,7 +428,7 @@ namespace Algorithm
                         singleClue = StringDecoder.DecryptWithKey266("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey266("DCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) foreRedBlackDiff += BackRuleK; else foreRedBlackDiff += ForeRuleK;
                     station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
@@ -448,10 +448,10 @@ namespace Algorithm
             #endregion
 
             #region 高差之差
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             blackHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             heightDiffPrefix = StringDecoder.DecryptWithKey266("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             redHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
@@ -726,8 +726,8 @@ namespace Algorithm
                 #region 计算或直接获取当前测站的前后视距
                 if (IsDigitalLevel)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -821,8 +821,8 @@ namespace Algorithm
                     LevelStation previous = GeneralStations[index];
                     if (IsDigitalLevel)
                     {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
@@ -860,10 +860,10 @@ namespace Algorithm
             fourthReading = 0;
             if (IsDigitalLevel)
             {
-                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 double minReading = AngleMath.MinimumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 double maxReading = AngleMath.MaximumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 if (minReading >= VisDoubleDiffRule && maxReading <= VisMaxReadingRule)
@@ -911,7 +911,7 @@ namespace Algorithm
             #region 视距丝与中丝之差
             if (!IsDigitalLevel)
             {
-                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.LeftValue);
+                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.BackBlackReading);
                 if (Math.Abs(backMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -924,7 +924,7 @@ namespace Algorithm
                     observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
                 }
-                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.RightValue);
+                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.ForeBlackReading);
                 if (Math.Abs(foreMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -945,7 +945,7 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
@@ -959,7 +959,7 @@ namespace Algorithm
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
@@ -976,7 +976,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) backRedBlackDiff += ForeRuleK; else backRedBlackDiff += BackRuleK;
                     station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
@@ -991,7 +991,7 @@ namespace Algorithm
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) foreRedBlackDiff += BackRuleK; else foreRedBlackDiff += ForeRuleK;
                     station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
@@ -1011,10 +1011,10 @@ namespace Algorithm
             #endregion
 
             #region 高差之差
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             blackHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             heightDiffPrefix = StringDecoder.DecryptWithKey154("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             redHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {

@@ -57,22 +57,22 @@ namespace Algorithm
         /// <summary>
         /// 后视:视距
         /// </summary>
-        public double LeftValue;
+        public double BackBlackReading;
 
         /// <summary>
         /// 后视:视高
         /// </summary>
-        public double LeftTotal;
+        public double BackRedReading;
 
         /// <summary>
         /// 前视:视距
         /// </summary>
-        public double RightValue;
+        public double ForeBlackReading;
 
         /// <summary>
         /// 前视:视高
         /// </summary>
-        public double RightTotal;
+        public double ForeRedReading;
 
         /// <summary>
         /// 观测码
@@ -82,12 +82,12 @@ namespace Algorithm
         /// <summary>
         /// 后视
         /// </summary>
-        public double[] ForwardValues;
+        public double[] BackDistances;
 
         /// <summary>
         /// 前视
         /// </summary>
-        public double[] BackwardValues;
+        public double[] ForeDistances;
 
         /// <summary>
         /// The computed fields below are filled by the calculation classes; parsing only sets the
@@ -144,8 +144,8 @@ namespace Algorithm
             // a station would fail.
             if (IsDigital)
             {
-                ForwardValues = new double[DigitalRepeatTimes];
-                BackwardValues = new double[DigitalRepeatTimes];
+                BackDistances = new double[DigitalRepeatTimes];
+                ForeDistances = new double[DigitalRepeatTimes];
             }
         }
 
@@ -180,16 +180,16 @@ namespace Algorithm
                     // closes the slot; for two repeats: value0, inner separator, value1, field
                     // separator.
                     if (i == DigitalRepeatTimes - 1)
-                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
             }
             else
@@ -203,10 +203,10 @@ namespace Algorithm
                 builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
-            builder.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(BackBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(BackRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
             return builder.ToString();
@@ -223,25 +223,25 @@ namespace Algorithm
             var newInstance = new double[DigitalRepeatTimes];
             // A null array is treated as empty, so a station built without digital mode gets
             // zero-filled arrays.
-            if (ForwardValues != null)
+            if (BackDistances != null)
             {
-                int length = ForwardValues.Length <= DigitalRepeatTimes ? ForwardValues.Length : DigitalRepeatTimes;
+                int length = BackDistances.Length <= DigitalRepeatTimes ? BackDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance[i] = ForwardValues[i];
+                    newInstance[i] = BackDistances[i];
                 }
             }
-            ForwardValues = newInstance;
+            BackDistances = newInstance;
             var newInstance1 = new double[DigitalRepeatTimes];
-            if (BackwardValues != null)
+            if (ForeDistances != null)
             {
-                int length = BackwardValues.Length <= DigitalRepeatTimes ? BackwardValues.Length : DigitalRepeatTimes;
+                int length = ForeDistances.Length <= DigitalRepeatTimes ? ForeDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance1[i] = BackwardValues[i];
+                    newInstance1[i] = ForeDistances[i];
                 }
             }
-            BackwardValues = newInstance1;
+            ForeDistances = newInstance1;
         }
 
         /// <summary>
@@ -250,25 +250,25 @@ namespace Algorithm
         public void ResizeRepeatBuffers()
         {
             var newInstance = new double[DigitalRepeatTimes];
-            if (ForwardValues != null)
+            if (BackDistances != null)
             {
-                int length = ForwardValues.Length <= DigitalRepeatTimes ? ForwardValues.Length : DigitalRepeatTimes;
+                int length = BackDistances.Length <= DigitalRepeatTimes ? BackDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance[i] = ForwardValues[i];
+                    newInstance[i] = BackDistances[i];
                 }
             }
-            ForwardValues = newInstance;
+            BackDistances = newInstance;
             var newInstance1 = new double[DigitalRepeatTimes];
-            if (BackwardValues != null)
+            if (ForeDistances != null)
             {
-                int length = BackwardValues.Length <= DigitalRepeatTimes ? BackwardValues.Length : DigitalRepeatTimes;
+                int length = ForeDistances.Length <= DigitalRepeatTimes ? ForeDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance1[i] = BackwardValues[i];
+                    newInstance1[i] = ForeDistances[i];
                 }
             }
-            BackwardValues = newInstance1;
+            ForeDistances = newInstance1;
         }
 
         public override string ToString()
@@ -303,13 +303,13 @@ namespace Algorithm
             {
                 // Digital mode here uses the arrays' actual lengths rather than
                 // DigitalRepeatTimes, so arrays that were not resized still print completely.
-                for (int i = 0; i < ForwardValues.Length; i++)
+                for (int i = 0; i < BackDistances.Length; i++)
                 {
-                    builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
-                for (int i = 0; i < BackwardValues.Length; i++)
+                for (int i = 0; i < ForeDistances.Length; i++)
                 {
-                    builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
             }
             else
@@ -323,10 +323,10 @@ namespace Algorithm
             // decimals, so the detailed text is not meant to be reparsed exactly.
             builder.Append(AngleMath.FormatRounded(this.BackDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatRounded(this.ForeDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackRedReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeRedReading + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatSignedRounded(this.SightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatSignedRounded(this.CumulativeSightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatSignedRounded(this.BlackHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
@@ -369,16 +369,16 @@ namespace Algorithm
 
             if (IsDigital)
             {
-                ForwardValues = new double[DigitalRepeatTimes];
+                BackDistances = new double[DigitalRepeatTimes];
                 // Each repeat slot must hold at least DigitalRepeatTimes parts split on ';', or
                 // indexing throws.
                 var forwardParts = fields[4].Split(';');
-                BackwardValues = new double[DigitalRepeatTimes];
+                ForeDistances = new double[DigitalRepeatTimes];
                 var backwardParts = fields[5].Split(';');
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
-                    double.TryParse(forwardParts[i], out ForwardValues[i]);
-                    double.TryParse(backwardParts[i], out BackwardValues[i]);
+                    double.TryParse(forwardParts[i], out BackDistances[i]);
+                    double.TryParse(backwardParts[i], out ForeDistances[i]);
                 }
             }
             else
@@ -391,10 +391,10 @@ namespace Algorithm
                 double.TryParse(fields[4], out BackDistance);
                 double.TryParse(fields[5], out ForeDistance);
             }
-            double.TryParse(fields[6], out LeftValue);
-            double.TryParse(fields[7], out RightValue);
-            double.TryParse(fields[8], out LeftTotal);
-            double.TryParse(fields[9], out RightTotal);
+            double.TryParse(fields[6], out BackBlackReading);
+            double.TryParse(fields[7], out ForeBlackReading);
+            double.TryParse(fields[8], out BackRedReading);
+            double.TryParse(fields[9], out ForeRedReading);
             int.TryParse(fields[10], out Multiplier);
             // The name is taken as it stands, untrimmed, so any closing text written after it by
             // serialization stays part of it.
@@ -410,9 +410,9 @@ namespace Algorithm
             {
                 // Only the array references are swapped, and lengths travel with them, so a swap
                 // never copies or resizes.
-                var temp = ForwardValues;
-                ForwardValues = BackwardValues;
-                BackwardValues = temp;
+                var temp = BackDistances;
+                BackDistances = ForeDistances;
+                ForeDistances = temp;
             }
             else
             {
@@ -421,8 +421,8 @@ namespace Algorithm
                 AngleMath.SwapValues(ref FirstReading, ref ThirdReading);
                 AngleMath.SwapValues(ref SecondReading, ref FourthReading);
             }
-            AngleMath.SwapValues(ref LeftValue, ref RightValue);
-            AngleMath.SwapValues(ref LeftTotal, ref RightTotal);
+            AngleMath.SwapValues(ref BackBlackReading, ref ForeBlackReading);
+            AngleMath.SwapValues(ref BackRedReading, ref ForeRedReading);
         }
 
         /// <summary>
@@ -441,16 +441,16 @@ namespace Algorithm
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
             }
             else
@@ -462,10 +462,10 @@ namespace Algorithm
                 builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
-            builder.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(BackBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(BackRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
             return builder.ToString();
@@ -479,13 +479,13 @@ namespace Algorithm
             StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
-                for (int i = 0; i < ForwardValues.Length; i++)
+                for (int i = 0; i < BackDistances.Length; i++)
                 {
-                    builder.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
-                for (int i = 0; i < BackwardValues.Length; i++)
+                for (int i = 0; i < ForeDistances.Length; i++)
                 {
-                    builder.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
             }
             else
@@ -497,10 +497,10 @@ namespace Algorithm
             }
             builder.Append(AngleMath.FormatRounded(this.BackDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatRounded(this.ForeDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            builder.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackRedReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeRedReading + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatSignedRounded(this.SightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatSignedRounded(this.CumulativeSightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             builder.Append(AngleMath.FormatSignedRounded(this.BlackHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
@@ -529,17 +529,17 @@ namespace Algorithm
         {
             if (IsDigital)
             {
-                var temp = ForwardValues;
-                ForwardValues = BackwardValues;
-                BackwardValues = temp;
+                var temp = BackDistances;
+                BackDistances = ForeDistances;
+                ForeDistances = temp;
             }
             else
             {
                 AngleMath.SwapValues(ref FirstReading, ref ThirdReading);
                 AngleMath.SwapValues(ref SecondReading, ref FourthReading);
             }
-            AngleMath.SwapValues(ref LeftValue, ref RightValue);
-            AngleMath.SwapValues(ref LeftTotal, ref RightTotal);
+            AngleMath.SwapValues(ref BackBlackReading, ref ForeBlackReading);
+            AngleMath.SwapValues(ref BackRedReading, ref ForeRedReading);
         }
         public virtual string FormatDisplayValue()
         {

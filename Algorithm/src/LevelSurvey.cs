@@ -245,8 +245,8 @@ namespace Algorithm {
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
                     station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
@@ -313,7 +313,7 @@ namespace Algorithm {
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
@@ -326,7 +326,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
@@ -339,7 +339,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
 
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
@@ -374,7 +374,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h2 += BackRuleK;
@@ -408,10 +408,10 @@ namespace Algorithm {
                 }
             }
 
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
@@ -470,19 +470,19 @@ namespace Algorithm {
                         }
                     }
 
-                    double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                    double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                     step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                     step1 = (step1 + d_box) / 2;
 
-                    double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                    double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                     step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                     step2 = (step2 + d_box) / 2;
 
-                    double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                    double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                     step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                     step3 = (step3 + d_box) / 2;
 
-                    double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                    double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                     step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                     step4 = (step4 + d_box) / 2;
 
@@ -742,8 +742,8 @@ namespace Algorithm {
             double d1 = 0, d2 = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
                     station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
@@ -811,7 +811,7 @@ namespace Algorithm {
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
@@ -824,7 +824,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
@@ -837,7 +837,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h1 += ForeRuleK;
@@ -871,7 +871,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h2 += BackRuleK;
@@ -906,10 +906,10 @@ namespace Algorithm {
                 }
             }
             //检查计算出的高差之差
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
@@ -968,19 +968,19 @@ namespace Algorithm {
                         }
                     }
 
-                    double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                    double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                     step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                     step1 = (step1 + d_box) / 2;
 
-                    double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                    double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                     step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                     step2 = (step2 + d_box) / 2;
 
-                    double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                    double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                     step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                     step3 = (step3 + d_box) / 2;
 
-                    double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                    double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                     step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                     step4 = (step4 + d_box) / 2;
 
@@ -1028,8 +1028,8 @@ namespace Algorithm {
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
                     station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
@@ -1077,8 +1077,8 @@ namespace Algorithm {
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     } else {
                         previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
                         previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
@@ -1109,7 +1109,7 @@ namespace Algorithm {
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
@@ -1122,7 +1122,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
@@ -1135,7 +1135,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h1 += ForeRuleK;
@@ -1169,7 +1169,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h2 += BackRuleK;
@@ -1205,10 +1205,10 @@ namespace Algorithm {
 
             }
 
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
@@ -1266,19 +1266,19 @@ namespace Algorithm {
                     }
                 }
 
-                double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                 step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                 step1 = (step1 + d_box) / 2;
 
-                double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                 step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                 step2 = (step2 + d_box) / 2;
 
-                double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                 step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                 step3 = (step3 + d_box) / 2;
 
-                double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                 step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                 step4 = (step4 + d_box) / 2;
 
@@ -1437,8 +1437,8 @@ namespace Algorithm {
             double d1 = 0, d2 = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
                     station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
@@ -1485,8 +1485,8 @@ namespace Algorithm {
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     } else {
                         previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
                         previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
@@ -1517,7 +1517,7 @@ namespace Algorithm {
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = v_h1;
                 if (System.Math.Abs(v_h1) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
@@ -1530,7 +1530,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = v_h2;
                 if (System.Math.Abs(v_h2) <= MaxStationDifference) {
                     alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
@@ -1543,7 +1543,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h1 += ForeRuleK;
@@ -1577,7 +1577,7 @@ namespace Algorithm {
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
                         v_h2 += BackRuleK;
@@ -1613,10 +1613,10 @@ namespace Algorithm {
 
             }
 
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
@@ -1675,19 +1675,19 @@ namespace Algorithm {
                         }
                     }
 
-                    double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                    double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                     step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                     step1 = (step1 + d_box) / 2;
 
-                    double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                    double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                     step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                     step2 = (step2 + d_box) / 2;
 
-                    double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                    double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                     step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                     step3 = (step3 + d_box) / 2;
 
-                    double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                    double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                     step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                     step4 = (step4 + d_box) / 2;
 

@@ -221,8 +221,8 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -318,10 +318,10 @@ namespace Algorithm
             }
             if (IsDigital)
             {
-                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 var minReading = AngleMath.MinimumOfValues(new double[] { firstRod, secondRod, thirdRod, fourthRod });
                 var maxReading = AngleMath.MaximumOfValues(new double[] { firstRod, secondRod, thirdRod, fourthRod });
                 if (minReading >= MinRodSum && maxReading <= MaxRodDifference)
@@ -366,7 +366,7 @@ namespace Algorithm
             }
             if (!IsDigital)
             {
-                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.LeftValue);
+                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
                 if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
                 {
                     summary = summary + StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -379,7 +379,7 @@ namespace Algorithm
                     message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                     details.Add(ValueMath.WrapString(message));
                 }
-                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.RightValue);
+                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
                 if (System.Math.Abs(backDeviation) <= MaxRodMidDeviation)
                 {
                     summary = summary + StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -398,7 +398,7 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     station.BackRedBlackDifference = leftDifference;
                     if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
                     {
@@ -413,7 +413,7 @@ namespace Algorithm
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     station.ForeRedBlackDifference = rightDifference;
                     if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
                     {
@@ -430,7 +430,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
                         leftDifference += ForeRuleK;
                     else
@@ -449,7 +449,7 @@ namespace Algorithm
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
                         rightDifference += BackRuleK;
                     else
@@ -469,11 +469,11 @@ namespace Algorithm
                     }
                 }
             }
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
 
             double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey378("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
@@ -541,8 +541,8 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -632,8 +632,8 @@ namespace Algorithm
                     LevelStation previous = Stations[index];
                     if (IsDigital)
                     {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
@@ -667,10 +667,10 @@ namespace Algorithm
 
             if (IsDigital)
             {
-                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 var minReading = AngleMath.MinimumOfValues(new[] { firstRod, secondRod, thirdRod, fourthRod });
                 var maxReading = AngleMath.MaximumOfValues(new[] { firstRod, secondRod, thirdRod, fourthRod });
                 if (minReading >= MinRodSum && maxReading <= MaxRodDifference)
@@ -719,7 +719,7 @@ namespace Algorithm
 
             if (!IsDigital)
             {
-                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.LeftValue);
+                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
 
                 if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
                 {
@@ -734,7 +734,7 @@ namespace Algorithm
                     message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                     details.Add(ValueMath.WrapString(message));
                 }
-                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.RightValue);
+                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
 
                 if (System.Math.Abs(backDeviation) <= MaxRodMidDeviation)
                 {
@@ -753,7 +753,7 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     station.BackRedBlackDifference = leftDifference;
                     if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
                     {
@@ -769,7 +769,7 @@ namespace Algorithm
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     station.ForeRedBlackDifference = rightDifference;
                     if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
                     {
@@ -786,7 +786,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
                         leftDifference += ForeRuleK;
                     else
@@ -806,7 +806,7 @@ namespace Algorithm
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
                         rightDifference += BackRuleK;
                     else
@@ -828,12 +828,12 @@ namespace Algorithm
                 }
             }
 
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
 
             double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
 
             string prefix = StringDecoder.DecryptWithKey112("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
 
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)

@@ -236,8 +236,8 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
                 station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
@@ -318,7 +318,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
                 station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
@@ -335,7 +335,7 @@ namespace Algorithm
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     leftDifference += ForeRuleK;
@@ -357,7 +357,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     rightDifference += BackRuleK;
@@ -380,10 +380,10 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey250("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
@@ -445,8 +445,8 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -513,7 +513,7 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
@@ -527,7 +527,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
@@ -544,7 +544,7 @@ namespace Algorithm
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     leftDifference += ForeRuleK;
@@ -566,7 +566,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     rightDifference += BackRuleK;
@@ -589,10 +589,10 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey250("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
@@ -653,8 +653,8 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -703,8 +703,8 @@ namespace Algorithm
                     LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
@@ -737,7 +737,7 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
                 station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
@@ -751,7 +751,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
                 station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
@@ -768,7 +768,7 @@ namespace Algorithm
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     leftDifference += ForeRuleK;
@@ -790,7 +790,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     rightDifference += BackRuleK;
@@ -813,10 +813,10 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey105("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
@@ -1251,8 +1251,8 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -1301,8 +1301,8 @@ namespace Algorithm
                     LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
@@ -1335,7 +1335,7 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = leftDifference;
                 if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
                 {
@@ -1349,7 +1349,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = rightDifference;
                 if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
                 {
@@ -1366,7 +1366,7 @@ namespace Algorithm
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     leftDifference += ForeRuleK;
@@ -1388,7 +1388,7 @@ namespace Algorithm
                     value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
                     rightDifference += BackRuleK;
@@ -1411,10 +1411,10 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey105("");
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {

@@ -170,8 +170,8 @@ namespace Algorithm
             {
                 if (IsDigitalMode)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -251,7 +251,7 @@ namespace Algorithm
 
             if (IsDigitalMode)
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = h1;
                 if (Math.Abs(h1) <= ReadingDiffLimit)
                 {
@@ -267,7 +267,7 @@ namespace Algorithm
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = h2;
                 if (Math.Abs(h2) <= ReadingDiffLimit)
                 {
@@ -285,7 +285,7 @@ namespace Algorithm
             }
             else
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                     h1 += ForeRuleK;
                 else
@@ -305,7 +305,7 @@ namespace Algorithm
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                     h2 += BackRuleK;
                 else
@@ -326,10 +326,10 @@ namespace Algorithm
                 }
             }
 
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
@@ -400,8 +400,8 @@ namespace Algorithm
             {
                 if (IsDigitalMode)
                 {
-                    station.BackDistance = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.ForeDistance = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
@@ -458,8 +458,8 @@ namespace Algorithm
                     LevelStation previous = Stations[i];
                     if (IsDigitalMode)
                     {
-                        previous.BackDistance = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.ForeDistance = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
@@ -492,7 +492,7 @@ namespace Algorithm
 
             if (IsDigitalMode)
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 station.BackRedBlackDifference = h1;
                 if (Math.Abs(h1) <= ReadingDiffLimit)
                 {
@@ -507,7 +507,7 @@ namespace Algorithm
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 station.ForeRedBlackDifference = h2;
                 if (Math.Abs(h2) <= ReadingDiffLimit)
                 {
@@ -524,7 +524,7 @@ namespace Algorithm
             }
             else
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                     h1 += ForeRuleK;
                 else
@@ -543,7 +543,7 @@ namespace Algorithm
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                     h2 += BackRuleK;
                 else
@@ -563,10 +563,10 @@ namespace Algorithm
                 }
             }
 
-            station.BlackHeightDifference = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
             leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
-            station.RedHeightDifference = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
             rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {

@@ -42,7 +42,7 @@ class Program
             double[] r = Readings[i];
             LevelStation s = line.Stations[i];
             s.FirstReading = r[0]; s.SecondReading = r[1]; s.ThirdReading = r[2]; s.FourthReading = r[3];
-            s.LeftValue = r[4]; s.RightValue = r[5]; s.LeftTotal = r[6]; s.RightTotal = r[7];
+            s.BackBlackReading = r[4]; s.ForeBlackReading = r[5]; s.BackRedReading = r[6]; s.ForeRedReading = r[7];
         }
 
         var summary = new List<string>();

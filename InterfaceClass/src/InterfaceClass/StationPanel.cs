@@ -446,11 +446,11 @@ namespace InterfaceClass
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (propertySource.ForwardValues[i - 1] != 0)
+                    if (propertySource.BackDistances[i - 1] != 0)
                     {
-                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.ForwardValues[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.BackDistances[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.ForwardValues, value));
+                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.BackDistances, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -460,11 +460,11 @@ namespace InterfaceClass
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (propertySource.BackwardValues[i - 1] != 0)
+                    if (propertySource.ForeDistances[i - 1] != 0)
                     {
-                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.BackwardValues[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(propertySource.ForeDistances[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.BackwardValues, value));
+                    blockObj.OnValueChanged(value => SendFrequencyValue(blockObj, propertySource.ForeDistances, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -532,41 +532,41 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.LeftValue != 0)
+                if (propertySource.BackBlackReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.LeftValue, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.BackBlackReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.LeftValue));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.BackBlackReading));
             }
             else if (content == StringDecoder.dgj("6LOH5paZ5raI6Zqo5Ye65q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.red;
-                if (propertySource.LeftTotal != 0)
+                if (propertySource.BackRedReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.LeftTotal, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.BackRedReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.LeftTotal));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.BackRedReading));
             }
             else if (content == StringDecoder.dgj("6LOH5paZ5raI6aCG6LK75q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.black;
-                if (propertySource.RightValue != 0)
+                if (propertySource.ForeBlackReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.RightValue, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.ForeBlackReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.RightValue));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.ForeBlackReading));
             }
             else if (content == StringDecoder.dgj("66Om5Z2i6ZqU5p2/5o260YeP"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.red;
-                if (propertySource.RightTotal != 0)
+                if (propertySource.ForeRedReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.RightTotal, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(propertySource.ForeRedReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.RightTotal));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref propertySource.ForeRedReading));
             }
 
             blockObj.OnValueChanged(value => ShowExpectedPowerLevel(items[items.Length - 3] as CheckRow, propertySource));
