@@ -366,30 +366,30 @@ namespace Algorithm
             }
             if (!IsDigital)
             {
-                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
-                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
-                {
-                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
-                    details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
-                }
-                else
-                {
-                    passed = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                    message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
-                    details.Add(ValueMath.WrapString(message));
-                }
-                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
+                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
                 if (System.Math.Abs(backDeviation) <= MaxRodMidDeviation)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
+                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
                     details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                 }
                 else
                 {
                     passed = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
                     message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                    details.Add(ValueMath.WrapString(message));
+                }
+                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
+                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
+                    details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                }
+                else
+                {
+                    passed = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                    message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                     details.Add(ValueMath.WrapString(message));
                 }
             }
@@ -398,89 +398,89 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                    station.BackRedBlackDifference = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                    station.ForeRedBlackDifference = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
                 else
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        leftDifference += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        leftDifference += BackRuleK;
-                    station.BackRedBlackDifference = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                        backRedBlackDifference += BackRuleK;
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        rightDifference += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        rightDifference += ForeRuleK;
-                    station.ForeRedBlackDifference = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                        foreRedBlackDifference += ForeRuleK;
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
             }
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
 
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey378("");
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
-                rightHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey378("qyArIOWJjeinhiDopbTorr0g");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
             station.HeightDeviation = heightDeviation;
             if (System.Math.Abs(heightDeviation) <= MaxClosureDeviation)
             {
@@ -719,33 +719,33 @@ namespace Algorithm
 
             if (!IsDigital)
             {
-                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
-
-                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
-                {
-                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
-                    details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
-                }
-                else
-                {
-                    passed = false;
-
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                    message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
-                    details.Add(ValueMath.WrapString(message));
-                }
-                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
+                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
 
                 if (System.Math.Abs(backDeviation) <= MaxRodMidDeviation)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
+                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
                     details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                 }
                 else
                 {
                     passed = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
+
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
                     message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                    details.Add(ValueMath.WrapString(message));
+                }
+                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
+
+                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
+                    details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                }
+                else
+                {
+                    passed = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                    message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                     details.Add(ValueMath.WrapString(message));
                 }
             }
@@ -753,76 +753,76 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                    station.BackRedBlackDifference = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
 
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                    station.ForeRedBlackDifference = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
                 else
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        leftDifference += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        leftDifference += BackRuleK;
-                    station.BackRedBlackDifference = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                        backRedBlackDifference += BackRuleK;
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
 
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        rightDifference += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        rightDifference += ForeRuleK;
-                    station.ForeRedBlackDifference = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                        foreRedBlackDifference += ForeRuleK;
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
 
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
@@ -830,19 +830,19 @@ namespace Algorithm
 
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
 
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
 
             string prefix = StringDecoder.DecryptWithKey112("");
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
 
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
-                rightHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
 
                 prefix = StringDecoder.DecryptWithKey112("qyArIOWJjeinhiDopbTorr0g");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
             station.HeightDeviation = heightDeviation;
             if (System.Math.Abs(heightDeviation) <= MaxClosureDeviation)
             {

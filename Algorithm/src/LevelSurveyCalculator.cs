@@ -304,93 +304,93 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    leftDifference += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    leftDifference += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    rightDifference += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    rightDifference += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey250("");
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey250("");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
             station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
@@ -513,93 +513,93 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    leftDifference += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    leftDifference += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    rightDifference += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    rightDifference += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207");
-                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey250("");
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey250("");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
             station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
@@ -737,93 +737,93 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit) // 小于限差
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    leftDifference += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    leftDifference += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    rightDifference += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    rightDifference += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey105("");
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey105("");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
             station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
@@ -1335,93 +1335,93 @@ namespace Algorithm
             }
             if (IsDigitalLevel)
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    leftDifference += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    leftDifference += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.BackRedBlackDifference = leftDifference;
-                if (Math.Abs(leftDifference) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
-                double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    rightDifference += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    rightDifference += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.ForeRedBlackDifference = rightDifference;
-                if (Math.Abs(rightDifference) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
                     details.Add(ValueMath.WrapString(value));
                 }
             }
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey105("");
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                rightHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey105("");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
             station.HeightDeviation = heightDeviation;
             if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
