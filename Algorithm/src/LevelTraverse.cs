@@ -162,9 +162,9 @@ namespace Algorithm
             string appendStr = "";
 
             double maxSight = 0, sightSum = 0;
-            double leftHeight;
+            double blackHeight;
             string prefixStr;
-            double rightHeight, heightDiff;
+            double redHeight, heightDiff;
 
             if (!isCaluclateMode)// isCaluclateMode  true表示是误差计算模式
             {
@@ -327,16 +327,16 @@ namespace Algorithm
             }
 
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            blackHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            redHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
-                rightHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefixStr = "";
             }
-            heightDiff = leftHeight - rightHeight;
+            heightDiff = blackHeight - redHeight;
             station.HeightDeviation = heightDiff;
             if (Math.Abs(heightDiff) <= ClosingDiffLimit)
             {
@@ -392,9 +392,9 @@ namespace Algorithm
             string appendStr = "";
 
             double maxSight = 0, sightSum = 0;
-            double leftHeight;
+            double blackHeight;
             string prefixStr;
-            double rightHeight, heightDiff;
+            double redHeight, heightDiff;
 
             if (!isCaluclateMode)
             {
@@ -564,16 +564,16 @@ namespace Algorithm
             }
 
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            blackHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            redHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
-                rightHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefixStr = "";
             }
-            heightDiff = leftHeight - rightHeight;
+            heightDiff = blackHeight - redHeight;
             station.HeightDeviation = heightDiff;
             if (Math.Abs(heightDiff) <= ClosingDiffLimit)
             {
