@@ -126,7 +126,7 @@ namespace Algorithm
         {
             for (int i = 0; i < PtNums; ++i)
             {
-                if (GeneralStations[i].Multiplier == 2)
+                if (GeneralStations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -492,7 +492,7 @@ namespace Algorithm
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
                 segmentDistance += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);
                     HeightTable.Add(segment);
@@ -542,10 +542,10 @@ namespace Algorithm
             {
                 for (int i = 0; i < this.PtNums; i++)
                 {
-                    this.GeneralStations[i].Multiplier = 2;
+                    this.GeneralStations[i].RecordType = 2;
                 }
             }
-            this.GeneralStations[PtNums - 1].Multiplier = 3;
+            this.GeneralStations[PtNums - 1].RecordType = 3;
             this.GeneralStations[PtNums - 1].Name = End.Name;
 
             HeightTable = new List<LevelSegment>();
@@ -1055,7 +1055,7 @@ namespace Algorithm
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
                 segmentDistance += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);
                     HeightTable.Add(segment);

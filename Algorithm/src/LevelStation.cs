@@ -124,22 +124,22 @@ namespace Algorithm
         /// <summary>
         /// 结果数
         /// </summary>
-        public int Multiplier = 1;
+        public int RecordType = 1;
 
         /// <summary>
         /// 初始化一个数据
         /// </summary>
         /// <param name="name">观测码</param>
         /// <param name="sn">测站号</param>
-        /// <param name="count">结果数</param>
-        public LevelStation(string name, int sn, int count = 1)
+        /// <param name="recordType">结果数</param>
+        public LevelStation(string name, int sn, int recordType = 1)
         {
             // The repeat arrays are sized from the static settings at construction time; if
             // IsDigital or DigitalRepeatTimes changes later, call ResizeRepeatData before
             // serializing.
             this.Name = name;
             this.Number = sn;
-            this.Multiplier = count;
+            this.RecordType = recordType;
             // In non-digital mode the arrays stay null, and any digital-mode serialization of such
             // a station would fail.
             if (IsDigital)
@@ -164,7 +164,7 @@ namespace Algorithm
         public string SerializeRecord()
         {
             // The field positions match the parsing constructor: four reading slots, two slots at
-            // 4 and 5, the sight values at 6 to 9, then the multiplier and the name at 11.
+            // 4 and 5, the sight values at 6 to 9, then the record type and the name at 11.
             StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
@@ -207,7 +207,7 @@ namespace Algorithm
             builder.Append(ForeBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(BackRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(ForeRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RecordType.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
             return builder.ToString();
         }
@@ -362,7 +362,7 @@ namespace Algorithm
             Number = sn;
 
             // The text must hold at least 12 fields; fewer throws IndexOutOfRangeException.
-            // Numbers that fail to parse become 0, and a multiplier that fails to parse becomes 0,
+            // Numbers that fail to parse become 0, and a record type that fails to parse becomes 0,
             // not 1.
             var fields = record.Split('|');
 
@@ -395,7 +395,7 @@ namespace Algorithm
             double.TryParse(fields[7], out ForeBlackReading);
             double.TryParse(fields[8], out BackRedReading);
             double.TryParse(fields[9], out ForeRedReading);
-            int.TryParse(fields[10], out Multiplier);
+            int.TryParse(fields[10], out RecordType);
             // The name is taken as it stands, untrimmed, so any closing text written after it by
             // serialization stays part of it.
             Name = fields[11];
@@ -466,7 +466,7 @@ namespace Algorithm
             builder.Append(ForeBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(BackRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(ForeRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            builder.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RecordType.ToString() + StringDecoder.DecryptWithKey224("/g=="));
             builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
             return builder.ToString();
         }

@@ -503,7 +503,7 @@ namespace Algorithm {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
                 sectionDistance += station.StationDistance / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -522,7 +522,7 @@ namespace Algorithm {
 
         public bool HasNoBackSightStations() {
             for (int i = 0; i < this.StationCount; i++) {
-                if (Stations[i].Multiplier == 2)
+                if (Stations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -1002,7 +1002,7 @@ namespace Algorithm {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
                 sectionDistance += station.StationDistance / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -1299,7 +1299,7 @@ namespace Algorithm {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
                 sectionDistance += station.StationDistance / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -1709,7 +1709,7 @@ namespace Algorithm {
                 sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
                 sectionDistance += station.StationDistance / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -1726,7 +1726,7 @@ namespace Algorithm {
 
         public bool NoBackSightStationsFound() {
             for (int i = 0; i < this.StationCount; i++) {
-                if (Stations[i].Multiplier == 2)
+                if (Stations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -1738,7 +1738,7 @@ namespace Algorithm {
 
             if (this.HasNoBackSightStations()) {
                 for (int i = 0; i < this.StationCount; i++) {
-                    Stations[i].Multiplier = 2;
+                    Stations[i].RecordType = 2;
                 }
             }
 
@@ -1760,7 +1760,7 @@ namespace Algorithm {
             this.Stations = newStations;
 
             Stations[0].Label = StartPoint.Name;
-            Stations[this.StationCount - 1].Multiplier = 3;
+            Stations[this.StationCount - 1].RecordType = 3;
             Stations[this.StationCount - 1].Name = EndPoint.Name;
             for (int i = 0; i < this.StationCount; i++) {
                 if (AngleMath.IsEvenNumber(Stations[i].Number)) {
@@ -1833,7 +1833,7 @@ namespace Algorithm {
 
             if (HasNoBackSightStations()) {
                 for (int i = 0; i < this.StationCount; i++) {
-                    Stations[i].Multiplier = 2;
+                    Stations[i].RecordType = 2;
                 }
             }
 
@@ -1855,7 +1855,7 @@ namespace Algorithm {
             Stations = ordered;
 
             Stations[0].Label = StartPoint.Name;
-            Stations[this.StationCount - 1].Multiplier = 3;
+            Stations[this.StationCount - 1].RecordType = 3;
             Stations[this.StationCount - 1].Name = EndPoint.Name;
             for (int i = 0; i < this.StationCount; i++) {
                 if (AngleMath.IsEvenNumber(Stations[i].Number)) {

@@ -168,7 +168,7 @@ namespace Algorithm
         {
             for (int index = 0; index < StationCount; index++)
             {
-                if (Stations[index].Multiplier == 2) return false;
+                if (Stations[index].RecordType == 2) return false;
             }
             return true;
         }
@@ -515,7 +515,7 @@ namespace Algorithm
                 segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
                 segmentDistance += station.StationDistance / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
                     AdjustedPoints.Add(segment);
@@ -878,7 +878,7 @@ namespace Algorithm
                 segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
                 segmentDistance += station.StationDistance / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
                     AdjustedPoints.Add(segment);
@@ -917,10 +917,10 @@ namespace Algorithm
             {
                 for (int index = 0; index < StationCount; index++)
                 {
-                    Stations[index].Multiplier = 2;
+                    Stations[index].RecordType = 2;
                 }
             }
-            Stations[StationCount - 1].Multiplier = 3;
+            Stations[StationCount - 1].RecordType = 3;
             Stations[StationCount - 1].Name = EndPoint.Name;
             AdjustedPoints = new List<LevelSegment>();
             AdjustedPoints.Add(StartPoint);

@@ -423,7 +423,7 @@ namespace Algorithm
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
                 this.segmentDistance += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
@@ -631,7 +631,7 @@ namespace Algorithm
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
                 this.segmentDistance += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
@@ -856,7 +856,7 @@ namespace Algorithm
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
                 this.segmentDistance += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
@@ -882,10 +882,10 @@ namespace Algorithm
             {
                 for (int i = 0; i < this.StationCount; i++)
                 {
-                    this.Stations[i].Multiplier = 2;
+                    this.Stations[i].RecordType = 2;
                 }
             }
-            this.Stations[this.StationCount - 1].Multiplier = 3; // 最后一站记录类型设为3
+            this.Stations[this.StationCount - 1].RecordType = 3; // 最后一站记录类型设为3
             this.Stations[this.StationCount - 1].Name = this.EndPoint.Name; // B点点名赋值
             this.SegmentPoints = new List<LevelSegment>();
             this.SegmentPoints.Add(this.StartPoint);
@@ -991,10 +991,10 @@ namespace Algorithm
             {
                 for (int i = 0; i < this.StationCount; i++)
                 {
-                    this.Stations[i].Multiplier = 2;
+                    this.Stations[i].RecordType = 2;
                 }
             }
-            this.Stations[this.StationCount - 1].Multiplier = 3;
+            this.Stations[this.StationCount - 1].RecordType = 3;
             this.Stations[this.StationCount - 1].Name = this.EndPoint.Name;
             this.SegmentPoints = new List<LevelSegment>();
             this.SegmentPoints.Add(this.StartPoint);
@@ -1201,7 +1201,7 @@ namespace Algorithm
         {
             for (int i = 0; i < this.StationCount; i++)
             {
-                if (this.Stations[i].Multiplier == 2)
+                if (this.Stations[i].RecordType == 2)
                 {
                     return false;
                 }
@@ -1213,7 +1213,7 @@ namespace Algorithm
         {
             for (int i = 0; i < this.StationCount; i++)
             {
-                if (this.Stations[i].Multiplier == 2)
+                if (this.Stations[i].RecordType == 2)
                 {
                     return false;
                 }
@@ -1453,7 +1453,7 @@ namespace Algorithm
                 this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
                 this.segmentDistance += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);

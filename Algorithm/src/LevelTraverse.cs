@@ -148,7 +148,7 @@ namespace Algorithm
         {
             for (int i = 0; i < StationCount; i++)
             {
-                if (Stations[i].Multiplier == 2)
+                if (Stations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -372,7 +372,7 @@ namespace Algorithm
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
                 segmentDistanceSum += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
                     Segments.Add(segment);
@@ -608,7 +608,7 @@ namespace Algorithm
                 segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
                 segmentDistanceSum += station.StationDistance / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
                     Segments.Add(segment);
@@ -640,10 +640,10 @@ namespace Algorithm
             {
                 for (int i = 0; i < StationCount; i++)
                 {
-                    Stations[i].Multiplier = 2;
+                    Stations[i].RecordType = 2;
                 }
             }
-            Stations[StationCount - 1].Multiplier = 3;
+            Stations[StationCount - 1].RecordType = 3;
             Stations[StationCount - 1].Name = EndPoint.Name;
 
             Segments = new List<LevelSegment>();

@@ -188,7 +188,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             for (int i = 0; i < level.PtNums - 1; i++)
             {
-                level.GeneralStations[i].Multiplier = 1;
+                level.GeneralStations[i].RecordType = 1;
             }
         }
     }

@@ -437,7 +437,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             for (int m = 0; m < calculate_03.StationCount - 1; m++)
             {
-                calculate_03.Stations[m].Multiplier = 1;
+                calculate_03.Stations[m].RecordType = 1;
             }
         }
     }

@@ -1054,7 +1054,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             for (var i = 0; i < readingRecord.StationCount - 1; i++)
             {
-                readingRecord.Stations[i].Multiplier = 1;
+                readingRecord.Stations[i].RecordType = 1;
             }
         }
     }

@@ -378,7 +378,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (isMulDistribution)
         {
             for (int i = 0; i < calculationStation.StationCount - 1; i++)
-                calculationStation.Stations[i].Multiplier = 1;
+                calculationStation.Stations[i].RecordType = 1;
         }
     }
 

@@ -320,11 +320,11 @@ namespace InterfaceClass
         void HandleEndPointInput(InputRow blockObj, LevelStation propertySource, string content)
         {
             propertySource.Name = blockObj.dotValue;
-            if (propertySource.Multiplier == 3)
+            if (propertySource.RecordType == 3)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
             }
-            else if (propertySource.Multiplier == 4)
+            else if (propertySource.RecordType == 4)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
                 screenStack[screenStack.Count - 1].ItemInfo.Name = content;
@@ -350,7 +350,7 @@ namespace InterfaceClass
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgi("bm9fXzcy"));
             blockObj.dotInput.text = StringDecoder.dgi("6YCa6YGT");
 
-            if (propertySource.Multiplier == 3 || propertySource.Multiplier == 4)
+            if (propertySource.RecordType == 3 || propertySource.RecordType == 4)
             {
                 blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("SklTTy4uLg==")));
                 blockObj.dotDropdownIndex = 0;
@@ -361,14 +361,14 @@ namespace InterfaceClass
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("5rOi5Lim5Z6L")));
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("56i75oup5Z6L")));
 
-            blockObj.dotDropdownIndex = propertySource.Multiplier - 1;
-            blockObj.dotValue = blockObj.dotDropdown.options[propertySource.Multiplier - 1].text;
+            blockObj.dotDropdownIndex = propertySource.RecordType - 1;
+            blockObj.dotValue = blockObj.dotDropdown.options[propertySource.RecordType - 1].text;
             blockObj.OnValueSelected(index => HandleModeChanged(propertySource, index));
         }
 
         void HandleModeChanged(LevelStation propertySource, int index)
         {
-            propertySource.Multiplier = index + 1;
+            propertySource.RecordType = index + 1;
 
             if (!isSwitchingPageBlock)
             {
