@@ -45,7 +45,7 @@ namespace Algorithm
         public static int DigitalRepeatTimes = 1;
         public static bool isCaluclateMode = false;
 
-        public int PtNums
+        public int StationCount
         {
             get
             {
@@ -53,7 +53,7 @@ namespace Algorithm
             }
         }
 
-        public int CsNums
+        public int SegmentCount
         {
             get
             {
@@ -124,7 +124,7 @@ namespace Algorithm
         /// <returns></returns>
         public bool AllFreeStation()
         {
-            for (int i = 0; i < PtNums; ++i)
+            for (int i = 0; i < StationCount; ++i)
             {
                 if (GeneralStations[i].RecordType == 2)
                     return false;
@@ -540,18 +540,18 @@ namespace Algorithm
             string strValue, strHardness;
             if (AllFreeStation() == true)
             {
-                for (int i = 0; i < this.PtNums; i++)
+                for (int i = 0; i < this.StationCount; i++)
                 {
                     this.GeneralStations[i].RecordType = 2;
                 }
             }
-            this.GeneralStations[PtNums - 1].RecordType = 3;
-            this.GeneralStations[PtNums - 1].Name = End.Name;
+            this.GeneralStations[StationCount - 1].RecordType = 3;
+            this.GeneralStations[StationCount - 1].Name = End.Name;
 
             HeightTable = new List<LevelSegment>();
             HeightTable.Add(Start);
 
-            for (int i = 0; i < this.PtNums; ++i)
+            for (int i = 0; i < this.StationCount; ++i)
             {
                 string keyOutStr = "";
                 if (isPrintProcess)
@@ -629,7 +629,7 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust == true)
                 {
-                    HeightTable[i].Correction = -closureError * HeightTable[i].Count / PtNums;
+                    HeightTable[i].Correction = -closureError * HeightTable[i].Count / StationCount;
                 }
                 else
                 {
@@ -1073,13 +1073,13 @@ namespace Algorithm
         /// <returns></returns>
         public override string[] ConsoleHeightTable()
         {
-            string[] heightStrs = new string[CsNums];
+            string[] heightStrs = new string[SegmentCount];
             heightStrs[0] = HeightTable[0].Name + StringDecoder.DecryptWithKey321("9Ts=") + Start.Value.ToString();
-            for (int i = 1; i < CsNums; ++i)
+            for (int i = 1; i < SegmentCount; ++i)
             {
                 heightStrs[i] = HeightTable[i].Name + StringDecoder.DecryptWithKey321("9Q==");
                 heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey321("9Q==");
-                if (i == CsNums - 1)
+                if (i == SegmentCount - 1)
                     heightStrs[i] += End.Value.ToString();
                 else
                     heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].Value, 3, false);
@@ -1094,9 +1094,9 @@ namespace Algorithm
         public override string[] ConsoleDetailedAdjustmentTable()
         {
             double correctedSum = 0;
-            string[] tableStrs = new string[CsNums + 1];
+            string[] tableStrs = new string[SegmentCount + 1];
             tableStrs[0] = HeightTable[0].Name + StringDecoder.DecryptWithKey434("") + Start.Value.ToString();
-            for (int i = 1; i < CsNums; ++i)
+            for (int i = 1; i < SegmentCount; ++i)
             {
                 tableStrs[i] = HeightTable[i].Name + StringDecoder.DecryptWithKey434("9g==");
                 tableStrs[i] += HeightTable[i].Count.ToString() + StringDecoder.DecryptWithKey434("9g==");
@@ -1104,13 +1104,13 @@ namespace Algorithm
                 tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey434("9g==");
                 tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Correction, 2, false) + StringDecoder.DecryptWithKey434("9g==");
                 tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey434("9g==");
-                if (i == CsNums - 1)
+                if (i == SegmentCount - 1)
                     tableStrs[i] += End.Value.ToString();
                 else
                     tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Value, 3, false);
                 correctedSum += HeightTable[i].CorrectedHeightDifference;
             }
-            tableStrs[CsNums] = StringDecoder.DecryptWithKey434("L4iROw==") + PtNums.ToString() + StringDecoder.DecryptWithKey434("9g==")
+            tableStrs[SegmentCount] = StringDecoder.DecryptWithKey434("L4iROw==") + StationCount.ToString() + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(observeAllOperDistance * 1000.0, 2, false) + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(-closureError, 1, false) + StringDecoder.DecryptWithKey434("9g==")
@@ -1125,7 +1125,7 @@ namespace Algorithm
         public override void removeStation(int number)
         {
             GeneralStations.RemoveAt(number - 1);
-            for (int i = number - 1; i < PtNums; ++i)
+            for (int i = number - 1; i < StationCount; ++i)
             {
                 GeneralStations[i].Number--;
             }
@@ -1179,7 +1179,7 @@ namespace Algorithm
             {
                 consoleStrs[0] = Resource1._cs_seqnum;
             }
-            for (int i = 0; i < PtNums; ++i)
+            for (int i = 0; i < StationCount; ++i)
             {
                 consoleStrs[i + 1] = GeneralStations[i].SerializeDetailed();
             }
@@ -1202,7 +1202,7 @@ namespace Algorithm
                 fromName = Start.Name;
                 toName = GeneralStations[index - 1].Name;
             }
-            else if (index == PtNums)
+            else if (index == StationCount)
             {
                 fromName = GeneralStations[index - 2].Name;
                 toName = End.Name;
@@ -1237,9 +1237,9 @@ namespace Algorithm
         /// <param name="nextStation"></param>
         public override void addNewStation(LevelStation station, LevelStation nextStation = null)
         {
-            GeneralStations.Insert(PtNums - 1, station);
-            station.Number = PtNums - 1;
-            GeneralStations[PtNums - 1].Number = PtNums;
+            GeneralStations.Insert(StationCount - 1, station);
+            station.Number = StationCount - 1;
+            GeneralStations[StationCount - 1].Number = StationCount;
         }
 
         /// <summary>

@@ -108,10 +108,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         stationItems = new List<MenuItem>();
         MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
-        for (int i = 0; i < level.PtNums; i++)
+        for (int i = 0; i < level.StationCount; i++)
         {
             bool isRemovable = true;
-            if (i == 0 || i == level.PtNums - 1)
+            if (i == 0 || i == level.StationCount - 1)
                 isRemovable = false;
 
             MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.GeneralStations[i], null, isRemovable);
@@ -186,7 +186,7 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (lastCalcResult)
         {
-            for (int i = 0; i < level.PtNums - 1; i++)
+            for (int i = 0; i < level.StationCount - 1; i++)
             {
                 level.GeneralStations[i].RecordType = 1;
             }
@@ -974,10 +974,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
 
-        for (int i = 0; i < level.PtNums; i++)
+        for (int i = 0; i < level.StationCount; i++)
         {
             bool isRemovable = true;
-            if (i == 0 || i == level.PtNums - 1)
+            if (i == 0 || i == level.StationCount - 1)
                 isRemovable = false;
             MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.GeneralStations[i], null, isRemovable);
             stationItems.Add(stationItem);
