@@ -13,7 +13,7 @@ namespace Algorithm
         public List<LevelStation> GeneralStations;
         public List<LevelSegment> HeightTable;
         public double closureError;
-        private double observeAllOperDistance;
+        private double observeAllHeightDiff;
         private double observeAllHorDistance;
 
         public double MaxTotalDistanceRule = 1600.0;
@@ -537,7 +537,7 @@ namespace Algorithm
         {
             setInitialParas();
             ClearCalResult();
-            string strValue, strHardness;
+            string strFormula, strDistance;
             if (AllFreeStation() == true)
             {
                 for (int i = 0; i < this.StationCount; i++)
@@ -564,13 +564,13 @@ namespace Algorithm
                     List<string> observationClues = new List<string>();
                     this.checkStation(GeneralStations[i], ref keyOutStr, ref observationClues);
                 }
-                observeAllOperDistance += AngleMath.ScaleDownByUnit(ReadingUnit, GeneralStations[i].MeanHeightDifference);
+                observeAllHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, GeneralStations[i].MeanHeightDifference);
                 observeAllHorDistance += GeneralStations[i].StationDistance / 1000.0;
             }
 
-            strValue = calculateLimitf(observeAllHorDistance);
+            strFormula = calculateLimitf(observeAllHorDistance);
 
-            closureError = (observeAllOperDistance - End.Value + Start.Value) * 1000 + PreCorrection;
+            closureError = (observeAllHeightDiff - End.Value + Start.Value) * 1000 + PreCorrection;
 
             //计算闭合限差
             if (Type == 1)
@@ -583,10 +583,10 @@ namespace Algorithm
                 string resultListf = Resource1._fallgapU_ + AngleMath.FormatRounded(closureError, 1, true) + StringDecoder.DecryptWithKey465("qG0=");
                 if (Math.Abs(closureError) <= limitvalue)
                 {
-                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                 }
                 else {
-                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                     resultListf = ValueMath.WrapString(resultListf);
                 }
                 expectedResult_Fore.Add(resultListf);
@@ -602,28 +602,28 @@ namespace Algorithm
                 string resultListf = StringDecoder.DecryptWithKey465("LJet5ZCI5beuZj0=") + AngleMath.FormatRounded(closureError, 1, true) + StringDecoder.DecryptWithKey465("qG0=");
                 if (Math.Abs(closureError) <= limitvalue)
                 {
-                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                 }
                 else
                 {
-                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                     resultListf = ValueMath.WrapString(resultListf);
                 }
                 expectedResult_Fore.Add(resultListf);
             }
 
             // 输出距离总和
-            strHardness = Resource1.false_gap_ + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey465("rm0=");
+            strDistance = Resource1.false_gap_ + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey465("rm0=");
             if (observeAllHorDistance <= MaxTotalDistanceRule)
             {
-                strHardness += Resource1.less_ + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
+                strDistance += Resource1.less_ + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
             }
             else
             {
-                strHardness += StringDecoder.DecryptWithKey465("KryeW0xdPQ==") + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
-                strHardness = ValueMath.WrapString(strHardness);
+                strDistance += StringDecoder.DecryptWithKey465("KryeW0xdPQ==") + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
+                strDistance = ValueMath.WrapString(strDistance);
             }
-            expectedResult_Fore.Add(strHardness);
+            expectedResult_Fore.Add(strDistance);
 
             for (int i = 1; i < HeightTable.Count; ++i)
             {
@@ -698,7 +698,7 @@ namespace Algorithm
         private void ClearCalResult()
         {
             closureError = 0;
-            observeAllOperDistance = 0;
+            observeAllHeightDiff = 0;
             observeAllHorDistance = 0;
             segmentHeightSum = 0;
             segmentStationCount = 0;
@@ -1112,7 +1112,7 @@ namespace Algorithm
             }
             tableStrs[SegmentCount] = StringDecoder.DecryptWithKey434("L4iROw==") + StationCount.ToString() + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey434("9g==")
-                + AngleMath.FormatRounded(observeAllOperDistance * 1000.0, 2, false) + StringDecoder.DecryptWithKey434("9g==")
+                + AngleMath.FormatRounded(observeAllHeightDiff * 1000.0, 2, false) + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(-closureError, 1, false) + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(correctedSum, 1, true) + StringDecoder.DecryptWithKey434("9g==");
             return tableStrs;
