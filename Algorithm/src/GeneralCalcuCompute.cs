@@ -169,8 +169,8 @@ namespace Algorithm
             #region define variables
             bool observationCheckResult = true;
             string singleClue = "";
-            double observationDiffMaxValue = 0;
-            double observatuonDiffSumArr = 0;
+            double maxSight = 0;
+            double sightSum = 0;
             double firstReading, secondReading, thirdReading, fourthReading, blackHeightDiff;
             string heightDiffPrefix;
             double redHeightDiff, heightDiffDiff;
@@ -190,91 +190,91 @@ namespace Algorithm
                     station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double observatuonDiffLowLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
-                double observatuonDiffBlackLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    observatuonDiffLowLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
-                    observatuonDiffBlackLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                observationDiffMaxValue = Math.Max(observatuonDiffLowLight, observatuonDiffBlackLight);
-                observatuonDiffSumArr = observatuonDiffLowLight + observatuonDiffBlackLight;
-                double observationDiffLowLightCm, accumulatedDiff;
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                double sightDifference, accumulatedDiff;
 
                 if (IsDigitalLevel)
                 {
-                    bool distflag = true;
-                    double observationDiffMinValue = Math.Min(observatuonDiffLowLight, observatuonDiffBlackLight);
-                    if (observationDiffMinValue >= MinSightLengthRule)
+                    bool minimumMet = true;
+                    double minSight = Math.Min(firstSight, secondSight);
+                    if (minSight >= MinSightLengthRule)
                     {
-                        distflag = true;
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) +
+                        minimumMet = true;
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1) +
                             Resource1.and_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) +
                             StringDecoder.DecryptWithKey266("Kjs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        distflag = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) + StringDecoder.DecryptWithKey266("Ku+8nA==") + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        minimumMet = false;
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey266("Ku+8nA==") + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
-                    if (observationDiffMaxValue <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        if (distflag)
-                            observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) +
+                        if (minimumMet)
+                            observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) +
                             Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) +
                             StringDecoder.DecryptWithKey266("Kjs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        if (distflag)
-                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        if (minimumMet)
+                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
                 }
                 else
                 {
-                    if (observationDiffMaxValue <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1)
+                        observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
                 }
 
-                station.StationDistance = observatuonDiffSumArr;
-                observationDiffLowLightCm = observatuonDiffLowLight - observatuonDiffBlackLight;
-                station.SightDifference = observationDiffLowLightCm;
-                if (Math.Abs(observationDiffLowLightCm) <= VisAbsVisRule)
+                station.StationDistance = sightSum;
+                sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= VisAbsVisRule)
                 {
-                    observationCumulativeResult += StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Kjs=");
-                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) +
+                    observationCumulativeResult += StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey266("Kjs=");
+                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1) +
                         Resource1.backrule_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey266("Kjs="));
                 }
                 else
                 {
                     observationCheckResult = false;
-                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                    singleClue = Resource1.d_ + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey266("Kjs=");
+                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                    singleClue = Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey266("Kjs=");
                     observationClues.Add(ValueMath.WrapString(singleClue));
                 }
 
                 if (station.Number == 1)
-                    station.CumulativeSightDifference = observationDiffLowLightCm;
+                    station.CumulativeSightDifference = sightDifference;
                 else
-                    station.CumulativeSightDifference = observationDiffLowLightCm + GeneralStations[station.Number - 2].CumulativeSightDifference;
+                    station.CumulativeSightDifference = sightDifference + GeneralStations[station.Number - 2].CumulativeSightDifference;
                 accumulatedDiff = station.CumulativeSightDifference;
 
                 if (Math.Abs(accumulatedDiff) <= VisAbsDiffRule)
@@ -716,8 +716,8 @@ namespace Algorithm
         {
             bool observationCheckResult = true;
             string observationClueStr = "";
-            double diffMaxInbt_ft = 0;
-            double diffSumInbt_ft = 0;
+            double maxSight = 0;
+            double sightSum = 0;
             double firstReading, secondReading, thirdReading, fourthReading, blackHeightDiff;
             string heightDiffPrefix;
             double redHeightDiff, heightDiffDiff;
@@ -737,85 +737,85 @@ namespace Algorithm
                 #endregion
 
                 #region 前后视距差和限差比较
-                double diffInbt = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
-                double diffInft = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    diffInbt = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
-                    diffInft = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                diffMaxInbt_ft = Math.Max(diffInbt, diffInft);
-                diffSumInbt_ft = diffInbt + diffInft;
-                double diffIns_hs, accumulatedDiff;
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                double sightDifference, accumulatedDiff;
                 if (IsDigitalLevel)
                 {
-                    bool distflag = true;
-                    double diffMinInbt_ft = Math.Min(diffInbt, diffInft);
-                    if (diffMinInbt_ft >= MinSightLengthRule)
+                    bool minimumMet = true;
+                    double minSight = Math.Min(firstSight, secondSight);
+                    if (minSight >= MinSightLengthRule)
                     {
-                        distflag = true;
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1)
+                        minimumMet = true;
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        distflag = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        minimumMet = false;
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
-                    if (diffMaxInbt_ft <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        if (distflag)
-                            observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1)
+                        if (minimumMet)
+                            observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        if (distflag)
-                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        if (minimumMet)
+                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
                 }
                 else
                 {
-                    if (diffMaxInbt_ft <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1)
+                        observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
                 }
 
-                station.StationDistance = diffSumInbt_ft;
-                diffIns_hs = diffInbt - diffInft;
-                station.SightDifference = diffIns_hs;
-                if (Math.Abs(diffIns_hs) <= VisAbsVisRule)
+                station.StationDistance = sightSum;
+                sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= VisAbsVisRule)
                 {
-                    observationCumulativeResult += StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + StringDecoder.DecryptWithKey154("Uzs=");
-                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(diffIns_hs, 1)
+                    observationCumulativeResult += StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey154("Uzs=");
+                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1)
                         + Resource1.backrule_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs="));
                 }
                 else
                 {
                     observationCheckResult = false;
-                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                    observationClueStr = Resource1.d_ + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
+                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                    observationClueStr = Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
                 }
 
-                station.CumulativeSightDifference = diffIns_hs;
+                station.CumulativeSightDifference = sightDifference;
                 for (int index = 0; index <= station.Number - 2; index++)
                 {
                     LevelStation previous = GeneralStations[index];
