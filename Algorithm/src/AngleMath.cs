@@ -1,5 +1,3 @@
-using System;
-
 namespace Algorithm
 {
     public static class AngleMath

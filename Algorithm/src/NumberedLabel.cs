@@ -1,5 +1,3 @@
-using System;
-
 namespace Algorithm
 {
     //Summary: Element of connexio: a label such as C1 is split into Prefix "C", Number 1 and Suffix ""
