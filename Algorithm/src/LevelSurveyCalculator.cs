@@ -1120,11 +1120,11 @@ namespace Algorithm
         /// <summary>
         /// 插入站
         /// </summary>
-        /// <param name="StationNew"></param>
-        public virtual void InsertStation(LevelStation StationNew, LevelStation Station2 = null)
+        /// <param name="station"></param>
+        public virtual void InsertStation(LevelStation station, LevelStation nextStation = null)
         {
-            this.Stations.Insert(this.StationCount - 1, StationNew);
-            StationNew.Number = this.StationCount - 1;
+            this.Stations.Insert(this.StationCount - 1, station);
+            station.Number = this.StationCount - 1;
             this.Stations[this.StationCount - 1].Number = this.StationCount;
         }
 
@@ -1879,10 +1879,10 @@ namespace Algorithm
             }
         }
 
-        public override void addNewStation(LevelStation StationNew, LevelStation Station2 = null)
+        public override void addNewStation(LevelStation station, LevelStation nextStation = null)
         {
-            this.Stations.Insert(this.StationCount - 1, StationNew);
-            StationNew.Number = this.StationCount - 1;
+            this.Stations.Insert(this.StationCount - 1, station);
+            station.Number = this.StationCount - 1;
             this.Stations[this.StationCount - 1].Number = this.StationCount;
         }
 
