@@ -1409,23 +1409,23 @@ namespace Algorithm {
 
         public virtual string GetStationLabel(int sid, out float lineHeight) {
             string str = StringDecoder.DecryptWithKey120("BXNpemU9MTU+") + Stations[sid - 1].ToString() + StringDecoder.DecryptWithKey120("BS9zaXplPgo=");
-            string str1 = "", str2 = "";
+            string fromName = "", toName = "";
             if (sid == 1 || sid == 2) {
-                str1 = StartPoint.Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = StartPoint.Name;
+                toName = Stations[sid - 1].Name;
             } else {
-                str1 = Stations[sid - 3].Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = Stations[sid - 3].Name;
+                toName = Stations[sid - 1].Name;
             }
 
-            if (str1.Length + str2.Length <= 6) {
-                str = str + str1 + StringDecoder.DecryptWithKey120("24aS") + str2;
+            if (fromName.Length + toName.Length <= 6) {
+                str = str + fromName + StringDecoder.DecryptWithKey120("24aS") + toName;
                 lineHeight = 1.5f;
-            } else if (str1.Length + str2.Length <= 10) {
-                str = str + str1 + "<br>" + str2;
+            } else if (fromName.Length + toName.Length <= 10) {
+                str = str + fromName + "<br>" + toName;
                 lineHeight = 1f;
             } else {
-                str = str + str1 + StringDecoder.DecryptWithKey120("M+KGkgo=") + str2;
+                str = str + fromName + StringDecoder.DecryptWithKey120("M+KGkgo=") + toName;
                 lineHeight = 1f;
             }
             return str;
@@ -1929,23 +1929,23 @@ namespace Algorithm {
 
         public override string getStationStr(int sid, out float lineHeight) {
             string str = StringDecoder.DecryptWithKey120("BXNpemU9MTU+") + Stations[sid - 1].ToString() + StringDecoder.DecryptWithKey120("BS9zaXplPgo=");
-            string str1 = "", str2 = "";
+            string fromName = "", toName = "";
             if (sid == 1 || sid == 2) {
-                str1 = StartPoint.Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = StartPoint.Name;
+                toName = Stations[sid - 1].Name;
             } else {
-                str1 = Stations[sid - 3].Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = Stations[sid - 3].Name;
+                toName = Stations[sid - 1].Name;
             }
 
-            if (str1.Length + str2.Length <= 6) {
-                str = str + str1 + StringDecoder.DecryptWithKey120("24aS") + str2;
+            if (fromName.Length + toName.Length <= 6) {
+                str = str + fromName + StringDecoder.DecryptWithKey120("24aS") + toName;
                 lineHeight = 1.5f;
-            } else if (str1.Length + str2.Length <= 10) {
-                str = str + str1 + "<BR>" + str2;
+            } else if (fromName.Length + toName.Length <= 10) {
+                str = str + fromName + "<BR>" + toName;
                 lineHeight = 1f;
             } else {
-                str = str + str1 + StringDecoder.DecryptWithKey120("M+KGkgo=") + str2;
+                str = str + fromName + StringDecoder.DecryptWithKey120("M+KGkgo=") + toName;
                 lineHeight = 1f;
             }
             return str;
