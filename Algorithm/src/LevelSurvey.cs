@@ -241,7 +241,7 @@ namespace Algorithm {
         public override bool checkStation(LevelStation station, ref string alerts, ref List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
@@ -252,189 +252,189 @@ namespace Algorithm {
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationDistance = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.SightDifference = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 if (station.Number == 1) {
-                    station.CumulativeSightDifference = v_dd;
+                    station.CumulativeSightDifference = sightDifference;
                     if (isCalculating) {
                         cumulativeDifference = station.CumulativeSightDifference;
                     }
                 } else {
                     if (isCalculating) {
-                        station.CumulativeSightDifference = cumulativeDifference + v_dd;
+                        station.CumulativeSightDifference = cumulativeDifference + sightDifference;
                         cumulativeDifference = station.CumulativeSightDifference;
                     } else
-                        station.CumulativeSightDifference = v_dd + Stations[station.Number - 2].CumulativeSightDifference;
+                        station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double d_ddd = station.CumulativeSightDifference;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                double cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
 
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK- ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK- ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.HeightDeviation = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
@@ -739,7 +739,7 @@ namespace Algorithm {
         public virtual bool CheckStationRecord(LevelStation station, ref string alerts, ref System.Collections.Generic.List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
                     station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
@@ -749,190 +749,190 @@ namespace Algorithm {
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationDistance = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.SightDifference = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 if (station.Number == 1) {
                     //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                    station.CumulativeSightDifference = v_dd;
+                    station.CumulativeSightDifference = sightDifference;
                     if (isCalculating) {
                         cumulativeDifference = station.CumulativeSightDifference;
                     }
                 } else {
                     if (isCalculating) {
-                        station.CumulativeSightDifference = cumulativeDifference + v_dd;
+                        station.CumulativeSightDifference = cumulativeDifference + sightDifference;
                         cumulativeDifference = station.CumulativeSightDifference;
                     } else
-                        station.CumulativeSightDifference = v_dd + Stations[station.Number - 2].CumulativeSightDifference;
+                        station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double d_ddd = station.CumulativeSightDifference;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                double cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
 
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
             //检查计算出的高差之差
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.HeightDeviation = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
@@ -1024,7 +1024,7 @@ namespace Algorithm {
         public override bool checkSingleStation(LevelStation station, ref string alerts, ref List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
@@ -1035,45 +1035,45 @@ namespace Algorithm {
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationDistance = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.SightDifference = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                station.CumulativeSightDifference = v_dd;
+                station.CumulativeSightDifference = sightDifference;
 
-                double d_ddd;
+                double cumulativeSightDifference;
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
@@ -1084,154 +1084,154 @@ namespace Algorithm {
                         previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double db2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
-                    double dc2 = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigitalLevel) {
-                        db2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
-                        dc2 = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
 
-                    v_dd = db2 - dc2;
-                    station.CumulativeSightDifference += v_dd;
+                    sightDifference = previousFirst - previousSecond;
+                    station.CumulativeSightDifference += sightDifference;
                 }
 
-                d_ddd = station.CumulativeSightDifference;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
 
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
             }
 
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.HeightDeviation = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
@@ -1434,7 +1434,7 @@ namespace Algorithm {
         public virtual bool CheckStationDetailed(LevelStation station, ref string alerts, ref System.Collections.Generic.List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
                     station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
@@ -1444,43 +1444,43 @@ namespace Algorithm {
                     station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationDistance = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.SightDifference = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                station.CumulativeSightDifference = v_dd;
+                station.CumulativeSightDifference = sightDifference;
 
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
@@ -1503,143 +1503,143 @@ namespace Algorithm {
 
                     station.CumulativeSightDifference += previousDifference;
                 }
-                double d_ddd = station.CumulativeSightDifference;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                double cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.BackRedBlackDifference = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
 
-                station.ForeRedBlackDifference = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
             }
 
             station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
             station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.HeightDeviation = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
