@@ -251,77 +251,77 @@ namespace Algorithm
 
             if (IsDigitalMode)
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNID0g") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
             else
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h1 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 else
-                    h1 += BackRuleK;
-                station.BackRedBlackDifference = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                    backRedBlackDifference += BackRuleK;
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(h1, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h2 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 else
-                    h2 += ForeRuleK;
-                station.ForeRedBlackDifference = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                    foreRedBlackDifference += ForeRuleK;
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
@@ -492,73 +492,73 @@ namespace Algorithm
 
             if (IsDigitalMode)
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
-                station.BackRedBlackDifference = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
-                station.ForeRedBlackDifference = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNID0g") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
             else
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h1 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 else
-                    h1 += BackRuleK;
-                station.BackRedBlackDifference = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                    backRedBlackDifference += BackRuleK;
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h2 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 else
-                    h2 += ForeRuleK;
-                station.ForeRedBlackDifference = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                    foreRedBlackDifference += ForeRuleK;
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
                     statusIsOk = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
