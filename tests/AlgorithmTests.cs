@@ -15,8 +15,8 @@ namespace Tests
             double kBack = firstK ? 4687 : 4787, kFore = firstK ? 4787 : 4687;
             s.FirstReading = back + sight * 5; s.SecondReading = back - sight * 5;
             s.ThirdReading = fore + sight * 5; s.FourthReading = fore - sight * 5;
-            s.LeftValue = back; s.LeftTotal = back + kBack;
-            s.RightValue = fore; s.RightTotal = fore + kFore;
+            s.BackBlackReading = back; s.BackRedReading = back + kBack;
+            s.ForeBlackReading = fore; s.ForeRedReading = fore + kFore;
         }
 
         // A(10.000) -> TP1 -> B (section point) -> C(10.450), as 001 builds it: seed two stations, then "+".
@@ -38,10 +38,10 @@ namespace Tests
             Assert.Equal(1.0, misclosure, 6);
             Assert.Equal(3, sections.Count);
             Assert.Equal("B", sections[1].Name);
-            Assert.Equal(313.0, sections[1].Offset, 6);
-            Assert.Equal(0.110, sections[1].Height, 6);
+            Assert.Equal(313.0, sections[1].HeightDifference, 6);
+            Assert.Equal(0.110, sections[1].Length, 6);
             double correctionB = byDistance ? -110.0 / 150 : -2.0 / 3;
-            Assert.Equal(313.0 + correctionB, sections[1].Tolerance, 6);
+            Assert.Equal(313.0 + correctionB, sections[1].CorrectedHeightDifference, 6);
             Assert.Equal(10.313 + correctionB / 1000, sections[1].Value, 9);
             Assert.Equal(10.450, sections[2].Value, 9);
         }
@@ -103,8 +103,8 @@ namespace Tests
         static LevelStation Digital(double backSight, double foreSight)
         {
             LevelStation.IsDigital = true;
-            var s = new LevelStation("B", 1, 3) { ForwardValues = new[] { backSight }, BackwardValues = new[] { foreSight } };
-            s.LeftValue = s.LeftTotal = 1500; s.RightValue = s.RightTotal = 1400;
+            var s = new LevelStation("B", 1, 3) { BackDistances = new[] { backSight }, ForeDistances = new[] { foreSight } };
+            s.BackBlackReading = s.BackRedReading = 1500; s.ForeBlackReading = s.ForeRedReading = 1400;
             return s;
         }
 
@@ -122,7 +122,7 @@ namespace Tests
             string summary = "";
             var clues = new List<string>();
             Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref clues));
-            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref clues));
+            Assert.Equal(valid, calc.checkSingleStation(Digital(backSight, foreSight), ref summary, ref clues));
             GeneralCalcuCompute.LevelType = 1; LevelStation.IsDigital = false;
         }
 
@@ -139,7 +139,7 @@ namespace Tests
             string summary = "";
             var details = new List<string>();
             Assert.Equal(valid, calc.checkStation(Digital(backSight, foreSight), ref summary, ref details));
-            Assert.Equal(valid, calc.checkStation2(Digital(backSight, foreSight), ref summary, ref details));
+            Assert.Equal(valid, calc.checkSingleStation(Digital(backSight, foreSight), ref summary, ref details));
             LevelSurvey2.LevelType = 1; LevelStation.IsDigital = false;
         }
 
@@ -206,7 +206,7 @@ namespace Tests
             double height = 10.000;
             for (int i = 0; i < 6; i++)
             {
-                Assert.Equal(offsets[i], calc.Sections[i + 1].Offset, 6);
+                Assert.Equal(offsets[i], calc.Sections[i + 1].HeightDifference, 6);
                 height += (offsets[i] + 1.0 / 6) / 1000;
                 Assert.Equal(height, calc.Sections[i + 1].Value, 9);
             }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Algorithm
 {
     public static class AngleMath
@@ -126,7 +124,7 @@ namespace Algorithm
         }
         public static double DegreesToRadians(double degree)
         {
-            return degree * 3.141592653589793 / 180d;
+            return degree * System.Math.PI / 180d;
         }
         /// <summary>
         /// The comparison is strict, so a value exactly equal to Tolerance does not count as zero.
@@ -291,11 +289,11 @@ namespace Algorithm
             return value;
         }
         /// <summary>
-        /// Planar distance from the x and y of the Coordinate.bwx result. No z component is used.
+        /// Planar distance from the x and y of the Coordinate.Subtract result. No z component is used.
         /// </summary>
         public static double DeltaLength(Coordinate from, Coordinate to)
         {
-            Coordinate delta = Coordinate.bwx(from, to);
+            Coordinate delta = Coordinate.Subtract(from, to);
             return Hypotenuse(delta.x, delta.y);
         }
         /// <summary>
@@ -404,7 +402,7 @@ namespace Algorithm
         }
         public static double RadiansToDegrees(double radians)
         {
-            return (radians * 180d) / 3.141592653589793;
+            return (radians * 180d) / System.Math.PI;
         }
         public static string FormatRadiansValue(double degree, bool plain = false)
         {
@@ -742,7 +740,7 @@ namespace Algorithm
         }
         public static double DegToRad(double degree)
         {
-            return (degree * 3.141592653589793) / 180d;
+            return (degree * System.Math.PI) / 180d;
         }
         public static bool IsNearlyEqualAlt(double first, double second)
         {
@@ -771,7 +769,7 @@ namespace Algorithm
         }
         public static double PointDistance(Coordinate from, Coordinate to)
         {
-            Coordinate delta = Coordinate.bwx(from, to);
+            Coordinate delta = Coordinate.Subtract(from, to);
             return Hypotenuse(delta.x, delta.y);
         }
         /// <summary>
@@ -942,7 +940,7 @@ namespace Algorithm
         }
         public static double RadToDeg(double radians)
         {
-            return (radians * 180d) / 3.141592653589793;
+            return (radians * 180d) / System.Math.PI;
         }
         public static string FormatSignedPlain(double value)
         {

@@ -13,10 +13,10 @@ namespace Algorithm
         public List<LevelStation> GeneralStations;
         public List<LevelSegment> HeightTable;
         public double closureError;
-        private double observeAllOperDistance;
+        private double observeAllHeightDiff;
         private double observeAllHorDistance;
 
-        public double Bd1ValueMsl = 1600.0;
+        public double MaxTotalDistanceRule = 1600.0;
         public double MaxSightLengthRule = 30.0;
         public double MinSightLengthRule = 4.0;
         public double VisAbsVisRule = 0.5;
@@ -27,7 +27,7 @@ namespace Algorithm
         public double RedBlackDiffRule = 0.3;
         public double HeightDiffRule = 0.4;
         public double limitvalue = 3.0;
-        public double PrecCorrectionSitevalue = 0.0;
+        public double PreCorrection = 0.0;
         private double segmentHeightSum = 0.0;
         private int segmentStationCount = 0;
         private double segmentDistance = 0.0;
@@ -45,7 +45,7 @@ namespace Algorithm
         public static int DigitalRepeatTimes = 1;
         public static bool isCaluclateMode = false;
 
-        public int PtNums
+        public int StationCount
         {
             get
             {
@@ -53,7 +53,7 @@ namespace Algorithm
             }
         }
 
-        public int CsNums
+        public int SegmentCount
         {
             get
             {
@@ -92,7 +92,7 @@ namespace Algorithm
             LevelStation.Mode = 1;
             string[] strArr = inputLineStr.Split('/');
             string[] expersArr = strArr[0].Split('|');
-            double.TryParse(expersArr[0].Split('：')[1], out PrecCorrectionSitevalue);
+            double.TryParse(expersArr[0].Split('：')[1], out PreCorrection);
             Start = new LevelSegment(expersArr[1]);
             End = new LevelSegment(expersArr[2]);
             IsDoubleSetLevel = expersArr[3] == StringDecoder.DecryptWithKey160("a3J1ZQ==") ? true : false;
@@ -124,9 +124,9 @@ namespace Algorithm
         /// <returns></returns>
         public bool AllFreeStation()
         {
-            for (int i = 0; i < PtNums; ++i)
+            for (int i = 0; i < StationCount; ++i)
             {
-                if (GeneralStations[i].Multiplier == 2)
+                if (GeneralStations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -149,7 +149,7 @@ namespace Algorithm
 
         public override double getPreCorrection()
         {
-            return PrecCorrectionSitevalue;
+            return PreCorrection;
         }
 
         public override List<LevelStation> getStations()
@@ -169,11 +169,11 @@ namespace Algorithm
             #region define variables
             bool observationCheckResult = true;
             string singleClue = "";
-            double observationDiffMaxValue = 0;
-            double observatuonDiffSumArr = 0;
-            double firstReading, secondReading, thirdReading, fourthReading, backHeightDiff;
+            double maxSight = 0;
+            double sightSum = 0;
+            double firstReading, secondReading, thirdReading, fourthReading, blackHeightDiff;
             string heightDiffPrefix;
-            double foreHeightDiff, heightDiffDiff;
+            double redHeightDiff, heightDiffDiff;
             #endregion
 
             if (!isCaluclateMode)
@@ -181,101 +181,101 @@ namespace Algorithm
                 #region 前后视距及前后视距差、累积差
                 if (IsDigitalLevel)
                 { // 数字水准仪
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double observatuonDiffLowLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double observatuonDiffBlackLight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    observatuonDiffLowLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    observatuonDiffBlackLight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                observationDiffMaxValue = Math.Max(observatuonDiffLowLight, observatuonDiffBlackLight);
-                observatuonDiffSumArr = observatuonDiffLowLight + observatuonDiffBlackLight;
-                double observationDiffLowLightCm, accumulatedDiff;
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                double sightDifference, accumulatedDiff;
 
                 if (IsDigitalLevel)
                 {
-                    bool distflag = true;
-                    double observationDiffMinValue = Math.Min(observatuonDiffLowLight, observatuonDiffBlackLight);
-                    if (observationDiffMinValue >= MinSightLengthRule)
+                    bool minimumMet = true;
+                    double minSight = Math.Min(firstSight, secondSight);
+                    if (minSight >= MinSightLengthRule)
                     {
-                        distflag = true;
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) +
+                        minimumMet = true;
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1) +
                             Resource1.and_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) +
                             StringDecoder.DecryptWithKey266("Kjs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        distflag = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMinValue, 1) + StringDecoder.DecryptWithKey266("Ku+8nA==") + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        minimumMet = false;
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey266("Ku+8nA==") + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
-                    if (observationDiffMaxValue <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        if (distflag)
-                            observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) +
+                        if (minimumMet)
+                            observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) +
                             Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) +
                             StringDecoder.DecryptWithKey266("Kjs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        if (distflag)
-                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        if (minimumMet)
+                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
                 }
                 else
                 {
-                    if (observationDiffMaxValue <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1)
+                        observationCumulativeResult += StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs="));
                     }
                     else
                     {
                         observationCheckResult = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(observationDiffMaxValue, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Kz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                        singleClue = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey266("Kjs=");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
                 }
 
-                station.StationHeight = observatuonDiffSumArr;
-                observationDiffLowLightCm = observatuonDiffLowLight - observatuonDiffBlackLight;
-                station.FirstAdjustment = observationDiffLowLightCm;
-                if (Math.Abs(observationDiffLowLightCm) <= VisAbsVisRule)
+                station.StationDistance = sightSum;
+                sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= VisAbsVisRule)
                 {
-                    observationCumulativeResult += StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Kjs=");
-                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) +
+                    observationCumulativeResult += StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey266("Kjs=");
+                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1) +
                         Resource1.backrule_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey266("Kjs="));
                 }
                 else
                 {
                     observationCheckResult = false;
-                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Kjs="));
-                    singleClue = Resource1.d_ + AngleMath.FormatRoundedDigits(observationDiffLowLightCm, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey266("Kjs=");
+                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey266("Iz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey266("Kjs="));
+                    singleClue = Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey266("Ku+8ng==") + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey266("Kjs=");
                     observationClues.Add(ValueMath.WrapString(singleClue));
                 }
 
                 if (station.Number == 1)
-                    station.FirstCorrection = observationDiffLowLightCm;
+                    station.CumulativeSightDifference = sightDifference;
                 else
-                    station.FirstCorrection = observationDiffLowLightCm + GeneralStations[station.Number - 2].FirstCorrection;
-                accumulatedDiff = station.FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + GeneralStations[station.Number - 2].CumulativeSightDifference;
+                accumulatedDiff = station.CumulativeSightDifference;
 
                 if (Math.Abs(accumulatedDiff) <= VisAbsDiffRule)
                 {
@@ -297,10 +297,10 @@ namespace Algorithm
             fourthReading = 0;
             if (IsDigitalLevel)
             {
-                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 double minReading = AngleMath.MinimumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 double maxReading = AngleMath.MaximumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 if (minReading >= VisDoubleDiffRule && maxReading <= VisMaxReadingRule)
@@ -348,7 +348,7 @@ namespace Algorithm
             #region 视距丝与中丝之差
             if (!IsDigitalLevel)
             {
-                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.LeftValue);
+                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.BackBlackReading);
                 if (Math.Abs(backMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -361,7 +361,7 @@ namespace Algorithm
                     singleClue = StringDecoder.DecryptWithKey266("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                     observationClues.Add(ValueMath.WrapString(singleClue));
                 }
-                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.RightValue);
+                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.ForeBlackReading);
                 if (Math.Abs(foreMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -382,8 +382,8 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = backRedBlackDiff;
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -396,8 +396,8 @@ namespace Algorithm
                         singleClue = StringDecoder.DecryptWithKey266("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = foreRedBlackDiff;
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -413,9 +413,9 @@ namespace Algorithm
                 }
                 else
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) backRedBlackDiff += ForeRuleK; else backRedBlackDiff += BackRuleK;
-                    station.ThirdCorrection = backRedBlackDiff;
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -428,9 +428,9 @@ namespace Algorithm
                         singleClue = StringDecoder.DecryptWithKey266("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey266("DCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                         observationClues.Add(ValueMath.WrapString(singleClue));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) foreRedBlackDiff += BackRuleK; else foreRedBlackDiff += ForeRuleK;
-                    station.FourthCorrection = foreRedBlackDiff;
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -448,18 +448,18 @@ namespace Algorithm
             #endregion
 
             #region 高差之差
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            backHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            blackHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             heightDiffPrefix = StringDecoder.DecryptWithKey266("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            foreHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            redHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                foreHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 heightDiffPrefix = StringDecoder.DecryptWithKey266("");
             }
-            heightDiffDiff = backHeightDiff - foreHeightDiff;
-            station.FirstPrecision = heightDiffDiff;
+            heightDiffDiff = blackHeightDiff - redHeightDiff;
+            station.HeightDeviation = heightDiffDiff;
             if (Math.Abs(heightDiffDiff) <= HeightDiffRule)
             {
                 observationCumulativeResult += StringDecoder.DecryptWithKey266("iZRoPQ==") + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey266("Km07");
@@ -472,10 +472,10 @@ namespace Algorithm
                 singleClue = heightDiffPrefix + StringDecoder.DecryptWithKey266("iZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey266("") + AngleMath.FormatRounded(HeightDiffRule, 1, false) + StringDecoder.DecryptWithKey266("Km07");
                 observationClues.Add(ValueMath.WrapString(singleClue));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             #endregion
 
@@ -489,10 +489,10 @@ namespace Algorithm
             }
             if (HeightTable != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                segmentDistance += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);
                     HeightTable.Add(segment);
@@ -537,21 +537,21 @@ namespace Algorithm
         {
             setInitialParas();
             ClearCalResult();
-            string strValue, strHardness;
+            string strFormula, strDistance;
             if (AllFreeStation() == true)
             {
-                for (int i = 0; i < this.PtNums; i++)
+                for (int i = 0; i < this.StationCount; i++)
                 {
-                    this.GeneralStations[i].Multiplier = 2;
+                    this.GeneralStations[i].RecordType = 2;
                 }
             }
-            this.GeneralStations[PtNums - 1].Multiplier = 3;
-            this.GeneralStations[PtNums - 1].Name = End.Name;
+            this.GeneralStations[StationCount - 1].RecordType = 3;
+            this.GeneralStations[StationCount - 1].Name = End.Name;
 
             HeightTable = new List<LevelSegment>();
             HeightTable.Add(Start);
 
-            for (int i = 0; i < this.PtNums; ++i)
+            for (int i = 0; i < this.StationCount; ++i)
             {
                 string keyOutStr = "";
                 if (isPrintProcess)
@@ -564,13 +564,13 @@ namespace Algorithm
                     List<string> observationClues = new List<string>();
                     this.checkStation(GeneralStations[i], ref keyOutStr, ref observationClues);
                 }
-                observeAllOperDistance += AngleMath.ScaleDownByUnit(ReadingUnit, GeneralStations[i].SecondPrecision);
-                observeAllHorDistance += GeneralStations[i].StationHeight / 1000.0;
+                observeAllHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, GeneralStations[i].MeanHeightDifference);
+                observeAllHorDistance += GeneralStations[i].StationDistance / 1000.0;
             }
 
-            strValue = calculateLimitf(observeAllHorDistance);
+            strFormula = calculateLimitf(observeAllHorDistance);
 
-            closureError = (observeAllOperDistance - End.Value + Start.Value) * 1000 + PrecCorrectionSitevalue;
+            closureError = (observeAllHeightDiff - End.Value + Start.Value) * 1000 + PreCorrection;
 
             //计算闭合限差
             if (Type == 1)
@@ -583,10 +583,10 @@ namespace Algorithm
                 string resultListf = Resource1._fallgapU_ + AngleMath.FormatRounded(closureError, 1, true) + StringDecoder.DecryptWithKey465("qG0=");
                 if (Math.Abs(closureError) <= limitvalue)
                 {
-                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                 }
                 else {
-                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                     resultListf = ValueMath.WrapString(resultListf);
                 }
                 expectedResult_Fore.Add(resultListf);
@@ -602,41 +602,41 @@ namespace Algorithm
                 string resultListf = StringDecoder.DecryptWithKey465("LJet5ZCI5beuZj0=") + AngleMath.FormatRounded(closureError, 1, true) + StringDecoder.DecryptWithKey465("qG0=");
                 if (Math.Abs(closureError) <= limitvalue)
                 {
-                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += Resource1._line_ + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                 }
                 else
                 {
-                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strValue + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
+                    resultListf += StringDecoder.DecryptWithKey465("KryeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey465("+A==") + strFormula + StringDecoder.DecryptWithKey465("+MKx") + AngleMath.FormatRounded(limitvalue, 1, false) + StringDecoder.DecryptWithKey465("qG0=");
                     resultListf = ValueMath.WrapString(resultListf);
                 }
                 expectedResult_Fore.Add(resultListf);
             }
 
             // 输出距离总和
-            strHardness = Resource1.false_gap_ + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey465("rm0=");
-            if (observeAllHorDistance <= Bd1ValueMsl)
+            strDistance = Resource1.false_gap_ + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey465("rm0=");
+            if (observeAllHorDistance <= MaxTotalDistanceRule)
             {
-                strHardness += Resource1.less_ + AngleMath.FormatRounded(Bd1ValueMsl, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
+                strDistance += Resource1.less_ + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
             }
             else
             {
-                strHardness += StringDecoder.DecryptWithKey465("KryeW0xdPQ==") + AngleMath.FormatRounded(Bd1ValueMsl, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
-                strHardness = ValueMath.WrapString(strHardness);
+                strDistance += StringDecoder.DecryptWithKey465("KryeW0xdPQ==") + AngleMath.FormatRounded(MaxTotalDistanceRule, 1, true) + StringDecoder.DecryptWithKey465("rm0=");
+                strDistance = ValueMath.WrapString(strDistance);
             }
-            expectedResult_Fore.Add(strHardness);
+            expectedResult_Fore.Add(strDistance);
 
             for (int i = 1; i < HeightTable.Count; ++i)
             {
                 if (IsStationNumsAdjust == true)
                 {
-                    HeightTable[i].Elevation = -closureError * HeightTable[i].Count / PtNums;
+                    HeightTable[i].Correction = -closureError * HeightTable[i].Count / StationCount;
                 }
                 else
                 {
-                    HeightTable[i].Elevation = -closureError * HeightTable[i].Height / observeAllHorDistance;
+                    HeightTable[i].Correction = -closureError * HeightTable[i].Length / observeAllHorDistance;
                 }
-                HeightTable[i].Tolerance = HeightTable[i].Offset + HeightTable[i].Elevation;
-                HeightTable[i].Value = HeightTable[i - 1].Value + HeightTable[i].Tolerance / 1000.0;
+                HeightTable[i].CorrectedHeightDifference = HeightTable[i].HeightDifference + HeightTable[i].Correction;
+                HeightTable[i].Value = HeightTable[i - 1].Value + HeightTable[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -647,15 +647,15 @@ namespace Algorithm
         {
             if (Type == 1)
             {
-                Bd1ValueMsl = 1600;
+                MaxTotalDistanceRule = 1600;
             }
             if (Landforms == 2)
             {
-                Bd1ValueMsl = 2000;
+                MaxTotalDistanceRule = 2000;
             }
             else
             {
-                Bd1ValueMsl = 1600;
+                MaxTotalDistanceRule = 1600;
             }
             if (IsDigitalLevel)
             {
@@ -683,7 +683,7 @@ namespace Algorithm
             RedBlackDiffRule = 0.3;
             HeightDiffRule = 0.4;
             VisMaxReadingRule = 2.8;
-            Bd1ValueMsl += AngleMath.Tolerance;
+            MaxTotalDistanceRule += AngleMath.Tolerance;
             MaxSightLengthRule += AngleMath.Tolerance;
             MinSightLengthRule -= AngleMath.Tolerance;
             VisAbsVisRule += AngleMath.Tolerance;
@@ -698,7 +698,7 @@ namespace Algorithm
         private void ClearCalResult()
         {
             closureError = 0;
-            observeAllOperDistance = 0;
+            observeAllHeightDiff = 0;
             observeAllHorDistance = 0;
             segmentHeightSum = 0;
             segmentStationCount = 0;
@@ -712,134 +712,134 @@ namespace Algorithm
         /// <param name="observationCumulativeResult"></param>
         /// <param name="observationClues"></param>
         /// <returns></returns>
-        public override bool checkStation2(LevelStation station, ref string observationCumulativeResult, ref List<string> observationClues)
+        public override bool checkSingleStation(LevelStation station, ref string observationCumulativeResult, ref List<string> observationClues)
         {
-            bool ts = true;
+            bool observationCheckResult = true;
             string observationClueStr = "";
-            double diffMaxInbt_ft = 0;
-            double diffSumInbt_ft = 0;
-            double firstReading, secondReading, thirdReading, fourthReading, backHeightDiff;
+            double maxSight = 0;
+            double sightSum = 0;
+            double firstReading, secondReading, thirdReading, fourthReading, blackHeightDiff;
             string heightDiffPrefix;
-            double foreHeightDiff, heightDiffDiff;
+            double redHeightDiff, heightDiffDiff;
             if (!isCaluclateMode)
             {
                 #region 计算或直接获取当前测站的前后视距
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
                 #endregion
 
                 #region 前后视距差和限差比较
-                double diffInbt = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double diffInft = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    diffInbt = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    diffInft = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                diffMaxInbt_ft = Math.Max(diffInbt, diffInft);
-                diffSumInbt_ft = diffInbt + diffInft;
-                double diffIns_hs, accumulatedDiff;
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                double sightDifference, accumulatedDiff;
                 if (IsDigitalLevel)
                 {
-                    bool distflag = true;
-                    double diffMinInbt_ft = Math.Min(diffInbt, diffInft);
-                    if (diffMinInbt_ft >= MinSightLengthRule)
+                    bool minimumMet = true;
+                    double minSight = Math.Min(firstSight, secondSight);
+                    if (minSight >= MinSightLengthRule)
                     {
-                        distflag = true;
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1)
+                        minimumMet = true;
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
-                        ts = false;
-                        distflag = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMinInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationCheckResult = false;
+                        minimumMet = false;
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(minSight, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(minSight, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MinSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
-                    if (diffMaxInbt_ft <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        if (distflag)
-                            observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1)
+                        if (minimumMet)
+                            observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
-                        ts = false;
-                        if (distflag)
-                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationCheckResult = false;
+                        if (minimumMet)
+                            observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
                 }
                 else
                 {
-                    if (diffMaxInbt_ft <= MaxSightLengthRule)
+                    if (maxSight <= MaxSightLengthRule)
                     {
-                        observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs=");
-                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1)
+                        observationCumulativeResult += StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationClues.Add(Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1)
                             + Resource1.and_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs="));
                     }
                     else
                     {
-                        ts = false;
-                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(diffMaxInbt_ft, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
+                        observationCheckResult = false;
+                        observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Uj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                        observationClueStr = Resource1.second_ + AngleMath.FormatRoundedDigits(maxSight, 1) + Resource1.out_of_ + AngleMath.FormatRounded(MaxSightLengthRule, 1, true) + StringDecoder.DecryptWithKey154("Uzs=");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
                 }
 
-                station.StationHeight = diffSumInbt_ft;
-                diffIns_hs = diffInbt - diffInft;
-                station.FirstAdjustment = diffIns_hs;
-                if (Math.Abs(diffIns_hs) <= VisAbsVisRule)
+                station.StationDistance = sightSum;
+                sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= VisAbsVisRule)
                 {
-                    observationCumulativeResult += StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + StringDecoder.DecryptWithKey154("Uzs=");
-                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(diffIns_hs, 1)
+                    observationCumulativeResult += StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey154("Uzs=");
+                    observationClues.Add(Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1)
                         + Resource1.backrule_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs="));
                 }
                 else
                 {
-                    ts = false;
-                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + StringDecoder.DecryptWithKey154("Uzs="));
-                    observationClueStr = Resource1.d_ + AngleMath.FormatRoundedDigits(diffIns_hs, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
+                    observationCheckResult = false;
+                    observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Wj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey154("Uzs="));
+                    observationClueStr = Resource1.d_ + AngleMath.FormatRoundedDigits(sightDifference, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsVisRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
                 }
 
-                station.FirstCorrection = diffIns_hs;
+                station.CumulativeSightDifference = sightDifference;
                 for (int index = 0; index <= station.Number - 2; index++)
                 {
                     LevelStation previous = GeneralStations[index];
                     if (IsDigitalLevel)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
-                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousBack = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousFore = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousBack = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousFore = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        previousBack = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousFore = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousBack = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousFore = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
                     double previousDiff = previousBack - previousFore;
-                    station.FirstCorrection += previousDiff;
+                    station.CumulativeSightDifference += previousDiff;
                 }
-                accumulatedDiff = station.FirstCorrection;
+                accumulatedDiff = station.CumulativeSightDifference;
                 if (Math.Abs(accumulatedDiff) <= VisAbsDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("3IiRZD0=") + AngleMath.FormatRoundedDigits(accumulatedDiff, 1) + StringDecoder.DecryptWithKey154("Uzs=");
@@ -848,7 +848,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("3IiRZD0=") + AngleMath.FormatRoundedDigits(accumulatedDiff, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                     observationClueStr = Resource1.pl_ + AngleMath.FormatRoundedDigits(accumulatedDiff, 1) + Resource1.out_of_ + AngleMath.FormatRounded(VisAbsDiffRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -860,10 +860,10 @@ namespace Algorithm
             fourthReading = 0;
             if (IsDigitalLevel)
             {
-                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                firstReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                secondReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                thirdReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                fourthReading = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 double minReading = AngleMath.MinimumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 double maxReading = AngleMath.MaximumOfValues(new double[] { firstReading, secondReading, thirdReading, fourthReading });
                 if (minReading >= VisDoubleDiffRule && maxReading <= VisMaxReadingRule)
@@ -874,7 +874,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     if (minReading < VisDoubleDiffRule)
                     {
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Vj0=") + AngleMath.FormatRoundedDigits(minReading, 1) + StringDecoder.DecryptWithKey154("Uzs="));
@@ -900,7 +900,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("Vj0=") + AngleMath.FormatRoundedDigits(minReading, 1) + StringDecoder.DecryptWithKey154("Uzs="));
                     observationClueStr = StringDecoder.DecryptWithKey154("") + AngleMath.FormatRoundedDigits(minReading, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(VisDoubleDiffRule, 1, false) + StringDecoder.DecryptWithKey154("Uzs=");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -911,7 +911,7 @@ namespace Algorithm
             #region 视距丝与中丝之差
             if (!IsDigitalLevel)
             {
-                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.LeftValue);
+                double backMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2.0 - station.BackBlackReading);
                 if (Math.Abs(backMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -919,12 +919,12 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                     observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backMidDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
                 }
-                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.RightValue);
+                double foreMidDiff = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2.0 - station.ForeBlackReading);
                 if (Math.Abs(foreMidDiff) <= StadiaMidDiffRule)
                 {
                     observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -932,7 +932,7 @@ namespace Algorithm
                 }
                 else
                 {
-                    ts = false;
+                    observationCheckResult = false;
                     observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                     observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreMidDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(StadiaMidDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                     observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -945,8 +945,8 @@ namespace Algorithm
             {
                 if (IsDigitalLevel)
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = backRedBlackDiff;
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -954,13 +954,13 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = foreRedBlackDiff;
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -968,7 +968,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -976,9 +976,9 @@ namespace Algorithm
                 }
                 else
                 {
-                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) backRedBlackDiff += ForeRuleK; else backRedBlackDiff += BackRuleK;
-                    station.ThirdCorrection = backRedBlackDiff;
+                    station.BackRedBlackDifference = backRedBlackDiff;
                     if (Math.Abs(backRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -986,14 +986,14 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRoundedDigits(backRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
                     }
-                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number)) foreRedBlackDiff += BackRuleK; else foreRedBlackDiff += ForeRuleK;
-                    station.FourthCorrection = foreRedBlackDiff;
+                    station.ForeRedBlackDifference = foreRedBlackDiff;
                     if (Math.Abs(foreRedBlackDiff) <= RedBlackDiffRule)
                     {
                         observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -1001,7 +1001,7 @@ namespace Algorithm
                     }
                     else
                     {
-                        ts = false;
+                        observationCheckResult = false;
                         observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                         observationClueStr = StringDecoder.DecryptWithKey154("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey154("dSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(RedBlackDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                         observationClues.Add(ValueMath.WrapString(observationClueStr));
@@ -1011,18 +1011,18 @@ namespace Algorithm
             #endregion
 
             #region 高差之差
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            backHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            blackHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             heightDiffPrefix = StringDecoder.DecryptWithKey154("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            foreHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            redHeightDiff = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                foreHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDiff += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
                 heightDiffPrefix = StringDecoder.DecryptWithKey154("");
             }
-            heightDiffDiff = backHeightDiff - foreHeightDiff;
-            station.FirstPrecision = heightDiffDiff;
+            heightDiffDiff = blackHeightDiff - redHeightDiff;
+            station.HeightDeviation = heightDiffDiff;
             if (Math.Abs(heightDiffDiff) <= HeightDiffRule)
             {
                 observationCumulativeResult += StringDecoder.DecryptWithKey154("8JRoPQ==") + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("U207");
@@ -1030,15 +1030,15 @@ namespace Algorithm
             }
             else
             {
-                ts = false;
+                observationCheckResult = false;
                 observationCumulativeResult += ValueMath.WrapString(StringDecoder.DecryptWithKey154("8JRoPQ==") + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("U207"));
                 observationClueStr = heightDiffPrefix + StringDecoder.DecryptWithKey154("8JRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiffDiff, 1) + StringDecoder.DecryptWithKey154("") + AngleMath.FormatRounded(HeightDiffRule, 1, false) + StringDecoder.DecryptWithKey154("U207");
                 observationClues.Add(ValueMath.WrapString(observationClueStr));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             #endregion
 
@@ -1052,10 +1052,10 @@ namespace Algorithm
             }
             if (HeightTable != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                segmentDistance += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightSum);
                     HeightTable.Add(segment);
@@ -1064,7 +1064,7 @@ namespace Algorithm
                     segmentDistance = 0;
                 }
             }
-            return ts;
+            return observationCheckResult;
         }
 
         /// <summary>
@@ -1073,13 +1073,13 @@ namespace Algorithm
         /// <returns></returns>
         public override string[] ConsoleHeightTable()
         {
-            string[] heightStrs = new string[CsNums];
+            string[] heightStrs = new string[SegmentCount];
             heightStrs[0] = HeightTable[0].Name + StringDecoder.DecryptWithKey321("9Ts=") + Start.Value.ToString();
-            for (int i = 1; i < CsNums; ++i)
+            for (int i = 1; i < SegmentCount; ++i)
             {
                 heightStrs[i] = HeightTable[i].Name + StringDecoder.DecryptWithKey321("9Q==");
-                heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey321("9Q==");
-                if (i == CsNums - 1)
+                heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey321("9Q==");
+                if (i == SegmentCount - 1)
                     heightStrs[i] += End.Value.ToString();
                 else
                     heightStrs[i] += AngleMath.FormatRounded(HeightTable[i].Value, 3, false);
@@ -1094,25 +1094,25 @@ namespace Algorithm
         public override string[] ConsoleDetailedAdjustmentTable()
         {
             double correctedSum = 0;
-            string[] tableStrs = new string[CsNums + 1];
+            string[] tableStrs = new string[SegmentCount + 1];
             tableStrs[0] = HeightTable[0].Name + StringDecoder.DecryptWithKey434("") + Start.Value.ToString();
-            for (int i = 1; i < CsNums; ++i)
+            for (int i = 1; i < SegmentCount; ++i)
             {
                 tableStrs[i] = HeightTable[i].Name + StringDecoder.DecryptWithKey434("9g==");
                 tableStrs[i] += HeightTable[i].Count.ToString() + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Height, 3, false) + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Offset, 1, false) + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Elevation, 2, false) + StringDecoder.DecryptWithKey434("9g==");
-                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey434("9g==");
-                if (i == CsNums - 1)
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Length, 3, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Correction, 2, false) + StringDecoder.DecryptWithKey434("9g==");
+                tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey434("9g==");
+                if (i == SegmentCount - 1)
                     tableStrs[i] += End.Value.ToString();
                 else
                     tableStrs[i] += AngleMath.FormatRounded(HeightTable[i].Value, 3, false);
-                correctedSum += HeightTable[i].Tolerance;
+                correctedSum += HeightTable[i].CorrectedHeightDifference;
             }
-            tableStrs[CsNums] = StringDecoder.DecryptWithKey434("L4iROw==") + PtNums.ToString() + StringDecoder.DecryptWithKey434("9g==")
+            tableStrs[SegmentCount] = StringDecoder.DecryptWithKey434("L4iROw==") + StationCount.ToString() + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(observeAllHorDistance, 2, false) + StringDecoder.DecryptWithKey434("9g==")
-                + AngleMath.FormatRounded(observeAllOperDistance * 1000.0, 2, false) + StringDecoder.DecryptWithKey434("9g==")
+                + AngleMath.FormatRounded(observeAllHeightDiff * 1000.0, 2, false) + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(-closureError, 1, false) + StringDecoder.DecryptWithKey434("9g==")
                 + AngleMath.FormatRounded(correctedSum, 1, true) + StringDecoder.DecryptWithKey434("9g==");
             return tableStrs;
@@ -1125,7 +1125,7 @@ namespace Algorithm
         public override void removeStation(int number)
         {
             GeneralStations.RemoveAt(number - 1);
-            for (int i = number - 1; i < PtNums; ++i)
+            for (int i = number - 1; i < StationCount; ++i)
             {
                 GeneralStations[i].Number--;
             }
@@ -1179,7 +1179,7 @@ namespace Algorithm
             {
                 consoleStrs[0] = Resource1._cs_seqnum;
             }
-            for (int i = 0; i < PtNums; ++i)
+            for (int i = 0; i < StationCount; ++i)
             {
                 consoleStrs[i + 1] = GeneralStations[i].SerializeDetailed();
             }
@@ -1202,7 +1202,7 @@ namespace Algorithm
                 fromName = Start.Name;
                 toName = GeneralStations[index - 1].Name;
             }
-            else if (index == PtNums)
+            else if (index == StationCount)
             {
                 fromName = GeneralStations[index - 2].Name;
                 toName = End.Name;
@@ -1237,9 +1237,9 @@ namespace Algorithm
         /// <param name="nextStation"></param>
         public override void addNewStation(LevelStation station, LevelStation nextStation = null)
         {
-            GeneralStations.Insert(PtNums - 1, station);
-            station.Number = PtNums - 1;
-            GeneralStations[PtNums - 1].Number = PtNums;
+            GeneralStations.Insert(StationCount - 1, station);
+            station.Number = StationCount - 1;
+            GeneralStations[StationCount - 1].Number = StationCount;
         }
 
         /// <summary>
@@ -1253,7 +1253,7 @@ namespace Algorithm
                 builder.Append(StringDecoder.DecryptWithKey218("AlZNX0bvvJo="));
             else
                 builder.Append(StringDecoder.DecryptWithKey218("AlZNX2bvvJo="));
-            builder.Append(PrecCorrectionSitevalue.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
+            builder.Append(PreCorrection.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
             builder.Append(Start.Name + StringDecoder.DecryptWithKey218("ag==") + Start.Value.ToString() + StringDecoder.DecryptWithKey218("LQ==") + End.Name + StringDecoder.DecryptWithKey218("ag==") + End.Value.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
             builder.Append(IsDoubleSetLevel.ToString() + StringDecoder.DecryptWithKey218("LQ=="));
             builder.Append(IsCheckAndAlert.ToString() + StringDecoder.DecryptWithKey218("LQ=="));

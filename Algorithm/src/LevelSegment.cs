@@ -1,5 +1,3 @@
-using System;
-
 namespace Algorithm
 {
     /// <summary>
@@ -12,18 +10,18 @@ namespace Algorithm
         /// </summary>
         public string Name;
 
-        public double Offset;
+        public double HeightDifference;
 
         /// <summary>
         /// 测站总数
         /// </summary>
         public int Count;
 
-        public double Height;
+        public double Length;
 
-        public double Elevation;
+        public double Correction;
 
-        public double Tolerance;
+        public double CorrectedHeightDifference;
 
         public double Value;
 
@@ -51,8 +49,8 @@ namespace Algorithm
         {
             Name = point;
             Count = stationCount;
-            Height = length;
-            Offset = height;
+            Length = length;
+            HeightDifference = height;
         }
 
         /// <summary>
@@ -63,9 +61,9 @@ namespace Algorithm
         {
             // The text is "name;value". A text without ';' throws on the second index, and a value
             // that fails to parse becomes 0.
-            var str_v = txt.Split(';');
-            Name = str_v[0];
-            double.TryParse(str_v[1], out Value);
+            var parts = txt.Split(';');
+            Name = parts[0];
+            double.TryParse(parts[1], out Value);
         }
     }
 }

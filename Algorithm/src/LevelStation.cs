@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -57,22 +56,22 @@ namespace Algorithm
         /// <summary>
         /// 后视:视距
         /// </summary>
-        public double LeftValue;
+        public double BackBlackReading;
 
         /// <summary>
         /// 后视:视高
         /// </summary>
-        public double LeftTotal;
+        public double BackRedReading;
 
         /// <summary>
         /// 前视:视距
         /// </summary>
-        public double RightValue;
+        public double ForeBlackReading;
 
         /// <summary>
         /// 前视:视高
         /// </summary>
-        public double RightTotal;
+        public double ForeRedReading;
 
         /// <summary>
         /// 观测码
@@ -82,36 +81,36 @@ namespace Algorithm
         /// <summary>
         /// 后视
         /// </summary>
-        public double[] ForwardValues;
+        public double[] BackDistances;
 
         /// <summary>
         /// 前视
         /// </summary>
-        public double[] BackwardValues;
+        public double[] ForeDistances;
 
         /// <summary>
         /// The computed fields below are filled by the calculation classes; parsing only sets the
-        /// two offsets, and only in non-digital mode.
+        /// two sight distances, and only in non-digital mode.
         /// </summary>
-        public double FirstCorrection;
+        public double CumulativeSightDifference;
 
-        public double FirstOffset;
+        public double BackDistance;
 
-        public double SecondOffset;
+        public double ForeDistance;
 
-        public double FirstAdjustment;
+        public double SightDifference;
 
-        public double StationHeight;
+        public double StationDistance;
 
-        public double ThirdCorrection;
+        public double BackRedBlackDifference;
 
-        public double FourthCorrection;
+        public double ForeRedBlackDifference;
 
-        public double FirstTolerance;
+        public double BlackHeightDifference;
 
-        public double SecondTolerance;
-        public double FirstPrecision;
-        public double SecondPrecision;
+        public double RedHeightDifference;
+        public double HeightDeviation;
+        public double MeanHeightDifference;
 
         /// <summary>
         /// 日志信息
@@ -124,28 +123,28 @@ namespace Algorithm
         /// <summary>
         /// 结果数
         /// </summary>
-        public int Multiplier = 1;
+        public int RecordType = 1;
 
         /// <summary>
         /// 初始化一个数据
         /// </summary>
-        /// <param name="et">观测码</param>
+        /// <param name="name">观测码</param>
         /// <param name="sn">测站号</param>
-        /// <param name="count">结果数</param>
-        public LevelStation(string et, int sn, int count = 1)
+        /// <param name="recordType">结果数</param>
+        public LevelStation(string name, int sn, int recordType = 1)
         {
             // The repeat arrays are sized from the static settings at construction time; if
             // IsDigital or DigitalRepeatTimes changes later, call ResizeRepeatData before
             // serializing.
-            this.Name = et;
+            this.Name = name;
             this.Number = sn;
-            this.Multiplier = count;
+            this.RecordType = recordType;
             // In non-digital mode the arrays stay null, and any digital-mode serialization of such
             // a station would fail.
             if (IsDigital)
             {
-                ForwardValues = new double[DigitalRepeatTimes];
-                BackwardValues = new double[DigitalRepeatTimes];
+                BackDistances = new double[DigitalRepeatTimes];
+                ForeDistances = new double[DigitalRepeatTimes];
             }
         }
 
@@ -164,52 +163,52 @@ namespace Algorithm
         public string SerializeRecord()
         {
             // The field positions match the parsing constructor: four reading slots, two slots at
-            // 4 and 5, the sight values at 6 to 9, then the multiplier and the name at 11.
-            StringBuilder bv = new StringBuilder();
+            // 4 and 5, the sight values at 6 to 9, then the record type and the name at 11.
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
                 // Digital mode leaves the four reading slots empty, so a reparse in non-digital
                 // mode reads zeros there.
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     // Repeat values in one slot are joined by an inner separator, and the last one
                     // closes the slot; for two repeats: value0, inner separator, value1, field
                     // separator.
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
             }
             else
             {
-                bv.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
                 // These two empty slots keep later fields at their positions; the parser reads
-                // them as offsets, which become zero.
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                // them as sight distances, which become zero.
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
-            bv.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
-            return bv.ToString();
+            builder.Append(BackBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(BackRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RecordType.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
+            return builder.ToString();
         }
 
         /// <summary>
@@ -223,25 +222,25 @@ namespace Algorithm
             var newInstance = new double[DigitalRepeatTimes];
             // A null array is treated as empty, so a station built without digital mode gets
             // zero-filled arrays.
-            if (ForwardValues != null)
+            if (BackDistances != null)
             {
-                int length = ForwardValues.Length <= DigitalRepeatTimes ? ForwardValues.Length : DigitalRepeatTimes;
+                int length = BackDistances.Length <= DigitalRepeatTimes ? BackDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance[i] = ForwardValues[i];
+                    newInstance[i] = BackDistances[i];
                 }
             }
-            ForwardValues = newInstance;
+            BackDistances = newInstance;
             var newInstance1 = new double[DigitalRepeatTimes];
-            if (BackwardValues != null)
+            if (ForeDistances != null)
             {
-                int length = BackwardValues.Length <= DigitalRepeatTimes ? BackwardValues.Length : DigitalRepeatTimes;
+                int length = ForeDistances.Length <= DigitalRepeatTimes ? ForeDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance1[i] = BackwardValues[i];
+                    newInstance1[i] = ForeDistances[i];
                 }
             }
-            BackwardValues = newInstance1;
+            ForeDistances = newInstance1;
         }
 
         /// <summary>
@@ -250,25 +249,25 @@ namespace Algorithm
         public void ResizeRepeatBuffers()
         {
             var newInstance = new double[DigitalRepeatTimes];
-            if (ForwardValues != null)
+            if (BackDistances != null)
             {
-                int length = ForwardValues.Length <= DigitalRepeatTimes ? ForwardValues.Length : DigitalRepeatTimes;
+                int length = BackDistances.Length <= DigitalRepeatTimes ? BackDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance[i] = ForwardValues[i];
+                    newInstance[i] = BackDistances[i];
                 }
             }
-            ForwardValues = newInstance;
+            BackDistances = newInstance;
             var newInstance1 = new double[DigitalRepeatTimes];
-            if (BackwardValues != null)
+            if (ForeDistances != null)
             {
-                int length = BackwardValues.Length <= DigitalRepeatTimes ? BackwardValues.Length : DigitalRepeatTimes;
+                int length = ForeDistances.Length <= DigitalRepeatTimes ? ForeDistances.Length : DigitalRepeatTimes;
                 for (int i = 0; i < length; i++)
                 {
-                    newInstance1[i] = BackwardValues[i];
+                    newInstance1[i] = ForeDistances[i];
                 }
             }
-            BackwardValues = newInstance1;
+            ForeDistances = newInstance1;
         }
 
         public override string ToString()
@@ -298,56 +297,56 @@ namespace Algorithm
         /// </summary>
         public string SerializeDetailed()
         {
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
                 // Digital mode here uses the arrays' actual lengths rather than
                 // DigitalRepeatTimes, so arrays that were not resized still print completely.
-                for (int i = 0; i < ForwardValues.Length; i++)
+                for (int i = 0; i < BackDistances.Length; i++)
                 {
-                    bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
-                for (int i = 0; i < BackwardValues.Length; i++)
+                for (int i = 0; i < ForeDistances.Length; i++)
                 {
-                    bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
             }
             else
             {
-                bv.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            // The offsets are printed to 3 decimals and the sign-formatted fields to 1, 2 or 4
+            // The sight distances are printed to 3 decimals and the sign-formatted fields to 1, 2 or 4
             // decimals, so the detailed text is not meant to be reparsed exactly.
-            bv.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.BackDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.ForeDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackRedReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeRedReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.CumulativeSightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.BlackHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.RedHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
             // In the simplified layout, two empty fields keep the column count the same, so later
             // columns stay aligned.
             if (IsSimplified)
             {
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
             }
             else
             {
-                bv.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.BackRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.ForeRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.HeightDeviation, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.MeanHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
 
-            bv.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
-            return bv.ToString();
+            builder.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
+            return builder.ToString();
         }
 
 
@@ -356,49 +355,49 @@ namespace Algorithm
         /// 指定测站号、读数
         /// </summary>
         /// <param name="sn"></param>
-        /// <param name="vs"></param>
-        public LevelStation(int sn, string vs)
+        /// <param name="record"></param>
+        public LevelStation(int sn, string record)
         {
             Number = sn;
 
             // The text must hold at least 12 fields; fewer throws IndexOutOfRangeException.
-            // Numbers that fail to parse become 0, and a multiplier that fails to parse becomes 0,
+            // Numbers that fail to parse become 0, and a record type that fails to parse becomes 0,
             // not 1.
-            var vbs = vs.Split('|');
+            var fields = record.Split('|');
 
 
             if (IsDigital)
             {
-                ForwardValues = new double[DigitalRepeatTimes];
+                BackDistances = new double[DigitalRepeatTimes];
                 // Each repeat slot must hold at least DigitalRepeatTimes parts split on ';', or
                 // indexing throws.
-                var forwardParts = vbs[4].Split(';');
-                BackwardValues = new double[DigitalRepeatTimes];
-                var backwardParts = vbs[5].Split(';');
+                var forwardParts = fields[4].Split(';');
+                ForeDistances = new double[DigitalRepeatTimes];
+                var backwardParts = fields[5].Split(';');
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
-                    double.TryParse(forwardParts[i], out ForwardValues[i]);
-                    double.TryParse(backwardParts[i], out BackwardValues[i]);
+                    double.TryParse(forwardParts[i], out BackDistances[i]);
+                    double.TryParse(backwardParts[i], out ForeDistances[i]);
                 }
             }
             else
             {
-                double.TryParse(vbs[0], out FirstReading);
-                double.TryParse(vbs[1], out SecondReading);
-                double.TryParse(vbs[2], out ThirdReading);
-                double.TryParse(vbs[3], out FourthReading);
+                double.TryParse(fields[0], out FirstReading);
+                double.TryParse(fields[1], out SecondReading);
+                double.TryParse(fields[2], out ThirdReading);
+                double.TryParse(fields[3], out FourthReading);
 
-                double.TryParse(vbs[4], out FirstOffset);
-                double.TryParse(vbs[5], out SecondOffset);
+                double.TryParse(fields[4], out BackDistance);
+                double.TryParse(fields[5], out ForeDistance);
             }
-            double.TryParse(vbs[6], out LeftValue);
-            double.TryParse(vbs[7], out RightValue);
-            double.TryParse(vbs[8], out LeftTotal);
-            double.TryParse(vbs[9], out RightTotal);
-            int.TryParse(vbs[10], out Multiplier);
+            double.TryParse(fields[6], out BackBlackReading);
+            double.TryParse(fields[7], out ForeBlackReading);
+            double.TryParse(fields[8], out BackRedReading);
+            double.TryParse(fields[9], out ForeRedReading);
+            int.TryParse(fields[10], out RecordType);
             // The name is taken as it stands, untrimmed, so any closing text written after it by
             // serialization stays part of it.
-            Name = vbs[11];
+            Name = fields[11];
         }
 
         /// <summary>
@@ -410,9 +409,9 @@ namespace Algorithm
             {
                 // Only the array references are swapped, and lengths travel with them, so a swap
                 // never copies or resizes.
-                var temp = ForwardValues;
-                ForwardValues = BackwardValues;
-                BackwardValues = temp;
+                var temp = BackDistances;
+                BackDistances = ForeDistances;
+                ForeDistances = temp;
             }
             else
             {
@@ -421,8 +420,8 @@ namespace Algorithm
                 AngleMath.SwapValues(ref FirstReading, ref ThirdReading);
                 AngleMath.SwapValues(ref SecondReading, ref FourthReading);
             }
-            AngleMath.SwapValues(ref LeftValue, ref RightValue);
-            AngleMath.SwapValues(ref LeftTotal, ref RightTotal);
+            AngleMath.SwapValues(ref BackBlackReading, ref ForeBlackReading);
+            AngleMath.SwapValues(ref BackRedReading, ref ForeRedReading);
         }
 
         /// <summary>
@@ -431,44 +430,44 @@ namespace Algorithm
         /// </summary>
         public string SerializeCompact()
         {
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
                 for (int i = 0; i < DigitalRepeatTimes; i++)
                 {
                     if (i == DigitalRepeatTimes - 1)
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("/g=="));
                     else
-                        bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
+                        builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey224("uQ=="));
                 }
             }
             else
             {
-                bv.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
-                bv.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FirstReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(SecondReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(ThirdReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(FourthReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
+                builder.Append(StringDecoder.DecryptWithKey224("/g=="));
             }
-            bv.Append(LeftValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightValue.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(LeftTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(RightTotal.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Multiplier.ToString() + StringDecoder.DecryptWithKey224("/g=="));
-            bv.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
-            return bv.ToString();
+            builder.Append(BackBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeBlackReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(BackRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(ForeRedReading.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(RecordType.ToString() + StringDecoder.DecryptWithKey224("/g=="));
+            builder.Append(Name + StringDecoder.DecryptWithKey224("rQ=="));
+            return builder.ToString();
         }
 
         /// <summary>
@@ -476,50 +475,50 @@ namespace Algorithm
         /// </summary>
         public string SerializeFull()
         {
-            StringBuilder bv = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             if (IsDigital)
             {
-                for (int i = 0; i < ForwardValues.Length; i++)
+                for (int i = 0; i < BackDistances.Length; i++)
                 {
-                    bv.Append(ForwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(BackDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
-                for (int i = 0; i < BackwardValues.Length; i++)
+                for (int i = 0; i < ForeDistances.Length; i++)
                 {
-                    bv.Append(BackwardValues[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
+                    builder.Append(ForeDistances[i].ToString() + StringDecoder.DecryptWithKey431("mQ=="));
                 }
             }
             else
             {
-                bv.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FirstReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.SecondReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.ThirdReading + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(this.FourthReading + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            bv.Append(AngleMath.FormatRounded(this.FirstOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatRounded(this.SecondOffset, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightValue + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.LeftTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(this.RightTotal + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstAdjustment, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondTolerance, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.BackDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatRounded(this.ForeDistance, 3, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeBlackReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.BackRedReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(this.ForeRedReading + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.SightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.CumulativeSightDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.BlackHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.RedHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
             if (IsSimplified)
             {
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(StringDecoder.DecryptWithKey431("mQ=="));
             }
             else
             {
-                bv.Append(AngleMath.FormatSignedRounded(this.ThirdCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
-                bv.Append(AngleMath.FormatSignedRounded(this.FourthCorrection, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.BackRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
+                builder.Append(AngleMath.FormatSignedRounded(this.ForeRedBlackDifference, 1, true) + StringDecoder.DecryptWithKey431("mQ=="));
             }
-            bv.Append(AngleMath.FormatSignedRounded(this.FirstPrecision, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
-            bv.Append(AngleMath.FormatSignedRounded(this.SecondPrecision, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.HeightDeviation, 2, true) + StringDecoder.DecryptWithKey431("mQ=="));
+            builder.Append(AngleMath.FormatSignedRounded(this.MeanHeightDifference, 4, true) + StringDecoder.DecryptWithKey431("mQ=="));
 
-            bv.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
-            return bv.ToString();
+            builder.Append(this.Label + StringDecoder.DecryptWithKey431("7+KGkgo=") + this.Name);
+            return builder.ToString();
         }
 
         /// <summary>
@@ -529,17 +528,17 @@ namespace Algorithm
         {
             if (IsDigital)
             {
-                var temp = ForwardValues;
-                ForwardValues = BackwardValues;
-                BackwardValues = temp;
+                var temp = BackDistances;
+                BackDistances = ForeDistances;
+                ForeDistances = temp;
             }
             else
             {
                 AngleMath.SwapValues(ref FirstReading, ref ThirdReading);
                 AngleMath.SwapValues(ref SecondReading, ref FourthReading);
             }
-            AngleMath.SwapValues(ref LeftValue, ref RightValue);
-            AngleMath.SwapValues(ref LeftTotal, ref RightTotal);
+            AngleMath.SwapValues(ref BackBlackReading, ref ForeBlackReading);
+            AngleMath.SwapValues(ref BackRedReading, ref ForeRedReading);
         }
         public virtual string FormatDisplayValue()
         {

@@ -189,15 +189,15 @@ namespace Algorithm {
             for (int i = 1; i < this.SectionCount; i++) {
                 strings[i] = Sections[i].Name + StringDecoder.DecryptWithKey273("fQ==");
                 strings[i] += Sections[i].Count.ToString() + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Height, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Offset, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Elevation, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].Length, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].Correction, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
                 if (i == this.SectionCount - 1)
                     strings[i] += EndPoint.Value.ToString();
                 else
                     strings[i] += AngleMath.FormatRounded(Sections[i].Value, 3, false);
-                sumDif += Sections[i].Tolerance;
+                sumDif += Sections[i].CorrectedHeightDifference;
             }
             strings[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(sumDif, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
             return strings;
@@ -207,9 +207,9 @@ namespace Algorithm {
             return this.Stations;
         }
 
-        public override void modifyEndPtNumber(string v) {
-            Stations[this.StationCount - 1].Name = v;
-            Stations[this.StationCount - 2].Name = v;
+        public override void modifyEndPtNumber(string name) {
+            Stations[this.StationCount - 1].Name = name;
+            Stations[this.StationCount - 2].Name = name;
         }
 
         private void ResetAccumulators() {
@@ -241,212 +241,212 @@ namespace Algorithm {
         public override bool checkStation(LevelStation station, ref string alerts, ref List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 if (station.Number == 1) {
-                    station.FirstCorrection = v_dd;
+                    station.CumulativeSightDifference = sightDifference;
                     if (isCalculating) {
-                        cumulativeDifference = station.FirstCorrection;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     }
                 } else {
                     if (isCalculating) {
-                        station.FirstCorrection = cumulativeDifference + v_dd;
-                        cumulativeDifference = station.FirstCorrection;
+                        station.CumulativeSightDifference = cumulativeDifference + sightDifference;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     } else
-                        station.FirstCorrection = v_dd + Stations[station.Number - 2].FirstCorrection;
+                        station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double d_ddd = station.FirstCorrection;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                double cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
 
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK- ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK- ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -470,19 +470,19 @@ namespace Algorithm {
                         }
                     }
 
-                    double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                    double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                     step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                     step1 = (step1 + d_box) / 2;
 
-                    double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                    double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                     step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                     step2 = (step2 + d_box) / 2;
 
-                    double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                    double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                     step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                     step3 = (step3 + d_box) / 2;
 
-                    double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                    double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                     step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                     step4 = (step4 + d_box) / 2;
 
@@ -500,10 +500,10 @@ namespace Algorithm {
                 }
             }
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                sectionDistance += station.StationDistance / 1000;
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -515,14 +515,14 @@ namespace Algorithm {
             return isOk;
         }
 
-        public virtual void SetEndStationNumber(string v) {
-            Stations[this.StationCount - 1].Name = v;
-            Stations[this.StationCount - 2].Name = v;
+        public virtual void SetEndStationNumber(string name) {
+            Stations[this.StationCount - 1].Name = name;
+            Stations[this.StationCount - 2].Name = name;
         }
 
         public bool HasNoBackSightStations() {
             for (int i = 0; i < this.StationCount; i++) {
-                if (Stations[i].Multiplier == 2)
+                if (Stations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -591,11 +591,11 @@ namespace Algorithm {
             return strings;
         }
 
-        public override string calculateLimitf(double v) {
+        public override string calculateLimitf(double distance) {
             string strFormula = "";
             if (Type == 1) {
                 strFormula = StringDecoder.DecryptWithKey201("qLExNOKImkw=");
-                ToleranceLimit = 14 * System.Math.Sqrt(v);
+                ToleranceLimit = 14 * System.Math.Sqrt(distance);
             }
             ToleranceLimit += AngleMath.Tolerance;
             return strFormula;
@@ -638,23 +638,23 @@ namespace Algorithm {
         }
 
         public virtual string[] BuildAdjustmentTable() {
-            double c7 = 0;
+            double correctionSum = 0;
             string[] result = new string[this.SectionCount + 1];
             result[0] = Sections[0].Name + StringDecoder.DecryptWithKey273("fTs7Ozs7") + StartPoint.Value.ToString();
             for (int i = 1; i < this.SectionCount; i++) {
                 result[i] = Sections[i].Name + StringDecoder.DecryptWithKey273("fQ==");
                 result[i] += Sections[i].Count.ToString() + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Height, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Offset, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Elevation, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
-                result[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].Length, 3, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].Correction, 2, false) + StringDecoder.DecryptWithKey273("fQ==");
+                result[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey273("fQ==");
                 if (i == SectionCount- 1)
                     result[i] += EndPoint.Value.ToString();
                 else
                     result[i] += AngleMath.FormatRounded(Sections[i].Value, 3, false);
-                c7 += Sections[i].Tolerance;
+                correctionSum += Sections[i].CorrectedHeightDifference;
             }
-            result[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(c7, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
+            result[this.SectionCount] = StringDecoder.DecryptWithKey273("pIiROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey273("fQ==") + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey273("fQ==");
             return result;
         }
 
@@ -666,7 +666,7 @@ namespace Algorithm {
             strings[0] += StartPoint.Value.ToString();
             for (int i = 1; i < this.SectionCount; i++) {
                 strings[i] = Sections[i].Name + StringDecoder.DecryptWithKey354("7Q==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
                 if (i == this.SectionCount - 1)
                     strings[i] += EndPoint.Value.ToString();
                 else
@@ -739,212 +739,212 @@ namespace Algorithm {
         public virtual bool CheckStationRecord(LevelStation station, ref string alerts, ref System.Collections.Generic.List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("Zj0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("bj0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 if (station.Number == 1) {
                     //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                    station.FirstCorrection = v_dd;
+                    station.CumulativeSightDifference = sightDifference;
                     if (isCalculating) {
-                        cumulativeDifference = station.FirstCorrection;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     }
                 } else {
                     if (isCalculating) {
-                        station.FirstCorrection = cumulativeDifference + v_dd;
-                        cumulativeDifference = station.FirstCorrection;
+                        station.CumulativeSightDifference = cumulativeDifference + sightDifference;
+                        cumulativeDifference = station.CumulativeSightDifference;
                     } else
-                        station.FirstCorrection = v_dd + Stations[station.Number - 2].FirstCorrection;
+                        station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double d_ddd = station.FirstCorrection;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
+                double cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey87("Zzs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("6IiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey87("Zzs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey87("Zzs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
 
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey87("QSvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "" + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
             //检查计算出的高差之差
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += (double)System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += (double)System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += (double)System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z23iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey87("Z207"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey87("xJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey87("Z207"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey87("xJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + "" + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey87("Z207");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -968,19 +968,19 @@ namespace Algorithm {
                         }
                     }
 
-                    double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                    double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                     step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                     step1 = (step1 + d_box) / 2;
 
-                    double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                    double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                     step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                     step2 = (step2 + d_box) / 2;
 
-                    double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                    double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                     step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                     step3 = (step3 + d_box) / 2;
 
-                    double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                    double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                     step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                     step4 = (step4 + d_box) / 2;
 
@@ -999,10 +999,10 @@ namespace Algorithm {
             }
 
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                sectionDistance += station.StationDistance / 1000;
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -1021,229 +1021,229 @@ namespace Algorithm {
         /// <param name="alerts">警报信息</param>
         /// <param name="alert_datas">警报信息详细数据</param>
         /// <returns>是否满足要求</returns>
-        public override bool checkStation2(LevelStation station, ref string alerts, ref List<string> alert_datas) {
+        public override bool checkSingleStation(LevelStation station, ref string alerts, ref List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
 
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                station.FirstCorrection = v_dd;
+                station.CumulativeSightDifference = sightDifference;
 
-                double v_chav;
+                double cumulativeSightDifference;
                 for (int i = 0; i <= station.Number - 2; i++) {
-                    LevelStation station2 = Stations[i];
+                    LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        station2.FirstOffset = AngleMath.AverageOfValues(station2.ForwardValues);
-                        station2.SecondOffset = AngleMath.AverageOfValues(station2.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     } else {
-                        station2.FirstOffset = System.Math.Abs(station2.FirstReading - station2.SecondReading);
-                        station2.SecondOffset = System.Math.Abs(station2.ThirdReading - station2.FourthReading);
+                        previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double db2 = AngleMath.ScaleUpByDigits(ReadingUnit, station2.FirstOffset) / 10;
-                    double dc2 = AngleMath.ScaleUpByDigits(ReadingUnit, station2.SecondOffset) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigitalLevel) {
-                        db2 = AngleMath.ScaleDownByUnit(ReadingUnit, station2.FirstOffset);
-                        dc2 = AngleMath.ScaleDownByUnit(ReadingUnit, station2.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
 
-                    v_dd = db2 - dc2;
-                    station.FirstCorrection += v_dd;
+                    sightDifference = previousFirst - previousSecond;
+                    station.CumulativeSightDifference += sightDifference;
                 }
 
-                v_chav = station.FirstCorrection;
-                if (System.Math.Abs(v_chav) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(v_chav, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_chav, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(v_chav, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_chav, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
 
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -1266,19 +1266,19 @@ namespace Algorithm {
                     }
                 }
 
-                double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                 step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                 step1 = (step1 + d_box) / 2;
 
-                double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                 step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                 step2 = (step2 + d_box) / 2;
 
-                double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                 step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                 step3 = (step3 + d_box) / 2;
 
-                double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                 step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                 step4 = (step4 + d_box) / 2;
 
@@ -1296,10 +1296,10 @@ namespace Algorithm {
             }
 
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                sectionDistance += station.StationDistance / 1000;
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -1329,7 +1329,7 @@ namespace Algorithm {
             strings[0] += StartPoint.Value.ToString();
             for (int i = 1; i < this.SectionCount; i++) {
                 strings[i] = Sections[i].Name + StringDecoder.DecryptWithKey354("7Q==");
-                strings[i] += AngleMath.FormatRounded(Sections[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
+                strings[i] += AngleMath.FormatRounded(Sections[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey354("7Q==");
                 if (i == this.SectionCount - 1)
                     strings[i] += EndPoint.Value.ToString();
                 else
@@ -1338,9 +1338,9 @@ namespace Algorithm {
             return strings;
         }
 
-        public virtual void RemoveStationPair(int v) {
-            Stations.RemoveRange(v - 1, 2);
-            for (int i = v - 1; i < this.StationCount; i++) {
+        public virtual void RemoveStationPair(int stationNumber) {
+            Stations.RemoveRange(stationNumber - 1, 2);
+            for (int i = stationNumber - 1; i < this.StationCount; i++) {
                 Stations[i].Number -= 2;
             }
         }
@@ -1409,23 +1409,23 @@ namespace Algorithm {
 
         public virtual string GetStationLabel(int sid, out float lineHeight) {
             string str = StringDecoder.DecryptWithKey120("BXNpemU9MTU+") + Stations[sid - 1].ToString() + StringDecoder.DecryptWithKey120("BS9zaXplPgo=");
-            string str1 = "", str2 = "";
+            string fromName = "", toName = "";
             if (sid == 1 || sid == 2) {
-                str1 = StartPoint.Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = StartPoint.Name;
+                toName = Stations[sid - 1].Name;
             } else {
-                str1 = Stations[sid - 3].Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = Stations[sid - 3].Name;
+                toName = Stations[sid - 1].Name;
             }
 
-            if (str1.Length + str2.Length <= 6) {
-                str = str + str1 + StringDecoder.DecryptWithKey120("24aS") + str2;
+            if (fromName.Length + toName.Length <= 6) {
+                str = str + fromName + StringDecoder.DecryptWithKey120("24aS") + toName;
                 lineHeight = 1.5f;
-            } else if (str1.Length + str2.Length <= 10) {
-                str = str + str1 + "<br>" + str2;
+            } else if (fromName.Length + toName.Length <= 10) {
+                str = str + fromName + "<br>" + toName;
                 lineHeight = 1f;
             } else {
-                str = str + str1 + StringDecoder.DecryptWithKey120("M+KGkgo=") + str2;
+                str = str + fromName + StringDecoder.DecryptWithKey120("M+KGkgo=") + toName;
                 lineHeight = 1f;
             }
             return str;
@@ -1434,224 +1434,224 @@ namespace Algorithm {
         public virtual bool CheckStationDetailed(LevelStation station, ref string alerts, ref System.Collections.Generic.List<string> alert_datas) {
             bool isOk = true;
             string strAlert = "";
-            double d1 = 0, d2 = 0;
+            double maxSight = 0, sightSum = 0;
             if (!isCaluclateMode) {
                 if (IsDigitalLevel) {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 } else {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double db = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double dc = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigitalLevel) {
-                    db = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    dc = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                d1 = System.Math.Max(db, dc);
-                d2 = db + dc;
-                if (d1 <= MaxSideDistance) {
-                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d1, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
+                maxSight = System.Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= MaxSideDistance) {
+                    alerts += StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("UD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d1, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDistance, 1, true) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                station.StationHeight = d2;
+                station.StationDistance = sightSum;
 
-                double v_dd = db - dc;
-                station.FirstAdjustment = v_dd;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (System.Math.Abs(v_dd) <= MaxSideDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(v_dd, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                if (System.Math.Abs(sightDifference) <= MaxSideDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("WD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(v_dd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxSideDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
                 //新的视距差累积=前一视距差累积+(本站前视視距-本站后距距视距)
-                station.FirstCorrection = v_dd;
+                station.CumulativeSightDifference = sightDifference;
 
                 for (int i = 0; i <= station.Number - 2; i++) {
                     LevelStation previous = Stations[i];
                     if (IsDigitalLevel) {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     } else {
-                        previous.FirstOffset = System.Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
 
-                    double dai = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
-                    double dbi = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigitalLevel) {
-                        dai = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        dbi = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
 
-                    double v_ddd = dai - dbi;
+                    double previousDifference = previousFirst - previousSecond;
 
-                    station.FirstCorrection += v_ddd;
+                    station.CumulativeSightDifference += previousDifference;
                 }
-                double d_ddd = station.FirstCorrection;
-                if (System.Math.Abs(d_ddd) <= MaxCumulativeDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs=");
-                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(d_ddd, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
+                double cumulativeSightDifference = station.CumulativeSightDifference;
+                if (System.Math.Abs(cumulativeSightDifference) <= MaxCumulativeDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs=");
+                    alert_datas.Add("" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + "" + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs="));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("UTs="));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("3oiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("UTs="));
 
-                    strAlert = "" + AngleMath.FormatRoundedDigits(d_ddd, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
+                    strAlert = "" + AngleMath.FormatRoundedDigits(cumulativeSightDifference, 1) + StringDecoder.DecryptWithKey475("Ue+8ng==") + AngleMath.FormatRounded(MaxCumulativeDifference, 1, false) + StringDecoder.DecryptWithKey475("UTs=");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             }
 
             if (IsDigitalLevel) {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
             } else {
-                double v_h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h1 += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        v_h1 += BackRuleK;
+                        backRedBlackDifference += BackRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h1 += ForeRuleK;
+                            backRedBlackDifference += ForeRuleK;
                         } else {
-                            v_h1 += BackRuleK;
+                            backRedBlackDifference += BackRuleK;
                         }
                     }
                 }
 
-                station.ThirdCorrection = v_h1;
-                if (System.Math.Abs(v_h1) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (System.Math.Abs(backRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(v_h1, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
-                double v_h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (isCalculating) {
                     if (AngleMath.IsEvenNumber(station.Index))
-                        v_h2 += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        v_h2 += ForeRuleK;
+                        foreRedBlackDifference += ForeRuleK;
                 } else {
                     if (AngleMath.IsEvenNumber(station.Number)) {
                         if (AngleMath.IsEvenNumber(station.Number / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     } else {
                         if (AngleMath.IsEvenNumber((station.Number + 1) / 2)) {
-                            v_h2 += BackRuleK;
+                            foreRedBlackDifference += BackRuleK;
                         } else {
-                            v_h2 += ForeRuleK;
+                            foreRedBlackDifference += ForeRuleK;
                         }
                     }
                 }
 
-                station.FourthCorrection = v_h2;
-                if (System.Math.Abs(v_h2) <= MaxStationDifference) {
-                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07");
-                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (System.Math.Abs(foreRedBlackDifference) <= MaxStationDifference) {
+                    alerts += StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07");
+                    alert_datas.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
                 } else {
                     isOk = false;
-                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                    alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(v_h2, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                    strAlert = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey475("dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxStationDifference, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                     alert_datas.Add(ValueMath.WrapString(strAlert));
                 }
 
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double v_a1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string strAlert2 = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double v_a2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    v_a2 += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
+                    redHeightDifference += System.Math.Pow(-1, station.Index) * (BackRuleK - ForeRuleK);
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        v_a2 += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, (station.Number + 1) / 2) * (BackRuleK - ForeRuleK);
                     } else {
-                        v_a2 += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
+                        redHeightDifference += System.Math.Pow(-1, station.Number / 2) * (BackRuleK - ForeRuleK);
                     }
                 }
                 strAlert2 = "";
             }
-            double v_a = v_a1 - v_a2;
-            station.FirstPrecision = v_a;
-            if (System.Math.Abs(v_a) <= MaxHeightDiffError) {
-                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07");
-                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (System.Math.Abs(heightDeviation) <= MaxHeightDiffError) {
+                alerts += StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07");
+                alert_datas.Add(strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3iiaQ=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07"));
             } else {
                 isOk = false;
-                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW07"));
+                alerts = alerts + ValueMath.WrapString(StringDecoder.DecryptWithKey475("8pRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW07"));
 
-                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(v_a, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
+                strAlert = strAlert2 + StringDecoder.DecryptWithKey475("8pRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey475("UW3vvJ4=") + AngleMath.FormatRounded(MaxHeightDiffError, 1, false) + StringDecoder.DecryptWithKey475("UW07");
                 alert_datas.Add(ValueMath.WrapString(strAlert));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigitalLevel) {
                 if (isCalculating) {
-                    station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                    station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Index) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                 } else {
                     if (!AngleMath.IsEvenNumber(station.Number)) {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, (station.Number + 1) / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     } else {
-                        station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                        station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number / 2) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
                     }
                 }
             }
@@ -1675,19 +1675,19 @@ namespace Algorithm {
                         }
                     }
 
-                    double step1 = Stations[station.Number - 4].RightValue + Stations[station.Number - 4].RightTotal + d_box;
+                    double step1 = Stations[station.Number - 4].ForeBlackReading + Stations[station.Number - 4].ForeRedReading + d_box;
                     step1 = AngleMath.ScaleUpByDigits(ReadingUnit, step1);
                     step1 = (step1 + d_box) / 2;
 
-                    double step2 = Stations[station.Number - 3].RightValue + Stations[station.Number - 3].RightTotal + d_box;
+                    double step2 = Stations[station.Number - 3].ForeBlackReading + Stations[station.Number - 3].ForeRedReading + d_box;
                     step2 = AngleMath.ScaleUpByDigits(ReadingUnit, step2);
                     step2 = (step2 + d_box) / 2;
 
-                    double step3 = Stations[station.Number - 2].LeftValue + Stations[station.Number - 2].LeftTotal + d_box;
+                    double step3 = Stations[station.Number - 2].BackBlackReading + Stations[station.Number - 2].BackRedReading + d_box;
                     step3 = AngleMath.ScaleUpByDigits(ReadingUnit, step3);
                     step3 = (step3 + d_box) / 2;
 
-                    double step4 = Stations[station.Number - 1].LeftValue + Stations[station.Number - 1].LeftTotal + d_box;
+                    double step4 = Stations[station.Number - 1].BackBlackReading + Stations[station.Number - 1].BackRedReading + d_box;
                     step4 = AngleMath.ScaleUpByDigits(ReadingUnit, step4);
                     step4 = (step4 + d_box) / 2;
 
@@ -1706,10 +1706,10 @@ namespace Algorithm {
             }
 
             if (this.Sections != null) {
-                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                sectionHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 sectionStationCount++;
-                sectionDistance += station.StationHeight / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3) {
+                sectionDistance += station.StationDistance / 1000;
+                if (station.RecordType == 2 || station.RecordType == 3) {
                     LevelSegment tableItem = new LevelSegment(station.Name, sectionStationCount, sectionDistance, sectionHeightDifference);
                     this.Sections.Add(tableItem);
                     sectionHeightDifference = 0;
@@ -1726,7 +1726,7 @@ namespace Algorithm {
 
         public bool NoBackSightStationsFound() {
             for (int i = 0; i < this.StationCount; i++) {
-                if (Stations[i].Multiplier == 2)
+                if (Stations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -1738,19 +1738,19 @@ namespace Algorithm {
 
             if (this.HasNoBackSightStations()) {
                 for (int i = 0; i < this.StationCount; i++) {
-                    Stations[i].Multiplier = 2;
+                    Stations[i].RecordType = 2;
                 }
             }
 
             List<LevelStation> newStations = new List<LevelStation>();
-            int num = this.StationCount / 2;
-            for (int i = 0; i < num; i++) {
+            int pairCount = this.StationCount / 2;
+            for (int i = 0; i < pairCount; i++) {
                 newStations.Add(Stations[i * 2]);
                 Stations[i * 2].Index = newStations.Count;
                 if (i != 0)
                     Stations[i * 2].Label = Stations[i * 2 - 2].Name;
             }
-            for (int i = num; i > 0; i--) {
+            for (int i = pairCount; i > 0; i--) {
                 newStations.Add(Stations[i * 2 - 1]);
                 Stations[i * 2 - 1].Index = newStations.Count;
                 Stations[i * 2 - 1].Label = Stations[i * 2 - 1].Name;
@@ -1760,7 +1760,7 @@ namespace Algorithm {
             this.Stations = newStations;
 
             Stations[0].Label = StartPoint.Name;
-            Stations[this.StationCount - 1].Multiplier = 3;
+            Stations[this.StationCount - 1].RecordType = 3;
             Stations[this.StationCount - 1].Name = EndPoint.Name;
             for (int i = 0; i < this.StationCount; i++) {
                 if (AngleMath.IsEvenNumber(Stations[i].Number)) {
@@ -1780,8 +1780,8 @@ namespace Algorithm {
                     System.Collections.Generic.List<string> alert_datas = new System.Collections.Generic.List<string>();
                     this.checkStation(Stations[i], ref alerts, ref alert_datas);
                 }
-                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].SecondPrecision);
-                totalDistance += Stations[i].StationHeight / 1000;
+                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].MeanHeightDifference);
+                totalDistance += Stations[i].StationDistance / 1000;
             }
             isCalculating = false;
             cumulativeDifference = 0;
@@ -1804,26 +1804,26 @@ namespace Algorithm {
                 result.Add(s);
             }
 
-            string s2 = "" + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey334("O20=");
+            string distanceLine = "" + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey334("O20=");
             if (totalDistance <= TotalDistanceLimit) {
-                s2 += StringDecoder.DecryptWithKey334("somkW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
+                distanceLine += StringDecoder.DecryptWithKey334("somkW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
             } else {
-                s2 += StringDecoder.DecryptWithKey334("v7yeW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
-                s2 = ValueMath.WrapString(s2);
+                distanceLine += StringDecoder.DecryptWithKey334("v7yeW0xdPQ==") + AngleMath.FormatRounded(TotalDistanceLimit, 1, true) + StringDecoder.DecryptWithKey334("O20=");
+                distanceLine = ValueMath.WrapString(distanceLine);
             }
-            result.Add(s2);
+            result.Add(distanceLine);
 
             for (int i = 1; i < Sections.Count; i++) {
                 LevelSegment tableItem = Sections[i];
                 if (IsStationNumsAdjust) {
-                    tableItem.Elevation = (-Misclosure) * tableItem.Count / this.StationCount;
+                    tableItem.Correction = (-Misclosure) * tableItem.Count / this.StationCount;
                 } else {
                     //各段测站的路线长不同时，则改正数与其路线长成正比
-                    tableItem.Elevation = (-Misclosure) * tableItem.Height / totalDistance;
+                    tableItem.Correction = (-Misclosure) * tableItem.Length / totalDistance;
                 }
                 //新的高程改正数
-                tableItem.Tolerance = tableItem.Offset + tableItem.Elevation;
-                tableItem.Value = Sections[i - 1].Value + tableItem.Tolerance / 1000;
+                tableItem.CorrectedHeightDifference = tableItem.HeightDifference + tableItem.Correction;
+                tableItem.Value = Sections[i - 1].Value + tableItem.CorrectedHeightDifference / 1000;
             }
         }
 
@@ -1833,7 +1833,7 @@ namespace Algorithm {
 
             if (HasNoBackSightStations()) {
                 for (int i = 0; i < this.StationCount; i++) {
-                    Stations[i].Multiplier = 2;
+                    Stations[i].RecordType = 2;
                 }
             }
 
@@ -1855,7 +1855,7 @@ namespace Algorithm {
             Stations = ordered;
 
             Stations[0].Label = StartPoint.Name;
-            Stations[this.StationCount - 1].Multiplier = 3;
+            Stations[this.StationCount - 1].RecordType = 3;
             Stations[this.StationCount - 1].Name = EndPoint.Name;
             for (int i = 0; i < this.StationCount; i++) {
                 if (AngleMath.IsEvenNumber(Stations[i].Number)) {
@@ -1875,8 +1875,8 @@ namespace Algorithm {
                     List<string> details = new List<string>();
                     checkStation(Stations[i], ref stationAlerts, ref details);
                 }
-                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].SecondPrecision);
-                totalDistance += Stations[i].StationHeight / 1000;
+                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].MeanHeightDifference);
+                totalDistance += Stations[i].StationDistance / 1000;
             }
             isCalculating = false;
             cumulativeDifference = 0;
@@ -1911,12 +1911,12 @@ namespace Algorithm {
             for (int i = 1; i < Sections.Count; i++) {
                 LevelSegment section = Sections[i];
                 if (IsStationNumsAdjust) {
-                    section.Elevation = (-Misclosure) * section.Count / this.StationCount;
+                    section.Correction = (-Misclosure) * section.Count / this.StationCount;
                 } else {
-                    section.Elevation = (-Misclosure) * section.Height / totalDistance;
+                    section.Correction = (-Misclosure) * section.Length / totalDistance;
                 }
-                section.Tolerance = section.Offset + section.Elevation;
-                section.Value = Sections[i - 1].Value + section.Tolerance / 1000;
+                section.CorrectedHeightDifference = section.HeightDifference + section.Correction;
+                section.Value = Sections[i - 1].Value + section.CorrectedHeightDifference / 1000;
             }
         }
 
@@ -1927,26 +1927,26 @@ namespace Algorithm {
             }
         }
 
-        public override string getStationStr(int sid, out float yh) {
+        public override string getStationStr(int sid, out float lineHeight) {
             string str = StringDecoder.DecryptWithKey120("BXNpemU9MTU+") + Stations[sid - 1].ToString() + StringDecoder.DecryptWithKey120("BS9zaXplPgo=");
-            string str1 = "", str2 = "";
+            string fromName = "", toName = "";
             if (sid == 1 || sid == 2) {
-                str1 = StartPoint.Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = StartPoint.Name;
+                toName = Stations[sid - 1].Name;
             } else {
-                str1 = Stations[sid - 3].Name;
-                str2 = Stations[sid - 1].Name;
+                fromName = Stations[sid - 3].Name;
+                toName = Stations[sid - 1].Name;
             }
 
-            if (str1.Length + str2.Length <= 6) {
-                str = str + str1 + StringDecoder.DecryptWithKey120("24aS") + str2;
-                yh = 1.5f;
-            } else if (str1.Length + str2.Length <= 10) {
-                str = str + str1 + "<BR>" + str2;
-                yh = 1f;
+            if (fromName.Length + toName.Length <= 6) {
+                str = str + fromName + StringDecoder.DecryptWithKey120("24aS") + toName;
+                lineHeight = 1.5f;
+            } else if (fromName.Length + toName.Length <= 10) {
+                str = str + fromName + "<BR>" + toName;
+                lineHeight = 1f;
             } else {
-                str = str + str1 + StringDecoder.DecryptWithKey120("M+KGkgo=") + str2;
-                yh = 1f;
+                str = str + fromName + StringDecoder.DecryptWithKey120("M+KGkgo=") + toName;
+                lineHeight = 1f;
             }
             return str;
         }

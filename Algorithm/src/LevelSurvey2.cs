@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 
 namespace Algorithm
@@ -168,7 +166,7 @@ namespace Algorithm
         {
             for (int index = 0; index < StationCount; index++)
             {
-                if (Stations[index].Multiplier == 2) return false;
+                if (Stations[index].RecordType == 2) return false;
             }
             return true;
         }
@@ -221,20 +219,20 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigital)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = System.Math.Max(firstSight, secondSight);
                 sightSum = firstSight + secondSight;
@@ -283,9 +281,9 @@ namespace Algorithm
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (System.Math.Abs(sightDifference) <= MaxSightDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey378("hD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey378("jTs=");
@@ -299,10 +297,10 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(message));
                 }
                 if (station.Number == 1)
-                    station.FirstCorrection = sightDifference;
+                    station.CumulativeSightDifference = sightDifference;
                 else
-                    station.FirstCorrection = sightDifference + Stations[station.Number - 2].FirstCorrection;
-                double cumulativeDifference = station.FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (System.Math.Abs(cumulativeDifference) <= MaxCumulativeDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey378("AoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey378("jTs=");
@@ -318,10 +316,10 @@ namespace Algorithm
             }
             if (IsDigital)
             {
-                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 var minReading = AngleMath.MinimumOfValues(new double[] { firstRod, secondRod, thirdRod, fourthRod });
                 var maxReading = AngleMath.MaximumOfValues(new double[] { firstRod, secondRod, thirdRod, fourthRod });
                 if (minReading >= MinRodSum && maxReading <= MaxRodDifference)
@@ -366,30 +364,30 @@ namespace Algorithm
             }
             if (!IsDigital)
             {
-                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.LeftValue);
-                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
-                {
-                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
-                    details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
-                }
-                else
-                {
-                    passed = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                    message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
-                    details.Add(ValueMath.WrapString(message));
-                }
-                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.RightValue);
+                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
                 if (System.Math.Abs(backDeviation) <= MaxRodMidDeviation)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
+                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
                     details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                 }
                 else
                 {
                     passed = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
                     message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                    details.Add(ValueMath.WrapString(message));
+                }
+                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
+                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
+                    details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                }
+                else
+                {
+                    passed = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRy5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                    message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                     details.Add(ValueMath.WrapString(message));
                 }
             }
@@ -398,90 +396,90 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
                 else
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        leftDifference += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        leftDifference += BackRuleK;
-                    station.ThirdCorrection = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                        backRedBlackDifference += BackRuleK;
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        rightDifference += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        rightDifference += ForeRuleK;
-                    station.FourthCorrection = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                        foreRedBlackDifference += ForeRuleK;
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
-                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
+                        summary = summary + StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07");
+                        details.Add(StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
-                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey378("LpRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("jW07"));
+                        message = StringDecoder.DecryptWithKey378("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey378("qyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey378("") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey378("jW07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
 
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             string prefix = StringDecoder.DecryptWithKey378("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
-                rightHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefix = StringDecoder.DecryptWithKey378("qyArIOWJjeinhiDopbTorr0g");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
             if (System.Math.Abs(heightDeviation) <= MaxClosureDeviation)
             {
                 summary = summary + StringDecoder.DecryptWithKey378("LpRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey378("jW07");
@@ -495,10 +493,10 @@ namespace Algorithm
                 details.Add(ValueMath.WrapString(message));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigital)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
             }
 
             if (station.Number == 1)
@@ -512,10 +510,10 @@ namespace Algorithm
 
             if (AdjustedPoints != null)
             {
-                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                segmentDistance += station.StationDistance / 1000;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
                     AdjustedPoints.Add(segment);
@@ -530,7 +528,7 @@ namespace Algorithm
         /// <summary>
         /// 单站平差，计算限差
         /// </summary>
-        public override bool checkStation2(LevelStation station, ref string summary, ref List<string> details)
+        public override bool checkSingleStation(LevelStation station, ref string summary, ref List<string> details)
         {
             bool passed = true;
             string message = "";
@@ -541,21 +539,21 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = System.Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = System.Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = System.Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = System.Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10;
-                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10;
                 if (IsDigital)
                 {
-                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
                 maxSight = System.Math.Max(firstSight, secondSight);
                 sightSum = firstSight + secondSight;
@@ -609,10 +607,10 @@ namespace Algorithm
                     }
                 }
 
-                station.StationHeight = sightSum;
+                station.StationDistance = sightSum;
 
                 double sightDifference = firstSight - secondSight;
-                station.FirstAdjustment = sightDifference;
+                station.SightDifference = sightDifference;
                 if (System.Math.Abs(sightDifference) <= MaxSightDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey112("CT0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey112("ADs=");
@@ -626,31 +624,31 @@ namespace Algorithm
                     details.Add(ValueMath.WrapString(message));
                 }
 
-                station.FirstCorrection = sightDifference;
+                station.CumulativeSightDifference = sightDifference;
                 for (int index = 0; index <= station.Number - 2; index++)
                 {
                     LevelStation previous = Stations[index];
                     if (IsDigital)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
-                        previous.FirstOffset = System.Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = System.Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = System.Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10;
-                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10;
                     if (IsDigital)
                     {
-                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
-                    station.FirstCorrection += previousFirst - previousSecond;
+                    station.CumulativeSightDifference += previousFirst - previousSecond;
                 }
 
-                double cumulativeDifference = station.FirstCorrection;
+                double cumulativeDifference = station.CumulativeSightDifference;
                 if (System.Math.Abs(cumulativeDifference) <= MaxCumulativeDifference)
                 {
                     summary = summary + StringDecoder.DecryptWithKey112("j4iRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey112("ADs=");
@@ -667,10 +665,10 @@ namespace Algorithm
 
             if (IsDigital)
             {
-                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftValue);
-                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.LeftTotal);
-                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightValue);
-                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.RightTotal);
+                double firstRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackBlackReading);
+                double secondRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackRedReading);
+                double thirdRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeBlackReading);
+                double fourthRod = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeRedReading);
                 var minReading = AngleMath.MinimumOfValues(new[] { firstRod, secondRod, thirdRod, fourthRod });
                 var maxReading = AngleMath.MaximumOfValues(new[] { firstRod, secondRod, thirdRod, fourthRod });
                 if (minReading >= MinRodSum && maxReading <= MaxRodDifference)
@@ -719,33 +717,33 @@ namespace Algorithm
 
             if (!IsDigital)
             {
-                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.LeftValue);
-
-                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
-                {
-                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
-                    details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
-                }
-                else
-                {
-                    passed = false;
-
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                    message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
-                    details.Add(ValueMath.WrapString(message));
-                }
-                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.RightValue);
+                double backDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.SecondReading + station.FirstReading) / 2 - station.BackBlackReading);
 
                 if (System.Math.Abs(backDeviation) <= MaxRodMidDeviation)
                 {
-                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
+                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
                     details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                 }
                 else
                 {
                     passed = false;
-                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
+
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5ZCOPQ==") + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
                     message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                    details.Add(ValueMath.WrapString(message));
+                }
+                double foreDeviation = AngleMath.ScaleUpByDigits(ReadingUnit, (station.FourthReading + station.ThirdReading) / 2 - station.ForeBlackReading);
+
+                if (System.Math.Abs(foreDeviation) <= MaxRodMidDeviation)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
+                    details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                }
+                else
+                {
+                    passed = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5Ry5YmNPQ==") + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                    message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreDeviation, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxRodMidDeviation, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                     details.Add(ValueMath.WrapString(message));
                 }
             }
@@ -753,97 +751,97 @@ namespace Algorithm
             {
                 if (IsDigital)
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                    station.ThirdCorrection = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
 
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                    station.FourthCorrection = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNID0g") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
                 else
                 {
-                    double leftDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                    double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        leftDifference += ForeRuleK;
+                        backRedBlackDifference += ForeRuleK;
                     else
-                        leftDifference += BackRuleK;
-                    station.ThirdCorrection = leftDifference;
-                    if (System.Math.Abs(leftDifference) <= MaxDoubleSetDifference)
+                        backRedBlackDifference += BackRuleK;
+                    station.BackRedBlackDifference = backRedBlackDifference;
+                    if (System.Math.Abs(backRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
 
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(leftDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("JiArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
 
-                    double rightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                    double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                     if (AngleMath.IsEvenNumber(station.Number))
-                        rightDifference += BackRuleK;
+                        foreRedBlackDifference += BackRuleK;
                     else
-                        rightDifference += ForeRuleK;
-                    station.FourthCorrection = rightDifference;
-                    if (System.Math.Abs(rightDifference) <= MaxDoubleSetDifference)
+                        foreRedBlackDifference += ForeRuleK;
+                    station.ForeRedBlackDifference = foreRedBlackDifference;
+                    if (System.Math.Abs(foreRedBlackDifference) <= MaxDoubleSetDifference)
                     {
-                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
-                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
+                        summary = summary + StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07");
+                        details.Add(StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3iiaQ=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07"));
                     }
                     else
                     {
                         passed = false;
 
-                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
-                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(rightDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
+                        summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey112("o5RS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG07"));
+                        message = StringDecoder.DecryptWithKey112("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey112("Jivpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey112("AG3vvJ4=") + AngleMath.FormatRounded(MaxDoubleSetDifference, 1, false) + StringDecoder.DecryptWithKey112("AG07");
                         details.Add(ValueMath.WrapString(message));
                     }
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
 
-            double leftHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
 
             string prefix = StringDecoder.DecryptWithKey112("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
 
-            double rightHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigital)
             {
-                rightHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeightDifference += System.Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
 
                 prefix = StringDecoder.DecryptWithKey112("qyArIOWJjeinhiDopbTorr0g");
             }
-            double heightDeviation = leftHeightDifference - rightHeightDifference;
-            station.FirstPrecision = heightDeviation;
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
             if (System.Math.Abs(heightDeviation) <= MaxClosureDeviation)
             {
                 summary = summary + StringDecoder.DecryptWithKey112("o5RoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey112("AG07");
@@ -858,10 +856,10 @@ namespace Algorithm
                 details.Add(ValueMath.WrapString(message));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2;
             if (!IsDigital)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + System.Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2;
             }
 
             if (station.Number == 1)
@@ -875,10 +873,10 @@ namespace Algorithm
 
             if (AdjustedPoints != null)
             {
-                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightDifference += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistance += station.StationHeight / 1000;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                segmentDistance += station.StationDistance / 1000;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistance, segmentHeightDifference);
                     AdjustedPoints.Add(segment);
@@ -917,10 +915,10 @@ namespace Algorithm
             {
                 for (int index = 0; index < StationCount; index++)
                 {
-                    Stations[index].Multiplier = 2;
+                    Stations[index].RecordType = 2;
                 }
             }
-            Stations[StationCount - 1].Multiplier = 3;
+            Stations[StationCount - 1].RecordType = 3;
             Stations[StationCount - 1].Name = EndPoint.Name;
             AdjustedPoints = new List<LevelSegment>();
             AdjustedPoints.Add(StartPoint);
@@ -939,9 +937,9 @@ namespace Algorithm
                     checkStation(Stations[index], ref summary, ref details);
                 }
 
-                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[index].SecondPrecision);
+                totalHeightDifference += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[index].MeanHeightDifference);
 
-                totalDistance += Stations[index].StationHeight / 1000;
+                totalDistance += Stations[index].StationDistance / 1000;
             }
             string limitFormula = calculateLimitf(totalDistance);//方法加入了控制限差赋值
 
@@ -996,14 +994,14 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust)
                 {
-                    AdjustedPoints[i].Elevation = -Misclosure * AdjustedPoints[i].Count / StationCount;
+                    AdjustedPoints[i].Correction = -Misclosure * AdjustedPoints[i].Count / StationCount;
                 }
                 else
                 {
-                    AdjustedPoints[i].Elevation = -Misclosure * AdjustedPoints[i].Height / totalDistance;
+                    AdjustedPoints[i].Correction = -Misclosure * AdjustedPoints[i].Length / totalDistance;
                 }
-                AdjustedPoints[i].Tolerance = AdjustedPoints[i].Offset + AdjustedPoints[i].Elevation;
-                AdjustedPoints[i].Value = AdjustedPoints[i - 1].Value + AdjustedPoints[i].Tolerance / 1000;
+                AdjustedPoints[i].CorrectedHeightDifference = AdjustedPoints[i].HeightDifference + AdjustedPoints[i].Correction;
+                AdjustedPoints[i].Value = AdjustedPoints[i - 1].Value + AdjustedPoints[i].CorrectedHeightDifference / 1000;
             }
         }
 
@@ -1074,7 +1072,7 @@ namespace Algorithm
             for (int index = 1; index < AdjustedPointCount; index++)
             {
                 lines[index] = AdjustedPoints[index].Name + StringDecoder.DecryptWithKey476("fw==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Tolerance, 1, false) + StringDecoder.DecryptWithKey476("fw==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey476("fw==");
                 if (index == AdjustedPointCount - 1) lines[index] += EndPoint.Value.ToString();
                 else lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Value, 3, false);
             }
@@ -1091,13 +1089,13 @@ namespace Algorithm
             {
                 lines[index] = AdjustedPoints[index].Name + StringDecoder.DecryptWithKey504("eg==");
                 lines[index] += AdjustedPoints[index].Count.ToString() + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Height, 3, false) + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Offset, 1, false) + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Elevation, 2, false) + StringDecoder.DecryptWithKey504("eg==");
-                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Tolerance, 1, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Length, 3, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].HeightDifference, 1, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Correction, 2, false) + StringDecoder.DecryptWithKey504("eg==");
+                lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey504("eg==");
                 if (index == AdjustedPointCount - 1) lines[index] += EndPoint.Value.ToString();
                 else lines[index] += AngleMath.FormatRounded(AdjustedPoints[index].Value, 3, false);
-                correctionSum += AdjustedPoints[index].Tolerance;
+                correctionSum += AdjustedPoints[index].CorrectedHeightDifference;
             }
             lines[AdjustedPointCount] = StringDecoder.DecryptWithKey504("o4iROw==") + StationCount.ToString() + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(totalDistance, 2, false) + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(totalHeightDifference * 1000, 2, false) + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(-Misclosure, 1, false) + StringDecoder.DecryptWithKey504("eg==") + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey504("eg==");
             return lines;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 
 namespace Algorithm
@@ -50,7 +49,7 @@ namespace Algorithm
         /// <summary>
         /// 路线长度限值
         /// </summary>
-        public double ClosureLimit = 150.0;
+        public double RouteLengthLimit = 150.0;
         /// <summary>
         /// 距离限值
         /// </summary>
@@ -175,7 +174,7 @@ namespace Algorithm
             for (int i = 1; i < this.SegmentCount; i++)
             {
                 text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey504Alt("eg==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
                 if (i == this.SegmentCount - 1)
                 {
                     text[i] += this.EndPoint.Value.ToString();
@@ -195,10 +194,10 @@ namespace Algorithm
             {
                 text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
                 text[i] += this.SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Length, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Correction, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
                 if (i == this.SegmentCount - 1)
                 {
                     text[i] += this.EndPoint.Value.ToString();
@@ -207,7 +206,7 @@ namespace Algorithm
                 {
                     text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
                 }
-                sum_h += this.SegmentPoints[i].Tolerance;
+                sum_h += this.SegmentPoints[i].CorrectedHeightDifference;
             }
             text[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==");
             text[this.SegmentCount] += AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey286("3g==");
@@ -226,188 +225,188 @@ namespace Algorithm
             }
         }
 
-        public override bool checkStation(LevelStation station, ref string vs, ref List<string> list)
+        public override bool checkStation(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                num = Math.Max(num5, num6);// 距离前视后视较大的一个值
-                num3 = num5 + num6; // 距离和
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);// 距离前视后视较大的一个值
+                sightSum = firstSight + secondSight; // 距离和
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
-                }
-                else
-                {
-                    result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                station.StationHeight = num3;
-                double d2 = num5 - num6;
-                station.FirstAdjustment = d2;
-                if (Math.Abs(d2) <= this.SightDiffLimit)
-                {
-                    vs = vs + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                station.StationDistance = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = d2;
+                    station.CumulativeSightDifference = sightDifference;
                 }
                 else
                 {
-                    station.FirstCorrection = d2 + this.Stations[station.Number - 2].FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + this.Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double w = station.FirstCorrection;// 本站至今的视距差和
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.CumulativeSightDifference;// 本站至今的视距差和
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal); // 黑面高差
-                station.ThirdCorrection = num11;
-                if (Math.Abs(num11) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal); // 红面高差
-                station.FourthCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit) // 小于限差
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num13 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    num13 += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.ThirdCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num14 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    num14 += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.FourthCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double k = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey250("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            string prefix = StringDecoder.DecryptWithKey250("");
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                n += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey250("");
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey250("");
             }
-            double num16 = k - n;
-            station.FirstPrecision = num16;
-            if (Math.Abs(num16) <= this.SectionDiffLimit)
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                vs = vs + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                summary = summary + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
             }
             else
             {
                 result = false;
-                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("1207"));
-                value = text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207"));
+                value = prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number)
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
@@ -420,10 +419,10 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                this.segmentDistance += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
@@ -435,188 +434,188 @@ namespace Algorithm
             return result;
         }
 
-        public virtual bool CheckStationAdjusted(LevelStation station, ref string vs, ref List<string> list)
+        public virtual bool CheckStationAdjusted(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                num = Math.Max(num5, num6);
-                num3 = num5 + num6;
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
-                }
-                else
-                {
-                    result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                station.StationHeight = num3;
-                double num9 = num5 - num6;
-                station.FirstAdjustment = num9;
-                if (Math.Abs(num9) <= this.SightDiffLimit)
-                {
-                    vs = vs + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("1j0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                station.StationDistance = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("3j0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = num9;
+                    station.CumulativeSightDifference = sightDifference;
                 }
                 else
                 {
-                    station.FirstCorrection = num9 + this.Stations[station.Number - 2].FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + this.Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double w = station.FirstCorrection;
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.CumulativeSightDifference;
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
+                    summary = summary + StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(StringDecoder.DecryptWithKey250("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1zs="));
-                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("WIiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1zs="));
+                    value = StringDecoder.DecryptWithKey250("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey250("1++8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1zs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num14 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    num14 += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.ThirdCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num15 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num15 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    num15 += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.FourthCorrection = num15;
-                if (Math.Abs(num15) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                    summary = summary + StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("1207"));
-                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("1207"));
+                    value = StringDecoder.DecryptWithKey250("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey250("8Svpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double num16 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey250("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double num17 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            string prefix = StringDecoder.DecryptWithKey250("");
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                num17 += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey250("");
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey250("");
             }
-            double num18 = num16 - num17;
-            station.FirstPrecision = num18;
-            if (Math.Abs(num18) <= this.SectionDiffLimit)
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                vs = vs + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
+                summary = summary + StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207"));
             }
             else
             {
                 result = false;
-                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("1207"));
-                value = text + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey250("dJRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("1207"));
+                value = prefix + StringDecoder.DecryptWithKey250("dJRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey250("123vvJ4=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey250("1207");
+                details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
             {
@@ -628,10 +627,10 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                this.segmentDistance += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
@@ -643,222 +642,222 @@ namespace Algorithm
             return result;
         }
 
-        public override bool checkStation2(LevelStation p0, ref string s, ref List<string> list)
+        public override bool checkSingleStation(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
                 {
-                    p0.FirstOffset = AngleMath.AverageOfValues(p0.ForwardValues);
-                    p0.SecondOffset = AngleMath.AverageOfValues(p0.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    p0.FirstOffset = Math.Abs(p0.FirstReading - p0.SecondReading);
-                    p0.SecondOffset = Math.Abs(p0.ThirdReading - p0.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, p0.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, p0.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                num = Math.Max(num5, num6);// 距离前视后视较大的一个值
-                num3 = num5 + num6; // 距离和
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);// 距离前视后视较大的一个值
+                sightSum = firstSight + secondSight; // 距离和
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
-                }
-                else
-                {
-                    result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                p0.StationHeight = num3;
-                double d2 = num5 - num6;
-                p0.FirstAdjustment = d2;
-                if (Math.Abs(d2) <= this.SightDiffLimit)
-                {
-                    s = s + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(d2, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                p0.FirstCorrection = d2;
-                for (int i = 0; i <= p0.Number - 2; i++)
+                station.StationDistance = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
-                    LevelStation di = this.Stations[i];
+                    summary = summary + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                station.CumulativeSightDifference = sightDifference;
+                for (int i = 0; i <= station.Number - 2; i++)
+                {
+                    LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        di.FirstOffset = AngleMath.AverageOfValues(di.ForwardValues);
-                        di.SecondOffset = AngleMath.AverageOfValues(di.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
-                        di.FirstOffset = Math.Abs(di.FirstReading - di.SecondReading);
-                        di.SecondOffset = Math.Abs(di.ThirdReading - di.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double num10 = AngleMath.ScaleUpByDigits(ReadingUnit, di.FirstOffset) / 10.0;
-                    double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, di.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        num10 = AngleMath.ScaleDownByUnit(ReadingUnit, di.FirstOffset);
-                        num11 = AngleMath.ScaleDownByUnit(ReadingUnit, di.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
-                    double value2 = num10 - num11;
-                    p0.FirstCorrection += value2;
+                    double previousDifference = previousFirst - previousSecond;
+                    station.CumulativeSightDifference += previousDifference;
                 }
-                double w = p0.FirstCorrection;// 本站至今的视距差和
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.CumulativeSightDifference;// 本站至今的视距差和
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.LeftValue - p0.LeftTotal); // 黑面高差
-                p0.ThirdCorrection = num11;
-                if (Math.Abs(num11) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading); // 黑面高差
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num11, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.RightValue - p0.RightTotal); // 红面高差
-                p0.FourthCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit) // 小于限差
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading); // 红面高差
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit) // 小于限差
                 {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.LeftValue - p0.LeftTotal);
-                if (AngleMath.IsEvenNumber(p0.Number))
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num13 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    num13 += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                p0.ThirdCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
-                }
-                else
-                {
-                    result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
-                }
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, p0.RightValue - p0.RightTotal);
-                if (AngleMath.IsEvenNumber(p0.Number))
-                {
-                    num14 += BackRuleK;
-                }
-                else
-                {
-                    num14 += ForeRuleK;
-                }
-                p0.FourthCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
-                {
-                    s = s + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
+                }
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                if (AngleMath.IsEvenNumber(station.Number))
+                {
+                    foreRedBlackDifference += BackRuleK;
+                }
+                else
+                {
+                    foreRedBlackDifference += ForeRuleK;
+                }
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
+                {
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                }
+                else
+                {
+                    result = false;
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
-            p0.FirstTolerance = p0.LeftValue - p0.RightValue;
-            double k = AngleMath.ScaleUpByDigits(ReadingUnit, p0.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey105("");
-            p0.SecondTolerance = p0.LeftTotal - p0.RightTotal;
-            double n = AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            string prefix = StringDecoder.DecryptWithKey105("");
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                n += Math.Pow(-1.0, (double)p0.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey105("");
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey105("");
             }
-            double num16 = k - n;
-            p0.FirstPrecision = num16;
-            if (Math.Abs(num16) <= this.SectionDiffLimit)
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                s = s + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                summary = summary + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
             }
             else
             {
                 result = false;
-                s = s + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                value = text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num16, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                value = prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(ValueMath.WrapString(value));
             }
-            p0.SecondPrecision = (p0.FirstTolerance + p0.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                p0.SecondPrecision = (p0.FirstTolerance + p0.SecondTolerance + Math.Pow(-1.0, (double)p0.Number)
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number)
                     * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
-            if (p0.Number == 1)
+            if (station.Number == 1)
             {
-                p0.Label = this.StartPoint.Name;
+                station.Label = this.StartPoint.Name;
             }
             else
             {
-                p0.Label = this.Stations[p0.Number - 2].Name;
+                station.Label = this.Stations[station.Number - 2].Name;
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, p0.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += p0.StationHeight / 1000.0;
-                if (p0.Multiplier == 2 || p0.Multiplier == 3)
+                this.segmentDistance += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
-                    LevelSegment item = new LevelSegment(p0.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
+                    LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
                     this.segmentHeightDiff = 0.0;
                     this.segmentStations = 0;
@@ -876,16 +875,16 @@ namespace Algorithm
         {
             this.ResetResults(); // 计算结果初始化
             this.setInitialParas();
-            string value;
-            string s2;
+            string limitFormula;
+            string distanceLine;
             if (this.AllStationsFlagFree())
             {
                 for (int i = 0; i < this.StationCount; i++)
                 {
-                    this.Stations[i].Multiplier = 2;
+                    this.Stations[i].RecordType = 2;
                 }
             }
-            this.Stations[this.StationCount - 1].Multiplier = 3; // 最后一站记录类型设为3
+            this.Stations[this.StationCount - 1].RecordType = 3; // 最后一站记录类型设为3
             this.Stations[this.StationCount - 1].Name = this.EndPoint.Name; // B点点名赋值
             this.SegmentPoints = new List<LevelSegment>();
             this.SegmentPoints.Add(this.StartPoint);
@@ -902,10 +901,10 @@ namespace Algorithm
                     List<string> list = new List<string>();
                     this.checkStation(this.Stations[i], ref s, ref list);
                 }
-                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision); // 单站高差和累加
-                this.sumDistance += this.Stations[i].StationHeight / 1000.0;
+                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].MeanHeightDifference); // 单站高差和累加
+                this.sumDistance += this.Stations[i].StationDistance / 1000.0;
             }
-            value = this.calculateLimitf(this.sumDistance);
+            limitFormula = this.calculateLimitf(this.sumDistance);
             this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
             if (Type == 1)
             {
@@ -918,17 +917,17 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
             else
             {
@@ -941,43 +940,43 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
-            s2 = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
-            if (this.sumDistance <= this.ClosureLimit)
+            distanceLine = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
+            if (this.sumDistance <= this.RouteLengthLimit)
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
             }
             else
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
-                s2 = ValueMath.WrapString(s2);
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = ValueMath.WrapString(distanceLine);
             }
-            summary.Add(s2);
+            summary.Add(distanceLine);
             for (int i = 1; i < this.SegmentPoints.Count; i++)
             {
                 if (IsStationNumsAdjust)
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Count
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Count
                         / this.StationCount; // 站数调整
                 }
                 else
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Height
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Length
                         / this.sumDistance; // 长度调整
                 }
-                this.SegmentPoints[i].Tolerance = this.SegmentPoints[i].Offset + this.SegmentPoints[i].Elevation;
-                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].Tolerance / 1000.0;
+                this.SegmentPoints[i].CorrectedHeightDifference = this.SegmentPoints[i].HeightDifference + this.SegmentPoints[i].Correction;
+                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -985,16 +984,16 @@ namespace Algorithm
         {
             this.ResetResults();
             this.setInitialParas();
-            string value;
-            string s2;
+            string limitFormula;
+            string distanceLine;
             if (this.AllStationsFlagFree())
             {
                 for (int i = 0; i < this.StationCount; i++)
                 {
-                    this.Stations[i].Multiplier = 2;
+                    this.Stations[i].RecordType = 2;
                 }
             }
-            this.Stations[this.StationCount - 1].Multiplier = 3;
+            this.Stations[this.StationCount - 1].RecordType = 3;
             this.Stations[this.StationCount - 1].Name = this.EndPoint.Name;
             this.SegmentPoints = new List<LevelSegment>();
             this.SegmentPoints.Add(this.StartPoint);
@@ -1011,10 +1010,10 @@ namespace Algorithm
                     List<string> list = new List<string>();
                     this.checkStation(this.Stations[i], ref s, ref list);
                 }
-                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].SecondPrecision);
-                this.sumDistance += this.Stations[i].StationHeight / 1000.0;
+                this.sumHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, this.Stations[i].MeanHeightDifference);
+                this.sumDistance += this.Stations[i].StationDistance / 1000.0;
             }
-            value = this.calculateLimitf(this.sumDistance);
+            limitFormula = this.calculateLimitf(this.sumDistance);
             this.ClosureError = (this.sumHeightDiff - this.EndPoint.Value + this.StartPoint.Value) * 1000.0 + this.PreCorrection;
             if (Type == 1)
             {
@@ -1027,17 +1026,17 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
             else
             {
@@ -1050,43 +1049,43 @@ namespace Algorithm
                 {
                     summary.Add(StringDecoder.DecryptWithKey453("76Kdiq64ZuaKmdCx5ZWn5Yik5YCx"));
                 }
-                string r = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
+                string misclosureLine = StringDecoder.DecryptWithKey453("35KY57ug5YGED") + AngleMath.FormatRounded(this.ClosureError, 1, true) + StringDecoder.DecryptWithKey453("x20=");
                 if (Math.Abs(this.ClosureError) <= this.MisclosureLimit)
                 {
-                    r = r + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("SImkW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
                 }
                 else
                 {
-                    r = r + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + value + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
-                    r = ValueMath.WrapString(r);
+                    misclosureLine = misclosureLine + StringDecoder.DecryptWithKey453("RbyeW2Zd") + LevelStation.Delimiter + StringDecoder.DecryptWithKey453("lw==") + limitFormula + StringDecoder.DecryptWithKey453("l8Kx") + AngleMath.FormatRounded(this.MisclosureLimit, 1, false) + StringDecoder.DecryptWithKey453("x20=");
+                    misclosureLine = ValueMath.WrapString(misclosureLine);
                 }
-                summary.Add(r);
+                summary.Add(misclosureLine);
             }
-            s2 = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
-            if (this.sumDistance <= this.ClosureLimit)
+            distanceLine = StringDecoder.DecryptWithKey453("35KY57ug8Xk8") + AngleMath.FormatRounded(this.sumDistance, 2, false) + StringDecoder.DecryptWithKey453("wW0=");
+            if (this.sumDistance <= this.RouteLengthLimit)
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("SImkW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
             }
             else
             {
-                s2 = s2 + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.ClosureLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
-                s2 = ValueMath.WrapString(s2);
+                distanceLine = distanceLine + StringDecoder.DecryptWithKey453("RbyeW0xdPQ==") + AngleMath.FormatRounded(this.RouteLengthLimit, 1, true) + StringDecoder.DecryptWithKey453("wW0=");
+                distanceLine = ValueMath.WrapString(distanceLine);
             }
-            summary.Add(s2);
+            summary.Add(distanceLine);
             for (int i = 1; i < this.SegmentPoints.Count; i++)
             {
                 if (IsStationNumsAdjust)
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Count
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Count
                         / this.StationCount;
                 }
                 else
                 {
-                    this.SegmentPoints[i].Elevation = -this.ClosureError * this.SegmentPoints[i].Height
+                    this.SegmentPoints[i].Correction = -this.ClosureError * this.SegmentPoints[i].Length
                         / this.sumDistance;
                 }
-                this.SegmentPoints[i].Tolerance = this.SegmentPoints[i].Offset + this.SegmentPoints[i].Elevation;
-                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].Tolerance / 1000.0;
+                this.SegmentPoints[i].CorrectedHeightDifference = this.SegmentPoints[i].HeightDifference + this.SegmentPoints[i].Correction;
+                this.SegmentPoints[i].Value = this.SegmentPoints[i - 1].Value + this.SegmentPoints[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -1105,7 +1104,7 @@ namespace Algorithm
             for (int i = 1; i < this.SegmentCount; i++)
             {
                 text[i] = this.SegmentPoints[i].Name + StringDecoder.DecryptWithKey504Alt("eg==");
-                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
+                text[i] += AngleMath.FormatRounded(this.SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey504Alt("eg==");
                 if (i == this.SegmentCount - 1)
                 {
                     text[i] += this.EndPoint.Value.ToString();
@@ -1121,11 +1120,11 @@ namespace Algorithm
         /// <summary>
         /// 插入站
         /// </summary>
-        /// <param name="StationNew"></param>
-        public virtual void InsertStation(LevelStation StationNew, LevelStation Station2 = null)
+        /// <param name="station"></param>
+        public virtual void InsertStation(LevelStation station, LevelStation nextStation = null)
         {
-            this.Stations.Insert(this.StationCount - 1, StationNew);
-            StationNew.Number = this.StationCount - 1;
+            this.Stations.Insert(this.StationCount - 1, station);
+            station.Number = this.StationCount - 1;
             this.Stations[this.StationCount - 1].Number = this.StationCount;
         }
 
@@ -1149,36 +1148,36 @@ namespace Algorithm
         public virtual string BuildStationText(int index, out float fontSize)
         {
             string text = StringDecoder.DecryptWithKey12("dHNpemU9MTU+") + this.Stations[index - 1].ToString() + StringDecoder.DecryptWithKey12("dC9zaXplPgo=");
-            string text2 = "";
-            string text3 = "";
+            string fromName = "";
+            string toName = "";
             if (index == 1)
             {
-                text2 = this.StartPoint.Name;
-                text3 = this.Stations[index - 1].Name;
+                fromName = this.StartPoint.Name;
+                toName = this.Stations[index - 1].Name;
             }
             else if (index == this.StationCount)
             {
-                text2 = this.Stations[index - 2].Name;
-                text3 = this.EndPoint.Name;
+                fromName = this.Stations[index - 2].Name;
+                toName = this.EndPoint.Name;
             }
             else
             {
-                text2 = this.Stations[index - 2].Name;
-                text3 = this.Stations[index - 1].Name;
+                fromName = this.Stations[index - 2].Name;
+                toName = this.Stations[index - 1].Name;
             }
-            if (text2.Length + text3.Length <= 6)
+            if (fromName.Length + toName.Length <= 6)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaS") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaS") + toName;
                 fontSize = 1.5f;
             }
-            else if (text2.Length + text3.Length <= 10)
+            else if (fromName.Length + toName.Length <= 10)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaSCg==") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaSCg==") + toName;
                 fontSize = 1f;
             }
             else
             {
-                text += text2 + StringDecoder.DecryptWithKey12("QuKGkgo=") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("QuKGkgo=") + toName;
                 fontSize = 1f;
             }
             return text;
@@ -1201,7 +1200,7 @@ namespace Algorithm
         {
             for (int i = 0; i < this.StationCount; i++)
             {
-                if (this.Stations[i].Multiplier == 2)
+                if (this.Stations[i].RecordType == 2)
                 {
                     return false;
                 }
@@ -1213,7 +1212,7 @@ namespace Algorithm
         {
             for (int i = 0; i < this.StationCount; i++)
             {
-                if (this.Stations[i].Multiplier == 2)
+                if (this.Stations[i].RecordType == 2)
                 {
                     return false;
                 }
@@ -1241,204 +1240,204 @@ namespace Algorithm
         /// <param name="vs"></param>
         /// <param name="list"></param>
         /// <returns></returns>
-        public virtual bool CheckStationRecord(LevelStation station, ref string vs, ref List<string> list)
+        public virtual bool CheckStationRecord(LevelStation station, ref string summary, ref List<string> details)
         {
             bool result = true;
             string value = "";
-            double num = 0.0;
-            double num3 = 0.0;
+            double maxSight = 0.0;
+            double sightSum = 0.0;
             if (!isCaluclateMode)
             {
                 if (IsDigitalLevel)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
-                double num5 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double num6 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
                 if (IsDigitalLevel)
                 {
-                    num5 = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    num6 = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
-                num = Math.Max(num5, num6);
-                num3 = num5 + num6;
-                if (num <= this.MaxSightLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= this.MaxSightLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("dz0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.MaxSightLimit, 1, true) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                station.StationHeight = num3;
-                double num9 = num5 - num6;
-                station.FirstAdjustment = num9;
-                if (Math.Abs(num9) <= this.SightDiffLimit)
+                station.StationDistance = sightSum;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
+                if (Math.Abs(sightDifference) <= this.SightDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(num9, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("fz0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.SightDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                station.FirstCorrection = num9;
+                station.CumulativeSightDifference = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
-                    LevelStation di = this.Stations[i];
+                    LevelStation previous = this.Stations[i];
                     if (IsDigitalLevel)
                     {
-                        di.FirstOffset = AngleMath.AverageOfValues(di.ForwardValues);
-                        di.SecondOffset = AngleMath.AverageOfValues(di.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
-                        di.FirstOffset = Math.Abs(di.FirstReading - di.SecondReading);
-                        di.SecondOffset = Math.Abs(di.ThirdReading - di.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double num10 = AngleMath.ScaleUpByDigits(ReadingUnit, di.FirstOffset) / 10.0;
-                    double num11 = AngleMath.ScaleUpByDigits(ReadingUnit, di.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalLevel)
                     {
-                        num10 = AngleMath.ScaleDownByUnit(ReadingUnit, di.FirstOffset);
-                        num11 = AngleMath.ScaleDownByUnit(ReadingUnit, di.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
-                    double value2 = num10 - num11;
-                    station.FirstCorrection += value2;
+                    double previousDifference = previousFirst - previousSecond;
+                    station.CumulativeSightDifference += previousDifference;
                 }
-                double w = station.FirstCorrection;
-                if (Math.Abs(w) <= this.CumulativeDiffLimit)
+                double cumulativeDifference = station.CumulativeSightDifference;
+                if (Math.Abs(cumulativeDifference) <= this.CumulativeDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
+                    summary = summary + StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(StringDecoder.DecryptWithKey105("9LaI5pat44CQ") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("xL8=") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs="));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("djs="));
-                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(w, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("+YiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("djs="));
+                    value = StringDecoder.DecryptWithKey105("frojlq0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey105("du+8ng==") + AngleMath.FormatRounded(this.CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("djs=");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             if (IsDigitalLevel)
             {
-                double num12 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = num12;
-                if (Math.Abs(num12) <= this.ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num12, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num13 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = num13;
-                if (Math.Abs(num13) <= this.ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num13, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
             else
             {
-                double num14 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num14 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 }
                 else
                 {
-                    num14 += BackRuleK;
+                    backRedBlackDifference += BackRuleK;
                 }
-                station.ThirdCorrection = num14;
-                if (Math.Abs(num14) <= this.ReadingDiffLimit)
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(num14, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
-                double num15 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
                 {
-                    num15 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 }
                 else
                 {
-                    num15 += ForeRuleK;
+                    foreRedBlackDifference += ForeRuleK;
                 }
-                station.FourthCorrection = num15;
-                if (Math.Abs(num15) <= this.ReadingDiffLimit)
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= this.ReadingDiffLimit)
                 {
-                    vs = vs + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                    summary = summary + StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
                 }
                 else
                 {
                     result = false;
-                    vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(num15, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                    list.Add(ValueMath.WrapString(value));
+                    summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                    value = StringDecoder.DecryptWithKey105("") + LevelStation.Delimiter + StringDecoder.DecryptWithKey105("UCvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                    details.Add(ValueMath.WrapString(value));
                 }
             }
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            double num16 = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
-            string text = StringDecoder.DecryptWithKey105("");
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            double num17 = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            double blackHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
+            string prefix = StringDecoder.DecryptWithKey105("");
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            double redHeightDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalLevel)
             {
-                num17 += Math.Pow(-1.0, (double)station.Number) * (BackRuleK - ForeRuleK);
-                text = StringDecoder.DecryptWithKey105("");
+                redHeightDifference += Math.Pow(-1.0, station.Number) * (BackRuleK - ForeRuleK);
+                prefix = StringDecoder.DecryptWithKey105("");
             }
-            double num18 = num16 - num17;
-            station.FirstPrecision = num18;
-            if (Math.Abs(num18) <= this.SectionDiffLimit)
+            double heightDeviation = blackHeightDifference - redHeightDifference;
+            station.HeightDeviation = heightDeviation;
+            if (Math.Abs(heightDeviation) <= this.SectionDiffLimit)
             {
-                vs = vs + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
+                summary = summary + StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm3iiaQ=") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07"));
             }
             else
             {
                 result = false;
-                vs = vs + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("dm07"));
-                value = text + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(num18, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
-                list.Add(ValueMath.WrapString(value));
+                summary = summary + ValueMath.WrapString(StringDecoder.DecryptWithKey105("1ZRoPQ==") + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("dm07"));
+                value = prefix + StringDecoder.DecryptWithKey105("1ZRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDeviation, 1) + StringDecoder.DecryptWithKey105("") + AngleMath.FormatRounded(this.SectionDiffLimit, 1, false) + StringDecoder.DecryptWithKey105("dm07");
+                details.Add(ValueMath.WrapString(value));
             }
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalLevel)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1.0, (double)station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1.0, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
             if (station.Number == 1)
             {
@@ -1450,10 +1449,10 @@ namespace Algorithm
             }
             if (this.SegmentPoints != null)
             {
-                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                this.segmentHeightDiff += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 this.segmentStations++;
-                this.segmentDistance += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                this.segmentDistance += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment item = new LevelSegment(station.Name, this.segmentStations, this.segmentDistance, this.segmentHeightDiff);
                     this.SegmentPoints.Add(item);
@@ -1480,7 +1479,7 @@ namespace Algorithm
             return IsDigitalLevel;
         }
 
-        public virtual List<LevelStation> GetStationList3()
+        public virtual List<LevelStation> GetStations()
         {
             return this.Stations;
         }
@@ -1637,69 +1636,69 @@ namespace Algorithm
 
         public override string[] ConsoleDetailedAdjustmentTable()
         {
-            double num = 0.0;
-            string[] array = new string[this.SegmentCount + 1];
-            array[0] = SegmentPoints[0].Name + StringDecoder.DecryptWithKey286("ezs=") + StartPoint.Value.ToString();
+            double correctionSum = 0.0;
+            string[] lines = new string[this.SegmentCount + 1];
+            lines[0] = SegmentPoints[0].Name + StringDecoder.DecryptWithKey286("ezs=") + StartPoint.Value.ToString();
             for (int i = 1; i < this.SegmentCount; i++)
             {
-                array[i] = SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Height, 3, false) + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Offset, 1, false) + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Elevation, 2, false) + StringDecoder.DecryptWithKey286("3g==");
-                array[i] += AngleMath.FormatRounded(SegmentPoints[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] = SegmentPoints[i].Name + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += SegmentPoints[i].Count.ToString() + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Length, 3, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].HeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].Correction, 2, false) + StringDecoder.DecryptWithKey286("3g==");
+                lines[i] += AngleMath.FormatRounded(SegmentPoints[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey286("3g==");
                 if (i == this.SegmentCount - 1)
                 {
-                    array[i] += EndPoint.Value.ToString();
+                    lines[i] += EndPoint.Value.ToString();
                 }
                 else
                 {
-                    array[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
+                    lines[i] += AngleMath.FormatRounded(this.SegmentPoints[i].Value, 3, false);
                 }
-                num += SegmentPoints[i].Tolerance;
+                correctionSum += SegmentPoints[i].CorrectedHeightDifference;
             }
 
-            array[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==")
+            lines[this.SegmentCount] = StringDecoder.DecryptWithKey286("B4iROw==") + this.StationCount.ToString() + StringDecoder.DecryptWithKey286("3g==")
                 + AngleMath.FormatRounded(sumDistance, 2, false) + StringDecoder.DecryptWithKey286("3g==")
                 + AngleMath.FormatRounded(sumHeightDiff * 1000.0, 1, false) + StringDecoder.DecryptWithKey286("3g==")
                 + AngleMath.FormatRounded(-ClosureError, 1, false) + StringDecoder.DecryptWithKey286("3g==")
-                + AngleMath.FormatRounded(num, 1, true) + StringDecoder.DecryptWithKey286("3g==");
-            return array;
+                + AngleMath.FormatRounded(correctionSum, 1, true) + StringDecoder.DecryptWithKey286("3g==");
+            return lines;
         }
 
         public override string getStationStr(int index, out float fontSize)
         {
             string text = StringDecoder.DecryptWithKey12("dHNpemU9MTU+") + Stations[index - 1].ToString() + StringDecoder.DecryptWithKey12("dC9zaXplPgo=");
-            string text2 = "";
-            string text3 = "";
+            string fromName = "";
+            string toName = "";
             if (index == 1)
             {
-                text2 = StartPoint.Name;
-                text3 = Stations[index - 1].Name;
+                fromName = StartPoint.Name;
+                toName = Stations[index - 1].Name;
             }
             else if (index == StationCount)
             {
-                text2 = Stations[index - 2].Name;
-                text3 = EndPoint.Name;
+                fromName = Stations[index - 2].Name;
+                toName = EndPoint.Name;
             }
             else
             {
-                text2 = Stations[index - 2].Name;
-                text3 = Stations[index - 1].Name;
+                fromName = Stations[index - 2].Name;
+                toName = Stations[index - 1].Name;
             }
-            if (text2.Length + text3.Length <= 6)
+            if (fromName.Length + toName.Length <= 6)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaS") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaS") + toName;
                 fontSize = 1.5f;
                 return text;
             }
-            if (text2.Length + text3.Length <= 10)
+            if (fromName.Length + toName.Length <= 10)
             {
-                text += text2 + StringDecoder.DecryptWithKey12("qoaSCg==") + text3;
+                text += fromName + StringDecoder.DecryptWithKey12("qoaSCg==") + toName;
                 fontSize = 1f;
                 return text;
             }
-            text += text2 + StringDecoder.DecryptWithKey12("QuKGkgo=") + text3;
+            text += fromName + StringDecoder.DecryptWithKey12("QuKGkgo=") + toName;
             fontSize = 1f;
             return text;
         }
@@ -1721,22 +1720,21 @@ namespace Algorithm
         {
             if (Type == 1)
             {
-                this.ClosureLimit = 200.0;
+                this.RouteLengthLimit = 200.0;
             }
             else
             {
-                this.ClosureLimit = 150.0;
+                this.RouteLengthLimit = 150.0;
             }
             if (Landforms == 2)
             {
-                this.ClosureLimit *= 1.5;
+                this.RouteLengthLimit *= 1.5;
             }
-            int num = LevelType;
-            if (num == 1 || num == 2)
+            if (LevelType == 1 || LevelType == 2)
             {
                 this.MaxSightLimit = 75.0;
             }
-            else if (num == 3 || num == 4)
+            else if (LevelType == 3 || LevelType == 4)
             {
                 this.MaxSightLimit = 100.0;
             }
@@ -1752,7 +1750,7 @@ namespace Algorithm
             }
             this.SightDiffLimit = 2.0;
             this.CumulativeDiffLimit = 5.0;
-            this.ClosureLimit += AngleMath.Tolerance;
+            this.RouteLengthLimit += AngleMath.Tolerance;
             this.MaxSightLimit += AngleMath.Tolerance;
             this.SightDiffLimit += AngleMath.Tolerance;
             this.CumulativeDiffLimit += AngleMath.Tolerance;
@@ -1813,25 +1811,23 @@ namespace Algorithm
         {
             if (Type == 1)
             {
-                this.ClosureLimit = 200.0;
+                this.RouteLengthLimit = 200.0;
             }
             else
             {
-                this.ClosureLimit = 150.0;
+                this.RouteLengthLimit = 150.0;
             }
             if (Landforms == 2)
             {
-                this.ClosureLimit *= 1.5;
+                this.RouteLengthLimit *= 1.5;
             }
-            int num = LevelType;
-            int num2 = num;
-            if (num2 != 1)
+            if (LevelType != 1)
             {
-                if (num2 != 2)
+                if (LevelType != 2)
                 {
-                    if (num2 != 3)
+                    if (LevelType != 3)
                     {
-                        if (num2 == 4)
+                        if (LevelType == 4)
                         {
                             this.MaxSightLimit = 100.0;
                         }
@@ -1862,7 +1858,7 @@ namespace Algorithm
             }
             this.SightDiffLimit = 2.0;
             this.CumulativeDiffLimit = 5.0;
-            this.ClosureLimit += AngleMath.Tolerance;
+            this.RouteLengthLimit += AngleMath.Tolerance;
             this.MaxSightLimit += AngleMath.Tolerance;
             this.SightDiffLimit += AngleMath.Tolerance;
             this.CumulativeDiffLimit += AngleMath.Tolerance;
@@ -1883,10 +1879,10 @@ namespace Algorithm
             }
         }
 
-        public override void addNewStation(LevelStation StationNew, LevelStation Station2 = null)
+        public override void addNewStation(LevelStation station, LevelStation nextStation = null)
         {
-            this.Stations.Insert(this.StationCount - 1, StationNew);
-            StationNew.Number = this.StationCount - 1;
+            this.Stations.Insert(this.StationCount - 1, station);
+            station.Number = this.StationCount - 1;
             this.Stations[this.StationCount - 1].Number = this.StationCount;
         }
 

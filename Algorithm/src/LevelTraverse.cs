@@ -107,23 +107,23 @@ namespace Algorithm
             LevelStation.Mode = 4;
 
             string[] strs = str.Split('/');
-            string[] strs1 = strs[0].Split('|');
-            double.TryParse(strs1[0].Split(new char[] { '：' })[1], out PreCorrection);
-            StartPoint = new LevelSegment(strs1[1]);
-            EndPoint = new LevelSegment(strs1[2]);
-            IsRecordMode = ((strs1[3] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
-            IsCheckAndAlert = ((strs1[4] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
-            int.TryParse(strs1[5], out Type);
-            IsStationNumsAdjust = ((strs1[6] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
-            int.TryParse(strs1[7], out LevelType);
-            double.TryParse(strs1[8], out BackRuleK);
-            double.TryParse(strs1[9], out ForeRuleK);
-            IsOpticalMicrometer = ((strs1[10] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
-            int.TryParse(strs1[11], out Landforms);
-            int.TryParse(strs1[12], out ReadingUnit);
-            int.TryParse(strs1[13], out DigitalRepeatTimes);
-            isCaluclateMode = ((strs1[14] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
-            int.TryParse(strs1[15], out AngleMath.RoundingType);
+            string[] settings = strs[0].Split('|');
+            double.TryParse(settings[0].Split(new char[] { '：' })[1], out PreCorrection);
+            StartPoint = new LevelSegment(settings[1]);
+            EndPoint = new LevelSegment(settings[2]);
+            IsRecordMode = ((settings[3] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
+            IsCheckAndAlert = ((settings[4] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
+            int.TryParse(settings[5], out Type);
+            IsStationNumsAdjust = ((settings[6] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
+            int.TryParse(settings[7], out LevelType);
+            double.TryParse(settings[8], out BackRuleK);
+            double.TryParse(settings[9], out ForeRuleK);
+            IsOpticalMicrometer = ((settings[10] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
+            int.TryParse(settings[11], out Landforms);
+            int.TryParse(settings[12], out ReadingUnit);
+            int.TryParse(settings[13], out DigitalRepeatTimes);
+            isCaluclateMode = ((settings[14] == StringDecoder.DecryptWithKey242("1nJ1ZQ==")) ? true : false);
+            int.TryParse(settings[15], out AngleMath.RoundingType);
 
             LevelStation.IsDigital = IsDigitalMode;
             LevelStation.DigitalRepeatTimes = DigitalRepeatTimes;
@@ -148,7 +148,7 @@ namespace Algorithm
         {
             for (int i = 0; i < StationCount; i++)
             {
-                if (Stations[i].Multiplier == 2)
+                if (Stations[i].RecordType == 2)
                     return false;
             }
             return true;
@@ -157,187 +157,187 @@ namespace Algorithm
 
         public override bool checkStation(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
         {
-            bool statusIsOkLimitMU = true;
+            bool statusIsOk = true;
 
             string appendStr = "";
 
-            double L_ = 0, L0_ = 0;
-            double leftHeight;
+            double maxSight = 0, sightSum = 0;
+            double blackHeight;
             string prefixStr;
-            double rightHeight, heightDiff;
+            double redHeight, heightDiff;
 
             if (!isCaluclateMode)// isCaluclateMode  true表示是误差计算模式
             {
                 if (IsDigitalMode)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double s = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
 
                 // 数字水准仪计算时用
                 if (IsDigitalMode)
                 {
-                    n = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    s = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
 
-                L_ = Math.Max(n, s);
-                L0_ = n + s;
-                if (L_ <= SideDistanceLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= SideDistanceLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey253("yTs=");
-                    calculationProcess.Add("视距=" + AngleMath.FormatRoundedDigits(L_, 1) + "m(≤" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs="));
+                    outStrs += StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey253("yTs=");
+                    calculationProcess.Add("视距=" + AngleMath.FormatRoundedDigits(maxSight, 1) + "m(≤" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs="));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey253("yTs="));
-                    appendStr = "视距=" + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("yD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey253("yTs="));
+                    appendStr = "视距=" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey253("yTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                station.StationHeight = L0_;
+                station.StationDistance = sightSum;
 
                 // 前后视距差 
-                double L_Diff = n - s;
-                station.FirstAdjustment = L_Diff;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (Math.Abs(L_Diff) <= BackFrontDiffLimit)
+                if (Math.Abs(sightDifference) <= BackFrontDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey253("yTs=");
-                    calculationProcess.Add("前后视距差=" + AngleMath.FormatRoundedDigits(L_Diff, 1) + "mm(≤" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
+                    outStrs += StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey253("yTs=");
+                    calculationProcess.Add("前后视距差=" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "mm(≤" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey253("yTs="));
-                    appendStr = "前后视距差=" + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("wD0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey253("yTs="));
+                    appendStr = "前后视距差=" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
                 // 前后视距累积差
                 if (station.Number == 1)
                 {
-                    station.FirstCorrection = L_Diff;
+                    station.CumulativeSightDifference = sightDifference;
                 }
                 else // 上一站的要累积
                 {
-                    station.FirstCorrection = L_Diff + Stations[station.Number - 2].FirstCorrection;
+                    station.CumulativeSightDifference = sightDifference + Stations[station.Number - 2].CumulativeSightDifference;
                 }
-                double L00_Diff = station.FirstCorrection;
-                if (Math.Abs(L00_Diff) <= CumulativeDiffLimit)
+                double cumulativeDifference = station.CumulativeSightDifference;
+                if (Math.Abs(cumulativeDifference) <= CumulativeDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey253("yTs=");
-                    calculationProcess.Add("前后视距累积差=" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + "mm(≤" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
+                    outStrs += StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("yTs=");
+                    calculationProcess.Add("前后视距累积差=" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + "mm(≤" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs="));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey253("yTs="));
-                    appendStr = "前后视距累积差=" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("RoiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("yTs="));
+                    appendStr = "前后视距累积差=" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey253("ye+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
 
             if (IsDigitalMode)
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "第一次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNID0g") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "第二次高差之差=" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
             else
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h1 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 else
-                    h1 += BackRuleK;
-                station.ThirdCorrection = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                    backRedBlackDifference += BackRuleK;
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(h1, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "" + LevelStation.Delimiter + "黑红面高差之差=" + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h2 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 else
-                    h2 += ForeRuleK;
-                station.FourthCorrection = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                    foreRedBlackDifference += ForeRuleK;
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
+                    outStrs += StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07"));
                 }
                 else
                 {
                     // 超限和并警告
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey253("yW07"));
-                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey253("yW07"));
+                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey253("7yvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + "mm≥" + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            blackHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            redHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
-                rightHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefixStr = "";
             }
-            heightDiff = leftHeight - rightHeight;
-            station.FirstPrecision = heightDiff;
+            heightDiff = blackHeight - redHeight;
+            station.HeightDeviation = heightDiff;
             if (Math.Abs(heightDiff) <= ClosingDiffLimit)
             {
                 outStrs += StringDecoder.DecryptWithKey253("apRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey253("yW07");
@@ -346,16 +346,16 @@ namespace Algorithm
             else
             {
                 // 超限和并警告
-                statusIsOkLimitMU = false;
+                statusIsOk = false;
                 outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey253("apRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey253("yW07"));
                 appendStr = prefixStr + StringDecoder.DecryptWithKey253("apRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiff, 1) + "mm≥" + AngleMath.FormatRounded(ClosingDiffLimit, 1, false) + StringDecoder.DecryptWithKey253("yW07");
                 calculationProcess.Add(ValueMath.WrapString(appendStr));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalMode)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
 
             if (station.Number == 1)
@@ -369,10 +369,10 @@ namespace Algorithm
 
             if (Segments != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistanceSum += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                segmentDistanceSum += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
                     Segments.Add(segment);
@@ -382,199 +382,199 @@ namespace Algorithm
                 }
             }
 
-            return statusIsOkLimitMU;
+            return statusIsOk;
         }
 
-        public override bool checkStation2(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
+        public override bool checkSingleStation(LevelStation station, ref string outStrs, ref List<string> calculationProcess)
         {
-            bool statusIsOkLimitMU = true;
+            bool statusIsOk = true;
 
             string appendStr = "";
 
-            double L_ = 0, L0_ = 0;
-            double leftHeight;
+            double maxSight = 0, sightSum = 0;
+            double blackHeight;
             string prefixStr;
-            double rightHeight, heightDiff;
+            double redHeight, heightDiff;
 
             if (!isCaluclateMode)
             {
                 if (IsDigitalMode)
                 {
-                    station.FirstOffset = AngleMath.AverageOfValues(station.ForwardValues);
-                    station.SecondOffset = AngleMath.AverageOfValues(station.BackwardValues);
+                    station.BackDistance = AngleMath.AverageOfValues(station.BackDistances);
+                    station.ForeDistance = AngleMath.AverageOfValues(station.ForeDistances);
                 }
                 else
                 {
-                    station.FirstOffset = Math.Abs(station.FirstReading - station.SecondReading);
-                    station.SecondOffset = Math.Abs(station.ThirdReading - station.FourthReading);
+                    station.BackDistance = Math.Abs(station.FirstReading - station.SecondReading);
+                    station.ForeDistance = Math.Abs(station.ThirdReading - station.FourthReading);
                 }
 
-                double n = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstOffset) / 10.0;
-                double s = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondOffset) / 10.0;
+                double firstSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackDistance) / 10.0;
+                double secondSight = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeDistance) / 10.0;
 
                 if (IsDigitalMode)
                 {
-                    n = AngleMath.ScaleDownByUnit(ReadingUnit, station.FirstOffset);
-                    s = AngleMath.ScaleDownByUnit(ReadingUnit, station.SecondOffset);
+                    firstSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.BackDistance);
+                    secondSight = AngleMath.ScaleDownByUnit(ReadingUnit, station.ForeDistance);
                 }
 
-                L_ = Math.Max(n, s);
-                L0_ = n + s;
-                if (L_ <= SideDistanceLimit)
+                maxSight = Math.Max(firstSight, secondSight);
+                sightSum = firstSight + secondSight;
+                if (maxSight <= SideDistanceLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey275("KTs=");
-                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(L_, 1) + "" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs="));
+                    outStrs += StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey275("KTs=");
+                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(maxSight, 1) + "" + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs="));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey275("KTs="));
-                    appendStr = "" + AngleMath.FormatRoundedDigits(L_, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("KD0=") + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey275("KTs="));
+                    appendStr = "" + AngleMath.FormatRoundedDigits(maxSight, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(SideDistanceLimit, 1, true) + StringDecoder.DecryptWithKey275("KTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                station.StationHeight = L0_;
+                station.StationDistance = sightSum;
 
-                double L_Diff = n - s;
-                station.FirstAdjustment = L_Diff;
+                double sightDifference = firstSight - secondSight;
+                station.SightDifference = sightDifference;
 
-                if (Math.Abs(L_Diff) <= BackFrontDiffLimit)
+                if (Math.Abs(sightDifference) <= BackFrontDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey275("KTs=");
-                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(L_Diff, 1) + "" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
+                    outStrs += StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey275("KTs=");
+                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(sightDifference, 1) + "" + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey275("KTs="));
-                    appendStr = "" + AngleMath.FormatRoundedDigits(L_Diff, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ID0=") + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey275("KTs="));
+                    appendStr = "" + AngleMath.FormatRoundedDigits(sightDifference, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(BackFrontDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
                 // 前后视距累积差，由前面各站重新累加
-                station.FirstCorrection = L_Diff;
+                station.CumulativeSightDifference = sightDifference;
                 for (int i = 0; i <= station.Number - 2; i++)
                 {
                     LevelStation previous = Stations[i];
                     if (IsDigitalMode)
                     {
-                        previous.FirstOffset = AngleMath.AverageOfValues(previous.ForwardValues);
-                        previous.SecondOffset = AngleMath.AverageOfValues(previous.BackwardValues);
+                        previous.BackDistance = AngleMath.AverageOfValues(previous.BackDistances);
+                        previous.ForeDistance = AngleMath.AverageOfValues(previous.ForeDistances);
                     }
                     else
                     {
-                        previous.FirstOffset = Math.Abs(previous.FirstReading - previous.SecondReading);
-                        previous.SecondOffset = Math.Abs(previous.ThirdReading - previous.FourthReading);
+                        previous.BackDistance = Math.Abs(previous.FirstReading - previous.SecondReading);
+                        previous.ForeDistance = Math.Abs(previous.ThirdReading - previous.FourthReading);
                     }
-                    double previousN = AngleMath.ScaleUpByDigits(ReadingUnit, previous.FirstOffset) / 10.0;
-                    double previousS = AngleMath.ScaleUpByDigits(ReadingUnit, previous.SecondOffset) / 10.0;
+                    double previousFirst = AngleMath.ScaleUpByDigits(ReadingUnit, previous.BackDistance) / 10.0;
+                    double previousSecond = AngleMath.ScaleUpByDigits(ReadingUnit, previous.ForeDistance) / 10.0;
                     if (IsDigitalMode)
                     {
-                        previousN = AngleMath.ScaleDownByUnit(ReadingUnit, previous.FirstOffset);
-                        previousS = AngleMath.ScaleDownByUnit(ReadingUnit, previous.SecondOffset);
+                        previousFirst = AngleMath.ScaleDownByUnit(ReadingUnit, previous.BackDistance);
+                        previousSecond = AngleMath.ScaleDownByUnit(ReadingUnit, previous.ForeDistance);
                     }
-                    station.FirstCorrection += previousN - previousS;
+                    station.CumulativeSightDifference += previousFirst - previousSecond;
                 }
-                double L00_Diff = station.FirstCorrection;
-                if (Math.Abs(L00_Diff) <= CumulativeDiffLimit)
+                double cumulativeDifference = station.CumulativeSightDifference;
+                if (Math.Abs(cumulativeDifference) <= CumulativeDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey275("KTs=");
-                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + "" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
+                    outStrs += StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("KTs=");
+                    calculationProcess.Add("" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + "" + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs="));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey275("KTs="));
-                    appendStr = "" + AngleMath.FormatRoundedDigits(L00_Diff, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("poiRZD0=") + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("KTs="));
+                    appendStr = "" + AngleMath.FormatRoundedDigits(cumulativeDifference, 1) + StringDecoder.DecryptWithKey275("Ke+8ng==") + AngleMath.FormatRounded(CumulativeDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KTs=");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
 
             if (IsDigitalMode)
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
-                station.ThirdCorrection = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
-                station.FourthCorrection = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNID0g") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNID0g") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
             else
             {
-                double h1 = AngleMath.ScaleUpByDigits(ReadingUnit, station.LeftValue - station.LeftTotal);
+                double backRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.BackBlackReading - station.BackRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h1 += ForeRuleK;
+                    backRedBlackDifference += ForeRuleK;
                 else
-                    h1 += BackRuleK;
-                station.ThirdCorrection = h1;
-                if (Math.Abs(h1) <= ReadingDiffLimit)
+                    backRedBlackDifference += BackRuleK;
+                station.BackRedBlackDifference = backRedBlackDifference;
+                if (Math.Abs(backRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(h1, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5ZCOPQ==") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("DyArIOm7kS3nuqI9") + AngleMath.FormatRoundedDigits(backRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
 
-                double h2 = AngleMath.ScaleUpByDigits(ReadingUnit, station.RightValue - station.RightTotal);
+                double foreRedBlackDifference = AngleMath.ScaleUpByDigits(ReadingUnit, station.ForeBlackReading - station.ForeRedReading);
                 if (AngleMath.IsEvenNumber(station.Number))
-                    h2 += BackRuleK;
+                    foreRedBlackDifference += BackRuleK;
                 else
-                    h2 += ForeRuleK;
-                station.FourthCorrection = h2;
-                if (Math.Abs(h2) <= ReadingDiffLimit)
+                    foreRedBlackDifference += ForeRuleK;
+                station.ForeRedBlackDifference = foreRedBlackDifference;
+                if (Math.Abs(foreRedBlackDifference) <= ReadingDiffLimit)
                 {
-                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07");
-                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
+                    outStrs += StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07");
+                    calculationProcess.Add("" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3iiaQ=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07"));
                 }
                 else
                 {
-                    statusIsOkLimitMU = false;
-                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW07"));
-                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(h2, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
+                    statusIsOk = false;
+                    outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRS5YmNPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW07"));
+                    appendStr = "" + LevelStation.Delimiter + StringDecoder.DecryptWithKey275("Dyvpu5Et57qiPQ==") + AngleMath.FormatRoundedDigits(foreRedBlackDifference, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ReadingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                     calculationProcess.Add(ValueMath.WrapString(appendStr));
                 }
             }
 
-            station.FirstTolerance = station.LeftValue - station.RightValue;
-            leftHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.FirstTolerance);
+            station.BlackHeightDifference = station.BackBlackReading - station.ForeBlackReading;
+            blackHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.BlackHeightDifference);
             prefixStr = "";
-            station.SecondTolerance = station.LeftTotal - station.RightTotal;
-            rightHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondTolerance);
+            station.RedHeightDifference = station.BackRedReading - station.ForeRedReading;
+            redHeight = AngleMath.ScaleUpByDigits(ReadingUnit, station.RedHeightDifference);
             if (!IsDigitalMode)
             {
-                rightHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
+                redHeight += Math.Pow(-1, station.Number) * (BackRuleK - ForeRuleK);
                 prefixStr = "";
             }
-            heightDiff = leftHeight - rightHeight;
-            station.FirstPrecision = heightDiff;
+            heightDiff = blackHeight - redHeight;
+            station.HeightDeviation = heightDiff;
             if (Math.Abs(heightDiff) <= ClosingDiffLimit)
             {
                 outStrs += StringDecoder.DecryptWithKey275("ipRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey275("KW07");
@@ -582,16 +582,16 @@ namespace Algorithm
             }
             else
             {
-                statusIsOkLimitMU = false;
+                statusIsOk = false;
                 outStrs += ValueMath.WrapString(StringDecoder.DecryptWithKey275("ipRoPQ==") + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey275("KW07"));
                 appendStr = prefixStr + StringDecoder.DecryptWithKey275("ipRoPQ==") + LevelStation.Delimiter + AngleMath.FormatRoundedDigits(heightDiff, 1) + StringDecoder.DecryptWithKey275("KW3vvJ4=") + AngleMath.FormatRounded(ClosingDiffLimit, 1, false) + StringDecoder.DecryptWithKey275("KW07");
                 calculationProcess.Add(ValueMath.WrapString(appendStr));
             }
 
-            station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance) / 2.0;
+            station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference) / 2.0;
             if (!IsDigitalMode)
             {
-                station.SecondPrecision = (station.FirstTolerance + station.SecondTolerance + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
+                station.MeanHeightDifference = (station.BlackHeightDifference + station.RedHeightDifference + Math.Pow(-1, station.Number) * AngleMath.ScaleDownByDigits(ReadingUnit, BackRuleK - ForeRuleK)) / 2.0;
             }
 
             if (station.Number == 1)
@@ -605,10 +605,10 @@ namespace Algorithm
 
             if (Segments != null)
             {
-                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.SecondPrecision);
+                segmentHeightSum += AngleMath.ScaleUpByDigits(ReadingUnit, station.MeanHeightDifference);
                 segmentStationCount++;
-                segmentDistanceSum += station.StationHeight / 1000.0;
-                if (station.Multiplier == 2 || station.Multiplier == 3)
+                segmentDistanceSum += station.StationDistance / 1000.0;
+                if (station.RecordType == 2 || station.RecordType == 3)
                 {
                     LevelSegment segment = new LevelSegment(station.Name, segmentStationCount, segmentDistanceSum, segmentHeightSum);
                     Segments.Add(segment);
@@ -618,14 +618,14 @@ namespace Algorithm
                 }
             }
 
-            return statusIsOkLimitMU;
+            return statusIsOk;
         }
 
 
-        public override void addNewStation(LevelStation st, LevelStation st1 = null)
+        public override void addNewStation(LevelStation station, LevelStation nextStation = null)
         {
-            Stations.Insert(StationCount - 1, st);
-            st.Number = StationCount - 1;
+            Stations.Insert(StationCount - 1, station);
+            station.Number = StationCount - 1;
             Stations[StationCount - 1].Number = StationCount;
         }
 
@@ -640,10 +640,10 @@ namespace Algorithm
             {
                 for (int i = 0; i < StationCount; i++)
                 {
-                    Stations[i].Multiplier = 2;
+                    Stations[i].RecordType = 2;
                 }
             }
-            Stations[StationCount - 1].Multiplier = 3;
+            Stations[StationCount - 1].RecordType = 3;
             Stations[StationCount - 1].Name = EndPoint.Name;
 
             Segments = new List<LevelSegment>();
@@ -664,8 +664,8 @@ namespace Algorithm
                     checkStation(Stations[i], ref appendStr, ref dontOutputCalcProcess);
                 }
 
-                totalHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].SecondPrecision);
-                totalDistance += Stations[i].StationHeight / 1000.0;  // 以千米为单位
+                totalHeightDiff += AngleMath.ScaleDownByUnit(ReadingUnit, Stations[i].MeanHeightDifference);
+                totalDistance += Stations[i].StationDistance / 1000.0;  // 以千米为单位
             }
 
             limitH = calculateLimitf(totalDistance);
@@ -728,15 +728,15 @@ namespace Algorithm
             {
                 if (IsStationNumsAdjust) //按站数
                 {
-                    Segments[i].Elevation = -ClosingError * Segments[i].Count / StationCount;
+                    Segments[i].Correction = -ClosingError * Segments[i].Count / StationCount;
                 }
                 else // 按距离
                 {
-                    Segments[i].Elevation = -ClosingError * Segments[i].Height / totalDistance;
+                    Segments[i].Correction = -ClosingError * Segments[i].Length / totalDistance;
                 }
 
-                Segments[i].Tolerance = Segments[i].Offset + Segments[i].Elevation;
-                Segments[i].Value = Segments[i - 1].Value + Segments[i].Tolerance / 1000.0;
+                Segments[i].CorrectedHeightDifference = Segments[i].HeightDifference + Segments[i].Correction;
+                Segments[i].Value = Segments[i - 1].Value + Segments[i].CorrectedHeightDifference / 1000.0;
             }
         }
 
@@ -839,7 +839,7 @@ namespace Algorithm
             {
                 strs[i] = Segments[i].Name + StringDecoder.DecryptWithKey236("5Q==");
 
-                strs[i] += AngleMath.FormatRounded(Segments[i].Tolerance, 1, false) + StringDecoder.DecryptWithKey236("5Q==");
+                strs[i] += AngleMath.FormatRounded(Segments[i].CorrectedHeightDifference, 1, false) + StringDecoder.DecryptWithKey236("5Q==");
 
                 if (i == SegmentCount - 1)
                     strs[i] += EndPoint.Value.ToString();
@@ -861,17 +861,17 @@ namespace Algorithm
             {
                 strs[i] = Segments[i].Name + separator;
                 strs[i] += Segments[i].Count.ToString() + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Height, 3, false) + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Offset, 1, false) + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Elevation, 2, false) + separator;
-                strs[i] += AngleMath.FormatRounded(Segments[i].Tolerance, 1, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].Length, 3, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].HeightDifference, 1, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].Correction, 2, false) + separator;
+                strs[i] += AngleMath.FormatRounded(Segments[i].CorrectedHeightDifference, 1, false) + separator;
 
                 if (i == SegmentCount - 1)
                     strs[i] += EndPoint.Value.ToString();
                 else
                     strs[i] += AngleMath.FormatRounded(Segments[i].Value, 3, false);
 
-                toleranceSum += Segments[i].Tolerance;
+                toleranceSum += Segments[i].CorrectedHeightDifference;
             }
 
             strs[SegmentCount] = StringDecoder.DecryptWithKey99("CIiROw==") + StationCount.ToString() + separator

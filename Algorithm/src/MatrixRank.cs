@@ -13,11 +13,11 @@ namespace Algorithm
         /// </summary>
         public static int RankOf(Matrix m)
         {
-            double[][] matrix = new double[m.btk()][];
-            for (int i = 0; i < m.btk(); i++)
+            double[][] matrix = new double[m.RowCount()][];
+            for (int i = 0; i < m.RowCount(); i++)
             {
-                matrix[i] = new double[m.btj()];
-                for (int j = 0; j < m.btj(); j++)
+                matrix[i] = new double[m.ColumnCount()];
+                for (int j = 0; j < m.ColumnCount(); j++)
                     matrix[i][j] = m[i, j];
             }
             return ComputeRankOfArray(matrix);
@@ -94,11 +94,11 @@ namespace Algorithm
 
         public static int ComputeRank(Matrix m)
         {
-            double[][] matrix = new double[m.btk()][];
-            for (int i = 0; i < m.btk(); i++)
+            double[][] matrix = new double[m.RowCount()][];
+            for (int i = 0; i < m.RowCount(); i++)
             {
-                matrix[i] = new double[m.btj()];
-                for (int j = 0; j < m.btj(); j++)
+                matrix[i] = new double[m.ColumnCount()];
+                for (int j = 0; j < m.ColumnCount(); j++)
                     matrix[i][j] = m[i, j];
             }
             return ComputeRankOfArray(matrix);
@@ -111,19 +111,19 @@ namespace Algorithm
         private static int CountNonZeroRows(double[][] matrix)
         {
             int end = -1;
-            bool flag = true;
+            bool allZero = true;
             for (int i = 0; i < matrix.Length; i++)
             {
-                flag = true;
+                allZero = true;
                 for (int j = 0; j < matrix[0].Length; j++)
                 {
                     if (matrix[i][j] != 0)
                     {
-                        flag = false;
+                        allZero = false;
                         break;
                     }
                 }
-                if (flag)
+                if (allZero)
                 {
                     end = i;
                     break;

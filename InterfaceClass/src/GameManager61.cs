@@ -108,10 +108,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         stationItems = new List<MenuItem>();
         MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
-        for (int i = 0; i < level.PtNums; i++)
+        for (int i = 0; i < level.StationCount; i++)
         {
             bool isRemovable = true;
-            if (i == 0 || i == level.PtNums - 1)
+            if (i == 0 || i == level.StationCount - 1)
                 isRemovable = false;
 
             MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.GeneralStations[i], null, isRemovable);
@@ -186,9 +186,9 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
     {
         if (isStationReset)
         {
-            for (int i = 0; i < level.PtNums - 1; i++)
+            for (int i = 0; i < level.StationCount - 1; i++)
             {
-                level.GeneralStations[i].Multiplier = 1;
+                level.GeneralStations[i].RecordType = 1;
             }
         }
     }
@@ -676,12 +676,12 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         dialog.setInputContent(StringDecoder.cdv("JARkubgI5YCN6K+R"), StringDecoder.cdv("6K+35YiG5Yir6L6T5YWl5YmN5ryU6K6h5aW955qE6K6+572u77yB77yI5aSH5rOo77ya5Y+q6IO96L6T5YWl5pWw5a2X77yM5LiN6IO96L6T5YWl5raJ5Y+354K55ZG977yJ"), StringDecoder.cdv("Om0="));
         dialog.show();
         InputField inputField = dialog.Root.transform.GetComponentInChildren<InputField>();
-        inputField.text = AngleMath.FormatRounded(level.PrecCorrectionSitevalue, 4, true);
+        inputField.text = AngleMath.FormatRounded(level.PreCorrection, 4, true);
         dialog.addConfirmListener(new UnityAction(() =>
         {
             double value = 0d;
             double.TryParse(inputField.text, out value);
-            level.PrecCorrectionSitevalue = value;
+            level.PreCorrection = value;
             CalculateAndShowResult();
         }));
     }
@@ -974,10 +974,10 @@ public class GameManager61 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         MenuItem startItem = new MenuItem(GeneralCalcuCompute.Type == 1 ? 1 : 4, CreateStationItem(), null, level.Start, false);
         stationItems.Add(startItem);
 
-        for (int i = 0; i < level.PtNums; i++)
+        for (int i = 0; i < level.StationCount; i++)
         {
             bool isRemovable = true;
-            if (i == 0 || i == level.PtNums - 1)
+            if (i == 0 || i == level.StationCount - 1)
                 isRemovable = false;
             MenuItem stationItem = new MenuItem(3, CreateStationItem(), level.GeneralStations[i], null, isRemovable);
             stationItems.Add(stationItem);

@@ -437,7 +437,7 @@ public class GameManager62 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             for (int m = 0; m < m_calculator.StationCount - 1; m++)
             {
-                m_calculator.Stations[m].Multiplier = 1;
+                m_calculator.Stations[m].RecordType = 1;
             }
         }
     }

@@ -1054,7 +1054,7 @@ public class GameManager63 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         {
             for (var i = 0; i < calculator.StationCount - 1; i++)
             {
-                calculator.Stations[i].Multiplier = 1;
+                calculator.Stations[i].RecordType = 1;
             }
         }
     }

@@ -378,7 +378,7 @@ public class GameManager65 : MonoBehaviour, ClickableItem, ActionMarker, ILevelD
         if (isMulDistribution)
         {
             for (int i = 0; i < calculator.StationCount - 1; i++)
-                calculator.Stations[i].Multiplier = 1;
+                calculator.Stations[i].RecordType = 1;
         }
     }
 

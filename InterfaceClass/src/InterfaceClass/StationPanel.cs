@@ -318,11 +318,11 @@ namespace InterfaceClass
         void HandleEndPointInput(InputRow blockObj, LevelStation station, string content)
         {
             station.Name = blockObj.dotValue;
-            if (station.Multiplier == 3)
+            if (station.RecordType == 3)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
             }
-            else if (station.Multiplier == 4)
+            else if (station.RecordType == 4)
             {
                 MenuItem.LevelCalculator.modifyEndPtNumber(content);
                 screenStack[screenStack.Count - 1].ItemInfo.Name = content;
@@ -348,7 +348,7 @@ namespace InterfaceClass
             blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgi("bm9fXzcy"));
             blockObj.dotCaption.text = StringDecoder.dgi("6YCa6YGT");
 
-            if (station.Multiplier == 3 || station.Multiplier == 4)
+            if (station.RecordType == 3 || station.RecordType == 4)
             {
                 blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("SklTTy4uLg==")));
                 blockObj.dotDropdownIndex = 0;
@@ -359,14 +359,14 @@ namespace InterfaceClass
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("5rOi5Lim5Z6L")));
             blockObj.dotDropdown.options.Add(new Dropdown.OptionData(StringDecoder.dgi("56i75oup5Z6L")));
 
-            blockObj.dotDropdownIndex = station.Multiplier - 1;
-            blockObj.dotValue = blockObj.dotDropdown.options[station.Multiplier - 1].text;
+            blockObj.dotDropdownIndex = station.RecordType - 1;
+            blockObj.dotValue = blockObj.dotDropdown.options[station.RecordType - 1].text;
             blockObj.OnValueSelected(index => HandleModeChanged(station, index));
         }
 
         void HandleModeChanged(LevelStation station, int index)
         {
-            station.Multiplier = index + 1;
+            station.RecordType = index + 1;
 
             if (!isSwitchingPageBlock)
             {
@@ -444,11 +444,11 @@ namespace InterfaceClass
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (station.ForwardValues[i - 1] != 0)
+                    if (station.BackDistances[i - 1] != 0)
                     {
-                        blockObj.dotValue = AngleMath.FormatRounded(station.ForwardValues[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(station.BackDistances[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => StoreRepeatedReading(blockObj, station.ForwardValues, value));
+                    blockObj.OnValueChanged(value => StoreRepeatedReading(blockObj, station.BackDistances, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -458,11 +458,11 @@ namespace InterfaceClass
                 {
                     blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzcwMg=="));
                     blockObj.dotIcon.color = Color.black;
-                    if (station.BackwardValues[i - 1] != 0)
+                    if (station.ForeDistances[i - 1] != 0)
                     {
-                        blockObj.dotValue = AngleMath.FormatRounded(station.BackwardValues[i - 1], 7, true);
+                        blockObj.dotValue = AngleMath.FormatRounded(station.ForeDistances[i - 1], 7, true);
                     }
-                    blockObj.OnValueChanged(value => StoreRepeatedReading(blockObj, station.BackwardValues, value));
+                    blockObj.OnValueChanged(value => StoreRepeatedReading(blockObj, station.ForeDistances, value));
                     if (MenuItem.LevelCalculator.getIsCaluclateMode())
                     {
                         blockObj.dotObj.SetActive(false);
@@ -530,41 +530,41 @@ namespace InterfaceClass
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.black;
-                if (station.LeftValue != 0)
+                if (station.BackBlackReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(station.LeftValue, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.BackBlackReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref station.LeftValue));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.BackBlackReading));
             }
             else if (caption == StringDecoder.dgj("6LOH5paZ5raI6Zqo5Ye65q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.red;
-                if (station.LeftTotal != 0)
+                if (station.BackRedReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(station.LeftTotal, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.BackRedReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref station.LeftTotal));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.BackRedReading));
             }
             else if (caption == StringDecoder.dgj("6LOH5paZ5raI6aCG6LK75q+U"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU3MQ=="));
                 blockObj.dotIcon.color = Color.black;
-                if (station.RightValue != 0)
+                if (station.ForeBlackReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(station.RightValue, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.ForeBlackReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref station.RightValue));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.ForeBlackReading));
             }
             else if (caption == StringDecoder.dgj("66Om5Z2i6ZqU5p2/5o260YeP"))
             {
                 blockObj.dotIcon.sprite = SurveyHelpers.LoadPlainSprite(StringDecoder.dgj("bm9fXzU4Ng=="));
                 blockObj.dotIcon.color = Color.red;
-                if (station.RightTotal != 0)
+                if (station.ForeRedReading != 0)
                 {
-                    blockObj.dotValue = AngleMath.FormatRounded(station.RightTotal, 7, true);
+                    blockObj.dotValue = AngleMath.FormatRounded(station.ForeRedReading, 7, true);
                 }
-                blockObj.OnValueChanged(value => ReadNumber(value, ref station.RightTotal));
+                blockObj.OnValueChanged(value => ReadNumber(value, ref station.ForeRedReading));
             }
 
             blockObj.OnValueChanged(value => ShowStationCheck(items[items.Length - 3] as CheckRow, station));
@@ -581,7 +581,7 @@ namespace InterfaceClass
             string contentBuffer = "";
 
             checkRow.recognizedValueBlock.Clear();
-            MenuItem.LevelCalculator.checkStation2(station, ref contentBuffer, ref checkRow.recognizedValueBlock);
+            MenuItem.LevelCalculator.checkSingleStation(station, ref contentBuffer, ref checkRow.recognizedValueBlock);
 
             string[] resultRenderBuffer = contentBuffer.Split(';');
             int wrapCount = resultRenderBuffer.Length / 2 + 1;
