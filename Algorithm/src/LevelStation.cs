@@ -54,22 +54,22 @@ namespace Algorithm
         public double FourthReading;
 
         /// <summary>
-        /// 后视:视距
+        /// 后视:黑面读数
         /// </summary>
         public double BackBlackReading;
 
         /// <summary>
-        /// 后视:视高
+        /// 后视:红面读数
         /// </summary>
         public double BackRedReading;
 
         /// <summary>
-        /// 前视:视距
+        /// 前视:黑面读数
         /// </summary>
         public double ForeBlackReading;
 
         /// <summary>
-        /// 前视:视高
+        /// 前视:红面读数
         /// </summary>
         public double ForeRedReading;
 
