@@ -1,6 +1,5 @@
 using Unity;
 using ScriptingBaseLib;
-using FormulaBaseLib;
 
 namespace FormulaLib
 {
