@@ -1,4 +1,3 @@
-using RegexModeling;
 using Unity;
 namespace ScriptingBaseLib
 {

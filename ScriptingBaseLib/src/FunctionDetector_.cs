@@ -1,5 +1,4 @@
 using HMatch;
-using System;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;

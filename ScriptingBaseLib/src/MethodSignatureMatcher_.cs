@@ -1,4 +1,3 @@
-using HMatch;
 using ScriptingBaseLib.Types;
 using System;
 using System.Linq;

@@ -1,5 +1,4 @@
 using HMatch;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
