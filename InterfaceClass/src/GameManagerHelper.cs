@@ -38,7 +38,7 @@ public class GameManagerHelper : MonoBehaviour
 
 	private void Awake()
 	{
-		this.maxVerticalOffset = (float)Screen.height / 8f;
+		this.maxVerticalOffset = Screen.height / 8f;
 		Component component = base.gameObject.AddComponent(Type.GetType(GameManagerHelper.ScriptName));
 		this.autoSaveItem = (component as InterfaceClass.AutoSaveItem);
 		this.clickableItem = (component as InterfaceClass.ClickableItem);
@@ -58,7 +58,7 @@ public class GameManagerHelper : MonoBehaviour
 	{
 		get
 		{
-			return (float)Screen.width;
+			return Screen.width;
 		}
 	}
 

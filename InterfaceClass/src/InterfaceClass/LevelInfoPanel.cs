@@ -1,7 +1,6 @@
 using Algorithm;
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 using System.Linq;
 namespace InterfaceClass
 {

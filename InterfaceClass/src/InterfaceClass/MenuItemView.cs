@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Xml.Serialization;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using InterfaceClass;

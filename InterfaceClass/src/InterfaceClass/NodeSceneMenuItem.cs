@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 using System.IO;
 using System.Xml;
-using System.Xml.Serialization;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using InterfaceClass;

@@ -1,8 +1,6 @@
-using Algorithm;
 using InterfaceClass;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -53,7 +51,7 @@ namespace InterfaceClass
 				break;
 			}
 			texture2D.LoadImage(textAsset.bytes);
-			return Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+			return Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 		}
 		public static string FormatMinuteTime(string fileTime)
 		{
@@ -131,7 +129,7 @@ namespace InterfaceClass
 		public static Sprite LoadPlainSprite(string path)
 		{
 			Texture2D texture2D = Resources.Load(path) as Texture2D;
-			return Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+			return Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 		}
 		public static string JoinItems(List<string> items)
 		{

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Xml;
-using System.Xml.Serialization;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using InterfaceClass;
